@@ -1,0 +1,45 @@
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using Galmevo.EVLibrary.Properties;
+using QuateLio;
+using Galmevo.WinForms;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Helpers;
+
+namespace Galmevo.EVLibrary
+{
+    /// <summary>
+    /// Toolbar action that restores the previous zoom of the current edit view; it has no mouse
+    /// handling and no popup entries.
+    /// </summary>
+    public class EVUndoZoomTool : BaseTool
+    {
+        public EVUndoZoomTool()
+        {
+            _ToolType = ToolMode.Action;
+            _ToolName = strResources.stEVUndoZoomTool;
+            _ToolHint = strResources.stEVUndoZoomToolHint;
+        }
+
+        public EVUndoZoomTool(BarButtonItem button) : base(button)
+        {
+            _ToolType = ToolMode.Action;
+            _ToolName = strResources.stEVUndoZoomTool;
+            _ToolHint = strResources.stEVUndoZoomToolHint;
+        }
+
+        public override void PopulatePopupMenu(PopupMenu popup)
+        {
+            // Action tools show an empty popup menu, so old links are cleared and none are added.
+            popup.ClearLinks();
+        }
+
+        public override void OnClick()
+        {
+            _Manager.EditView.UndoZoom();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cosmos.Security.Contracts.Events
+{
+    /// <summary>
+    /// Raised when a deleted site group is restored.
+    /// </summary>
+    public class SiteGroupUndeleted:SiteGroupSaved
+    {
+    }
+}

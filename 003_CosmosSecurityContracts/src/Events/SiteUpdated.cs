@@ -1,0 +1,9 @@
+namespace Cosmos.Security.Contracts.Events
+{
+    /// <summary>
+    /// Raised when site details change.
+    /// </summary>
+    public class SiteUpdated : SiteSaved
+    {
+    }
+}

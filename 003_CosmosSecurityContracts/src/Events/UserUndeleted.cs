@@ -1,0 +1,9 @@
+namespace Cosmos.Security.Contracts.Events
+{
+    /// <summary>
+    /// Raised when a deleted user is restored.
+    /// </summary>
+    public class UserUndeleted : UserSaved
+    {
+    }
+}

@@ -1,0 +1,391 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+using Calnoza.Utils.IO;
+
+ namespace Galmevo.CommonDesign {
+ public enum DeckExplosiveType
+ {
+ Empty,
+ BulkStemming,
+ AirBagDeck,
+ DecoupledPackaged,
+ CoupledPackaged,
+ DecoupledBulk,
+ Bulk,
+ PackagedPrimer,
+ Primer,
+ StemmingDevice
+ }
+
+ public enum DelayFiringMethod {
+   Up,
+   Down,
+   None
+ }
+
+ /// <summary>
+ /// Position of the InitPoint In a DeckLine
+ /// </summary>
+ public enum InitPointPosition
+ {
+ 	Top,
+ 	Middle,
+ 	Bottom,
+ 	Grade,
+ 	Custom,
+ 	Percent,
+ 	FromToe
+ }
+
+ public enum ItemCountRounding
+ {
+	 Truncate,
+	 RoundNearest,
+	 RoundToHalf
+ }
+
+ public enum LoggingExceptionType
+ {
+	 ExtraHole =	0x01,
+	 ExtraDet =		0x02,
+	 MissingDet =	0x04,
+   BlockedHole =  0x08,
+	 NotDrilled =   0x10,
+   NoLog =        0x20,
+   Deleted =      0x40
+ }
+
+ public enum RowSquareOffOptions {
+ 	None = 0,
+ 	Start = 1,
+ 	End = 2,
+ 	Both = 3
+ }
+
+ /// <summary>
+ /// The Condition the Rules should be acting under
+ /// </summary>
+ public enum RuleCondition
+ {
+ 	rcLessThan,
+ 	rcEqual,
+ 	rcGreaterThan,
+ 	rcIncludes,
+ 	rcMatches
+ }
+
+ /// <summary>
+ /// Additional Values that are Calculated by the SD if not present already
+ /// </summary>
+ public enum RuleDataValue
+ {
+ 	HoleLength,
+ 	WaterColLength,
+ 	HoleDiameter,
+ 	HoleAngle,
+ 	AvHoleBurden,
+ 	AvHoleSpacing,
+ 	BenchHeight,
+ 		RowNumber,
+ 		RevRowNumber,
+ 		HoleType,
+ 		BackFill,
+ 		HoleArea,
+ 		WetSideLen,
+ 		SegLength1,
+ 		SegLength2,
+ 		SegLength3,
+ 		SegLength4,
+ 		SegLength5,
+ 		SegLength6,
+ 		SegLength7,
+ 		MaterialType,
+ 		HoleID,
+ 		InterceptA,
+ 		InterceptB,
+ 		InterceptC,
+ 		InterceptD,
+ 		InterceptE,
+ 		InterceptF,
+ 		InterceptAToe,
+ 		InterceptBToe,
+ 		InterceptCToe,
+ 		InterceptDToe,
+ 		InterceptEToe,
+ 		InterceptFToe,
+ 		Temperature,
+ 		InterceptG,
+ 		InterceptH,
+ 		InterceptI,
+ 		InterceptJ,
+ 		InterceptK,
+ 		InterceptL,
+ 		InterceptGToe,
+ 		InterceptHToe,
+ 		InterceptIToe,
+ 		InterceptJToe,
+ 		InterceptKToe,
+ 		InterceptLToe,
+ 		SegLength8,
+ 		SegLength9,
+ 		SegLength10,
+ 		SegLength11,
+ 		SegLength12,
+ 		SegLength13,
+ 		FirstIntercept,
+ 		CrossesGrade,
+ 		IsWet,
+ 		IsCordTraced,
+ 		DeckLength,
+ 		ChargeNumber,
+ 		DeckStart,
+ 		DeckEnd,
+ 		DeckMiddle,
+ 		NumInitiators,
+ 		NumEBS,
+ 		MaxProfile,
+ 		MinProfile,
+ 		AverageProfile,
+ 		SpecificEnergy,
+ 		Deck1Len,
+ 		Deck2Len,
+ 		Deck3Len,
+ 		Deck4Len,
+ 		Deck5Len,
+ 		Deck6Len,
+ 		Deck7Len,
+ 		Deck8Len,
+ 		UnchargedCollar
+ }
+
+ public enum CountHoleTypes
+ {
+ nHoles,
+ nBlast,
+ nIkon,
+ nDummy,
+ nNotFire,
+ nNotConn,
+ nNoLeadin,
+ nNoLogger,
+ nEBSSurfNoLog,
+ nCharged
+ 	}
+
+ public enum DrillingMethodType
+ {
+  DrillToLength,
+  DrillToBenchHeight,
+  DrillToRL,
+  DrillToFloor
+ }
+
+ public enum HoleDeckType
+ {
+  Unknown,
+  Standard,
+  Pillow,
+  BackFill,
+  CoalBackFill
+ }
+
+ public enum HoleFiringType
+ {
+ 	None,
+ 	No,			//bmpNo
+ 	Yes,		//bmpYes
+ 	Question,   //bmpQuestion
+ 	Cross,      //bmpCross
+ 	DetFire,    //bmpFire
+ 	DetSmoke,   //bmpSmoke
+ 	DeckFire,   //bmpDecks
+ 	Exclamation,//bmpDontFire
+ 	Electric		//bmpLightning
+ }
+
+ public enum HoleLoadingType
+ {
+  Template,
+  Design,
+  Actual
+ }
+
+ /// <summary>
+ /// Displayed below state column for each hole
+ /// </summary>
+ public enum HoleProgramState
+ {
+	Unprogrammed,
+	Manual,
+	Auto
+ }
+
+ /// <summary>
+ /// Displayed on Main window state column for each hole
+ /// </summary>
+ public enum HoleStateType
+ {
+	Designed,
+	Dipped,
+	Released,
+	Loaded,
+	All,
+ }
+
+ public enum HotSpotMovementDir
+ {
+  Vertical,
+  Horizontal,
+  None
+ }
+
+ public enum ProfileDataType
+ {
+ 	Burden,
+ 	Spacing,
+ 	Area,
+ 	PerpUnderBurden,
+ 	AbsUnderBurden
+ }
+
+ [XSerializable]
+ public enum WetStateType
+ {
+	 [XSerializable ("")]					NotMeasured = 0,
+	 [XSerializable ("No Water")]			NoWater,
+	 [XSerializable ("Unknown Water")]		UnknownWater,
+	 [XSerializable ("Known Water")]		KnownWater
+ }
+}
+
+namespace Galmevo.CommonDesign.Classes {
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerBlastLeakageStatus {
+		untested,
+		
+		ok,
+		
+		undervolt,
+		
+		overvolt,
+		
+		@short,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerHoleDetFlagsMissing {
+		NotMissing,
+		
+		Missing,
+		
+		Blocked,
+		
+		NotDrilled,
+		
+		CannotLog,
+		
+		Deleted,
+		
+		NotLogged,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+	
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerHoleDetTestResult {
+		Ok,
+		
+		NoReply,
+		
+		Faulty,
+		
+		NotTested,
+		
+		NotProg,
+		
+		DataError,
+		
+		LowVolt,
+		
+		Prog,
+		
+		Unlogged,
+		
+		Undefined,
+		
+		Fusehead,
+		
+		Testing,
+		
+		CommWarning,
+
+    DetLowVolt,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerLogMode {
+		Auto,
+		
+		Manual,
+		
+		ManualInc,
+		
+		DelayNo,
+		
+		SP5,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerLogParamsDirection {
+		up,
+		
+		down,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterLoggerLogParamsFireUnlogged {
+		DoNotFire,
+		
+		FireAlways,
+		
+		FireTemporary,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+
+	#region XMLSerialisation access to required balster variables ie xsd model does not contain all values
+	[GeneratedCode("xsd", "4.6.1055.0")]
+	[Serializable]
+	[XmlTypeAttribute(AnonymousType=true)]
+	public enum rootPatternBlasterType {
+		Single,
+		
+		Blaster3000,
+		
+		Blaster2400M,
+		
+		Blaster2400S,
+	}
+#endregion	// XMLSerialization rootPatternBlaster data Model
+}

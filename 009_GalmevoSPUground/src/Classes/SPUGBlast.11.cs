@@ -1,0 +1,6 @@
+namespace Galmevo.SPUground.Classes
+{
+    public partial class SPUGBlast
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Galmevo.SPUground.Entities
+{
+    /// <summary>
+    /// Ways of drawing a surface.
+    /// </summary>
+    public enum SPSurfaceDisplayMode
+    {
+        Triangles,
+        Boundary,
+        Contours,
+        Rendered,
+        PhotoRealistic
+    }
+}
