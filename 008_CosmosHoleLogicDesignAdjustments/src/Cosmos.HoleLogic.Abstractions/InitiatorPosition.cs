@@ -1,0 +1,12 @@
+namespace Cosmos.HoleLogic.Abstractions
+{
+    /// <summary>
+    /// Where in a charge an initiator sits (see the charge design's position depths).
+    /// </summary>
+    public enum InitiatorPosition
+    {
+        Bottom,
+        Middle,
+        Top
+    }
+}
