@@ -1,0 +1,18 @@
+// Stand-in for DevExpress.Data: sort order, unbound column types and the selection changed event.
+using System;
+using System.ComponentModel;
+
+namespace DevExpress.Data
+{
+    public enum ColumnSortOrder { None, Ascending, Descending }
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+
+    public partial class SelectionChangedEventArgs : EventArgs
+    {
+        public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
+        public CollectionChangeAction Action { get; }
+        public int ControllerRow { get; }
+    }
+
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+}
