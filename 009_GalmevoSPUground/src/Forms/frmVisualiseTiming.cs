@@ -12,6 +12,7 @@ namespace Galmevo.SPUground.Forms
 	using CommonDesign;
 	using DevExpress.XtraBars;
 	using DevExpress.XtraEditors;
+	using DevExpress.XtraEditors.Controls;
 	using Galmevo.EVLibrary;
 	using Galmevo.SPUground;
 	using Galmevo.SPUground.Classes;

@@ -16,3 +16,11 @@ namespace DevExpress.Data
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 }
+
+namespace DevExpress.Data.Helpers
+{
+    /// <summary>Keeps the namespace, which callers import, in the stand-in; nothing in it is used.</summary>
+    internal static class NamespaceNote
+    {
+    }
+}

@@ -11,7 +11,7 @@ namespace DevExpress.Utils
     public enum DefaultBoolean { Default, True, False }
     public enum HorzAlignment { Default, Near, Center, Far }
     public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum WordWrap { Default, Wrap, NoWrap }
+    public enum WordWrap { Default, Wrap, NoWrap, Manual }
     public enum FormatType { None, Numeric, DateTime, Custom }
     public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
     public enum ToolTipAnchor { Default, Object, Cursor }

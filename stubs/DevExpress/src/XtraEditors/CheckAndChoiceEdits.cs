@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.Repository
@@ -55,6 +56,14 @@ namespace DevExpress.XtraEditors
                 Controls.Add(_box);
                 Forward(_box);
             }
+            if (_box is CheckBox userDefined)
+            {
+                // A user-defined check shows its state's image in place of the check box.
+                bool images = Properties.CheckStyle == CheckStyles.UserDefined;
+                userDefined.Appearance = images ? Appearance.Button : Appearance.Normal;
+                userDefined.FlatStyle = images ? FlatStyle.Flat : FlatStyle.Standard;
+                userDefined.FlatAppearance.BorderSize = images ? 0 : 1;
+            }
             _box.Text = Properties.Caption;
             Properties.Appearance.ApplyTo(_box);
             var glyph = Properties.GlyphAlignment == HorzAlignment.Far ? ContentAlignment.MiddleRight
@@ -68,6 +77,8 @@ namespace DevExpress.XtraEditors
         {
             if (_box is CheckBox c) c.Checked = Checked;
             else if (_box is RadioButton r) r.Checked = Checked;
+            if (_box != null && Properties.CheckStyle == CheckStyles.UserDefined)
+                _box.Image = Checked ? Properties.ImageOptions.ImageChecked : Properties.ImageOptions.ImageUnchecked;
         }
 
         public override object EditValue { get => base.EditValue; set => base.EditValue = value is bool ? value : (object)(!IsNull(value) && Convert.ToBoolean(value)); }

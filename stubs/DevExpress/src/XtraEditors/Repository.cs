@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -152,6 +153,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         public ShowDropDown ShowDropDown { get; set; }
         public int DropDownRows { get; set; } = 7;
+        public bool HideSelection { get; set; } = true;
+        public bool HotTrackItems { get; set; } = true;
     }
 
     public partial class RepositoryItemDateEdit : RepositoryItemPopupBase
@@ -277,11 +280,12 @@ namespace DevExpress.XtraEditors.Repository
         public string Caption { get => _caption; set { _caption = value ?? ""; OnPropertiesChanged(); } }
         public CheckStyles CheckStyle { get => _checkStyle; set { _checkStyle = value; OnPropertiesChanged(); } }
         public CheckBoxOptions CheckBoxOptions { get; }
+        public CheckEditImageOptions ImageOptions { get; }
         public int RadioGroupIndex { get; set; } = -1;
         public HorzAlignment GlyphAlignment { get => _glyphAlignment; set { _glyphAlignment = value; OnPropertiesChanged(); } }
         public event EventHandler CheckedChanged;
 
-        public RepositoryItemCheckEdit() { CheckBoxOptions = new CheckBoxOptions(this); }
+        public RepositoryItemCheckEdit() { CheckBoxOptions = new CheckBoxOptions(this); ImageOptions = new CheckEditImageOptions(this); }
         public override BaseEdit CreateEditor() => Attach(new CheckEdit());
         public override string GetDisplayText(object editValue) => Caption;
 
@@ -296,6 +300,16 @@ namespace DevExpress.XtraEditors.Repository
         private CheckBoxStyle _style;
         internal CheckBoxOptions(RepositoryItemCheckEdit owner) { _owner = owner; }
         public CheckBoxStyle Style { get => _style; set { _style = value; _owner.Changed(); } }
+    }
+
+    /// <summary>The images of a check edit whose CheckStyle is UserDefined.</summary>
+    public partial class CheckEditImageOptions
+    {
+        private readonly RepositoryItemCheckEdit _owner;
+        private Image _checked, _unchecked;
+        internal CheckEditImageOptions(RepositoryItemCheckEdit owner) { _owner = owner; }
+        public Image ImageChecked { get => _checked; set { _checked = value; _owner.Changed(); } }
+        public Image ImageUnchecked { get => _unchecked; set { _unchecked = value; _owner.Changed(); } }
     }
 
     public partial class RepositoryItemRadioGroup : RepositoryItem
