@@ -1,6 +1,5 @@
 // Stand-in for DevExpress.Data: sort order, unbound column types and the selection changed event.
 using System;
-using System.ComponentModel;
 
 namespace DevExpress.Data
 {
@@ -9,9 +8,6 @@ namespace DevExpress.Data
 
     public partial class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
-        public CollectionChangeAction Action { get; }
-        public int ControllerRow { get; }
     }
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);

@@ -22,7 +22,6 @@ namespace DevExpress.Utils
         public bool UseFont { get; set; }
         public bool UseForeColor { get; set; }
         public bool UseBackColor { get; set; }
-        public bool UseBorderColor { get; set; }
         public bool UseTextOptions { get; set; }
         public bool UseImage { get; set; }
     }
@@ -45,15 +44,6 @@ namespace DevExpress.Utils
             int row = _v == VertAlignment.Center ? 1 : _v == VertAlignment.Bottom ? 2 : 0;
             return (ContentAlignment)(1 << (row * 4 + col));
         }
-
-        public StringFormat ToStringFormat()
-        {
-            var f = new StringFormat();
-            f.Alignment = _h == HorzAlignment.Center ? StringAlignment.Center : _h == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
-            f.LineAlignment = _v == VertAlignment.Top ? StringAlignment.Near : _v == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
-            if (_wrap == WordWrap.NoWrap) f.FormatFlags |= StringFormatFlags.NoWrap;
-            return f;
-        }
     }
 
     /// <summary>Colours, font and text layout of a control or an element; Changed tells the owner to repaint.</summary>
@@ -75,7 +65,7 @@ namespace DevExpress.Utils
         public Color BackColor { get => _backColor; set { _backColor = value; Options.UseBackColor = !value.IsEmpty; OnChanged(); } }
         public Color BackColor2 { get => _backColor2; set { _backColor2 = value; OnChanged(); } }
         public Color ForeColor { get => _foreColor; set { _foreColor = value; Options.UseForeColor = !value.IsEmpty; OnChanged(); } }
-        public Color BorderColor { get => _borderColor; set { _borderColor = value; Options.UseBorderColor = !value.IsEmpty; OnChanged(); } }
+        public Color BorderColor { get => _borderColor; set { _borderColor = value; OnChanged(); } }
         public LinearGradientMode GradientMode { get; set; }
         public Font Font { get => _font ?? Control.DefaultFont; set { _font = value; Options.UseFont = value != null; OnChanged(); } }
         public Image Image { get => _image; set { _image = value; Options.UseImage = value != null; OnChanged(); } }
@@ -114,13 +104,10 @@ namespace DevExpress.Utils
 
     public partial class KeyShortcut
     {
-        public KeyShortcut(Keys key) { Key = key; }
-        public Keys Key { get; }
+        public KeyShortcut(Keys key) { }
     }
 
     public partial class LayoutUpgradeEventArgs : EventArgs
     {
-        public LayoutUpgradeEventArgs(string previousVersion) { PreviousVersion = previousVersion; }
-        public string PreviousVersion { get; }
     }
 }

@@ -9,13 +9,13 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    /// <summary>The images of an image collection; a key may be named before its image is loaded.</summary>
+    /// <summary>The images of an image collection (null for an index with no image).</summary>
     public partial class Images : Collection<Image>
     {
-        private readonly Dictionary<int, string> _keys = new Dictionary<int, string>();
         public new Image this[int index] { get => index >= 0 && index < Count ? base[index] : null; set => base[index] = value; }
-        public Image this[string key] { get { foreach (var k in _keys) if (k.Value == key) return this[k.Key]; return null; } }
-        public void SetKeyName(int index, string name) => _keys[index] = name;
+
+        /// <summary>Names an image (the designer's record; images are looked up by index here).</summary>
+        public void SetKeyName(int index, string name) { }
     }
 
     /// <summary>The serialised images of an image collection (as held in a form's resources).</summary>
@@ -32,7 +32,6 @@ namespace DevExpress.Utils
         public ImageCollection(IContainer container) { container?.Add(this); }
 
         public Images Images { get; } = new Images();
-        public Size ImageSize { get; set; } = new Size(16, 16);
 
         public ImageCollectionStreamer ImageStream
         {

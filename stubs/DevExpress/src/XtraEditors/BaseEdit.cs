@@ -29,7 +29,6 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItem Properties => _properties;
         public object MenuManager { get; set; }
-        public bool IsModified { get; set; }
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
         public event InvalidValueExceptionEventHandler InvalidValue;
@@ -63,12 +62,11 @@ namespace DevExpress.XtraEditors
         protected void SetEditValue(object value, bool updateDisplay)
         {
             if (Equals(_editValue, value)) return;
-            var e = new ChangingEventArgs(_editValue, value);
+            var e = new ChangingEventArgs(value);
             EditValueChanging?.Invoke(this, e);
             Properties.RaiseEditValueChanging(this, e);
             if (e.Cancel) { RefreshDisplay(); return; }
             _editValue = e.NewValue;
-            IsModified = true;
             if (updateDisplay) RefreshDisplay();
             OnEditValueChanged();
         }
@@ -125,6 +123,16 @@ namespace DevExpress.XtraEditors
         }
 
         public override bool Focused => base.Focused || ContainsFocus;
+
+        /// <summary>
+        /// Keeps an inner control at its laid-out size once its window exists (Mono's text box otherwise goes
+        /// back to the height it had before it was docked).
+        /// </summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            e.Control.HandleCreated += (s, a) => { var c = (Control)s; c.Size = c.Size; };
+        }
 
         protected override void OnGotFocus(EventArgs e)
         {
@@ -192,8 +200,6 @@ namespace DevExpress.XtraEditors
             {
                 box.ReadOnly = Properties.ReadOnly;
                 box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
-                box.PasswordChar = Properties.PasswordChar;
-                box.CharacterCasing = Properties.CharacterCasing;
                 if (Properties.ReadOnly && !Properties.AppearanceReadOnly.BackColor.IsEmpty) box.BackColor = Properties.AppearanceReadOnly.BackColor;
             }
         }
@@ -204,22 +210,15 @@ namespace DevExpress.XtraEditors
         public string SelectedText { get => Box?.SelectedText ?? ""; set { if (Box != null) Box.SelectedText = value; } }
         public int SelectionStart { get => Box?.SelectionStart ?? 0; set { if (Box != null) Box.SelectionStart = value; } }
         public int SelectionLength { get => Box?.SelectionLength ?? 0; set { if (Box != null) Box.SelectionLength = value; } }
-        public void SelectAll() => Box?.SelectAll();
-        public void DeselectAll() => Box?.DeselectAll();
     }
 
     public partial class MemoEdit : TextEdit
     {
-        protected override Control CreateInner() => new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
+        protected override Control CreateInner() => new TextBox { Multiline = true, AutoSize = false, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
         protected override RepositoryItem CreateProperties() => new RepositoryItemMemoEdit();
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
         public string[] Lines { get => ((TextBox)Inner).Lines; set => ((TextBox)Inner).Lines = value; }
 
-        protected override void ApplyProperties()
-        {
-            base.ApplyProperties();
-            if (Inner is TextBox box) { box.WordWrap = Properties.WordWrap; box.ScrollBars = Properties.ScrollBars; }
-        }
     }
 
     /// <summary>A text editor with buttons at its side; a button click raises ButtonClick.</summary>
@@ -230,7 +229,6 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateProperties() => new RepositoryItemButtonEdit();
         public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
 
         /// <summary>Buttons that the inner control shows itself (a drop-down arrow) get no button of their own.</summary>
         protected virtual bool IsOwnButton(EditorButton button) => false;
@@ -238,13 +236,20 @@ namespace DevExpress.XtraEditors
         public void PerformClick(EditorButton button)
         {
             var e = new ButtonPressedEventArgs(button);
-            ButtonPressed?.Invoke(this, e);
             ButtonClick?.Invoke(this, e);
             Properties.RaiseButtonClick(this, button);
             OnButtonClick(button);
         }
 
         protected virtual void OnButtonClick(EditorButton button) { }
+
+        /// <summary>Draws a drop-down arrow on a button.</summary>
+        private static void DrawArrow(object sender, PaintEventArgs e)
+        {
+            var c = (Control)sender;
+            int x = c.Width / 2, y = c.Height / 2 - 1;
+            e.Graphics.FillPolygon(c.Enabled ? Brushes.Black : Brushes.Gray, new[] { new Point(x - 4, y), new Point(x + 4, y), new Point(x, y + 4) });
+        }
 
         protected override void ApplyProperties()
         {
@@ -261,6 +266,7 @@ namespace DevExpress.XtraEditors
             {
                 if (!b.Visible || IsOwnButton(b)) continue;
                 var button = new Button { Text = b.DisplayText, Image = b.ImageOptions.Image, Enabled = b.Enabled, Dock = DockStyle.Right, Width = b.Width > 0 ? b.Width : 22, TabStop = false };
+                if (b.Kind == ButtonPredefines.Combo || b.Kind == ButtonPredefines.DropDown) { button.Text = ""; button.Paint += DrawArrow; }
                 var target = b;
                 button.Click += (s, e) => PerformClick(target);
                 _buttons.Controls.Add(button);

@@ -78,7 +78,7 @@ namespace DevExpress.XtraEditors
             if (_box is CheckBox c) c.Checked = Checked;
             else if (_box is RadioButton r) r.Checked = Checked;
             if (_box != null && Properties.CheckStyle == CheckStyles.UserDefined)
-                _box.Image = Checked ? Properties.ImageOptions.ImageChecked : Properties.ImageOptions.ImageUnchecked;
+                _box.Image = Checked ? Properties.ImageOptions.ImageChecked : null;
         }
 
         public override object EditValue { get => base.EditValue; set => base.EditValue = value is bool ? value : (object)(!IsNull(value) && Convert.ToBoolean(value)); }
@@ -173,7 +173,7 @@ namespace DevExpress.XtraEditors
     /// <summary>Shows an image; EditValue is the Image.</summary>
     public partial class PictureEdit : BaseEdit
     {
-        private readonly PictureBox _picture = new PictureBox { Dock = DockStyle.Fill };
+        private readonly PictureBox _picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
 
         public PictureEdit()
         {
@@ -186,19 +186,13 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemPictureEdit Properties => (RepositoryItemPictureEdit)base.Properties;
         public Image Image { get => EditValue as Image; set => EditValue = value; }
 
-        protected override void ApplyProperties()
-        {
-            base.ApplyProperties();
-            if (_picture != null) _picture.SizeMode = Properties.SizeMode;
-        }
-
         protected override void UpdateDisplay() { if (_picture != null) _picture.Image = Image; }
     }
 
     /// <summary>Shows an image value (the grid's image editor); EditValue is the Image.</summary>
     public partial class ImageEdit : BaseEdit
     {
-        private readonly PictureBox _picture = new PictureBox { Dock = DockStyle.Fill };
+        private readonly PictureBox _picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
 
         public ImageEdit()
         {
@@ -210,12 +204,6 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateProperties() => new RepositoryItemImageEdit();
         public new RepositoryItemImageEdit Properties => (RepositoryItemImageEdit)base.Properties;
         public Image Image { get => EditValue as Image; set => EditValue = value; }
-
-        protected override void ApplyProperties()
-        {
-            base.ApplyProperties();
-            if (_picture != null) _picture.SizeMode = Properties.SizeMode;
-        }
 
         protected override void UpdateDisplay() { if (_picture != null) _picture.Image = Image; }
     }

@@ -36,9 +36,8 @@ namespace DevExpress.XtraEditors.Controls
             SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip,
             ToolTipAnchor toolTipAnchor) : this(kind)
         {
-            Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft;
-            ImageOptions = imageOptions ?? new EditorButtonImageOptions(); Shortcut = shortcut;
-            ToolTip = toolTip; Tag = tag;
+            Caption = caption; Width = width; Enabled = enabled; Visible = visible;
+            ImageOptions = imageOptions ?? new EditorButtonImageOptions(); ToolTip = toolTip; Tag = tag;
         }
 
         public ButtonPredefines Kind { get; set; }
@@ -46,9 +45,7 @@ namespace DevExpress.XtraEditors.Controls
         public int Width { get; set; } = -1;
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
-        public bool IsLeft { get; set; }
         public EditorButtonImageOptions ImageOptions { get; private set; } = new EditorButtonImageOptions();
-        public KeyShortcut Shortcut { get; set; }
         public string ToolTip { get; set; }
         public object Tag { get; set; }
 
@@ -185,8 +182,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public partial class ChangingEventArgs : CancelEventArgs
     {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
+        public ChangingEventArgs(object newValue) { NewValue = newValue; }
         public object NewValue { get; set; }
     }
 

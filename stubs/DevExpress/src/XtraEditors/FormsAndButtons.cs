@@ -79,7 +79,12 @@ namespace DevExpress.XtraEditors
         public LabelControl()
         {
             AutoSize = true;
-            Appearance.Changed += (s, e) => { Appearance.ApplyTo(this); TextAlign = Appearance.TextOptions.ToContentAlignment(); };
+            Appearance.Changed += (s, e) =>
+            {
+                Appearance.ApplyTo(this);
+                TextAlign = Appearance.TextOptions.ToContentAlignment();
+                if (Appearance.TextOptions.WordWrap == WordWrap.Wrap) AutoSize = false;
+            };
         }
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -111,11 +116,9 @@ namespace DevExpress.XtraEditors
         public GroupControl()
         {
             Look.Bind(Appearance, this);
-            Look.Bind(AppearanceCaption, this);
         }
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
         public override string Text { get => _caption; set { _caption = value ?? ""; base.Text = _showCaption ? _caption : ""; } }
         public bool ShowCaption { get => _showCaption; set { _showCaption = value; base.Text = value ? _caption : ""; } }
         public void BeginInit() { }
@@ -156,9 +159,6 @@ namespace DevExpress.XtraEditors
 
         public new SplitGroupPanel Panel1 { get; }
         public new SplitGroupPanel Panel2 { get; }
-
-        /// <summary>True: the panels side by side; false: one above the other.</summary>
-        public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
 
         public int SplitterPosition { get => _position < 0 ? SplitterDistance : _position; set { _position = value; ApplyPosition(); } }
 

@@ -74,8 +74,6 @@ namespace DevExpress.XtraEditors
 
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemCheckState(i, CheckState.Checked); }
         public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemCheckState(i, CheckState.Unchecked); }
-        public bool GetItemChecked(int index) => Items[index].CheckState == CheckState.Checked;
-        public void SetItemChecked(int index, bool value) => SetItemCheckState(index, value ? CheckState.Checked : CheckState.Unchecked);
 
         public void SetItemCheckState(int index, CheckState state)
         {

@@ -191,11 +191,6 @@ namespace DevExpress.XtraEditors
         protected override bool TextEditable => false;
         protected override bool NeedsOwnerDraw => base.NeedsOwnerDraw || Properties.HasCustomDrawCell;
 
-        /// <summary>The data source row of the edit value.</summary>
-        public object GetSelectedDataRow() => Properties.GetRowByKeyValue(EditValue);
-
-        public object GetColumnValue(string fieldName) => Properties.GetRowValue(GetSelectedDataRow(), fieldName);
-
         protected override void DrawListItem(DrawItemEventArgs e)
         {
             if (e.Index >= 0 && e.Index < ListItems.Count && Properties.HasCustomDrawCell)
@@ -210,11 +205,12 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A drop-down of check boxes; EditValue is the checked values joined by SeparatorChar.</summary>
+    /// <summary>A drop-down of check boxes; EditValue is the checked values joined by commas.</summary>
     public partial class CheckedComboBoxEdit : PopupBaseEdit
     {
         protected override RepositoryItem CreateProperties() => new RepositoryItemCheckedComboBoxEdit();
         public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
+        private const char Separator = ',';
         protected override bool IsOwnButton(EditorButton button) => false;
 
         protected override void ApplyProperties()
@@ -227,7 +223,7 @@ namespace DevExpress.XtraEditors
         {
             base.UpdateDisplay();
             var values = new HashSet<string>();
-            foreach (var part in Convert.ToString(EditValue).Split(Properties.SeparatorChar)) values.Add(part.Trim());
+            foreach (var part in Convert.ToString(EditValue).Split(Separator)) values.Add(part.Trim());
             foreach (var item in Properties.Items) item.CheckState = values.Contains(Convert.ToString(item.Value)) ? CheckState.Checked : CheckState.Unchecked;
         }
 
@@ -249,7 +245,7 @@ namespace DevExpress.XtraEditors
                 var parts = new List<string>();
                 for (int i = 0; i < list.Items.Count; i++)
                     if (list.GetItemChecked(i)) parts.Add(Convert.ToString(((CheckedListBoxItem)list.Items[i]).Value));
-                EditValue = string.Join(Properties.SeparatorChar + " ", parts);
+                EditValue = string.Join(Separator + " ", parts);
                 BeginInvoke(new Action(drop.Dispose));
             };
             drop.Show(this, new Point(0, Height));

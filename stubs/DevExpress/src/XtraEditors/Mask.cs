@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
-
     public partial class MaskProperties
     {
         public string EditMask { get; set; } = "";
-        public MaskType MaskType { get; set; }
         public bool UseMaskAsDisplayFormat { get; set; }
     }
 

@@ -37,7 +37,6 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo EditFormat { get; } = new FormatInfo();
 
@@ -80,8 +79,6 @@ namespace DevExpress.XtraEditors.Repository
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; }
         public string NullValuePrompt { get; set; }
-        public char PasswordChar { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public override BaseEdit CreateEditor() => Attach(new TextEdit());
 
@@ -98,8 +95,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public partial class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
-        public bool WordWrap { get; set; } = true;
-        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
         public override BaseEdit CreateEditor() => Attach(new MemoEdit());
     }
 
@@ -111,13 +106,11 @@ namespace DevExpress.XtraEditors.Repository
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get => _textEditStyle; set { _textEditStyle = value; OnPropertiesChanged(); } }
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
         public override BaseEdit CreateEditor() => Attach(new ButtonEdit());
 
         internal void RaiseButtonClick(object editor, EditorButton button)
         {
             var e = new ButtonPressedEventArgs(button);
-            ButtonPressed?.Invoke(editor, e);
             ButtonClick?.Invoke(editor, e);
         }
     }
@@ -168,7 +161,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemComboBox() { Items.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-        public bool Sorted { get; set; }
         public event EventHandler SelectedIndexChanged;
         public event ListBoxDrawItemEventHandler DrawItem;
         public override BaseEdit CreateEditor() => Attach(new ComboBoxEdit());
@@ -201,7 +193,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemCheckedComboBoxEdit() { Items.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
-        public char SeparatorChar { get; set; } = ',';
         public override BaseEdit CreateEditor() => Attach(new CheckedComboBoxEdit());
     }
 
@@ -220,7 +211,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowFooter { get; set; } = true;
         public bool ShowLines { get; set; } = true;
         public SearchMode SearchMode { get; set; }
-        public int PopupWidth { get; set; }
         public event LookUpCustomDrawCellEventHandler CustomDrawCell;
         public override BaseEdit CreateEditor() => Attach(new LookUpEdit());
 
@@ -260,14 +250,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public partial class RepositoryItemImageEdit : RepositoryItemPopupBase
     {
-        public PictureBoxSizeMode SizeMode { get; set; } = PictureBoxSizeMode.Zoom;
         public override BaseEdit CreateEditor() => Attach(new ImageEdit());
     }
 
     public partial class RepositoryItemPictureEdit : RepositoryItem
     {
-        public PictureBoxSizeMode SizeMode { get; set; } = PictureBoxSizeMode.Zoom;
-        public bool ShowMenu { get; set; } = true;
         public override BaseEdit CreateEditor() => Attach(new PictureEdit());
     }
 
@@ -306,10 +293,9 @@ namespace DevExpress.XtraEditors.Repository
     public partial class CheckEditImageOptions
     {
         private readonly RepositoryItemCheckEdit _owner;
-        private Image _checked, _unchecked;
+        private Image _checked;
         internal CheckEditImageOptions(RepositoryItemCheckEdit owner) { _owner = owner; }
         public Image ImageChecked { get => _checked; set { _checked = value; _owner.Changed(); } }
-        public Image ImageUnchecked { get => _unchecked; set { _unchecked = value; _owner.Changed(); } }
     }
 
     public partial class RepositoryItemRadioGroup : RepositoryItem

@@ -173,7 +173,6 @@ namespace DevExpress.XtraEditors
         protected override bool IsOwnButton(EditorButton button) => button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown;
 
         public virtual void ShowPopup() { if (Inner is ComboBox c) c.DroppedDown = true; }
-        public virtual void ClosePopup() { if (Inner is ComboBox c) c.DroppedDown = false; }
     }
 
     public partial class DateEdit : PopupBaseEdit

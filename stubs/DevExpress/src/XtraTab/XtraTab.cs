@@ -10,14 +10,13 @@ namespace DevExpress.XtraTab
 {
     public partial class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; }
+        public TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; }
     }
 
     public partial class TabPageChangingEventArgs : TabPageChangedEventArgs
     {
-        public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) : base(prevPage, page) { }
+        public TabPageChangingEventArgs(XtraTabPage page) : base(page) { }
         public bool Cancel { get; set; }
     }
 
@@ -131,7 +130,7 @@ namespace DevExpress.XtraTab
         {
             base.OnSelecting(e);
             if (_syncing || e.TabPage == _current) return;
-            var args = new TabPageChangingEventArgs(_current, e.TabPage as XtraTabPage);
+            var args = new TabPageChangingEventArgs(e.TabPage as XtraTabPage);
             SelectedPageChanging?.Invoke(this, args);
             e.Cancel = args.Cancel;
         }
@@ -146,9 +145,8 @@ namespace DevExpress.XtraTab
         {
             var page = SelectedTabPage;
             if (page == _current) return;
-            var prev = _current;
             _current = page;
-            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(prev, page));
+            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(page));
             Selected?.Invoke(this, new TabPageEventArgs(page, SelectedTabPageIndex));
         }
 
