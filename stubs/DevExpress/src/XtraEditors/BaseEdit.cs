@@ -18,6 +18,7 @@ namespace DevExpress.XtraEditors
         private RepositoryItem _properties;
         private object _editValue;
         private bool _inDisplay;
+        private ErrorProvider _error;
 
         public BaseEdit()
         {
@@ -88,12 +89,24 @@ namespace DevExpress.XtraEditors
 
         protected virtual void UpdateDisplay() { }
 
-        /// <summary>Reports a value that could not be taken (InvalidValue; a message unless handled).</summary>
-        protected void OnInvalidValue(string errorText, object value)
+        /// <summary>A cancelled validation raises InvalidValue, and its error text shows beside the editor.</summary>
+        protected override void OnValidating(CancelEventArgs e)
         {
-            var e = new InvalidValueExceptionEventArgs(errorText, value);
-            InvalidValue?.Invoke(this, e);
-            if (e.ExceptionMode == ExceptionMode.DisplayError && !string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(this, e.ErrorText);
+            base.OnValidating(e);
+            string error = "";
+            if (e.Cancel)
+            {
+                var args = new InvalidValueExceptionEventArgs("Invalid value", EditValue);
+                InvalidValue?.Invoke(this, args);
+                if (args.ExceptionMode == ExceptionMode.DisplayError) error = args.ErrorText;
+            }
+            if (error.Length > 0 || _error != null) (_error ??= new ErrorProvider()).SetError(this, error);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _error?.Dispose();
+            base.Dispose(disposing);
         }
 
         protected static bool IsNull(object value) => value == null || value is DBNull;

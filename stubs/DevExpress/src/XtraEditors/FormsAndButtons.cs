@@ -46,15 +46,12 @@ namespace DevExpress.XtraEditors
     {
         public XtraForm() { IconOptions = new FormIconOptions(this); }
         public FormIconOptions IconOptions { get; }
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
     public partial class XtraUserControl : UserControl
     {
         public XtraUserControl() { Look.Bind(Appearance, this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
     /// <summary>Message boxes; each returns the button pressed.</summary>
@@ -229,6 +226,13 @@ namespace DevExpress.XtraEditors
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+
+        /// <summary>A flat look, when the button's own look and feel asks for one.</summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            if (!LookAndFeel.UseDefaultLookAndFeel && (LookAndFeel.Style == LookAndFeelStyle.Flat || LookAndFeel.Style == LookAndFeelStyle.UltraFlat)) FlatStyle = FlatStyle.Flat;
+        }
 
         /// <summary>Shows AppearanceDisabled.Image while disabled.</summary>
         protected override void OnEnabledChanged(EventArgs e)

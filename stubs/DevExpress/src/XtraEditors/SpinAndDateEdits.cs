@@ -36,8 +36,9 @@ namespace DevExpress.XtraEditors
         public event SpinEventHandler Spin;
         public event EventHandler ValueChanged;
 
+        /// <summary>The first button is the spin buttons (the designer gives it the default kind).</summary>
         protected override bool IsOwnButton(EditorButton button) =>
-            button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.SpinUp || button.Kind == ButtonPredefines.SpinDown;
+            Properties.Buttons.IndexOf(button) == 0 || button.Kind == ButtonPredefines.SpinUp || button.Kind == ButtonPredefines.SpinDown;
 
         public decimal Value
         {
@@ -170,7 +171,9 @@ namespace DevExpress.XtraEditors
     {
         protected override RepositoryItem CreateProperties() => new RepositoryItemPopupBase();
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
-        protected override bool IsOwnButton(EditorButton button) => button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown;
+        /// <summary>The first button, or a drop-down one, is the inner control's own drop-down arrow.</summary>
+        protected override bool IsOwnButton(EditorButton button) =>
+            Properties.Buttons.IndexOf(button) == 0 || button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown;
 
         public virtual void ShowPopup() { if (Inner is ComboBox c) c.DroppedDown = true; }
     }
