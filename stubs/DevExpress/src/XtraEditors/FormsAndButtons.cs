@@ -80,7 +80,9 @@ namespace DevExpress.XtraEditors
             {
                 Appearance.ApplyTo(this);
                 TextAlign = Appearance.TextOptions.ToContentAlignment();
-                if (Appearance.TextOptions.WordWrap == WordWrap.Wrap) AutoSize = false;
+                // Aligned or wrapped text keeps the label's set size (the alignment shows within it).
+                var h = Appearance.TextOptions.HAlignment;
+                if (h == HorzAlignment.Center || h == HorzAlignment.Far || Appearance.TextOptions.WordWrap == WordWrap.Wrap) AutoSize = false;
             };
         }
 
