@@ -9,6 +9,7 @@ namespace QuateLio
 		ZeroUp,
 		ZeroHorizPosUp,
 		ZeroHorizPosDown,
-		ZeroDown
+		ZeroDown,
+		SideAngle
 	}
 }

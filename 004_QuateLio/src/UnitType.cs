@@ -41,6 +41,15 @@ namespace QuateLio
         StringWeight,
         Density,
         BulkDensity,
-        PowderFactorPerTonne
+        PowderFactorPerTonne,
+        // The kinds below are the names callers use; UnitsMgr gives each its conversion.
+        Distance, BurdenSpacing, Weight, LENGTH, Dimension, Mass, WEIGHT, Shorter, NONE, utMETRE, DISTANCE, utLength,
+        UT_LENGTH, Unitless, PowderFactor, HoleLength, HoleAngle, BlastVolume, WtLong, LongLength, HoleDiameter,
+        holeDiameter, VOLUME, UT_DENSITY, Default, utDiameter, UT_POWDERFACTOR_MASS, UT_POWDERFACTOR, SmallMass,
+        PositionXY, MediumWeight, MassPerDistance, EDIT_WEIGHT, DistanceDecimal, DENSITY, WtShort, Velocity,
+        SpecificExplosiveEnergy, SpecificEnergy, SmallDistance, PressureDecibel, MetreSmall, LoadingDensity, LeaderArea,
+        Kinematic, ItemCount, Cylinder, Azimuth, ANGLE, utWEIGHT, utTemperature, utSpecificEnergy, utInclinationAngle,
+        utArea, VelocityMillimeters, Unit, StemmingLength, RHOLEDIA, ProductMass, Millimeter, Hardness, DistanceSqrd,
+        BulkProductWeight, Areal, AirBlast
     }
 }
