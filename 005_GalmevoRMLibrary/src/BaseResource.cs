@@ -5,9 +5,9 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Calnoza.Utils.IO;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using System.Collections;
-using QuateLio.UndoOperation;
+using static QuateLio.UndoOperation;
 
 namespace Galmevo.RMLibrary
 {

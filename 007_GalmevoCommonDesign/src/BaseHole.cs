@@ -17,7 +17,7 @@ using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using Galmevo.SPLibrary;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.WinForms;
 using Galmevo.WinForms.CustomForms;
 using Galmevo.WinForms.Reporting;

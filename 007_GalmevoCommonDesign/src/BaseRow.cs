@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 

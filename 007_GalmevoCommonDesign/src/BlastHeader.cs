@@ -6,7 +6,7 @@ using System.Xml.Schema;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 
 namespace Galmevo.CommonDesign
 {

@@ -13,8 +13,8 @@ using Calnoza.WinForms;
 
 using Galmevo.Options;
 using QuateLio;
-using QuateLio.UndoManager;
-using QuateLio.UndoOperation;
+using static QuateLio.UndoManager;
+using static QuateLio.UndoOperation;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Properties;
 using Galmevo.CommonDesign.Forms;

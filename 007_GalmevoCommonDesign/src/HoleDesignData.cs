@@ -4,7 +4,7 @@ using System.Xml.Schema;
 using Galmevo.RMLibrary;
 using Galmevo.GalmevoProt;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.CommonDesign.Properties;
 using Calnoza.QuateLio;
 using DensityFunctions;

@@ -14,7 +14,7 @@ using Calnoza.WinForms;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 
 namespace Galmevo.CommonDesign
 {

@@ -10,7 +10,7 @@ using QuateLio;
 using Galmevo;
 using System.Data;
 using Galmevo.RMLibrary;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.CommonDesign.Properties;
 
 namespace Galmevo.CommonDesign

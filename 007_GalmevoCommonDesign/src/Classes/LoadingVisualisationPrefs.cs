@@ -11,7 +11,7 @@ using Calnoza.Utils.IO;
 using Galmevo.GalmevoWinForms.Options;
 using Galmevo.RMLibrary;
 
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 
 using Galmevo.WinForms.Options;
 using Calnoza.WinForms.AppUtils;

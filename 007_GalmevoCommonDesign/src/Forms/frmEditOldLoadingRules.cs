@@ -9,7 +9,7 @@ using DevExpress.XtraGrid.Columns;
 using Galmevo.CommonDesign.Controls;
 using Galmevo.CommonDesign.Properties;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.RMLibrary.Forms;
 using QuateLio.Forms;
 using QuateLio.Controls;

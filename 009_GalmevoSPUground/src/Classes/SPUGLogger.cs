@@ -15,7 +15,7 @@ using Calnoza.Utils.IO;
 using Calnoza.WinForms;
 using Calnoza.Drawing;
 using Galmevo.CommonDesign;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.CommonDesign.BlastContext;
 using Galmevo.CommonDesign.Internal;

@@ -11,7 +11,7 @@ using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.ViewObjects;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.WinForms;
 
 namespace Galmevo.SPUground.Entities

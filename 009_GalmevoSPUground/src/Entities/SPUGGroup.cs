@@ -5,9 +5,9 @@ using System.Xml;
 using System.Xml.Schema;
 
 using Calnoza.Utils.IO;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using QuateLio;
-using QuateLio.UndoOperation;
+using static QuateLio.UndoOperation;
 
 namespace Galmevo.SPUground.Entities
 {

@@ -14,9 +14,9 @@ namespace Galmevo.SPUground.Entities
 	using Calnoza.Utils;
 	using Calnoza.Utils.IO;
 	using Calnoza.WinForms;
-	using Calnoza.Utils.UndoManager;
+	using static QuateLio.UndoManager;
 	using QuateLio;
-	using QuateLio.UndoOperation;
+	using static QuateLio.UndoOperation;
 
 	using Galmevo.EVLibrary;
 	using Galmevo.EVLibrary.Classes;

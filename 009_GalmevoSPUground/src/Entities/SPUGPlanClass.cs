@@ -11,8 +11,8 @@ using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.ViewObjects;
 using QuateLio;
-using QuateLio.UndoManager;
-using QuateLio.UndoOperation;
+using static QuateLio.UndoManager;
+using static QuateLio.UndoOperation;
 
 using Calnoza.WinForms;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Galmevo.SPUground.Classes;
 using Galmevo.EVLibrary;
 using Galmevo.CommonDesign;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Linq;

@@ -15,7 +15,7 @@ using Galmevo.SPReporting.Classes;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.ViewObjects;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 
 namespace Galmevo.SPUground.Entities
 {

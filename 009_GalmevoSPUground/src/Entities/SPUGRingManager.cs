@@ -15,7 +15,7 @@ using Galmevo.EVLibrary;
 using Galmevo.SPReporting;
 using Galmevo.SPReporting.Classes;
 using QuateLio;
-using QuateLio.UndoManager;
+using static QuateLio.UndoManager;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;

@@ -37,7 +37,7 @@ using Galmevo.SPUground.Extensions;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.WebGen;
 using QuateLio;
-using QuateLio.UndoOperation;
+using static QuateLio.UndoOperation;
 using Galmevo.WinForms;
 
 namespace Galmevo.SPUground.Forms
