@@ -17,10 +17,7 @@ namespace Calnoza.Utils.IO {
         private readonly Dictionary<string, string> _Values = new Dictionary<string, string> ();
         private readonly Dictionary<string, string> _Defaults = new Dictionary<string, string> ();
 
-        public static PreferenceMgr UserData {
-            get => _UserData ?? (_UserData = new PreferenceMgr (Path.Combine (LogFile.AppDataFolder, "UserData.xml")));
-            set => _UserData = value;
-        }
+        public static PreferenceMgr UserData => _UserData ?? (_UserData = new PreferenceMgr (Path.Combine (LogFile.AppDataFolder, "UserData.xml")));
 
         public string FileName { get; }
 

@@ -79,30 +79,23 @@ namespace Calnoza.Utils.IO {
         public void WriteValue (string name, bool value) => WriteElementString (name, XmlConvert.ToString (value));
         public void WriteValue (string name, DateTime value) => WriteElementString (name, XmlConvert.ToString (value, XmlDateTimeSerializationMode.RoundtripKind));
         public void WriteValue (string name, Guid value) => WriteElementString (name, XmlConvert.ToString (value));
-        public void WriteValue (string name, Enum value) => WriteElementString (name, XmlConvert.ToString (Convert.ToInt64 (value)));
-        public void WriteValue (string name, int? value) { if (value == null) WriteNil (name); else WriteValue (name, value.Value); }
-        public void WriteValue (string name, double? value) { if (value == null) WriteNil (name); else WriteValue (name, value.Value); }
-        public void WriteValue (string name, bool? value) { if (value == null) WriteNil (name); else WriteValue (name, value.Value); }
-        public void WriteValue (string name, DateTime? value) { if (value == null) WriteNil (name); else WriteValue (name, value.Value); }
-        public void WriteValue (string name, Guid? value) { if (value == null) WriteNil (name); else WriteValue (name, value.Value); }
 
         /// <summary>
-        /// An object, or a value whose type is known only when writing. The named element wraps the
-        /// object (or, for a boxed simple value, an element named after its type), as
-        /// ReadObjectValue reads it; an enum is written as its number, as ReadEnum reads it.
+        /// An object, wrapped in the named element as ReadObjectValue reads it, or any other value
+        /// (an enum, a nullable value) written in place, enums as their number.
         /// </summary>
         public void WriteValue (string name, object value) {
             if (value == null)
                 WriteNil (name);
-            else if (value is Enum e)
-                WriteValue (name, e);
+            else if (!(value is IXmlSerializable))
+                WriteSimple (name, value);
             else if (_ObjectIds.TryGetValue (value, out int id)) {
                 WriteStartElement (name);
                 WriteAttributeString ("idref", XmlConvert.ToString (id));
                 WriteEndElement ();
             } else {
                 WriteStartElement (name);
-                WriteItem (value);
+                WriteObject (value);
                 WriteEndElement ();
             }
         }
@@ -145,11 +138,13 @@ namespace Calnoza.Utils.IO {
             WriteEndElement ();
         }
 
-        // An entry of declared type object is wrapped; other simple values are written in place
+        // An entry of declared type object is read by ReadObjectValue, so a simple value is wrapped too
         private void WriteEntry (string name, Type declared, object value) {
-            if (declared != typeof (object) && value != null && IsSimple (value))
-                WriteSimple (name, value);
-            else
+            if (declared == typeof (object) && value != null && IsSimple (value)) {
+                WriteStartElement (name);
+                WriteItem (value);
+                WriteEndElement ();
+            } else
                 WriteValue (name, value);
         }
 
@@ -190,13 +185,14 @@ namespace Calnoza.Utils.IO {
 
         private void WriteSimple (string name, object value) {
             switch (value) {
-            case Enum e: WriteValue (name, e); break;
+            case Enum e: WriteElementString (name, XmlConvert.ToString (Convert.ToInt64 (e))); break;
             case string s: WriteValue (name, s); break;
             case bool b: WriteValue (name, b); break;
             case double d: WriteValue (name, d); break;
             case DateTime t: WriteValue (name, t); break;
             case Guid g: WriteValue (name, g); break;
-            default: WriteElementString (name, Convert.ToString (value, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case IConvertible c: WriteElementString (name, c.ToString (System.Globalization.CultureInfo.InvariantCulture)); break;
+            default: throw new InvldXSerialXmlException (string.Format ("Values of class {0} cannot be written: it is not IXmlSerializable", value.GetType ().FullName));
             }
         }
 

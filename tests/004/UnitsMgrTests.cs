@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Calnoza.Utils.IO;
 using QuateLio;
 using Xunit;
@@ -8,11 +7,6 @@ namespace Tests004
 {
     public class UnitsMgrTests : IDisposable
     {
-        public UnitsMgrTests()
-        {
-            PreferenceMgr.UserData = new PreferenceMgr(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml"));
-        }
-
         public void Dispose()
         {
             UnitsMgr.SetUnits(true);

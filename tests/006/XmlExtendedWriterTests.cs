@@ -51,7 +51,7 @@ namespace Tests006
 
         public XmlSchema GetSchema() => null;
         public void WriteXml(XmlWriter writer) => ((XmlExtendedWriter)writer).WriteValue("Item", (object)Item);
-        public void ReadXml(XmlReader reader) => Item = (T)((XmlExtendedReader)reader).ReadObjectValue("Item");
+        public void ReadXml(XmlReader reader) => Item = ((XmlExtendedReader)reader).ReadValue<T>("Item");
     }
 
     public class XmlExtendedWriterTests
