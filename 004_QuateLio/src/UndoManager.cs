@@ -38,8 +38,8 @@ namespace QuateLio
         // Operation counts at each open BeginTransaction, innermost last
         private readonly Stack<int> _OpenMarks = new Stack<int>();
         private Transaction _Current;
+        private const int MaxUndoSize = 100000;
 
-        public int MaxUndoSize { get; set; } = 100000;
 
         public UndoManager() : this(null)
         {

@@ -16,8 +16,8 @@ namespace QuateLio
     public static class UnitsMgr
     {
         public const string PREF_ZDIR = "ZDirection";
-        public const string PREF_METRIC = "Metric";
-        public const string PREF_FEETINCHES = "FeetAndInches";
+        private const string PREF_METRIC = "Metric";
+        private const string PREF_FEETINCHES = "FeetAndInches";
 
         private enum Kind
         {

@@ -16,14 +16,14 @@ namespace Calnoza.Utils.IO {
         public static LogFile Instance => _Instance ?? (_Instance = new LogFile (Path.Combine (AppDataFolder, "Log.txt")));
 
         public string FileName { get; set; }
-        public LogLevel MinLevel { get; set; } = LogLevel.INFORMATION;
+        private const LogLevel MinLevel = LogLevel.INFORMATION;
 
         public LogFile (string fileName) => FileName = fileName;
 
         /// <summary>
         /// The folder named after the program (its entry assembly) under the user's application data.
         /// </summary>
-        public static string AppDataFolder {
+        internal static string AppDataFolder {
             get {
                 string name = Assembly.GetEntryAssembly ()?.GetName ().Name ?? "Calnoza";
                 return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), name);
