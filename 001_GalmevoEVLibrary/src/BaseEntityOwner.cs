@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Text;
 
 using Calnoza.WinForms;
-using Calnoza.GalmevoWinForms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using Galmevo.RMLibrary;
-using Galmevo.GalmevoProt;
+using Calnoza.WinForms;
 using QuateLio;
 using QuateLio.UndoManager;
 using Galmevo.CommonDesign.Properties;

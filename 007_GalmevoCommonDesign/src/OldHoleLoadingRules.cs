@@ -16,7 +16,6 @@ using QuateLio.UndoManager;
 using QuateLio.UndoOperation;
 using System.Drawing.Design;
 using Calnoza.WinForms;
-using Calnoza.WinForms.Forms;
 using Galmevo.CommonDesign.Forms;
 using Galmevo.CommonDesign.Properties;
 using System.Linq;

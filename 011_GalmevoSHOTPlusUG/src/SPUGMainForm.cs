@@ -13,7 +13,6 @@ using Calnoza.WinForms;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Microsoft.Win32;
-using Calnoza.GalmevoProt;
 using Galmevo.SPUground.Forms.Input;
 using System.Runtime.InteropServices;
 using Galmevo.EVLibrary;

@@ -14,7 +14,7 @@ using Galmevo.RMLibrary;
 using QuateLio.UndoManager;
 
 using Galmevo.WinForms.Options;
-using Calnoza.WinForms.AppUtils;
+using static Calnoza.WinForms.AppUtils;
 
 
 namespace Galmevo.CommonDesign.Classes

@@ -16,7 +16,6 @@ using Galmevo.CommonDesign.WinForms;
 using Galmevo.CommonDesign.Definitions;
 using Galmevo.CommonDesign.Controls;
 using Calnoza.WinForms;
-using Galmevo.GalmevoProt;
 using DensityFunctionsNET.Lib;
 
 namespace Galmevo.CommonDesign.Forms

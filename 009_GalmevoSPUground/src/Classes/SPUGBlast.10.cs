@@ -11,7 +11,7 @@ using QuateLio;
 using Galmevo.SPGalmevoWin;
 using Galmevo.SPUground.Entities;
 using ORGenericUtils;
-using Calnoza.Reports;
+using Calnoza.WinForms;
 using Galmevo.CommonDesign.Priming;
 using Galmevo.SPReporting;
 using Galmevo.SPVision2.Classes;

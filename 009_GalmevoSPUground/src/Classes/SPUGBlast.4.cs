@@ -23,7 +23,7 @@ using Galmevo.SPUground.Csv;
 using System.IO.Ports;
 using Galmevo.EVLibrary.OGL;
 using Calnoza.Utils;
-using Galmevo.GalmevoProt.Client.BillingData.v4;
+using Calnoza.WinForms;
 using Newtonsoft.Json;
 using Galmevo.SPReporting.Bitmap;
 using Galmevo.SPReporting.BlastData;

@@ -16,7 +16,6 @@ using Calnoza.WinForms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using Calnoza.QuateLio;
-using Calnoza.GalmevoProt;
 using QuateLio;
 using Galmevo.EVLibrary;
 using Galmevo.CommonDesign;

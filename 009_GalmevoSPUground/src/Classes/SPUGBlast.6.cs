@@ -31,7 +31,6 @@ using Calnoza;
 using Calnoza.Utils;
 using Calnoza.WinForms;
 using Calnoza.Utils.IO;
-using Calnoza.GalmevoProt;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.SelectorMgr;

@@ -16,7 +16,6 @@ using Calnoza.Utils.SQLBackedArray;
 using Calnoza.Utils.EBS;
 using Calnoza.RingMeasurement;
 using Calnoza.WinForms;
-using Calnoza.WinForms.Dialogs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -31,8 +30,6 @@ using QuateLio;
 using Galmevo.UtilityCode;
 using Galmevo.UtilityCode.ExcelUtilities;
 using Galmevo.DrawingUtilities;
-using Galmevo.GalmevoProt;
-using Galmevo.GalmevoProt.SFAC;
 
 using SPCosmos.Classes;
 using Galmevo.Cosmos.Products;

@@ -11,7 +11,6 @@ using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using Calnoza.QuateLio;
 using Calnoza.WinForms;
-using Calnoza.WinForms.BlastDoc;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.ProtectiveUnit;
 using Galmevo.EVLibrary;

@@ -12,7 +12,6 @@ using Galmevo.CommonDesign.Forms;
 using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Classes;
 using Galmevo.EVLibrary.Entities;
-using Galmevo.GalmevoProt;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
 using Galmevo.SPUground.Calculations;

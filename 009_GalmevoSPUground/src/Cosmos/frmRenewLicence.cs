@@ -1,4 +1,4 @@
-using Calnoza.GalmevoProt;
+using Calnoza.WinForms;
 using DevExpress.XtraEditors;
 using Galmevo.SPCosmos.Api;
 using Galmevo.SPCosmos.Client;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using Calnoza.WinForms;
-using Calnoza.WinForms.Grid.Editors;
 
 using Galmevo.EVLibrary;
 using Galmevo.SPReporting;

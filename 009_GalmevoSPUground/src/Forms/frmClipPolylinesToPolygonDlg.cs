@@ -15,7 +15,6 @@ using QuateLio;
 using Galmevo.WinForms;
 using Galmevo.EVLibrary.Entities;
 using Galmevo.EVLibrary.Forms;
-using Calnoza.GalmevoWinForms.Secure;
 using Galmevo.SPUground.Properties;
 
 namespace Galmevo.SPUground.Forms

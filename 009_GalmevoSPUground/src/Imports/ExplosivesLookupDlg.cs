@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using Calnoza.WinForms;
-using Calnoza.WinForms.AppUtils;
+using static Calnoza.WinForms.AppUtils;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

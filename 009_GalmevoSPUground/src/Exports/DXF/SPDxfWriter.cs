@@ -7,7 +7,7 @@ using Galmevo.EVLibrary;
 using QuateLio;
 using Galmevo.EVLibrary.Classes;
 using Galmevo.SPUground.Exports.DXF;
-using Calnoza.WinForms.AppUtils;
+using static Calnoza.WinForms.AppUtils;
 
 namespace Galmevo.SPUground.Exports.DXF
 {

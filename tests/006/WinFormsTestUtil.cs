@@ -1,0 +1,39 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Tests.WinForms
+{
+    /// <summary>
+    /// Runs a test on its own UI thread, and answers a modal dialog from a timer once it shows.
+    /// </summary>
+    internal static class WinFormsTestUtil
+    {
+        public static void RunSta(Action action)
+        {
+            Exception error = null;
+            var thread = new Thread(() => { try { action(); } catch (Exception ex) { error = ex; } });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        /// <summary>Calls answer with the first visible form of type T, once, while a modal call runs.</summary>
+        public static void Answer<T>(Action<T> answer) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (found == null)
+                    return;
+                timer.Stop();
+                answer(found);
+            };
+            timer.Start();
+        }
+    }
+}
