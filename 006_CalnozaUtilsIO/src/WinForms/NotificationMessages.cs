@@ -49,9 +49,9 @@ namespace Calnoza.WinForms {
 
     /// <summary>Progress of a long job: _Percent from 0 to 100, or -1 to show _Message alone.</summary>
     public class NotificationStatusProgress : NotificationMessage {
-        public int _Percent;
+        public double _Percent;
         public string _Message;
-        public NotificationStatusProgress (int percent, string message) {
+        public NotificationStatusProgress (double percent, string message) {
             _Percent = percent;
             _Message = message;
         }
@@ -103,9 +103,22 @@ namespace Calnoza.WinForms {
     public class NotificationLicenceChanged : NotificationMessage {
     }
 
+    /// <summary>The blast's product selector changed.</summary>
+    public class Notify_SelectorChg : NotificationMessage {
+    }
+
     /// <summary>The active tool of a view changed to _NewTool.</summary>
     public class NotifyToolChanged : NotificationMessage {
         public object _NewTool;
         public NotifyToolChanged (object newTool) { _NewTool = newTool; }
+    }
+}
+
+namespace QuateLio {
+    /// <summary>
+    /// The display language changed. Its callers name it in QuateLio; it stands here, beside the
+    /// base class that QuateLio (below this part) cannot see.
+    /// </summary>
+    public class NotificationCultureChanged : Calnoza.WinForms.NotificationMessage {
     }
 }

@@ -95,6 +95,11 @@ namespace Calnoza.WinForms {
         }
 
         /// <summary>
+        /// As RememberForm(mode): size and position for a resizable form, position alone otherwise.
+        /// </summary>
+        public void RememberForm (bool allowResize) => RememberForm (allowResize ? UIPrefsFormResize.Both : FIXED_SIZE);
+
+        /// <summary>
         /// Remembers a property or field (public or not) of target, the form or one of its parts,
         /// and restores its saved value now.
         /// </summary>

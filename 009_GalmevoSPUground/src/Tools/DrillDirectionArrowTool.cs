@@ -8,6 +8,7 @@ using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Classes;
 using Galmevo.EVLibrary;
 using Galmevo.WinForms;
+using Calnoza.WinForms;
 using QuateLio;
 
 namespace Galmevo.SPUground.Tools
