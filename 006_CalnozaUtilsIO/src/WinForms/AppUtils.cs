@@ -6,7 +6,7 @@ using Calnoza.Utils.IO;
 namespace Calnoza.WinForms {
     /// <summary>
     /// What the program's parts share about the running program: its main form, its preferences,
-    /// its folders and its log (a file under the user's application data).
+    /// its folders and its log (LogFile, under the user's application data).
     /// </summary>
     public static class AppUtils {
         public enum TestConfiguration {
@@ -16,7 +16,6 @@ namespace Calnoza.WinForms {
         }
 
         private static PreferenceMgr _MachineData;
-        private static readonly object _LogLock = new object ();
 
         /// <summary>The program's main window, the owner of its dialogs; set at start.</summary>
         public static Form MainForm { get; set; }
@@ -47,38 +46,22 @@ namespace Calnoza.WinForms {
             return path;
         }
 
-        /// <summary>The log file: one a day, in the Logs folder of the user's data folder.</summary>
-        private static string LogFileName => Path.Combine (CalnozaWinUtils.UserAppDataFolder ("Logs", false), DateTime.Now.ToString ("yyyy-MM-dd") + ".log");
+        public static void LogDebug (string message) => LogFile.Add (LogLevel.Debug, message);
 
-        public static void LogDebug (string message) => Log ("DEBUG", message);
-
-        public static void LogInfo (string message) => Log ("INFO", message);
+        public static void LogInfo (string message) => LogFile.Add (LogLevel.INFORMATION, message);
 
         /// <summary>An entry of the running session (what the user did and what came of it).</summary>
-        public static void LogSession (string message) => Log ("SESSION", message);
+        public static void LogSession (string message) => LogFile.Add (LogLevel.INFORMATION, message);
 
-        public static void LogWarning (string message, Exception ex) => Log ("WARNING", ex == null ? message : message + Environment.NewLine + ex);
+        public static void LogWarning (string message, Exception ex) =>
+            LogFile.Add (LogLevel.INFORMATION, "Warning: " + (ex == null ? message : message + Environment.NewLine + ex));
 
-        public static void LogError (string message) => Log ("ERROR", message);
+        public static void LogError (string message) => LogFile.Add (LogLevel.ERROR, message);
 
-        public static void LogError (string message, Exception ex) => Log ("ERROR", message + Environment.NewLine + ex);
+        public static void LogError (string message, Exception ex) => LogFile.Add (LogLevel.ERROR, message + Environment.NewLine + ex);
 
         /// <summary>Logs the exception's type and message, and its stack when withStackTrace.</summary>
         public static void LogException (Exception ex, bool withStackTrace = true) =>
-            Log ("ERROR", withStackTrace ? ex.ToString () : ex.GetType ().FullName + ": " + ex.Message);
-
-        private static void Log (string level, string message) {
-            string line = string.Format ("{0:yyyy-MM-dd HH:mm:ss.fff} {1} {2}{3}", DateTime.Now, level, message, Environment.NewLine);
-            try {
-                lock (_LogLock) {
-                    string fileName = LogFileName;
-                    Directory.CreateDirectory (Path.GetDirectoryName (fileName));
-                    File.AppendAllText (fileName, line);
-                }
-            } catch (IOException) {
-                // A log that cannot be written must not stop the program.
-            } catch (UnauthorizedAccessException) {
-            }
-        }
+            LogFile.Add (LogLevel.ERROR, withStackTrace ? ex.ToString () : ex.GetType ().FullName + ": " + ex.Message);
     }
 }

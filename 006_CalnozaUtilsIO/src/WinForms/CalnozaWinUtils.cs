@@ -5,15 +5,10 @@ using System.Reflection;
 namespace Calnoza.WinForms {
     /// <summary>
     /// The program's data folders: one shared by the machine's users and one for the current
-    /// user, each holding a folder per program.
+    /// user (where its preferences and log are), each a folder named after the program.
     /// </summary>
     public static class CalnozaWinUtils {
-        public const string CompanyFolder = "Calnoza";
-
-        /// <summary>
-        /// The entry program's name, the name of its folders.
-        /// </summary>
-        public static string AppName => Assembly.GetEntryAssembly ()?.GetName ().Name ?? CompanyFolder;
+        private static string AppName => Assembly.GetEntryAssembly ()?.GetName ().Name ?? "Calnoza";
 
         /// <summary>
         /// A subfolder of the machine's data folder for this program (created when asked). Off
@@ -30,7 +25,7 @@ namespace Calnoza.WinForms {
         public static string UserAppDataFolder (string subFolder, bool create) => Folder (Environment.SpecialFolder.ApplicationData, subFolder, create);
 
         private static string Folder (Environment.SpecialFolder root, string subFolder, bool create) {
-            string path = Path.Combine (Environment.GetFolderPath (root), CompanyFolder, AppName, subFolder ?? "");
+            string path = Path.Combine (Environment.GetFolderPath (root), AppName, subFolder ?? "");
             if (create)
                 Directory.CreateDirectory (path);
             return path;
