@@ -16,7 +16,6 @@ using static QuateLio.UndoManager;
 using static QuateLio.UndoOperation;
 using System.Drawing.Design;
 using Calnoza.WinForms;
-using Calnoza.WinForms.Forms;
 using Galmevo.CommonDesign.Forms;
 using Galmevo.CommonDesign.Properties;
 using System.Linq;
