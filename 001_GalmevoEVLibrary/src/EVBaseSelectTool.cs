@@ -14,6 +14,7 @@ using Calnoza.WinForms;
 using Galmevo.WinForms;
 
 using Timer = System.Timers.Timer;
+using KeyPressEventArgs = System.Windows.Forms.KeyPressEventArgs;
 
 namespace Galmevo.EVLibrary
 {

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using Calnoza;
 using Calnoza.Utils;
 using Calnoza.WinForms;
-using clipper_library;
 using Clipper2Lib;
 using DevExpress.Printing.Native;
 using DevExpress.XtraPrinting;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using z3D_Library;
 using OpenTK.Platform;
 using OpenTK.Platform.Windows;
 using OpenTK.Graphics.OpenGL;

@@ -19,6 +19,7 @@ using Galmevo.SPUground.CountryResources;
 using Galmevo.SPUground.Cosmos;
 using Galmevo.SPUground.Cosmos.XApi;
 using Galmevo.SHOTPlusUG.Properties;
+using SHOTPlus.Services;
 
 #pragma warning disable IDE0290 // Use primary constructor   
 #pragma warning disable IDE1006 // Naming Styles

@@ -24,7 +24,6 @@ using Galmevo.SPUground.Cosmos;
 using System.Threading.Tasks;
 using Galmevo.SPUground.Cosmos.XApi.JsonObjects;
 using Galmevo.SHOTPlusUG.Properties;
-using Updater;
 
 
 

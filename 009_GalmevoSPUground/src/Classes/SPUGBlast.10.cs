@@ -10,7 +10,6 @@ using Galmevo.RMLibrary.Classes;
 using QuateLio;
 using Galmevo.SPGalmevoWin;
 using Galmevo.SPUground.Entities;
-using ORGenericUtils;
 using Calnoza.Reports;
 using Galmevo.CommonDesign.Priming;
 using Galmevo.SPReporting;

@@ -28,11 +28,6 @@ using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Extensions;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
-using Cosmos.Contracts.Authentication;
-using Cosmos.Contracts.Products;
-using Cosmos.Contracts.Security;
-using CosmosWinLibrary.Contracts;
-using Cosmos.Contracts.SiteConfig;
 
 #endregion
 

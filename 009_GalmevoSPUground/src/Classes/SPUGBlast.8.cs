@@ -34,8 +34,6 @@ using Galmevo.DrawingUtilities;
 using Galmevo.GalmevoProt;
 using Galmevo.GalmevoProt.SFAC;
 
-using SPCosmos.Classes;
-using Galmevo.Cosmos.Products;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;

@@ -21,7 +21,6 @@ using Galmevo.CommonDesign.BlastContext;
 using Galmevo.CommonDesign.Internal;
 using Galmevo.CommonDesign.Extensions;
 using Galmevo.RMLibrary;
-using Galmevo.Cosmos.Core.UIControls;
 using Galmevo.CommonDesign.Classes.Converters;
 using Galmevo.CommonDesign.Classes;
 using Galmevo.SPUground.Forms;

@@ -1,5 +1,4 @@
 using Galmevo.EVLibrary;
-using Galmevo.SPCosmos.ViewServices;
 using Galmevo.SPUground.Entities;
 using QuateLio;
 using System;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using PixelFormat = System.Drawing.Imaging.PixelFormat;
 
 
 namespace Galmevo.SPUground.ViewObjects

@@ -15,6 +15,7 @@ using DevExpress.XtraPrinting;
 using Galmevo.RMLibrary;
 using Galmevo.WinForms;
 using TextAlignment = Galmevo.EVLibrary.TextPrinter.Graphics.TextAlignment;
+using Boolean = System.Boolean;
 
 namespace Galmevo.SPUground.ViewObjects
 {

@@ -28,7 +28,6 @@ using Galmevo.SPCosmos.Api;
 
 using Galmevo.SPCosmos.Client;
 
-using SPCosmos.Classes;
 
 
 
