@@ -23,7 +23,6 @@ using Galmevo.SPUground.Cosmos;
 using System.Threading.Tasks;
 using Galmevo.SPUground.Cosmos.XApi.JsonObjects;
 using Galmevo.SHOTPlusUG.Properties;
-using Updater;
 
 
 

@@ -31,8 +31,6 @@ using Galmevo.UtilityCode;
 using Galmevo.UtilityCode.ExcelUtilities;
 using Galmevo.DrawingUtilities;
 
-using SPCosmos.Classes;
-using Galmevo.Cosmos.Products;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;
