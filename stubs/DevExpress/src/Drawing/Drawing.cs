@@ -35,9 +35,3 @@ namespace DevExpress.Drawing
         public static implicit operator DXFont(Font font) => font == null ? null : new DXFont(font);
     }
 }
-
-namespace DevExpress.Drawing.Printing
-{
-    /// <summary>Same values as System.Drawing.Printing.PaperKind.</summary>
-    public enum DXPaperKind { Custom = 0, Letter = 1, A3 = 8, A4 = 9, A5 = 11 }
-}
