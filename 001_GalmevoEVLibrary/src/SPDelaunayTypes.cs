@@ -62,6 +62,11 @@ namespace Galmevo.EVLibrary
         View,
         Design,
         State,
+        SelectionTool,
+        Click,
+        Blast,
+        ViewManipulationTool,
+        WorkMode
     }
 
     public enum ViewAlignmentType
@@ -69,7 +74,8 @@ namespace Galmevo.EVLibrary
         Skewed,
         XAxis,
         YAxis,
-        ZAxis
+        ZAxis,
+        None
     }
 
     /// <summary>
@@ -82,7 +88,18 @@ namespace Galmevo.EVLibrary
         Overview,
         TieUp,
         IgnoreClip,
-        Thumbnail
+        Thumbnail,
+        Printing,
+        SPNonDefaultLayers,
+        Active,
+        Advanced,
+        Comms,
+        Export,
+        Move,
+        Normal,
+        PrintPreview,
+        RenderBlackAndWhite,
+        StaticDisplay
     }
 
     /// <summary>
@@ -102,7 +119,10 @@ namespace Galmevo.EVLibrary
         /// <summary>
         /// RestrictedRotate zooms like Full but blocks rotation about the X and Y axes.
         /// </summary>
-        RestrictedRotate  // zooms fully but restricts rotation about X and Y axis
+        RestrictedRotate,  // zooms fully but restricts rotation about X and Y axis
+        Zoom,
+        Range,
+        Roaming
     }
 
     /// <summary>

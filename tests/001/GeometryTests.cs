@@ -133,5 +133,18 @@ namespace Tests.EVLibrary
 			Assert.Equal(0.5, b, 9);
 			Assert.Equal(0, c, 9);
 		}
+	
+		[Fact]
+		public void PlanesIntersectSegmentsAndTrianglesGiveTheirCircle()
+		{
+			var plane = new Galmevo.EVLibrary.Classes.SimplePlane(new T3DVector(0, 0, 1), new T3DVector(0, 0, 5));
+			Assert.Equal(0, plane.Intersect3DSegment(new T3DVector(1, 2, 0), new T3DVector(1, 2, 10), true, out T3DVector hit));
+			Near(new T3DVector(1, 2, 5), hit);
+			Assert.Equal(3, plane.DistancePointToPlane(new T3DVector(9, 9, 8)), 9);
+			Near(new T3DVector(0, 0, 5), plane.MakeTransform().Invert(new T3DVector()));
+			var tri = new Galmevo.EVLibrary.Classes.SimpleTriangle(new T3DVector(0, 0, 0), new T3DVector(4, 0, 0), new T3DVector(0, 4, 0));
+			Assert.Equal(8, tri.Area, 9);
+			Near(new T3DVector(2, 2, 0), tri.CircumCentre);
+		}
 	}
 }
