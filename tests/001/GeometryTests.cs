@@ -146,5 +146,30 @@ namespace Tests.EVLibrary
 			Assert.Equal(8, tri.Area, 9);
 			Near(new T3DVector(2, 2, 0), tri.CircumCentre);
 		}
+
+		[Fact]
+		public void PolygonOffsetShrinksOrGrowsWhicheverWayItRuns()
+		{
+			var square = new List<T3DVector> { new T3DVector(0, 0, 0), new T3DVector(4, 0, 0), new T3DVector(4, 4, 0), new T3DVector(0, 4, 0) };
+			var result = new List<T3DVector>();
+			EVGeometricAlgor.FindPolygonByOffset(square, result, 1);
+			Near(new T3DVector(1, 1, 0), result[0]);
+			square.Reverse();
+			EVGeometricAlgor.FindPolygonByOffset(square, result, -1);
+			Near(new T3DVector(5, 5, 0), result[1]);
+		}
+
+		[Fact]
+		public void OrthogonalPlaneFitFindsTheNormalOfATiltedPlane()
+		{
+			var pts = new List<T3DVector>();
+			for (int i = 0; i < 4; i++)
+				for (int j = 0; j < 3; j++)
+					pts.Add(new T3DVector(i, j, 10 + i));
+			double residual = EVGeometricAlgor.OrthogonalPlaneFit(pts, out T3DVector normal, out T3DVector centre);
+			Assert.Equal(0, residual, 9);
+			Assert.Equal(1, Math.Abs(normal.DotProduct(new T3DVector(-1, 0, 1).Normalized())), 9);
+			Near(new T3DVector(1.5, 1, 11.5), centre);
+		}
 	}
 }

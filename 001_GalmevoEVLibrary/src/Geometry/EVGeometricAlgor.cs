@@ -223,5 +223,84 @@ namespace Galmevo.EVLibrary
 			B = Det3x3(n, sz, sy, sx, sxz, sxy, sy, syz, syy) / det;
 			C = Det3x3(n, sx, sz, sx, sxx, sxz, sy, sxy, syz) / det;
 		}
+			/// <summary>
+		/// Puts into result the polygon whose edges lie distance inside poly's (in plan); a
+		/// negative distance grows it outward. Each vertex is where its two moved edges meet.
+		/// </summary>
+		public static void FindPolygonByOffset(IList<T3DVector> poly, List<T3DVector> result, double distance)
+		{
+			result.Clear();
+			int n = poly.Count;
+			if (n < 3)
+				return;
+			// The inward normal of an anticlockwise edge (dx, dy) is (-dy, dx).
+			double sign = PoylgonIsClockwise(poly) ? -1 : 1;
+			for (int i = 0; i < n; i++)
+			{
+				T3DVector prev = poly[(i + n - 1) % n], cur = poly[i], next = poly[(i + 1) % n];
+				T3DVector n1 = new T3DVector(-(cur.Y - prev.Y), cur.X - prev.X, 0).Normalized();
+				T3DVector n2 = new T3DVector(-(next.Y - cur.Y), next.X - cur.X, 0).Normalized();
+				T3DVector bisector = (n1 + n2).Normalized();
+				double cos = bisector.DotProduct(n1);
+				double step = cos < 1e-6 ? distance : distance / cos;
+				result.Add(new T3DVector(cur.X + bisector.X * step * sign, cur.Y + bisector.Y * step * sign, cur.Z));
+			}
+		}
+
+		/// <summary>
+		/// Fits a plane through the points by least perpendicular distance: normal gets the plane's
+		/// unit normal and centre the points' mean; returns the mean squared distance from it.
+		/// </summary>
+		public static double OrthogonalPlaneFit(IList<T3DVector> points, out T3DVector normal, out T3DVector centre)
+		{
+			centre = CentreOfMass(points) ?? new T3DVector();
+			double[,] a = new double[3, 3];
+			foreach (T3DVector p in points)
+			{
+				double[] d = { p.X - centre.X, p.Y - centre.Y, p.Z - centre.Z };
+				for (int r = 0; r < 3; r++)
+					for (int c = 0; c < 3; c++)
+						a[r, c] += d[r] * d[c];
+			}
+			// Jacobi rotations diagonalise the scatter matrix; the normal is the eigenvector of its
+			// smallest eigenvalue.
+			double[,] v = { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } };
+			for (int sweep = 0; sweep < 50; sweep++)
+			{
+				for (int p = 0; p < 2; p++)
+					for (int q = p + 1; q < 3; q++)
+					{
+						if (Math.Abs(a[p, q]) < 1e-15)
+							continue;
+						double theta = (a[q, q] - a[p, p]) / (2 * a[p, q]);
+						double t = Math.Sign(theta == 0 ? 1 : theta) / (Math.Abs(theta) + Math.Sqrt(theta * theta + 1));
+						double c = 1 / Math.Sqrt(t * t + 1), s = t * c;
+						for (int k = 0; k < 3; k++)
+						{
+							double akp = a[k, p], akq = a[k, q];
+							a[k, p] = c * akp - s * akq;
+							a[k, q] = s * akp + c * akq;
+						}
+						for (int k = 0; k < 3; k++)
+						{
+							double apk = a[p, k], aqk = a[q, k];
+							a[p, k] = c * apk - s * aqk;
+							a[q, k] = s * apk + c * aqk;
+						}
+						for (int k = 0; k < 3; k++)
+						{
+							double vkp = v[k, p], vkq = v[k, q];
+							v[k, p] = c * vkp - s * vkq;
+							v[k, q] = s * vkp + c * vkq;
+						}
+					}
+			}
+			int min = 0;
+			for (int i = 1; i < 3; i++)
+				if (a[i, i] < a[min, min])
+					min = i;
+			normal = new T3DVector(v[0, min], v[1, min], v[2, min]).Normalized();
+			return points.Count == 0 ? 0 : a[min, min] / points.Count;
+		}
 	}
 }

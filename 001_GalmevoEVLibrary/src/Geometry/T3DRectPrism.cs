@@ -72,6 +72,14 @@ namespace Galmevo.EVLibrary
 			MaxPt.AssignValues(Math.Max(MaxPt.X, p.X), Math.Max(MaxPt.Y, p.Y), Math.Max(MaxPt.Z, p.Z));
 		}
 
+		/// <summary>
+		/// Includes a screen point, at Z 0.
+		/// </summary>
+		public void Include(System.Drawing.Point p)
+		{
+			Include(new T3DVector(p.X, p.Y, 0));
+		}
+
 		public void Include(IEnumerable<T3DVector> points)
 		{
 			foreach (T3DVector p in points)

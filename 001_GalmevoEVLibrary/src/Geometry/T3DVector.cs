@@ -47,8 +47,12 @@ namespace Galmevo.EVLibrary
 		public static T3DVector YUnitVector => new T3DVector(0, 1, 0);
 		public static T3DVector ZUnitVector => new T3DVector(0, 0, 1);
 
-		public void AssignData(T3DVector other)
+		/// <summary>
+		/// Copies another T3DVector, also when it is held as an object.
+		/// </summary>
+		public void AssignData(object anObj)
 		{
+			T3DVector other = (T3DVector)anObj;
 			_X = other._X;
 			_Y = other._Y;
 			_Z = other._Z;
@@ -74,6 +78,11 @@ namespace Galmevo.EVLibrary
 		public T3DVector Add(T3DVector v)
 		{
 			return new T3DVector(_X + v._X, _Y + v._Y, _Z + v._Z);
+		}
+
+		public T3DVector Add(double x, double y, double z)
+		{
+			return new T3DVector(_X + x, _Y + y, _Z + z);
 		}
 
 		public static T3DVector Add(T3DVector a, T3DVector b)
