@@ -1,0 +1,354 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Calnoza.Utils.IO;
+using QuateLio;
+
+namespace Galmevo.EVLibrary
+{
+	/// <summary>
+	/// The base of every drawable entity: its owner, layer, selection and group, its grips, and
+	/// the undo hooks. An entity is linked while it sits on its layer and in its owner's
+	/// collection; Delete and undo unlink it, redo links it back.
+	/// </summary>
+	[Serializable]
+	public abstract class BaseEntity : IEntity, IUndoDataObject, IXmlSerializable, ICloneable
+	{
+		IEntityOwner _Owner;
+		ILayer _Layer;
+		int _Handle;
+		int _Version;
+		bool _Linked;
+
+		public bool DeletedFlag;
+		public bool MovedFlag;
+
+		public IEntityOwner Owner
+		{
+			get { return _Owner; }
+			set
+			{
+				_Owner = value;
+				if (_Handle == 0 && value is BaseEntityOwner owner)
+					_Handle = owner.GetNextHandle();
+			}
+		}
+
+		/// <summary>
+		/// Changing the layer of a linked entity moves it to the new layer's list.
+		/// </summary>
+		public ILayer Layer
+		{
+			get { return _Layer; }
+			set
+			{
+				if (_Layer == value)
+					return;
+				if (_Linked)
+					(_Layer as BaseLayer)?.RemoveEntity(this);
+				_Layer = value;
+				if (_Linked)
+					(_Layer as BaseLayer)?.AddEntity(this);
+			}
+		}
+
+		public bool Selected
+		{
+			get { return _Owner != null && _Owner.IsSelected(this); }
+			set { _Owner?.PerformSelectEntity(this, value); }
+		}
+
+		public bool Immobile { get; set; }
+		public bool UnSelectable { get; set; }
+		public int Handle => _Handle;
+		public int Version => _Version;
+		public int Rank => GetRank();
+		public BaseGroupEntity Group { get; set; }
+		public string ClassName => GetType().Name;
+
+		/// <summary>
+		/// The colour the entity draws in: its layer's colour.
+		/// </summary>
+		public virtual Color DrawingColor
+		{
+			get { return _Layer?.LayerColor ?? Color.Black; }
+			set { }
+		}
+
+		protected virtual int GetRank()
+		{
+			return 0;
+		}
+
+		public virtual bool IsLike(IEntity testEntity)
+		{
+			return testEntity != null && testEntity.GetType() == GetType() && testEntity.Layer == Layer;
+		}
+
+		public virtual bool IsExact(IEntity testEntity)
+		{
+			return IsLike(testEntity);
+		}
+
+		public virtual bool IsVisible()
+		{
+			return _Layer == null || _Layer.Visible;
+		}
+
+		/// <summary>
+		/// Puts the entity on its layer and into its owner's collection.
+		/// </summary>
+		public void AddToLayer()
+		{
+			// A layer read from another document (a paste) is swapped for the owner's layer of
+			// the same ID.
+			ILayerManager layers = _Owner?.LayerManager;
+			if (_Layer != null && layers != null && !layers.LayerValid(_Layer))
+				_Layer = layers.LayerByID(_Layer.ID) ?? layers.DefaultLayer;
+			_Linked = true;
+			(_Layer as BaseLayer)?.AddEntity(this);
+			IList collection = Collection;
+			if (collection != null && !collection.Contains(this))
+				collection.Add(this);
+		}
+
+		public virtual bool Delete(bool withUndo, bool massive)
+		{
+			if (_Owner == null)
+				return false;
+			if (withUndo)
+				_Owner.UndoManager.MarkForDeleteUndo(this);
+			Selected = false;
+			Unlink();
+			Collection?.Remove(this);
+			_Owner.RemoveEntity(this, massive);
+			InvalidateCalculations();
+			InvalidateDisplay();
+			return true;
+		}
+
+		public virtual void Move(T3DVector offset, int grip)
+		{
+		}
+
+		/// <summary>
+		/// Moves the entity by a transform; rotate carries only the rotation, for directions.
+		/// </summary>
+		public virtual void TransformMove(T3DTransform aMoveTrans, double scale, double angle, T3DTransform rotate, bool provUndo)
+		{
+			if (provUndo)
+				_Owner?.UndoManager.MarkForEditUndo(this);
+			MovedFlag = true;
+		}
+
+		public virtual void AfterMove()
+		{
+		}
+
+		public void Invalidate(IInvalidationSet mask)
+		{
+			_Owner?.Invalidate(mask);
+		}
+
+		public virtual void InvalidateDisplay()
+		{
+			_Version++;
+			Invalidate(SPInvalidationSet.INVLD_COORDS);
+		}
+
+		public virtual void InvalidateCalculations()
+		{
+			Invalidate(SPInvalidationSet.INVLD_ADDDELETE);
+		}
+
+		public virtual void SetNewManager(IEntityOwner newOwner)
+		{
+			Owner = newOwner;
+		}
+
+		public virtual T3DVector GetGrip(int grip)
+		{
+			return null;
+		}
+
+		public virtual int GripCount()
+		{
+			return 0;
+		}
+
+		public virtual IEnumerable<T3DVector> Grips()
+		{
+			for (int i = 0; i < GripCount(); i++)
+				yield return GetGrip(i);
+		}
+
+		public virtual IViewObject GetViewObject(IDataView viewer)
+		{
+			return null;
+		}
+
+		public virtual T3DVector GetOrigin()
+		{
+			return GetGrip(0);
+		}
+
+		public virtual void GetExtents(T3DRectPrism rect)
+		{
+			foreach (T3DVector p in Grips())
+				rect.Include(p);
+		}
+
+		/// <summary>
+		/// Whether the entity may be drawn in the given view; all may by default.
+		/// </summary>
+		public virtual bool CheckForViewCulling(IEditView editor)
+		{
+			return true;
+		}
+
+		public virtual string GetStatusString()
+		{
+			T3DVector origin = GetOrigin();
+			return origin == null ? ClassName : string.Format("{0}: {1}", ClassName, origin);
+		}
+
+		public virtual string CopyText()
+		{
+			return GetStatusString();
+		}
+
+		public virtual void AddInformation(List<string> info, int grip)
+		{
+			if (_Layer != null)
+				info.Add(_Layer.Name);
+		}
+
+		public virtual bool Verify(List<string> messages)
+		{
+			if (_Layer != null)
+				return true;
+			messages.Add(string.Format("{0} {1} has no layer", ClassName, _Handle));
+			return false;
+		}
+
+		public virtual string GetID()
+		{
+			return _Handle.ToString();
+		}
+
+		public virtual object[] AllSubSelectors()
+		{
+			return new object[0];
+		}
+
+		public virtual bool CanGroup()
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Edits the entities of one class together; true when a change was committed.
+		/// </summary>
+		public virtual bool Edit(ToolManager manager, List<BaseEntity> group, IViewObject editViewObj, int grip)
+		{
+			return false;
+		}
+
+		public virtual void PrintRender(Graphics gr, Rectangle rect, IScalePrintViewport viewport, float screenPrint)
+		{
+		}
+
+		public virtual void AfterLoad()
+		{
+		}
+
+		public virtual void BeforePaste()
+		{
+		}
+
+		public virtual void AfterPaste()
+		{
+		}
+
+		#region IUndoDataObject
+
+		public IList Collection => (_Owner as BaseEntityOwner)?.GetCollection(this);
+
+		public virtual void AssignData(object anObj, UndoManager.AssignDataType assignType)
+		{
+			BaseEntity other = (BaseEntity)anObj;
+			Layer = other._Layer;
+			Immobile = other.Immobile;
+			UnSelectable = other.UnSelectable;
+		}
+
+		public virtual object Clone()
+		{
+			BaseEntity result = (BaseEntity)MemberwiseClone();
+			result._Linked = false;
+			result._Handle = 0;
+			result.Group = null;
+			return result;
+		}
+
+		public virtual void Link()
+		{
+			AddToLayer();
+		}
+
+		public virtual void Unlink()
+		{
+			_Linked = false;
+			(_Layer as BaseLayer)?.RemoveEntity(this);
+		}
+
+		public virtual void MarkEdit()
+		{
+			_Owner?.UndoManager.MarkForEditUndo(this);
+		}
+
+		public virtual void Invalidate(UndoOperation.UndoOperationType uType)
+		{
+			InvalidateCalculations();
+			InvalidateDisplay();
+		}
+
+		public virtual int UndoSize()
+		{
+			return 64;
+		}
+
+		#endregion
+
+		#region IXmlSerializable
+
+		public XmlSchema GetSchema()
+		{
+			return null;
+		}
+
+		public virtual void ReadXml(XmlReader reader)
+		{
+			XmlExtendedReader xreader = (XmlExtendedReader)reader;
+			_Handle = xreader.ReadInt("Handle", 0);
+			_Layer = xreader.ReadObjectValue("Layer") as ILayer;
+			Immobile = xreader.ReadBool("Immobile", false);
+			UnSelectable = xreader.ReadBool("UnSelectable", false);
+		}
+
+		public virtual void WriteXml(XmlWriter writer)
+		{
+			XmlExtendedWriter xwriter = (XmlExtendedWriter)writer;
+			xwriter.WriteValue("Handle", _Handle);
+			xwriter.WriteObjectRef("Layer", _Layer);
+			xwriter.WriteValue("Immobile", Immobile);
+			xwriter.WriteValue("UnSelectable", UnSelectable);
+		}
+
+		#endregion
+	}
+}
