@@ -3,6 +3,7 @@ using System.Linq;
 using static System.Linq.Enumerable;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.Repository;
 using Galmevo.RMLibrary;
