@@ -321,6 +321,7 @@ namespace DevExpress.XtraEditors.Repository
         private int _minimum, _maximum = 10;
         public int Minimum { get => _minimum; set { _minimum = value; OnPropertiesChanged(); } }
         public int Maximum { get => _maximum; set { _maximum = value; OnPropertiesChanged(); } }
+        public bool AutoSize { get; set; } = true;
         public int TickFrequency { get; set; } = 1;
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public override BaseEdit CreateEditor() => Attach(new TrackBarControl());
