@@ -362,6 +362,27 @@ namespace Galmevo.RMLibrary
         {
             return "";
         }
+
+        /// <summary>
+        /// A resource id made of its parts, e.g. "EXPL,AUS,ANFO" (type, source, pack or name).
+        /// </summary>
+        public static string MakeRID(string resType, string source, string name)
+        {
+            return resType + "," + source + "," + name;
+        }
+
+        /// <summary>
+        /// A catalogue product is known by its product id, and a variant by "product,variant";
+        /// any other resource by its resource id made with the given name.
+        /// </summary>
+        protected static string MakeGRID(BaseResource res, string name)
+        {
+            if (!res._CosmosID.HasValue)
+                return MakeRID(res._ResType, res._Source, string.IsNullOrEmpty(name) ? res._Name : name);
+            if (!res._CosmosVariantID.HasValue)
+                return res._CosmosID.Value.ToString();
+            return res._CosmosID.Value.ToString() + "," + res._CosmosVariantID.Value.ToString();
+        }
         #endregion
 
         /// <summary>

@@ -632,6 +632,13 @@ namespace Galmevo.RMLibrary
 					}
 				}
 			}
+			else if ((qualifiers & GetDrills) != 0)
+			{
+				foreach (DrillResource drill in _ResMgr.OfType<DrillResource>())
+				{
+					items.AddItem(drill.Name, drill.GetGRID(), "", "", drill.IsValidCosmos);
+				}
+			}
 			else if ((qualifiers & GetOther) != 0)
 			{
 			    // Without isWireless this group returns an empty list.
@@ -900,6 +907,7 @@ namespace Galmevo.RMLibrary
 		public static int GetExplosives = 1; // Include explosives
 		public static int GetBackFill = 2; // Include stemmings/Airbags
 		public static int GetPrimers = 4; // Include primers
+		public static int GetDrills = 8; // Get Drills
 		public static int GetCpexOnly = 16; // Use CPEX only explosives
 		public static int GetExtras = 32; // Get Extras
 

@@ -308,7 +308,16 @@ namespace Galmevo.RMLibrary
             /// Numeric values are explicit, so existing members keep their numbers when the list
             /// changes.
             /// </summary>
-            DragonDet = 6
+            DragonDet = 6,
+
+            // Families the product catalogue gives electronic products
+            Dyno = 7,
+            EVPC = 8,
+            EVPC48 = 9,
+            EN39102 = 10,
+            Cobra2 = 11,
+            EVPC130 = 12,
+            GT = 13
         }
 
 
@@ -428,7 +437,44 @@ namespace Galmevo.RMLibrary
             /// <summary>
             /// The items
             /// </summary>
-            Items = 8
+            Items = 8,
+
+            // The names the design and report code uses; those that mean one of the above share
+            // its value.
+            Units = ISItems,
+            Standard = ISItems,
+            Length = ISLength,
+            Meters = ISLength,
+            Weight = ExplWeight,
+            Volume = ExplVolume,
+            PrimaryDrill = DrillLength,
+            Drill = DrillLength,
+            Upline = 9,
+            RID_FACTORY = 10,
+            KElectric = 11,
+            KNonElectric = 12,
+            Bulk = 13,
+            BottomCharge = 14,
+            Decking = 15,
+            Primer = 16,
+            BULK = 17,
+            PACKAGED = 18,
+            REELOFF = 19,
+            METRE = 20,
+            ITEMS = 21,
+            TYPE_BULK_ANFO = 22,
+            TYPE_BULK_EMULSION = 23,
+            TYPE_PACKAGED = 24,
+            TYPE_REEL_OFF = 25,
+            TYPE_TRUNKLINE = 26,
+            TYPE_IND_TUBE = 27,
+            RM_CONS_RESOURCE_SINGLE = 28,
+            RM_CONS_RESOURCE_DUAL = 29,
+            RM_CONS_RESOURCE_SUBGRADE = 30,
+            RM_CONS_RESOURCE_COLLAR = 31,
+            RM_CONS_RESOURCE_PRIMER = 32,
+            RM_CONS_RESOURCE_LCYPRIMER = 33,
+            RM_CONS_RESOURCE_DRILLING = 34
         }
     /// <summary>
     /// Members have no explicit values, so each value is its position in the list, as the comments
@@ -494,7 +540,30 @@ namespace Galmevo.RMLibrary
         /// <summary>
         ///     All other items used in selector =11
         /// </summary>
-        ISPAL_OTHER
+        ISPAL_OTHER,
+
+        /// <summary>
+        ///     Surface delay connector = 12
+        /// </summary>
+        SurfaceDelay,
+
+        // The names the design, tie and palette code uses. Those that mean one of the kinds above
+        // share its value (a selector's ItemType is always one of those kinds); the others are
+        // kinds no selector has yet.
+        NonElectric = ISPAL_SIGTUBE, NonEL = ISPAL_SIGTUBE,
+        GoldDet = ISPAL_GOLDDET, Goldet = ISPAL_GOLDDET, SurfaceBigWhiteFrontARDet = ISPAL_GOLDDET,
+        Cord = ISPAL_CORD, DetCord = ISPAL_CORD, IS_CORD = ISPAL_CORD, DET_CORD = ISPAL_CORD,
+        CordDelay = ISPAL_CORDDEL,
+        HarnessWire = ISPAL_WIRE, Harness = ISPAL_WIRE, DET_CORDLESS = ISPAL_WIRE,
+        EBS = ISPAL_EBS, Electronic = ISPAL_EBS, DET_ELECTRONIC = ISPAL_EBS, SurfDet = ISPAL_EBS,
+        Electric = ISPAL_ELECTRIC, Elec = ISPAL_ELECTRIC,
+        Wireless = ISPAL_WIRELESS,
+        Unknown = ISPAL_OTHER,
+        SurfaceBigWhiteFrontDetonator = SurfaceDelay, DET_NONEL = SurfaceDelay, Connector = SurfaceDelay,
+        Air = 13, Plain, LP, CLM, LeadIn, SnapLine, Extension, ExtensionTie, FieldTie, Hybrid, LowEnergyCord,
+        SurfaceBigWhite, BoosterLead, BoosterLeadWire, BoosterLeadDetonator, InholeTimer, Downlines, OrepaxTube,
+        SignalDetonator, DigitalDetM1, EBSPointM, EBSDetM, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
+        SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut, SEL_SPUG
     }
 
 
