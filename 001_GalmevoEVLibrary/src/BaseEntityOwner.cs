@@ -699,6 +699,14 @@ namespace Galmevo.EVLibrary
 
     #endregion
 
+    /// <summary>
+    /// Deletes the selected entities (one undo step when allowUndo).
+    /// </summary>
+    public void Delete(bool allowUndo = true)
+    {
+      DeleteRange(_SelectedEntities.ToArray(), allowUndo);
+    }
+
     protected void DeleteRange(IEnumerable<BaseEntity> entities, bool allowUndo = true, Action afterDelete = null)
     {
       if (entities?.Any() == true)

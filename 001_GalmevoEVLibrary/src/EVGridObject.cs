@@ -1261,6 +1261,24 @@ namespace Galmevo.EVLibrary
         }
 
         #endregion
+
+        /// <summary>
+        /// A round number (1, 2 or 5 times a power of ten) near range: the nearest when round,
+        /// otherwise the next one up.
+        /// </summary>
+        static double NiceNum(double range, bool round)
+        {
+            if (range <= 0)
+                return 0;
+            double exponent = Math.Floor(Math.Log10(range));
+            double fraction = range / Math.Pow(10, exponent);
+            double nice;
+            if (round)
+                nice = fraction < 1.5 ? 1 : fraction < 3 ? 2 : fraction < 7 ? 5 : 10;
+            else
+                nice = fraction <= 1 ? 1 : fraction <= 2 ? 2 : fraction <= 5 ? 5 : 10;
+            return nice * Math.Pow(10, exponent);
+        }
     }
     #endregion
 }

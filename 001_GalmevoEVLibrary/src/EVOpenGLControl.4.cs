@@ -11,9 +11,6 @@ using OpenTK.Graphics.OpenGL;
 using Galmevo.EVLibrary.TextPrinter.Graphics;
 using QuateLio;
 
-using Galmevo.EVLibrary.BlastViewLayers;
-using Galmevo.EVLibrary.Helpers;
-using Galmevo.Shotplus.Shared;
 
 namespace Galmevo.EVLibrary
 {

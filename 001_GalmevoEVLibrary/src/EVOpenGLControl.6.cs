@@ -236,7 +236,7 @@ namespace Galmevo.EVLibrary
             _SelectionData.Clear();
         }
 
-        public void AddSelectName(Object anObject, Object data)
+        public void AddSelectName(Object anObject, Object data = null)
         {
             _SelectionData.Add(new SelectData(anObject, data));
 
@@ -571,7 +571,7 @@ namespace Galmevo.EVLibrary
             _TextPrinter.End();
 
             this.End2DGraphics();
-            this.CheckError("after DisplayAxes");
+            CheckError("after DisplayAxes");
         }
 
         public void PrintGrid(Graphics gr, RectangleF rect, IScalePrintViewport viewport)

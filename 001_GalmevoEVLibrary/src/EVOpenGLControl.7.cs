@@ -10,13 +10,9 @@ using OpenTK.Graphics.OpenGL;
 using System.Timers;
 using System.Diagnostics;
 
-using Galmevo.Types;
 using QuateLio;
-using Galmevo.Opdf;
 
 using Calnoza.Utils;
-using Calnoza.Evv;
-using Galmevo.GUI;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using Galmevo.EVLibrary;
@@ -25,10 +21,8 @@ using DevExpress.XtraPrinting;
 using System.Reflection;
 using DevExpress.XtraPrinting.Control;
 using DevExpress.XtraEditors.Repository;
-using Galmevo.SHOT;
 using static Galmevo.EVLibrary.EVOpenGLControl;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using Galmevo.Applications.SHOT.V2;
 
 namespace Galmevo.EVLibrary
 {

@@ -4,7 +4,7 @@ using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System.Windows.Forms;
 using DevExpress.XtraPrinting;
-using Galmevo.GalmevoWinForms;
+using Galmevo.WinForms;
 using Galmevo.EVLibrary.Classes;
 
 namespace Galmevo.EVLibrary

@@ -10,7 +10,7 @@ using System.Diagnostics;
 using Calnoza;
 using Calnoza.Utils;
 using Calnoza.WinForms;
-using Calnoza.QuateLio;
+using QuateLio;
 
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
@@ -18,7 +18,6 @@ using OpenTK.Graphics.OpenGL;
 using DevExpress.XtraPrinting;
 
 using Galmevo.EVLibrary.TextPrinter.Graphics;
-using Galmevo.EVLibrary.Shapes;
 using Galmevo.EVLibrary.Properties;
 
 namespace Galmevo.EVLibrary

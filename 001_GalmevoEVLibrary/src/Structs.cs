@@ -12,7 +12,11 @@ namespace Galmevo.EVLibrary {
     public enum PolylineClassType {
         Points,
         Polyline,
-        Polygon
+        Polygon,
+        // The other names the callers use for the same three kinds.
+        Point = Points, Dots = Points, plcPoints = Points,
+        Line = Polyline, LineSegment = Polyline, OpenPolyline = Polyline, plcLine = Polyline, ptPolyline = Polyline, Verification = Polyline,
+        ClosedPolyline = Polygon, Solid = Polygon, plcPolygon = Polygon, ptPolygon = Polygon
     }
 
     public enum PrintFreeSpace {
@@ -28,6 +32,7 @@ namespace Galmevo.EVLibrary {
     /// </summary>
     internal enum TessellationState {
         NoTessellation,
+        NotBuilt = NoTessellation,
         ValidTessellation,
         InvalidTessellation
     }

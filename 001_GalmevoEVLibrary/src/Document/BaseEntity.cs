@@ -79,6 +79,17 @@ namespace Galmevo.EVLibrary
 			set { }
 		}
 
+		/// <summary>
+		/// The colour to draw in: black for black and white output, otherwise the layer's colour
+		/// or (useLayerColor false) the entity's own.
+		/// </summary>
+		public virtual Color GetColor(bool blackAndWhite, bool useLayerColor)
+		{
+			if (blackAndWhite)
+				return Color.Black;
+			return useLayerColor && _Layer != null ? _Layer.LayerColor : DrawingColor;
+		}
+
 		protected virtual int GetRank()
 		{
 			return 0;
@@ -306,9 +317,11 @@ namespace Galmevo.EVLibrary
 			(_Layer as BaseLayer)?.RemoveEntity(this);
 		}
 
+		/// <summary>
+		/// Called by the undo manager just before it records an edit of this entity.
+		/// </summary>
 		public virtual void MarkEdit()
 		{
-			_Owner?.UndoManager.MarkForEditUndo(this);
 		}
 
 		public virtual void Invalidate(UndoOperation.UndoOperationType uType)

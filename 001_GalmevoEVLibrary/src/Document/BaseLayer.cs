@@ -89,6 +89,10 @@ namespace Galmevo.EVLibrary
 		public LayerPointStyle PointStyle { get; set; }
 		public LayerBrushStyle BrushStyle { get; set; }
 		public bool InFillPolygons { get; set; }
+		/// <summary>
+		/// How solid filled polygons and surfaces are drawn, 0 to 100 (percent).
+		/// </summary>
+		public double Opacity { get; set; } = 100;
 		public int ID { get; set; }
 		public bool IsCustomLayer { get; set; }
 		public int Count => _Entities.Count;
@@ -169,6 +173,7 @@ namespace Galmevo.EVLibrary
 			PointStyle = (LayerPointStyle)x.ReadInt("PointStyle", 0);
 			BrushStyle = (LayerBrushStyle)x.ReadInt("BrushStyle", 0);
 			InFillPolygons = x.ReadBool("InFill", false);
+			Opacity = x.ReadDouble("Opacity", 100);
 			HasSelected = x.ReadBool("HasSelected", false);
 			x.EndWrapper();
 		}
@@ -189,6 +194,7 @@ namespace Galmevo.EVLibrary
 			x.WriteValue("PointStyle", (int)PointStyle);
 			x.WriteValue("BrushStyle", (int)BrushStyle);
 			x.WriteValue("InFill", InFillPolygons);
+			x.WriteValue("Opacity", Opacity);
 			x.WriteValue("HasSelected", HasSelected);
 			x.EndWrapper();
 		}

@@ -62,6 +62,14 @@ namespace Galmevo.EVLibrary
 		}
 
 		/// <summary>
+		/// Rotates into the frame of three orthonormal axes: each axis maps to X, Y and Z.
+		/// </summary>
+		internal void ChangeBasis(T3DVector xAxis, T3DVector yAxis, T3DVector zAxis)
+		{
+			Append(new double[,] { { xAxis.X, xAxis.Y, xAxis.Z, 0 }, { yAxis.X, yAxis.Y, yAxis.Z, 0 }, { zAxis.X, zAxis.Y, zAxis.Z, 0 }, { 0, 0, 0, 1 } });
+		}
+
+		/// <summary>
 		/// Works out the inverse, used by Invert and ApplyInversion.
 		/// </summary>
 		public void ReadyToUse()

@@ -1,6 +1,5 @@
 using Calnoza.Utils;
 using Galmevo.EVLibrary.Entities;
-using Galmevo.EVLibrary.Renderer;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System;
