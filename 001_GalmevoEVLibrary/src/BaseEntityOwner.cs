@@ -83,7 +83,7 @@ namespace Galmevo.EVLibrary
 
     public virtual int GetCount()
     {
-      throw new NotImplementedException();
+      return _Entities.Count;
     }
 
     public virtual bool CheckAssemblyForLoad(Assembly asm)

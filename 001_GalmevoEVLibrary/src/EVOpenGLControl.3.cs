@@ -554,7 +554,7 @@ namespace Galmevo.EVLibrary
             int l = Math.Min(Math.Max(rect.Left, 0), Width - rect.Width);
             int t = Math.Min(Math.Max(rect.Top, 0), Height - rect.Height);
 
-            GL.ReadPixels(rect.Left, rect.Top, rect.Width, rect.Height, PixelFormat.Rgba, PixelType.UnsignedByte, values);
+            GL.ReadPixels(l, t, rect.Width, rect.Height, PixelFormat.Rgba, PixelType.UnsignedByte, values);
 
 
             int result = int.MaxValue;

@@ -169,6 +169,7 @@ namespace Galmevo.EVLibrary
 		{
 			_Version++;
 			Invalidate(SPInvalidationSet.INVLD_COORDS);
+			_Layer?.UpdatedEntity();
 		}
 
 		public virtual void InvalidateCalculations()
@@ -311,9 +312,15 @@ namespace Galmevo.EVLibrary
 			AddToLayer();
 		}
 
+		/// <summary>
+		/// Takes the entity off its layer and out of the selection (undo of an add, redo of a
+		/// delete).
+		/// </summary>
 		public virtual void Unlink()
 		{
 			_Linked = false;
+			if (_Owner != null && _Owner.IsSelected(this))
+				_Owner.PerformSelectEntity(this, false);
 			(_Layer as BaseLayer)?.RemoveEntity(this);
 		}
 

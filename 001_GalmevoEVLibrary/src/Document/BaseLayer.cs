@@ -104,11 +104,13 @@ namespace Galmevo.EVLibrary
 		{
 			if (!_Entities.Contains(entity))
 				_Entities.Add(entity);
+			Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		internal void RemoveEntity(BaseEntity entity)
 		{
-			_Entities.Remove(entity);
+			if (_Entities.Remove(entity))
+				Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		public bool Delete(bool withUndo)
@@ -142,9 +144,13 @@ namespace Galmevo.EVLibrary
 				entity.Delete(provideUndo, false);
 		}
 
+		/// <summary>
+		/// An entity of the layer changed: the views rebuild the layer's view objects.
+		/// </summary>
 		public void UpdatedEntity()
 		{
 			Invalidate(SPInvalidationSet.INVLD_COORDS);
+			Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		public void SetHasSelected()
