@@ -13,8 +13,29 @@ namespace Galmevo.EVLibrary.TextPrinter.Graphics
         {
         }
 
-        public void Begin() { }
-        public void End() { }
+        /// <summary>
+        /// Sets up pixel coordinates (origin top left) for printing, keeping the view's matrices.
+        /// </summary>
+        public void Begin()
+        {
+            int[] viewport = new int[4];
+            OpenTK.Graphics.OpenGL.GL.GetInteger(OpenTK.Graphics.OpenGL.GetPName.Viewport, viewport);
+            OpenTK.Graphics.OpenGL.GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Projection);
+            OpenTK.Graphics.OpenGL.GL.PushMatrix();
+            OpenTK.Graphics.OpenGL.GL.LoadIdentity();
+            OpenTK.Graphics.OpenGL.GL.Ortho(viewport[0], viewport[2], viewport[3], viewport[1], -1, 1);
+            OpenTK.Graphics.OpenGL.GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Modelview);
+            OpenTK.Graphics.OpenGL.GL.PushMatrix();
+            OpenTK.Graphics.OpenGL.GL.LoadIdentity();
+        }
+
+        public void End()
+        {
+            OpenTK.Graphics.OpenGL.GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Projection);
+            OpenTK.Graphics.OpenGL.GL.PopMatrix();
+            OpenTK.Graphics.OpenGL.GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Modelview);
+            OpenTK.Graphics.OpenGL.GL.PopMatrix();
+        }
         public void Print(string text, Font font, Color color) { }
         public void Print(string text, Font font, Color color, RectangleF rect, TextPrinterOptions options) { }
         public void Print(string text, Font font, Color color, RectangleF rect, TextPrinterOptions options, TextAlignment alignment) { }
