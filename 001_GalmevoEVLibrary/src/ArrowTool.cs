@@ -9,7 +9,6 @@ using System.Drawing;
 using Galmevo.WinForms;
 using QuateLio;
 using Galmevo.EVLibrary.Entities;
-using Galmevo.EVLibrary.Rendering;
 
 namespace Galmevo.EVLibrary
 {

@@ -10,7 +10,6 @@ using OpenTK.Platform;
 
 using Calnoza;
 using Calnoza.Utils;
-using Calnoza.Enums;
 using Calnoza.WinForms;
 
 using T3DPointF = OpenTK.Vector3;

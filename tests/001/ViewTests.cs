@@ -10,6 +10,7 @@ namespace Tests.EVLibrary
 	/// The 3D view as a window shows it: entities drawn from their owner, zoom all and picking
 	/// the object under the mouse.
 	/// </summary>
+	[Collection("WinForms")]
 	public class ViewTests
 	{
 		static void Pump()

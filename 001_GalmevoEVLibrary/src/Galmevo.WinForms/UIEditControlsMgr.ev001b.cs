@@ -8,5 +8,13 @@ namespace Galmevo.WinForms
         {
             return string.Format(format, QuateLio.UnitsMgr.Convert(value, QuateLio.UnitType.Length).ToString("f2"), QuateLio.UnitsMgr.UnitStr(QuateLio.UnitType.Length));
         }
+
+        public static string ShowVector(string format, double length, double horzAngle, double vertAngle)
+        {
+            string l = ShowMeasure("{0}{1}", length);
+            string b = (horzAngle < 0 ? horzAngle + 2 * System.Math.PI : horzAngle).ToString("f3");
+            string d = vertAngle.ToString("f3");
+            return string.IsNullOrEmpty(format) ? $"L: {l}  Brg: {b}  Dip: {d}" : string.Format(format, l, b, d);
+        }
     }
 }

@@ -22,5 +22,10 @@ namespace Galmevo.EVLibrary.Properties
 
         internal static byte[] Pan => BlankCursor();
         internal static byte[] Rotate => BlankCursor();
+        internal static byte[] PointTool => BlankCursor();
+        internal static byte[] LineTool => BlankCursor();
+        internal static byte[] TextTool => BlankCursor();
+        internal static byte[] ImageTool => BlankCursor();
+        internal static byte[] Zoom => BlankCursor();
     }
 }
