@@ -23,6 +23,15 @@ namespace Galmevo.EVLibrary
             Top2 = 6,
             Top3 = 7,
             Top4 = 8,
+            // Names the layout view's callers use.
+            Front = 9,
+            Left = 10,
+            Right = 11,
+            IS60 = 12,
+            IS120 = 13,
+            IS240 = 14,
+            IS300 = 15,
+            PLAN = Top,
         }
 
         public enum AccelerateDrawFlags

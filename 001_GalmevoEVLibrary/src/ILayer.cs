@@ -114,7 +114,7 @@ namespace Galmevo.EVLibrary
         /// <summary>
         /// The Ensure methods are meant to look up by id and create only when the id is not found.
         /// </summary>
-        ILayerGroup EnsureGroupExists(int gid, string groupName, int sortOrder);
+        ILayerGroup EnsureGroupExists(int gid, string groupName, int sortOrder = 0);
         /// <summary>
         /// Each EnsureLayerExists overload adds one trailing parameter, first showText and then an
         /// invalidation mask.

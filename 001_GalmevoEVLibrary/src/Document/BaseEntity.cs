@@ -1,3 +1,4 @@
+using Galmevo.EVLibrary.Classes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,7 +128,7 @@ namespace Galmevo.EVLibrary
 				collection.Add(this);
 		}
 
-		public virtual bool Delete(bool withUndo, bool massive)
+		public virtual bool Delete(bool withUndo = true, bool massive = false)
 		{
 			if (_Owner == null)
 				return false;
@@ -201,6 +202,14 @@ namespace Galmevo.EVLibrary
 		public virtual IViewObject GetViewObject(IDataView viewer)
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// The straight pieces the entity is drawn with, for printing; none by default.
+		/// </summary>
+		public virtual IEnumerable<SimpleLineSegment> GetLineSegments()
+		{
+			yield break;
 		}
 
 		public virtual T3DVector GetOrigin()

@@ -90,7 +90,7 @@ namespace Galmevo.EVLibrary
 			return _Groups.Cast<BaseLayerGroup>().FirstOrDefault(x => x.ID == gid);
 		}
 
-		public ILayerGroup EnsureGroupExists(int gid, string groupName, int sortOrder)
+		public ILayerGroup EnsureGroupExists(int gid, string groupName, int sortOrder = 0)
 		{
 			return GroupByID(gid) ?? CreateGroup(gid, groupName, sortOrder);
 		}

@@ -19,17 +19,19 @@ namespace Galmevo.EVLibrary
 			return entity != null && _Set.Contains(entity);
 		}
 
-		public void Add(BaseEntity entity)
+		public void Add(IEntity entity)
 		{
-			if (_Set.Add(entity))
-				_List.Add(entity);
+			BaseEntity item = (BaseEntity)entity;
+			if (_Set.Add(item))
+				_List.Add(item);
 		}
 
-		public bool Remove(BaseEntity entity)
+		public bool Remove(IEntity entity)
 		{
-			if (!_Set.Remove(entity))
+			BaseEntity item = entity as BaseEntity;
+			if (item == null || !_Set.Remove(item))
 				return false;
-			_List.Remove(entity);
+			_List.Remove(item);
 			return true;
 		}
 

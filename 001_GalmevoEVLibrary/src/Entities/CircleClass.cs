@@ -1,3 +1,4 @@
+using Galmevo.EVLibrary.Classes;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -14,7 +15,7 @@ namespace Galmevo.EVLibrary.Entities
     /// circle. Grip 0 is the centre, grip 1 the start of the arc (dragging it sets the radius).
     /// </summary>
     [XSerializable]
-    public class CircleClass : BaseEntity, ICoordinate
+    public class CircleClass : BaseEntity, ICoordinate, ICoordinateList
     {
         public const double MIN_RADIUS = 0.01;
         public const double MAX_RADIUS = 100000;
@@ -78,6 +79,31 @@ namespace Galmevo.EVLibrary.Entities
             double sweep = EndAngle - StartAngle;
             for (int i = 0; i <= count; i++)
                 yield return PointAt(StartAngle + sweep * i / count);
+        }
+
+        /// <summary>
+        /// The vertices the circle is drawn with (a full circle's end is not repeated).
+        /// </summary>
+        public List<T3DVector> CoordsList
+        {
+            get
+            {
+                List<T3DVector> points = new List<T3DVector>(ArcPoints());
+                if (Math.Abs(EndAngle - StartAngle - DEF_END_ANGLE) < 1e-9)
+                    points.RemoveAt(points.Count - 1);
+                return points;
+            }
+        }
+
+        public override IEnumerable<SimpleLineSegment> GetLineSegments()
+        {
+            T3DVector last = null;
+            foreach (T3DVector p in ArcPoints())
+            {
+                if (last != null)
+                    yield return new SimpleLineSegment(last, p);
+                last = p;
+            }
         }
 
         public override int GripCount() => 2;

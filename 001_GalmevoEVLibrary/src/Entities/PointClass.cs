@@ -25,6 +25,10 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public T3DVector Coords => _Coords;
+        /// <summary>
+        /// A tag shown beside the point when its layer shows labels.
+        /// </summary>
+        public string DisplayText { get; set; }
 
         public override int GripCount() => 1;
         public override T3DVector GetGrip(int grip) => grip == 0 ? _Coords : null;
@@ -52,6 +56,7 @@ namespace Galmevo.EVLibrary.Entities
         {
             base.AssignData(anObj, assignType);
             _Coords.AssignData(((PointClass)anObj)._Coords);
+            DisplayText = ((PointClass)anObj).DisplayText;
         }
 
         public override object Clone()
@@ -65,12 +70,15 @@ namespace Galmevo.EVLibrary.Entities
         {
             base.ReadXml(reader);
             _Coords = (T3DVector)((XmlExtendedReader)reader).ReadObjectValue("Coords");
+            DisplayText = ((XmlExtendedReader)reader).ReadString("DisplayText", null);
         }
 
         public override void WriteXml(XmlWriter writer)
         {
             base.WriteXml(writer);
             ((XmlExtendedWriter)writer).WriteValue("Coords", _Coords);
+            if (DisplayText != null)
+                ((XmlExtendedWriter)writer).WriteValue("DisplayText", DisplayText);
         }
     }
 }
@@ -92,8 +100,11 @@ namespace Galmevo.EVLibrary
 
         public override void Draw(Set<ViewObjectMode> mode)
         {
-            OpenTK.Graphics.OpenGL.GL.Color3(glControl.GetColor(Layer.LayerColor));
+            System.Drawing.Color color = glControl.GetColor(Layer.LayerColor);
+            OpenTK.Graphics.OpenGL.GL.Color3(color);
             DrawSymbol();
+            if (Layer.ShowLabels && !string.IsNullOrWhiteSpace(_Point.DisplayText))
+                glControl.DrawString(_Point.DisplayText, _Point.Coords.X, _Point.Coords.Y, _Point.Coords.Z, color);
         }
 
         void DrawSymbol()

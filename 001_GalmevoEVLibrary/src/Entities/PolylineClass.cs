@@ -1,3 +1,4 @@
+using Galmevo.EVLibrary.Classes;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
@@ -30,7 +31,11 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public PolylineClassType PolylineType { get; set; } = PolylineClassType.Polyline;
-        public List<T3DVector> CoordsList => _CoordsList;
+        public List<T3DVector> CoordsList
+        {
+            get { return _CoordsList; }
+            set { _CoordsList = value ?? new List<T3DVector>(); }
+        }
         public int Count => _CoordsList.Count;
         public bool IsClosed => PolylineType == PolylineClassType.Polygon;
         /// <summary>
@@ -68,6 +73,16 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVPolylineViewObj(this, viewer);
+
+        public override IEnumerable<SimpleLineSegment> GetLineSegments()
+        {
+            if (PolylineType == PolylineClassType.Points)
+                yield break;
+            for (int i = 1; i < _CoordsList.Count; i++)
+                yield return new SimpleLineSegment(_CoordsList[i - 1], _CoordsList[i]);
+            if (IsClosed && _CoordsList.Count > 2)
+                yield return new SimpleLineSegment(_CoordsList[_CoordsList.Count - 1], _CoordsList[0]);
+        }
 
         public override string CopyText()
         {

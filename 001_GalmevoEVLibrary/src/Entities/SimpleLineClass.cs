@@ -1,3 +1,4 @@
+using Galmevo.EVLibrary.Classes;
 using System.Xml;
 using Calnoza.Utils.IO;
 using QuateLio;
@@ -66,6 +67,11 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVSimpleLineViewObj(this, viewer);
+
+        public override System.Collections.Generic.IEnumerable<SimpleLineSegment> GetLineSegments()
+        {
+            yield return new SimpleLineSegment(_StartCoords, _EndCoords);
+        }
 
         public override string CopyText() => string.Format("{0}\t{1}\t{2}\r\n{3}\t{4}\t{5}",
             _StartCoords.X, _StartCoords.Y, _StartCoords.Z, _EndCoords.X, _EndCoords.Y, _EndCoords.Z);

@@ -191,6 +191,15 @@ namespace Galmevo.EVLibrary
 		/// <summary>
 		/// Drops each point closer than tolerance to the one kept before it.
 		/// </summary>
+		/// <summary>
+		/// Keeps the points whose transformed position lies inside the (already transformed)
+		/// polygon in plan.
+		/// </summary>
+		public static void ClipPointsToPolygon(IList<T3DVector> polygon, List<T3DVector> points, T3DTransform transform)
+		{
+			points.RemoveAll(p => !Is2DPtInside(polygon, transform.Transform(p)));
+		}
+
 		public static void RemoveDuplicates(List<T3DVector> points, double tolerance)
 		{
 			for (int i = points.Count - 1; i > 0; i--)

@@ -178,6 +178,14 @@ namespace Galmevo.EVLibrary
 		/// <summary>
 		/// Distance in plan, Z ignored.
 		/// </summary>
+		/// <summary>
+		/// The length of the difference with another vector (their distance apart).
+		/// </summary>
+		public double MagnOfDifference(T3DVector v)
+		{
+			return Distance3D(this, v);
+		}
+
 		public static double Distance2D(T3DVector a, T3DVector b)
 		{
 			double dx = a._X - b._X, dy = a._Y - b._Y;
