@@ -911,7 +911,7 @@ namespace Galmevo.EVLibrary
 
 					int cnt = 0;
 					var sortList = new List<BaseEntity>();
-					foreach (var entity in _Manager.EntityOwner.Selected()) {
+					foreach (BaseEntity entity in _Manager.EntityOwner.Selected()) {
 						if (!entity.Immobile) {
 							cnt++;
 							// MovedFlag is cleared before moving. Entities are moved in descending

@@ -61,6 +61,15 @@ namespace Tests.EVLibrary
 				Raise("OnMouseUp", new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
 			}
 
+			public void Drag(T3DVector from, T3DVector to)
+			{
+				Point a = View.WorldToScreen(from), b = View.WorldToScreen(to);
+				Raise("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, a.X, a.Y, 0));
+				Raise("OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, (a.X + b.X) / 2, (a.Y + b.Y) / 2, 0));
+				Raise("OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, b.X, b.Y, 0));
+				Raise("OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, b.X, b.Y, 0));
+			}
+
 			public void DoubleClick() => Raise("OnDoubleClick", System.EventArgs.Empty);
 			public void Key(Keys key) => Raise("OnKeyDown", new KeyEventArgs(key));
 
@@ -114,6 +123,39 @@ namespace Tests.EVLibrary
 
 				bench.Owner.UndoManager.Undo();
 				Assert.Empty(bench.Owner.Entities().OfType<PolylineClass>());
+			}
+		}
+
+		[Fact]
+		public void SelectToolSelectsByClickMovesByDragAndTheOwnerCopiesAndPastes()
+		{
+			using (Bench bench = new Bench())
+			{
+				SimpleLineClass line = new SimpleLineClass(new T3DVector(20, 20, 0), new T3DVector(60, 40, 0), bench.Owner.LayerManager.DefaultLayer);
+				bench.Owner.AddEntity(line);
+				bench.Owner.SelectNone();
+				bench.Owner.Invalidate(SPInvalidationSet.INVLD_ALL);
+				bench.Owner.RefreshViews();
+				SelectTool tool = new SelectTool();
+				bench.Tools.AddTool(tool);
+				bench.Tools.CurrentTool = tool;
+
+				bench.Click(new T3DVector(40, 30, 0));
+				Assert.Equal(new IEntity[] { line }, bench.Owner.Selected().ToArray());
+
+				bench.Drag(new T3DVector(40, 30, 0), new T3DVector(50, 30, 0));
+				Assert.Equal(30, line.StartCoords.X, 0);
+				Assert.Equal(20, line.StartCoords.Y, 0);
+				bench.Owner.UndoManager.Undo();
+				Assert.Equal(20, line.StartCoords.X, 0);
+
+				bench.Owner.Copy();
+				bench.Owner.Paste();
+				SimpleLineClass copy = bench.Owner.Entities().OfType<SimpleLineClass>().Single(x => x != line);
+				Assert.Equal(line.EndCoords.X, copy.EndCoords.X);
+				Assert.Equal(new IEntity[] { copy }, bench.Owner.Selected().ToArray());
+				bench.Owner.UndoManager.Undo();
+				Assert.False(bench.Owner.Contains(copy));
 			}
 		}
 

@@ -69,6 +69,11 @@ namespace Galmevo.EVLibrary
 		public int Version => _Version;
 		public int Rank => GetRank();
 		public BaseGroupEntity Group { get; set; }
+		/// <summary>
+		/// The part of the entity (e.g. a deck index) the last pick in a view hit; null for the
+		/// whole entity.
+		/// </summary>
+		public object SubSelection { get; set; }
 		public string ClassName => GetType().Name;
 
 		/// <summary>
@@ -259,6 +264,22 @@ namespace Galmevo.EVLibrary
 		public virtual string GetID()
 		{
 			return _Handle.ToString();
+		}
+
+		/// <summary>
+		/// Whether the grip may be dragged even though the entity is immobile.
+		/// </summary>
+		public virtual bool GripActive(int grip)
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// The parts of the entity that a selection polygon can select on their own.
+		/// </summary>
+		public virtual IEnumerable<SelectDataGrip> SubSelectors()
+		{
+			yield break;
 		}
 
 		public virtual object[] AllSubSelectors()

@@ -9,8 +9,8 @@ namespace Galmevo.EVLibrary
 	/// Normalized return new vectors; AddVector, SubVector, Scale, Rotate and the Assign methods
 	/// change this one.
 	/// </summary>
-	[Serializable]
-	public class T3DVector
+	[Serializable, Calnoza.Utils.IO.XSerializable]
+	public class T3DVector : System.Xml.Serialization.IXmlSerializable
 	{
 		public const double PI_by_2 = Math.PI / 2.0;
 
@@ -291,6 +291,24 @@ namespace Galmevo.EVLibrary
 		public override string ToString()
 		{
 			return string.Format("{0:F3}, {1:F3}, {2:F3}", _X, _Y, _Z);
+		}
+	
+		System.Xml.Schema.XmlSchema System.Xml.Serialization.IXmlSerializable.GetSchema() => null;
+
+		public void ReadXml(System.Xml.XmlReader reader)
+		{
+			Calnoza.Utils.IO.XmlExtendedReader xreader = (Calnoza.Utils.IO.XmlExtendedReader)reader;
+			_X = xreader.ReadDouble("X", 0);
+			_Y = xreader.ReadDouble("Y", 0);
+			_Z = xreader.ReadDouble("Z", 0);
+		}
+
+		public void WriteXml(System.Xml.XmlWriter writer)
+		{
+			Calnoza.Utils.IO.XmlExtendedWriter xwriter = (Calnoza.Utils.IO.XmlExtendedWriter)writer;
+			xwriter.WriteValue("X", _X);
+			xwriter.WriteValue("Y", _Y);
+			xwriter.WriteValue("Z", _Z);
 		}
 	}
 }
