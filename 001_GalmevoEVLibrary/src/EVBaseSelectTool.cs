@@ -348,11 +348,11 @@ namespace Galmevo.EVLibrary
             //check if the info object implements the special func
             if ( _InfoObject.Entity is IViewInformation infoViewObjected ) {
 
-                _ = infoViewObjected.AddInformation( _InfoBox.Lines, _InfoGrip, _Manager.EditView.GetTransform() );
+                infoViewObjected.AddInformation( _InfoBox.Lines, _InfoGrip, _Manager.EditView.GetTransform() );
             }
             else {
 
-                _ = _InfoObject.Entity.AddInformation( _InfoBox.Lines, _InfoGrip );
+                _InfoObject.Entity.AddInformation( _InfoBox.Lines, _InfoGrip );
             }
 
             _InfoBox.SetLocation( _Manager.EditView as Control, _InfoPosition );
@@ -588,7 +588,7 @@ namespace Galmevo.EVLibrary
                     h = _DragStart.Y;
                 }
 
-                _ = _Manager.EditView.ScreenToWorld( v, h, snapPos );
+                _Manager.EditView.ScreenToWorld( v, h, snapPos );
 
                 _ = SnapToTarget( v, h, snapPos );
 
@@ -710,7 +710,7 @@ namespace Galmevo.EVLibrary
 
                                         if ( _SubSelect ) {
 
-                                            _Manager.EntityOwner.SubUnSelect( _SelectedObject.Entity );
+                                            _Manager.EntityOwner.SubUnSelect( _SelectedObject.Entity, _Subselected );
                                         }
 
                                         OnSingleObjectDeselect( _SelectedObject.Entity );
@@ -730,7 +730,7 @@ namespace Galmevo.EVLibrary
 
                                         if ( _SubSelect ) {
 
-                                            _Manager.EntityOwner.SubSelect( _SelectedObject.Entity );
+                                            _Manager.EntityOwner.SubSelect( _SelectedObject.Entity, _Subselected );
                                         }
 
                                         OnSingleObjectSelect( _SelectedObject.Entity );
@@ -767,7 +767,7 @@ namespace Galmevo.EVLibrary
 
                                             if ( _SubSelect ) {
 
-                                                _Manager.EntityOwner.SubSelect( _SelectedObject.Entity );
+                                                _Manager.EntityOwner.SubSelect( _SelectedObject.Entity, _Subselected );
                                             }
 
                                             OnSingleObjectSelect( _SelectedObject.Entity );
@@ -995,7 +995,7 @@ namespace Galmevo.EVLibrary
                                 // MouseMove keeps overwriting the last entry as the rubber band.
                                 T3DVector newPt = new T3DVector();
 
-                                _ = _Manager.EditView.ScreenToWorld( e.Location.X, e.Location.Y, newPt );
+                                _Manager.EditView.ScreenToWorld( e.Location.X, e.Location.Y, newPt );
 
                                 _PolyVectors.Add( newPt );
                             }
@@ -1096,8 +1096,8 @@ namespace Galmevo.EVLibrary
                 return;
             }
 
-            _ = _Manager.EditView.ScreenToWorld( _DragStart.X, _DragStart.Y, dragStart );
-            _ = _Manager.EditView.ScreenToWorld( e.Location.X, e.Location.Y, dragEnd );
+            _Manager.EditView.ScreenToWorld( _DragStart.X, _DragStart.Y, dragStart );
+            _Manager.EditView.ScreenToWorld( e.Location.X, e.Location.Y, dragEnd );
 
             EVOpenGLControl control = _Manager.EditView as EVOpenGLControl;
 
@@ -1163,7 +1163,7 @@ namespace Galmevo.EVLibrary
                             h = _DragStart.Y;
                         }
 
-                        _ = _Manager.EditView.ScreenToWorld( v, h, snapPos );
+                        _Manager.EditView.ScreenToWorld( v, h, snapPos );
 
                         _Vector.AssignEnd( snapPos );
 

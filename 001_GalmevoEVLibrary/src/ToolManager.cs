@@ -172,6 +172,11 @@ namespace Galmevo.EVLibrary
             return _KeysDown.Contains(key);
         }
 
+        public void SetMouseRefPoint(T3DVector refPoint)
+        {
+            _EditView?.SetMouseRefPoint(refPoint);
+        }
+
         public void SetMouseRefPoint(T3DVector refPoint, bool moveMouse)
         {
             _EditView?.SetMouseRefPoint(refPoint, moveMouse);

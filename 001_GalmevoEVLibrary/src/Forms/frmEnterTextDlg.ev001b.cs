@@ -47,3 +47,27 @@ namespace Galmevo.EVLibrary.Forms
         }
     }
 }
+
+namespace Galmevo.EVLibrary.Forms
+{
+    // Piece of ev001c's frmMeasurementWorkbox (the measurement tool's read-out) that ev001b's files
+    // need before it lands; drop this once it has. It shows the two ends and the vector as text.
+    public partial class frmMeasurementWorkbox : Form
+    {
+        readonly Label _Text = new Label { Dock = DockStyle.Fill };
+
+        public frmMeasurementWorkbox(MeasurementTool tool)
+        {
+            ClientSize = new Size(320, 80);
+            Controls.Add(_Text);
+        }
+
+        public void SetCoordinates(T3DVector start, T3DVector end)
+        {
+            T3DVector v = end - start;
+            _Text.Text = Galmevo.WinForms.UIEditControlsMgr.ShowCoords("{0} {1} {2}", start.X, start.Y, start.Z) + "\n"
+                + Galmevo.WinForms.UIEditControlsMgr.ShowCoords("{0} {1} {2}", end.X, end.Y, end.Z) + "\n"
+                + Galmevo.WinForms.UIEditControlsMgr.ShowVector("", v.Magnitude(), v.HorzAngle(), v.VertAngle() - System.Math.PI / 2);
+        }
+    }
+}

@@ -9,6 +9,12 @@ namespace Galmevo.WinForms
             return string.Format(format, QuateLio.UnitsMgr.Convert(value, QuateLio.UnitType.Length).ToString("f2"), QuateLio.UnitsMgr.UnitStr(QuateLio.UnitType.Length));
         }
 
+        public static string ShowCoords(string format, double x, double y, double z)
+        {
+            return string.Format(format, QuateLio.UnitsMgr.Convert(x, QuateLio.UnitType.Length).ToString("f2"),
+                QuateLio.UnitsMgr.Convert(y, QuateLio.UnitType.Length).ToString("f2"), QuateLio.UnitsMgr.Convert(z, QuateLio.UnitType.Length).ToString("f2"));
+        }
+
         public static string ShowVector(string format, double length, double horzAngle, double vertAngle)
         {
             string l = ShowMeasure("{0}{1}", length);

@@ -179,6 +179,14 @@ namespace Galmevo.EVLibrary
 		/// Distance in plan, Z ignored.
 		/// </summary>
 		/// <summary>
+		/// Whether the other vector lies within tolerance of this one.
+		/// </summary>
+		public bool Equals(T3DVector v, double tolerance)
+		{
+			return v != null && Distance3D(this, v) <= tolerance;
+		}
+
+		/// <summary>
 		/// The length of the difference with another vector (their distance apart).
 		/// </summary>
 		public double MagnOfDifference(T3DVector v)

@@ -27,5 +27,6 @@ namespace Galmevo.EVLibrary.Properties
         internal static byte[] TextTool => BlankCursor();
         internal static byte[] ImageTool => BlankCursor();
         internal static byte[] Zoom => BlankCursor();
+        internal static byte[] MeasureTool => BlankCursor();
     }
 }

@@ -6,6 +6,7 @@ namespace Galmevo.EVLibrary.Properties
     {
         public static string stAddArrow => "Add arrow";
         public static string stAddCircle => "Add circle";
+        public static string stAddDimension => "Add dimension";
         public static string stAddImageUndo => "Add image";
         public static string stAddPoint => "Add point";
         public static string stAddPolyObject => "Add poly object";
@@ -26,6 +27,9 @@ namespace Galmevo.EVLibrary.Properties
         public static string stCutSelection => "Cut selection";
         public static string stDelete => "Delete";
         public static string stDeleteSelection => "Delete selection";
+        public static string stDimensionTool => "Dimension";
+        public static string stDimensionToolCaption => "Dimension";
+        public static string stDimensionToolHint => "Dimension tool";
         public static string stDragStart => "Drag to move the selection";
         public static string stEVAxesTool => "Axes";
         public static string stEVAxesToolHint => "Axes tool";
@@ -44,6 +48,7 @@ namespace Galmevo.EVLibrary.Properties
         public static string stEditSelectedGroup => "Edit selected group";
         public static string stEndArrowTool => "Click to place the arrow head";
         public static string stEndCircleTool => "Radius {0}: click to finish the circle";
+        public static string stEndDimensionTool => "Click the second point";
         public static string stEndPolyTool => "Click to add a point, double-click or right-click to finish";
         public static string stFinishEntry => "Finish entry";
         public static string stGroup => "Group";
@@ -55,6 +60,9 @@ namespace Galmevo.EVLibrary.Properties
         public static string stJoinPossible => "Release to join the lines";
         public static string stJoinPossibleGrip => "Release to join to the grip";
         public static string stLockLayers => "Lock layers";
+        public static string stMeasurementTool => "Measurement";
+        public static string stMeasurementToolCaption => "Measurement";
+        public static string stMeasurementToolHint => "Measurement tool";
         public static string stMove => "Move";
         public static string stNoDataToDisplay => "No data to display";
         public static string stNoObjectsSelected => "No objects selected";
@@ -71,6 +79,7 @@ namespace Galmevo.EVLibrary.Properties
         public static string stPolyStart => "Click to start the polyline";
         public static string stPolygonTool => "Polygon";
         public static string stPolygonToolHint => "Polygon tool";
+        public static string stPopupAddPoint => "Add point";
         public static string stPrintArea => "Print area";
         public static string stReverseDraw => "Reverse draw order";
         public static string stSelectAll => "Select all";
