@@ -13,7 +13,7 @@ namespace Galmevo.EVLibrary.TextPrinter.Platform
         /// Gets the native Gdi+ data associated with the specified graphics instance.
         /// </summary>
         /// <param name="graphics">The graphics instance.</param>
-        IntPtr GetNativeGraphics(Graphics graphics);
+        IntPtr GetNativeGraphics(System.Drawing.Graphics graphics);
         /// <summary>
         /// Gets the native Gdi+ font data associated with the specified font instance.
         /// </summary>
