@@ -296,7 +296,7 @@ namespace Galmevo.EVLibrary
             if (stipple)
             {
                 GL.Enable(EnableCap.PolygonStipple);
-                GL.PolygonStipple(Enum.OpenGLPolygonStipple.Stipple50);
+                GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
             }
             double num5 = Convert.ToDouble(m);
             GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.QuadStrip);
@@ -404,7 +404,7 @@ namespace Galmevo.EVLibrary
             if (stipple)
             {
                 GL.Enable(EnableCap.PolygonStipple);
-                GL.PolygonStipple(Enum.OpenGLPolygonStipple.Stipple50);
+                GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
             }
             T3DVector vector3 = (p2 - p1).Normalized();
             double num5 = Convert.ToDouble(m);
@@ -572,7 +572,7 @@ namespace Galmevo.EVLibrary
                 if (stipple)
                 {
                     GL.Enable(EnableCap.PolygonStipple);
-                    GL.PolygonStipple(Enum.OpenGLPolygonStipple.Stipple50);
+                    GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
                 }
 
                 // Three textured quads. The first two lie along the axis in the two perpendicular
