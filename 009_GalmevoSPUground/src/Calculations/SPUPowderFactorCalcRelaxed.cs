@@ -226,8 +226,8 @@ namespace Galmevo.SPUground.Calculations
                 {
                     // Each step clips the remaining segment to the current cell; out1 gives the
                     // side where it leaves, which picks the next cell to enter.
-                    if (CohenSutherland.CohenSutherlandLineClip(_Cells[num, num2].Rectangle, point, point2, ref p,
-                            ref p2, ref out1))
+                    if (CohenSutherland.CohenSutherlandLineClip(_Cells[num, num2].Rectangle, point, point2, out p,
+                            out p2, out out1))
                     {
                         double num3;
                         switch (out1)
@@ -254,12 +254,12 @@ namespace Galmevo.SPUground.Calculations
                             case CohenSutherland.Region.BOTTOM:
                                 num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
                                 _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num2--;
+                                num2++;
                                 break;
                             case CohenSutherland.Region.TOP:
                                 num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
                                 _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num2++;
+                                num2--;
                                 break;
                         }
 

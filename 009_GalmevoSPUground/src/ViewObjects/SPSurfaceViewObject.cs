@@ -222,7 +222,7 @@ namespace Galmevo.SPUground.ViewObjects
                             double ang = 0;
                             if (pix_len < 400)
                             {
-                                T3DVector mid = cl.MidPoint(ref ang);
+                                T3DVector mid = cl.MidPoint(out ang);
                                 glControl.DrawStringCentred(UnitsMgr.Convert(level._Level, UnitType.Depth).ToString("f0"), mid.X, mid.Y, mid.Z, glControl.GetColor(_Surface.Layer.LayerColor), glControl.BackColor);
                             }
                             else
@@ -234,7 +234,7 @@ namespace Galmevo.SPUground.ViewObjects
                                 double d = 100;
                                 do
                                 {
-                                    pos = cl.FindPointAlong(d / ppm, ref ang);
+                                    pos = cl.FindPointAlong(d / ppm, out ang);
                                     if (pos != null) { glControl.DrawStringCentred(UnitsMgr.Convert(level._Level, UnitType.Depth).ToString("f1"), pos.X, pos.Y, pos.Z, glControl.GetColor(_Surface.Layer.LayerColor), glControl.BackColor); }
                                     d += 400;
                                 } while (pos != null);
