@@ -227,6 +227,12 @@ namespace Galmevo.EVLibrary
 				info.Add(_Layer.Name);
 		}
 
+		/// <summary>Writes the entity's DXF entities (colour index bestColor); false when it has none.</summary>
+		public virtual bool WriteDXF(System.Text.StringBuilder sb, int bestColor)
+		{
+			return false;
+		}
+
 		public virtual bool Verify(List<string> messages)
 		{
 			if (_Layer != null)

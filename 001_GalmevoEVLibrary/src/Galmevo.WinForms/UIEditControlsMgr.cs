@@ -17,12 +17,14 @@ namespace Galmevo.WinForms
         public string Name { get; internal set; }
     }
 
-    /// <summary>A number class: decimals shown in metric and in imperial units and the spin step.</summary>
+    /// <summary>A number class: decimals shown in metric and in imperial units, the spin step and the unit.</summary>
     public class UINumberEditSettings : UIClassSettings
     {
         public int NumDecimal { get; set; }
         public int NumDecimalImperial { get; set; }
         public decimal Increment { get; set; } = 1;
+        /// <summary>The kind of value held, for converting between held and shown units.</summary>
+        public UnitType UnitType { get; set; }
         public decimal MinValue { get; set; }
         public decimal MaxValue { get; set; }
 
@@ -40,22 +42,25 @@ namespace Galmevo.WinForms
 
         static UIEditControlsMgr()
         {
-            Add("MEASURE", 2, 2, 0.1m); Add("BENCH_MEASURE", 2, 2, 0.1m); Add("HOLE_LENGTH", 2, 2, 0.1m);
-            Add("DECK_LENGTH", 2, 2, 0.1m); Add("DEPTH", 2, 2, 0.1m); Add("INTERCEPT", 2, 2, 0.1m);
-            Add("DECK_TOLERANCE", 2, 2, 0.01m); Add("COORD", 3, 3, 1m); Add("SMALL_COORD", 3, 3, 0.1m);
-            Add("HOLE_ANGLE", 1, 1, 1m, -360, 360); Add("TUN_HOLE_ANGLE_NEG", 1, 1, 1m, -90, 90); Add("BEARING", 1, 1, 1m, -360, 360);
-            Add("DIAMETER", 0, 2, 1m); Add("DECK_WEIGHT", 1, 1, 1m); Add("PRIMER_WEIGHT", 0, 1, 1m);
-            Add("DENSITY", 2, 2, 0.01m); Add("LOADING_FACTOR", 2, 2, 0.01m); Add("POWDER_FACTOR", 2, 2, 0.01m);
-            Add("TEMPERATURE", 0, 0, 1m); Add("NUMBER", 2, 2, 1m); Add("ROCK_INDEX", 1, 1, 1m);
+            var L = UnitType.Length;
+            Add("MEASURE", 2, 2, 0.1m, L); Add("BENCH_MEASURE", 2, 2, 0.1m, L); Add("HOLE_LENGTH", 2, 2, 0.1m, L);
+            Add("DECK_LENGTH", 2, 2, 0.1m, L); Add("DEPTH", 2, 2, 0.1m, L); Add("INTERCEPT", 2, 2, 0.1m, L);
+            Add("DECK_TOLERANCE", 2, 2, 0.01m, L); Add("COORD", 3, 3, 1m, L); Add("SMALL_COORD", 3, 3, 0.1m, L);
+            Add("HOLE_ANGLE", 1, 1, 1m, UnitType.HoleAngle, -360, 360); Add("TUN_HOLE_ANGLE_NEG", 1, 1, 1m, UnitType.HoleAngle, -90, 90);
+            Add("BEARING", 1, 1, 1m, UnitType.Bearing, -360, 360); Add("DIAMETER", 0, 2, 1m, UnitType.holeDiameter);
+            Add("DECK_WEIGHT", 1, 1, 1m, UnitType.DeckWeight); Add("PRIMER_WEIGHT", 0, 1, 1m, UnitType.DeckWeight);
+            Add("DENSITY", 2, 2, 0.01m, UnitType.Density); Add("LOADING_FACTOR", 2, 2, 0.01m, UnitType.LinearFactor);
+            Add("POWDER_FACTOR", 2, 2, 0.01m, UnitType.PowderFactor); Add("TEMPERATURE", 0, 0, 1m, UnitType.Temperature);
+            Add("NUMBER", 2, 2, 1m); Add("ROCK_INDEX", 1, 1, 1m);
             Add("DELAY_TIME", 0, 0, 1m); Add("EBSDELAY_TIME", 0, 0, 1m); Add("EBSDELAY_TIME_SUBMILLISECOND", 1, 1, 0.1m);
             Add("COUNT", 0, 0, 1m); Add("PACK_COUNT", 0, 0, 1m); Add("MAT_TYPE_NUM", 0, 0, 1m); Add("HOLE_TYPE_NUM", 0, 0, 1m);
         }
 
-        static void Add(string name, int metric, int imperial, decimal increment, decimal min = 0, decimal max = 0)
+        static void Add(string name, int metric, int imperial, decimal increment, UnitType unitType = UnitType.NONE, decimal min = 0, decimal max = 0)
         {
             _Classes[name] = new UINumberEditSettings
             {
-                Name = name, NumDecimal = metric, NumDecimalImperial = imperial, Increment = increment, MinValue = min, MaxValue = max
+                Name = name, NumDecimal = metric, NumDecimalImperial = imperial, Increment = increment, UnitType = unitType, MinValue = min, MaxValue = max
             };
         }
 
