@@ -19,9 +19,6 @@ using Galmevo.SPLibrary;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.WinForms;
-using Galmevo.WinForms.CustomForms;
-using Galmevo.WinForms.Reporting;
-using Galmevo.WinForms.RMPrefsForms;
 
 namespace Galmevo.CommonDesign
 {

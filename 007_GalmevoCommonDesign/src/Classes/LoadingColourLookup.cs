@@ -5,8 +5,6 @@ using System.Linq;
 
 using QuateLio.IO;
 
-using Galmevo.GalmevoWinForms.Colours;
-using Galmevo.GalmevoWinForms.Options;
 
 using Galmevo.RMLibrary;
 

@@ -1,7 +1,7 @@
 using Galmevo.SHOTPlus.Shared;
 
 using Galmevo.WinForms;
-using Galmevo.GalmevoWinForms;
+using Galmevo.WinForms;
 
 using Galmevo.SPUground.Properties;
 
