@@ -21,7 +21,7 @@ namespace Galmevo.EVLibrary.Forms
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = MaximizeBox = false;
-            ClientSize = new Size(520, 170);
+            ClientSize = new Size(520, 165);
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(340, 135), Width = 80 };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(430, 135), Width = 80 };
             int y = 10;

@@ -10,10 +10,11 @@ namespace Galmevo.EVLibrary.Forms
 
         public ucCoordsEdit()
         {
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 6, RowCount = 1 };
+            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 6, RowCount = 1, Margin = Padding.Empty };
+            table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             foreach (var name in new[] { "X", "Y", "Z" })
             {
-                var edit = new ucGroupSpinEdit { Tag = "COORD", Dock = DockStyle.Fill };
+                var edit = new ucGroupSpinEdit { Tag = "COORD", Anchor = AnchorStyles.Left | AnchorStyles.Right, Margin = new Padding(2, 0, 2, 0) };
                 table.Controls.Add(new Label { Text = name, AutoSize = true, Anchor = AnchorStyles.Left });
                 table.Controls.Add(edit);
                 if (name == "X") editX = edit; else if (name == "Y") editY = edit; else editZ = edit;
@@ -21,7 +22,7 @@ namespace Galmevo.EVLibrary.Forms
             for (int i = 0; i < 6; i++)
                 table.ColumnStyles.Add(i % 2 == 0 ? new ColumnStyle(SizeType.AutoSize) : new ColumnStyle(SizeType.Percent, 33.3f));
             Controls.Add(table);
-            Height = editX.Height + 6;
+            Height = 24;
             UIEditControlsMgr.SetUIEditors(this);
         }
 

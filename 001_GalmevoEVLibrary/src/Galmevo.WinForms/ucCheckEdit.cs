@@ -16,7 +16,7 @@ namespace Galmevo.WinForms
         {
             _Check.CheckedChanged += (s, e) => _Mixed = false;
             Controls.Add(_Check);
-            Height = _Check.Height;
+            Size = new System.Drawing.Size(100, 22);
         }
 
         [Browsable(false)]

@@ -19,7 +19,7 @@ namespace Galmevo.WinForms
                 ValueChanged?.Invoke(this, EventArgs.Empty);
             };
             Controls.Add(comboBoxEdit);
-            Height = comboBoxEdit.Height;
+            Size = new System.Drawing.Size(100, 22);
         }
 
         public event EventHandler ValueChanged;

@@ -29,7 +29,7 @@ namespace Galmevo.WinForms
                 ValueChanged?.Invoke(this, EventArgs.Empty);
             };
             Controls.Add(spinEdit);
-            Height = spinEdit.Height;
+            Size = new System.Drawing.Size(100, 22);
         }
 
         public event EventHandler ValueChanged;
