@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Calnoza.Utils;
 using Galmevo.SPReporting.Classes;
 
 namespace Galmevo.SPReporting

@@ -102,6 +102,7 @@ namespace DevExpress.XtraEditors
 
         public RadioGroup()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true); // Its appearance may be transparent
             Size = new Size(100, 96);
             RefreshAll();
         }

@@ -68,7 +68,8 @@ namespace DevExpress.XtraPrinting.Native
             g.ResetTransform();
             g.PageUnit = GraphicsUnit.Pixel;
             g.PageScale = 1;
-            using (var f = new Font(font.FontFamily, font.SizeInPoints * zoom, font.Style, GraphicsUnit.Point))
+            // In pixels of this graphics: Mono turns points into pixels at 96 dpi, whatever a bitmap's resolution.
+            using (var f = new Font(font.FontFamily, font.SizeInPoints * zoom * g.DpiY / 72f, font.Style, GraphicsUnit.Pixel))
             using (var b = new SolidBrush(color))
             using (var format = new StringFormat { Alignment = ToStringAlignment(horz), LineAlignment = ToStringAlignment(vert) })
                 g.DrawString(text, f, b, RectangleF.FromLTRB(pts[0].X, pts[0].Y, pts[1].X, pts[1].Y), format);

@@ -194,10 +194,17 @@ namespace DevExpress.XtraPrinting
                 doc.QueryPageSettings += (s, e) => e.PageSettings.Landscape = Pages[index].Landscape;
                 doc.PrintPage += (s, e) =>
                 {
-                    e.Graphics.PageUnit = GraphicsUnit.Document;
-                    // The printer's origin is its printable area; pages are laid out from the paper's edge.
-                    e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX * 3f, -e.PageSettings.HardMarginY * 3f);
-                    Pages[index].Draw(new GdiBrickCanvas(e.Graphics));
+                    // Each page goes to the printer as a picture of it: Mono's printer graphics lose the text drawn in
+                    // layout rectangles, and keep the first page's orientation (a page of the other one is turned).
+                    using (var picture = DrawPage(index, 300f))
+                    {
+                        if (Pages[index].Landscape != e.PageBounds.Width > e.PageBounds.Height)
+                            picture.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                        e.Graphics.PageUnit = GraphicsUnit.Document;
+                        // The printer's origin is its printable area; pages are laid out from the paper's edge.
+                        e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX * 3f, -e.PageSettings.HardMarginY * 3f);
+                        e.Graphics.DrawImage(picture, new RectangleF(0, 0, picture.Width, picture.Height));
+                    }
                     e.HasMorePages = ++index < Pages.Count;
                 };
                 doc.Print();
