@@ -14,6 +14,7 @@ namespace Galmevo.SPUground.Cosmos {
 		public Guid DesktopInstallationId { get; set; }
 		public Guid LicenseId { get; set; }
 		public Guid SiteId { get; set; }
+		public string SiteName { get; set; }
 		public string ApplicationCode { get; set; }
 		public List<string> Addons { get; set; }
 		public string ComputerHash { get; set; }
@@ -23,5 +24,6 @@ namespace Galmevo.SPUground.Cosmos {
 		public string SigningThumbprint { get; set; }
 		public DateTime GeneratedDate { get; set; }
 		public DateTime ExpiryDate { get; set; }
+		public DateTime SiteLicenseExpiryDate { get; set; }
 	}
 }

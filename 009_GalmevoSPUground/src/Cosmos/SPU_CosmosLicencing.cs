@@ -6,6 +6,7 @@ using Cosmos.Authentication;
 using DeviceId;
 using Newtonsoft.Json;
 using Galmevo.SPCosmos.Api;
+using Galmevo.SPUground.Cosmos.XApi;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

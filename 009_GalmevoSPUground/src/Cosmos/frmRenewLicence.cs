@@ -7,7 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
-using Calnoza.QuateLio;
+using QuateLio;
 
 
 namespace Galmevo.SPUground.Cosmos

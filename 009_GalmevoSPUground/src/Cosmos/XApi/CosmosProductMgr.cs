@@ -9,7 +9,6 @@ using Galmevo.CommonDesign;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.DataModels;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.CountryResources;
 using Calnoza.Utils;
@@ -186,7 +185,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
             return true;
         }
 
-        public static bool LoadCountryProductsFromCache(string countryCode, RMResourceMgr mgr, List<string> problems, ref int numUpdated, out string environment)
+        public static bool LoadCountryProductsFromCache(string countryCode, RMResourceMgr mgr, List<string> problems, ref int numUpdated, ref string environment)
         {
             environment = null;
             // Only runs when the manager is in country mode and a country code is set. Otherwise

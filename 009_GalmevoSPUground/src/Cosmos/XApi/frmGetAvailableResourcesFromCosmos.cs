@@ -13,7 +13,7 @@ using Galmevo.SPUground.Classes;
 using RmLib = Galmevo.RMLibrary;
 using SHOTPlus.Services;
 using Calnoza.WinForms;
-using Galmevo.QuateLio;
+using QuateLio;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Forms;
 using Galmevo.CommonDesign;

@@ -1,4 +1,4 @@
-using Calnoza.QuateLio;
+using QuateLio;
 using Calnoza.Utils;
 using Calnoza.WinForms;
 using Cosmos.Authentication;
@@ -372,7 +372,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
                     splashScreenManager.CloseWaitForm();
                     var msg = "";
                     // Country products come from the cache saved by the call above.
-                    CosmosProductMgr.LoadCountryProductsFromCache(CountrySupport.CountryCode, _Blast.Resources, problems, ref numUpdated, out msg);
+                    CosmosProductMgr.LoadCountryProductsFromCache(CountrySupport.CountryCode, _Blast.Resources, problems, ref numUpdated, ref msg);
                     if (problems.Count > 0)
                     {
                         frmListMappingProblems.Execute(this, problems);

@@ -60,7 +60,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
         /// Returns true only when a licence was validated, saved and the form closed with OK.
         /// Cancelling or closing the dialog returns false.
         /// </summary>
-        public static bool Execute(IWin32Window parent, Guid siteId, Guid planId)
+        public static bool Execute(IWin32Window parent, Guid siteId = default, Guid planId = default)
 
         {
 

@@ -24,5 +24,10 @@ namespace Cosmos.XApi
     /// <summary>A licence the server issued for one installation.</summary>
     public class DesktopInstallationLicense
     {
+        /// <summary>The licence's fields (JSON) as the server signed them.</summary>
+        public string License { get; set; }
+
+        /// <summary>The server's signature of License (base64).</summary>
+        public string Signature { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-ins for the support types of the maker's generated service clients: the call settings, a
-// call's answer, and the error a failed call throws.
+// call's answer, the error a failed call throws, and the JSON writer for a contract.
 using System;
+using Newtonsoft.Json;
 
 namespace Galmevo.SPCosmos.Client
 {
@@ -30,5 +31,11 @@ namespace Galmevo.SPCosmos.Client
         }
 
         public int ErrorCode { get; }
+    }
+
+    public static class ApiHelperClasses
+    {
+        /// <summary>The object as indented JSON.</summary>
+        public static string ToJson(object value) => JsonConvert.SerializeObject(value, Formatting.Indented);
     }
 }
