@@ -71,5 +71,7 @@ namespace Galmevo.SPCosmos.Services
     public static class ProductService
     {
         public static Task<SiteProductsArray> GetProducts(Guid? siteId) => Api.ReferenceDataApi.NotReachable<SiteProductsArray>();
+
+        public static Task<SiteProductsArray> GetCountryProducts(string countryCode) => Api.ReferenceDataApi.NotReachable<SiteProductsArray>();
     }
 }
