@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Tests.EVLibrary
 {
+    [Collection("WinForms")]
     public class ResourceTests
     {
         [Fact]

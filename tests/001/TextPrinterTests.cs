@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.EVLibrary
 {
+    [Collection("WinForms")]
     public class TextPrinterTests
     {
         static readonly Font _Font = new Font(FontFamily.GenericSansSerif, 10);
