@@ -160,6 +160,29 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void PanToolKeepsTheDraggedPointUnderTheMouseAndRotateToolTurnsTheView()
+		{
+			using (Bench bench = new Bench())
+			{
+				bench.Tools.AddTool(new EVPanTool());
+				bench.Tools.CurrentTool = bench.Tools.Tools.OfType<EVPanTool>().Single();
+				Point target = bench.View.WorldToScreen(new T3DVector(60, 40, 0));
+				bench.Drag(new T3DVector(40, 30, 0), new T3DVector(60, 40, 0));
+				Point moved = bench.View.WorldToScreen(new T3DVector(40, 30, 0));
+				Assert.InRange(moved.X, target.X - 2, target.X + 2);
+				Assert.InRange(moved.Y, target.Y - 2, target.Y + 2);
+
+				bench.Tools.AddTool(new EVRotate3DTool());
+				bench.Tools.CurrentTool = bench.Tools.Tools.OfType<EVRotate3DTool>().Single();
+				double bearing = 0, before = 0, after = 0;
+				bench.View.GetEyeAngles(ref before, ref bearing);
+				bench.Drag(new T3DVector(40, 30, 0), new T3DVector(40, 10, 0));
+				bench.View.GetEyeAngles(ref after, ref bearing);
+				Assert.True(after < before - 0.1, before + " " + after);
+			}
+		}
+
+		[Fact]
 		public void ZoomToARectangleShowsItAndUndoZoomGoesBack()
 		{
 			using (Bench bench = new Bench())

@@ -88,6 +88,22 @@ namespace Galmevo.EVLibrary.Properties {
 
         public static string stEVZoomAllToolHint => ResourceManager.GetString("stEVZoomAllToolHint", resourceCulture);
 
+        public static string stEVPanTool => ResourceManager.GetString("stEVPanTool", resourceCulture);
+
+        public static string stEVPanToolHint => ResourceManager.GetString("stEVPanToolHint", resourceCulture);
+
+        public static string stEVNorthTool => ResourceManager.GetString("stEVNorthTool", resourceCulture);
+
+        public static string stEVNorthToolHint => ResourceManager.GetString("stEVNorthToolHint", resourceCulture);
+
+        public static string stEVRotate3DTool => ResourceManager.GetString("stEVRotate3DTool", resourceCulture);
+
+        public static string stEVRotate3DToolHint => ResourceManager.GetString("stEVRotate3DToolHint", resourceCulture);
+
+        public static string stEVRotateViewsTool => ResourceManager.GetString("stEVRotateViewsTool", resourceCulture);
+
+        public static string stEVRotateViewsToolHint => ResourceManager.GetString("stEVRotateViewsToolHint", resourceCulture);
+
         public static string stEVZoomInTool => ResourceManager.GetString("stEVZoomInTool", resourceCulture);
 
         public static string stEVZoomInToolHint => ResourceManager.GetString("stEVZoomInToolHint", resourceCulture);
