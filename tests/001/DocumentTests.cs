@@ -161,6 +161,31 @@ namespace Tests.EVLibrary
 		}
 	}
 
+	public class MeshTests
+	{
+		static EVConnectedMesh Square()
+		{
+			var vertices = new System.Collections.Generic.List<T3DVector> { new T3DVector(0, 0, 0), new T3DVector(10, 0, 0), new T3DVector(10, 10, 0), new T3DVector(0, 10, 0) };
+			var faces = new System.Collections.Generic.List<EVMeshTriRef> { new EVMeshTriRef(0, 1, 2), new EVMeshTriRef(0, 2, 3) };
+			return new EVConnectedMesh(vertices, faces, false);
+		}
+
+		[Fact]
+		public void MeshBoundaryNeighboursAndPlaneCut()
+		{
+			EVConnectedMesh mesh = Square();
+			Assert.Equal(4, mesh.GetBoundary().Count);
+
+			mesh.GetEdges(0, out int a1, out int a2, out int a3);
+			Assert.Equal(new[] { -1, -1, 1 }, new[] { a1, a2, a3 });
+
+			// The plane x = 5 crosses both triangles.
+			var cut = mesh.GetPlaneIntercept(new Galmevo.EVLibrary.Classes.SimplePlane(T3DVector.XUnitVector, new T3DVector(5, 0, 0)));
+			Assert.Equal(2, cut.Count);
+			Assert.All(cut, seg => { Assert.Equal(5, seg.Start.X, 9); Assert.Equal(5, seg.End.X, 9); });
+		}
+	}
+
 	static class PointExtensions
 	{
 		public static T3DVector Coords(this BaseEntity entity) => ((PointClass)entity).Coords;

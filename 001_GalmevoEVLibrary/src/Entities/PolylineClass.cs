@@ -30,6 +30,15 @@ namespace Galmevo.EVLibrary.Entities
             Layer = layer;
         }
 
+        /// <summary>
+        /// A polygon or polyline with the helper polyline's points.
+        /// </summary>
+        public PolylineClass(ILayer layer, EVPolyline polyline) : this(polyline.Closed ? PolylineClassType.Polygon : PolylineClassType.Polyline, layer)
+        {
+            foreach (T3DVector p in polyline.CoordsList)
+                _CoordsList.Add(new T3DVector(p));
+        }
+
         public PolylineClassType PolylineType { get; set; } = PolylineClassType.Polyline;
         public List<T3DVector> CoordsList
         {
