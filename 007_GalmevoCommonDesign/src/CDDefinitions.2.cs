@@ -16,6 +16,13 @@ namespace Galmevo.CommonDesign.Controls {
 	{
 		DontShow,
 		ShowOnLeft,
-		ShowOnRight
+		ShowOnRight,
+		NoShow,
+		Right,
+		Center,
+		Left,
+		None,
+		Bottom,
+		Middle
 	}
 }

@@ -158,7 +158,26 @@ namespace Galmevo.CommonDesign
             BLASTER_3000 = 7,
             BLASTER_CEBS = 8,
             WEBGEN_100 = 9, //Internal series 100 Blaster
-            WEBGEN_200 = 10 //Internal  series 200 Blaster
+            WEBGEN_200 = 10, //Internal  series 200 Blaster
+            EBS100,
+            EBS200,
+            eW100,
+            eW200,
+            eChallenger,
+            eBlaster2400S,
+            eBlaster2400SX,
+            eBlaster400,
+            eUnitronic,
+            BunchFireXT30,
+            BunchFireXT120,
+            EBSMode_Blaster9000,
+            Demon,
+            Demon3000,
+            ShotPlusI,
+            ShotPlusE,
+            DemonE,
+            DemonE3000,
+            SpInfinity
         }
 
         public enum EBSLoggerType
@@ -173,7 +192,37 @@ namespace Galmevo.CommonDesign
             /// </summary>
             UNI_SCANNER        = 100,
             WEBGEN_100_ENCODER = 5, //Internal series 100 Logger
-            WEBGEN_200_ENCODER = 6  //Internal series 200 Logger
+            WEBGEN_200_ENCODER = 6,  //Internal series 200 Logger
+            IKON_LOGGER_NS,
+            IkonLoggerII,
+            IkonSeismograph,
+            Harness,
+            BHIDApex,
+            LoggerII,
+            LoggerIII,
+            LoggerIV,
+            eEncoder,
+            eWebGen200Encoder,
+            WebGenIkonII,
+            WebGen,
+            WebGenDrx,
+            StandardLogger,
+            WirelessS2R2,
+            WirelessR2,
+            WirelessS2,
+            Ikon,
+            IkonPlus,
+            SHOTPlus,
+            Logger3,
+            Demon,
+            DemonE3000,
+            ShotPlus,
+            Spark,
+            ReloadA,
+            ReloadB,
+            Ikon2dets,
+            Ikon1det,
+            LoggerIII_Guardian
         }
     }
 }

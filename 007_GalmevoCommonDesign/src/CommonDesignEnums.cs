@@ -15,13 +15,18 @@ using Calnoza.Utils.IO;
  Bulk,
  PackagedPrimer,
  Primer,
- StemmingDevice
+ StemmingDevice,
+ Packaged,
+ PackagedStem
  }
 
  public enum DelayFiringMethod {
    Up,
    Down,
-   None
+   None,
+   Relative,
+   TimeBased,
+   Equal
  }
 
  /// <summary>
@@ -35,7 +40,10 @@ using Calnoza.Utils.IO;
  	Grade,
  	Custom,
  	Percent,
- 	FromToe
+ 	FromToe,
+ 	TieMiddle,
+ 	FromBottom,
+ 	DipPosition
  }
 
  public enum ItemCountRounding
@@ -72,7 +80,8 @@ using Calnoza.Utils.IO;
  	rcEqual,
  	rcGreaterThan,
  	rcIncludes,
- 	rcMatches
+ 	rcMatches,
+ 	rcLessThanOrEqual
  }
 
  /// <summary>
@@ -156,7 +165,22 @@ using Calnoza.Utils.IO;
  		Deck6Len,
  		Deck7Len,
  		Deck8Len,
- 		UnchargedCollar
+ 		UnchargedCollar,
+ 		DeckLen1,
+ 		DeckLen2,
+ 		DeckLen3,
+ 		DeckLen4,
+ 		DeckLen5,
+ 		DeckLen6,
+ 		DeckLen7,
+ 		DeckLen8,
+ 		TotalWater,
+ 		WetSides,
+ 		Burden,
+ 		Spacing,
+ 		MaxLogData,
+ 		MinLogData,
+ 		AverageLogData
  }
 
  public enum CountHoleTypes
@@ -170,7 +194,32 @@ using Calnoza.Utils.IO;
  nNoLeadin,
  nNoLogger,
  nEBSSurfNoLog,
- nCharged
+ nCharged,
+ Total,
+ Full,
+ Blasted,
+ Dummy,
+ Misfire,
+ Unconnected,
+ BlockedHoles,
+ DerrickedHoles,
+ DuplicateHoles,
+ TotalInHoleEvent,
+ TotalBlastHole,
+ TotalIkon,
+ TotalDummy,
+ TotalNotFiring,
+ TotalNotConnected,
+ TotalNoLeadin,
+ TotalNoLogger,
+ HolesCount,
+ BlastCount,
+ MissedCount,
+ DummyCount,
+ NotFiringCount,
+ NotConnectedCount,
+ NoLeadinCount,
+ NoLoggerCount
  	}
 
  public enum DrillingMethodType
@@ -178,7 +227,11 @@ using Calnoza.Utils.IO;
   DrillToLength,
   DrillToBenchHeight,
   DrillToRL,
-  DrillToFloor
+  DrillToFloor,
+  forward,
+  Drilled,
+  Normal,
+  Holding
  }
 
  public enum HoleDeckType
@@ -187,7 +240,10 @@ using Calnoza.Utils.IO;
   Standard,
   Pillow,
   BackFill,
-  CoalBackFill
+  CoalBackFill,
+  Water,
+  Explosive,
+  Decking
  }
 
  public enum HoleFiringType
@@ -201,14 +257,32 @@ using Calnoza.Utils.IO;
  	DetSmoke,   //bmpSmoke
  	DeckFire,   //bmpDecks
  	Exclamation,//bmpDontFire
- 	Electric		//bmpLightning
+ 	Electric,		//bmpLightning
+ 	Error,
+ 	Banged,
+ 	Smoking,
+ 	Deckbang,
+ 	Programmed,
+ 	EBS,
+ 	Connected,
+ 	InDesignFlash,
+ 	IneffectiveStemming,
+ 	IneffectiveCutoff,
+ 	ExposedDeck,
+ 	ExposedCap,
+ 	IDDelayT0
  }
 
  public enum HoleLoadingType
  {
   Template,
   Design,
-  Actual
+  Actual,
+  Loading,
+  Normal,
+  None,
+  LoadingPoints,
+  ByMass
  }
 
  /// <summary>
@@ -218,7 +292,9 @@ using Calnoza.Utils.IO;
  {
 	Unprogrammed,
 	Manual,
-	Auto
+	Auto,
+	Ikon,
+	Unitronic
  }
 
  /// <summary>
@@ -231,6 +307,8 @@ using Calnoza.Utils.IO;
 	Released,
 	Loaded,
 	All,
+	Empty,
+	Charged
  }
 
  public enum HotSpotMovementDir
@@ -255,7 +333,14 @@ using Calnoza.Utils.IO;
 	 [XSerializable ("")]					NotMeasured = 0,
 	 [XSerializable ("No Water")]			NoWater,
 	 [XSerializable ("Unknown Water")]		UnknownWater,
-	 [XSerializable ("Known Water")]		KnownWater
+	 [XSerializable ("Known Water")]		KnownWater,
+	 Dry,
+	 Wet,
+	 WET,
+	 DRY,
+	 AssumeDry,
+	 Determine,
+	 WetHole
  }
 }
 
@@ -295,6 +380,12 @@ namespace Galmevo.CommonDesign.Classes {
 		Deleted,
 		
 		NotLogged,
+		Blocked_hole,
+		Not_drilled,
+		Cannot_log,
+		Missing_det,
+		Not_logged,
+		Item0
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 	
@@ -330,6 +421,34 @@ namespace Galmevo.CommonDesign.Classes {
 		CommWarning,
 
     DetLowVolt,
+    Item3,
+    Not_Tested,
+    No_Reply,
+    Faulty_Det,
+    Not_Programmed,
+    Data_Warning,
+    Voltage_Too_Low,
+    Now_Programmed,
+    Not_Logged,
+    Unknown,
+    Faulty_Det_Fusehead,
+    Testing_Connection,
+    Comm_Warning,
+    Low_Voltage,
+    OK,
+    NOREPLY,
+    FAULT,
+    NOTTESTED,
+    NOTPROGRAMMED,
+    PARITYERROR,
+    LOWCAP,
+    PROGRAMMED,
+    MISSING,
+    UNKNOWN,
+    CBFAULT,
+    TESTING,
+    MARGINAL,
+    LOWVOLT
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 
@@ -347,6 +466,8 @@ namespace Galmevo.CommonDesign.Classes {
 		DelayNo,
 		
 		SP5,
+		Item4,
+		AUTO
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 
@@ -386,6 +507,7 @@ namespace Galmevo.CommonDesign.Classes {
 		Blaster2400M,
 		
 		Blaster2400S,
+		Item1
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 }

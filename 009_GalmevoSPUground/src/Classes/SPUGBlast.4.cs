@@ -34,7 +34,6 @@ using Galmevo.CommonDesign;
 using Galmevo.EVLibrary.VirtualBlast;
 using DevExpress.XtraCharts;
 using Galmevo.SPUground.Classes;
-using CommonDesign;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Extensions;
 

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using EVLibrary;
 using RMLibrary;
-using CommonDesign;
 using DevExpress.XtraEditors;
 using SPReporting;
 using DevExpress.XtraPrinting;
