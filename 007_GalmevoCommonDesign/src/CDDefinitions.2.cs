@@ -17,12 +17,12 @@ namespace Galmevo.CommonDesign.Controls {
 		DontShow,
 		ShowOnLeft,
 		ShowOnRight,
-		NoShow,
-		Right,
 		Center,
-		Left,
-		None,
 		Bottom,
-		Middle
+		Middle,
+		NoShow = DontShow,
+		None = DontShow,
+		Left = ShowOnLeft,
+		Right = ShowOnRight
 	}
 }

@@ -20,6 +20,17 @@ using Calnoza.Utils.IO;
  PackagedStem
  }
 
+ /// <summary>
+ /// How the initiation points of a hole are tied to the collar (the order of the loading dialog's
+ /// choices): from the bottom up, from the top down, or each point on its own.
+ /// </summary>
+ public enum CollarTieMethod
+ {
+ 	BottomUp,
+ 	TopDown,
+ 	Separate
+ }
+
  public enum DelayFiringMethod {
    Up,
    Down,
@@ -308,7 +319,7 @@ using Calnoza.Utils.IO;
 	Loaded,
 	All,
 	Empty,
-	Charged
+	Charged = Loaded
  }
 
  public enum HotSpotMovementDir
@@ -334,13 +345,13 @@ using Calnoza.Utils.IO;
 	 [XSerializable ("No Water")]			NoWater,
 	 [XSerializable ("Unknown Water")]		UnknownWater,
 	 [XSerializable ("Known Water")]		KnownWater,
-	 Dry,
-	 Wet,
-	 WET,
-	 DRY,
-	 AssumeDry,
-	 Determine,
-	 WetHole
+	 Dry = NoWater,
+	 Wet = KnownWater,
+	 WET = KnownWater,
+	 DRY = NoWater,
+	 AssumeDry = NoWater,
+	 Determine = UnknownWater,
+	 WetHole = KnownWater
  }
 }
 

@@ -10,6 +10,7 @@ using System.Xml;
 using System.Xml.Schema;
 using QuateLio;
 using Galmevo.RMLibrary;
+using Galmevo.EVLibrary;
 using Galmevo.WinForms;
 using Calnoza.WinForms;
 
@@ -147,12 +148,12 @@ namespace Galmevo.CommonDesign
     /// Works in the X/Z section plane. It returns 1000 when the depth is undefined, 0 when the hole
     /// line and the dip line do not meet, and otherwise the X of their meeting point.
     /// </summary>
-    public double Calc2DIntersection(Point3D refPoint, double dip, Point3D Collar, double holeAngle)
+    public double Calc2DIntersection(T3DVector refPoint, double dip, T3DVector Collar, double holeAngle)
     {
       if (_Depth == null)
         return 1000;
 
-      Point3D p = new Point3D();
+      T3DVector p = new T3DVector();
       p.X = refPoint.X;
       p.Y = refPoint.Z;
       p.Z = 0;
@@ -160,7 +161,7 @@ namespace Galmevo.CommonDesign
       // Steps straight down from the reference point by Depth to reach the point where the layer
       // boundary crosses.
       Line3D normal = new Line3D(p, 1, 0, -1, 0);
-      Point3D refPoint2 = normal.FindIntermediate((double)_Depth);
+      T3DVector refPoint2 = normal.FindIntermediate((double)_Depth);
 
       Line3D dipLine = new Line3D(refPoint2, -dip - Math.PI * 0.5, 0);
 
@@ -393,10 +394,10 @@ namespace Galmevo.CommonDesign
     /// when the projection lies between the top and the bottom of the stack, with 0.01 of tolerance
     /// at the bottom.
     /// </summary>
-    public bool InsideGeology(Point3D testPoint, Point3D crestPt)
+    public bool InsideGeology(T3DVector testPoint, T3DVector crestPt)
     {
-      Point3D p = new Point3D(testPoint.X - crestPt.X, 0, testPoint.Z - crestPt.Z);        
-      Point3D n = new Point3D(-Math.Sin(_DipAngle), 0, Math.Cos(_DipAngle));
+      T3DVector p = new T3DVector(testPoint.X - crestPt.X, 0, testPoint.Z - crestPt.Z);        
+      T3DVector n = new T3DVector(-Math.Sin(_DipAngle), 0, Math.Cos(_DipAngle));
       double length = -n.DotProduct(p);
 
       return length >= -this._GeologyOffset && length <= this.GeologyHeight() - this._GeologyOffset + 0.01;
