@@ -9,19 +9,13 @@ using System.Text;
 using System.Xml;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Galmevo.CommonDesign.Classes.PowderMgr;
 using Galmevo.CommonDesign.Properties;
 using Galmevo.EVLibrary;
-using Galmevo.MathAlgor;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
-using Galmevo.SPLibrary;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.WinForms;
-using Galmevo.WinForms.CustomForms;
-using Galmevo.WinForms.Reporting;
-using Galmevo.WinForms.RMPrefsForms;
 
 namespace Galmevo.CommonDesign
 {
@@ -2309,11 +2303,11 @@ namespace Galmevo.CommonDesign
                     else if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                     {
                         InitiationPoint ep = null;
-                        foreach (InitiationPoint i in _Loading.InitPoints)
+                        foreach (InitiationPoint ip in _Loading.InitPoints)
                         {
-                            if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                            if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                             {
-                                ep = i;
+                                ep = ip;
                                 break;
                             }
                         }
@@ -2333,11 +2327,11 @@ namespace Galmevo.CommonDesign
                 if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                 {
                     InitiationPoint ep = null;
-                    foreach (InitiationPoint i in _Loading.InitPoints)
+                    foreach (InitiationPoint ip in _Loading.InitPoints)
                     {
-                        if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                        if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                         {
-                            ep = i;
+                            ep = ip;
                             break;
                         }
                     }

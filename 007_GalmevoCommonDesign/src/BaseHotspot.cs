@@ -166,7 +166,7 @@ namespace Galmevo.CommonDesign
         /// </summary>
         public Point EndPos { get; set; }
 
-        public Stretcher( int rank, object target, Point start, Point end, Rectangle limits, HotSpotMovementDir direction, int tol , string info)
+        public Stretcher( int rank, object target, Point start, Point end, Rectangle limits, HotSpotMovementDir direction, int tol , string info = null)
             {
             Rank = rank;
             StartPos = start;

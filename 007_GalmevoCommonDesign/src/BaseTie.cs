@@ -212,7 +212,7 @@ namespace Galmevo.CommonDesign
             // The node and initiation point references are shared with the source, not copied. The
             // clone is not linked into the graph.
             BaseTie tie = new BaseTie();
-            tie.AssignData(this);
+            tie.AssignData(this, AssignDataType.Clone);
             return tie;
         }
 

@@ -31,6 +31,23 @@ using Calnoza.Utils.IO;
  	Separate
  }
 
+ /// <summary>
+ /// The surface a hole is drilled from (a hole's DrillSurface): the ground surface is surface 1.
+ /// </summary>
+ public enum SurfaceType
+ {
+ 	GroundSurface = 1
+ }
+
+ /// <summary>
+ /// A hole's material type, an index into the design's material type names; the first is the
+ /// explosive.
+ /// </summary>
+ public enum BlastingMaterialType
+ {
+ 	Explosive
+ }
+
  public enum DelayFiringMethod {
    Up,
    Down,

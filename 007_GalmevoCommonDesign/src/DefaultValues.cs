@@ -7,20 +7,15 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Calnoza;
-using Calnoza.Communications;
 using Calnoza.Utils.IO;
 using Calnoza.WinForms;
 
-using Galmevo.Options;
 using QuateLio;
 using static QuateLio.UndoManager;
 using static QuateLio.UndoOperation;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Properties;
 using Galmevo.CommonDesign.Forms;
-using Galmevo.CommonDesign.Elements;
-using Galmevo.CommonDesign.Layout;
-using Galmevo.CommonDesign.Layout.Tools;
 using Galmevo.CommonDesign.Classes;
 
 namespace Galmevo.CommonDesign

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Calnoza.WinForms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Calnoza.Utils.Data;
 using Galmevo.RMLibrary;
 using QuateLio;
 using Galmevo.CommonDesign.Forms;

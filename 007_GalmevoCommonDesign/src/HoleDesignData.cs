@@ -6,8 +6,6 @@ using Calnoza.WinForms;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.CommonDesign.Properties;
-using Calnoza.QuateLio;
-using DensityFunctions;
 using Calnoza.Utils.IO;
 using System.Linq;
 

@@ -15,6 +15,7 @@ using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using QuateLio;
 using static QuateLio.UndoManager;
+using VDResultType = Galmevo.CommonDesign.Classes.DensityFunctionWrapper.VariableDensityCalcResult;
 
 namespace Galmevo.CommonDesign
 {
@@ -209,7 +210,7 @@ namespace Galmevo.CommonDesign
             {
                 // The final true argument is passed as the deck's variable flag. The single deck
                 // must be the variable deck of segment 0, otherwise segment lookups throw.
-                _Decks.Add(new HoleLoadingDeck(this, BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR),
+                _Decks.Add(new HoleLoadingDeck(this, (ExplResource)BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR),
                   _Length, HoleDeckType.Standard, true));
                 _Decks[0].UpdateDeckWeightNitems();
                 AddLoadingTable(0);
@@ -411,7 +412,7 @@ namespace Galmevo.CommonDesign
         /// loading and the deck index. Adding a point clears the template name because the hole no
         /// longer matches a named template.
         /// </summary>
-        public void AddInitPt(InitiationPoint aInitPt, int aDeck)
+        public void AddInitPt(InitiationPoint aInitPt, int aDeck = 0)
         {
             aInitPt.Loading = this;
             _InitPoints.Add(aInitPt);
@@ -1299,7 +1300,7 @@ namespace Galmevo.CommonDesign
             {
                 if (Decks.Count == 0)
                 {
-                    _Decks.Add(new HoleLoadingDeck(this, BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR),
+                    _Decks.Add(new HoleLoadingDeck(this, (ExplResource)BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR),
                       _Length, HoleDeckType.Standard, true));
                     _Decks[0].UpdateDeckWeightNitems();
                     if (LoadingType == HoleLoadingType.Actual)
@@ -1311,7 +1312,7 @@ namespace Galmevo.CommonDesign
                 }
                 else
                 {
-                    Decks[0].Explosive = BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR);
+                    Decks[0].Explosive = (ExplResource)BlastContext.Context.Resources.GetResource(ExplResource.GRID_AIR);
                     Decks[0].DeckType = HoleDeckType.Standard;
                     Decks[0].Strata = 0;
                     Decks[0].PFAdjusted = false;

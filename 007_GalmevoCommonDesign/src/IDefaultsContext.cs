@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Galmevo.CommonDesign.Classes;
-using Galmevo.CommonDesign.BaseDesignSettings.SubSectionControls;
 using CDDefinitions = Galmevo.CommonDesign.CDDefinitions;
 
 namespace Galmevo.CommonDesign {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
-using Galmevo.RMLibrary.Entities;
 using QuateLio;
 using Galmevo.CommonDesign.Classes;
 
@@ -15,7 +14,7 @@ namespace Galmevo.CommonDesign
 	/// tie-up and detonator timing defaults are read from user preferences once, in the
 	/// constructor. Hardware limits come from fixed tables rather than from any attached equipment.
 	/// </summary>
-	public class TestBlastContext : IBlastContext
+	public class TestBlastContext : IBlastContext, IBlastHeaderContext, ISPDesignContext, IDefaultsContext, IAttachmentsContext, IFileHeader
 	{
         private System.Guid _Guid = new System.Guid();
         private string _Mine;

@@ -10,7 +10,7 @@ namespace Galmevo.EVLibrary
 	/// change this one.
 	/// </summary>
 	[Serializable]
-	public class T3DVector
+	public partial class T3DVector
 	{
 		public const double PI_by_2 = Math.PI / 2.0;
 

@@ -41,18 +41,32 @@ namespace Galmevo.CommonDesign.Classes
             ungassedDensity = expl?.Density ?? 0;
             if (expl == null || !expl.IsCompressible() || !(BlastContext.Context?.SPDefaultValues?.VariableDensitySettings?.EnableVariableDensity ?? false))
                 return ungassedDensity;
-
             double height = Math.Abs(deck.Length * Math.Sin(angle * Math.PI / 180.0));
+            return ColumnDensity(expl, height, deck.Diameter, deck.Length, out ungassedDensity, out result);
+        }
+
+        /// <summary>
+        /// The average density (g/cc) of a column of the product of the given vertical height in a
+        /// hole of the given diameter (mm), the column running the given length along the hole
+        /// (the wall holds the product along it); ungassedDensity is the product's density without
+        /// gas.
+        /// </summary>
+        public static double ColumnDensity(ExplResource expl, double height, double diameter, double length, out double ungassedDensity, out VariableDensityCalcResult result)
+        {
+            result = VariableDensityCalcResult.Ok;
             CalculatedDensity data = expl.CalculatedDensityData;
             if (expl.CompressData != null && expl.CompressData.Count > 0)
             {
                 double average = expl.AverageDensity(height, out double minDiameter);
                 ungassedDensity = data != null && data.MaxDensity > 0 ? data.MaxDensity : average;
-                if (minDiameter > 0 && deck.Diameter < minDiameter)
+                if (minDiameter > 0 && diameter < minDiameter)
                     result = VariableDensityCalcResult.Critical;
                 return average;
             }
 
+            ungassedDensity = expl.Density;
+            if (data == null)
+                return expl.Density;
             double cup = data.TargetCupDensity > 0 ? data.TargetCupDensity : (data.LoadedDensity > 0 ? data.LoadedDensity : expl.Density);
             double matrix = data.MaxDensity;
             if (cup <= 0 || matrix <= 0 || cup > matrix)
@@ -67,7 +81,7 @@ namespace Galmevo.CommonDesign.Classes
             // Walks down the column: each slice's density from the pressure on it, the pressure
             // growing by the slice's weight less what the wall holds along the slice's length of
             // hole through the yield stress.
-            double wallHold = deck.Diameter > 0 ? 4.0 * data.YieldStress / (deck.Diameter / 1000.0) * (deck.Length / height) : 0;
+            double wallHold = diameter > 0 ? 4.0 * data.YieldStress / (diameter / 1000.0) * (Math.Max(length, height) / height) : 0;
             double dz = height / STEPS, pressure = ATMOSPHERE, mass = 0, density = cup;
             for (int i = 0; i < STEPS; i++)
             {
@@ -78,7 +92,7 @@ namespace Galmevo.CommonDesign.Classes
             double bottom = DensityAt(pressure, cup, matrix);
             foreach (CriticalDensity critical in data.CriticalDensities ?? Enumerable.Empty<CriticalDensity>())
             {
-                if (deck.Diameter < critical.MinDiameter || (critical.MaxDiameter > 0 && deck.Diameter > critical.MaxDiameter))
+                if (diameter < critical.MinDiameter || (critical.MaxDiameter > 0 && diameter > critical.MaxDiameter))
                     continue;
                 if (bottom >= critical.Density)
                     result = VariableDensityCalcResult.Critical;

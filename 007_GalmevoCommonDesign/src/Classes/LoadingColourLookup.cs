@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Linq;
 
 
-using QuateLio.IO;
 
-using Galmevo.GalmevoWinForms.Colours;
-using Galmevo.GalmevoWinForms.Options;
 
 using Galmevo.RMLibrary;
 

@@ -8,12 +8,10 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Calnoza.Utils.IO;
 
-using Galmevo.GalmevoWinForms.Options;
 using Galmevo.RMLibrary;
 
 using static QuateLio.UndoManager;
 
-using Galmevo.WinForms.Options;
 using static Calnoza.WinForms.AppUtils;
 
 

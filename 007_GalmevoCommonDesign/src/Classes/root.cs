@@ -346,4 +346,91 @@ public class rootPatternBlasterBlaster3000 {
     }
 }
 
+// The logger, hole, detonator and fingerprint parts of the model, as the logger export and
+// import use them: objects as elements, values as attributes.
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLogger {
+    [System.Xml.Serialization.XmlElementAttribute("Hole", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerHole[] Holes { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string ID { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public rootPatternBlasterLoggerLogMode LogMode { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public bool SubMsMode { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Line1 { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Line2 { get; set; }
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerHole {
+    [System.Xml.Serialization.XmlElementAttribute("Det", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerHoleDet[] Det { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string UUID { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Name { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public bool Extra { get; set; }
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerHoleDet {
+    [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerHoleDetFlags Flags { get; set; }
+    [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerHoleDetPosition Position { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string RimId { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public uint Order { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Delay { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string DelaySP5 { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public System.DateTime Timestamp { get; set; }
+    [System.Xml.Serialization.XmlIgnoreAttribute()]
+    public bool TimestampSpecified { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Status { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public rootPatternBlasterLoggerHoleDetTestResult TestResult { get; set; }
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerHoleDetFlags {
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public bool Extra { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public bool Leaky { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public rootPatternBlasterLoggerHoleDetFlagsMissing Missing { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public bool Retrace { get; set; }
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerHoleDetPosition {
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Lat { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Long { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Hmsl { get; set; }
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootFingerprint {
+    [System.Xml.Serialization.XmlTextAttribute()]
+    public string Value { get; set; }
+}
 }

@@ -6,17 +6,12 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 using QuateLio;
-using Galmevo.QuateLio;
-using QuateLio.Reporting;
 using Galmevo.WinForms;
 using Galmevo.RMLibrary;
 using Galmevo.EVLibrary;
 using Galmevo.CommonDesign.Properties;
-using Galmevo.CommonDesign.WinForms;
-using Galmevo.CommonDesign.Definitions;
 using Galmevo.CommonDesign.Controls;
 using Calnoza.WinForms;
-using DensityFunctionsNET.Lib;
 
 namespace Galmevo.CommonDesign.Forms
 {

@@ -7,7 +7,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.Repository;
 using Galmevo.RMLibrary;
-using Galmevo.EVLibrary.Controls;
 using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Forms;
 using QuateLio;

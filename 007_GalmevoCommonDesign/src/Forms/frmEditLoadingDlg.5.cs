@@ -2,15 +2,10 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using Galmevo.Shotpoint.CommonDesign;
-using Galmevo.Shotpoint.Shared;
-using Galmevo.Shotpoint.Shared.CustomExceptions;
-using Galmevo.Shotpoint.Shared.Enums;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using Galmevo.CommonDesign.BLL;
 
 namespace Galmevo.CommonDesign.Forms
 {

@@ -39,6 +39,7 @@ namespace Galmevo.CommonDesign.Forms
 		private IBlastHoleData _HoleData;
 		private double _SubDrill;
 		private bool _TransCheck;
+		private string _LastDRXXRID = "";
 		private GridViewColumnVisibilityManager gridISViewVisibilityManager;
 
 		#region Load and Execute

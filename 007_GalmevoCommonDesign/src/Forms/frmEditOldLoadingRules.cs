@@ -11,8 +11,6 @@ using Galmevo.CommonDesign.Properties;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.RMLibrary.Forms;
-using QuateLio.Forms;
-using QuateLio.Controls;
 using Galmevo.EVLibrary;
 using Calnoza.WinForms;
 

@@ -14,6 +14,7 @@ using Galmevo.CommonDesign.Properties;
 using Galmevo.WinForms;
 using DevExpress.XtraEditors;
 using SHOTPlus.Services;
+using Utils = QuateLio;
 using System.Drawing.Drawing2D;
 
 namespace Galmevo.CommonDesign.Forms

@@ -1,7 +1,6 @@
 using Calnoza.Utils.IO;
 using Calnoza.WinForms;
 using Galmevo.CommonDesign.Properties;
-using Galmevo.Controls;
 using Galmevo.WinForms;
 using System;
 using System.ComponentModel;
