@@ -9,13 +9,10 @@ using System.Text;
 using System.Xml;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Galmevo.CommonDesign.Classes.PowderMgr;
 using Galmevo.CommonDesign.Properties;
 using Galmevo.EVLibrary;
-using Galmevo.MathAlgor;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
-using Galmevo.SPLibrary;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.WinForms;
@@ -2306,11 +2303,11 @@ namespace Galmevo.CommonDesign
                     else if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                     {
                         InitiationPoint ep = null;
-                        foreach (InitiationPoint i in _Loading.InitPoints)
+                        foreach (InitiationPoint ip in _Loading.InitPoints)
                         {
-                            if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                            if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                             {
-                                ep = i;
+                                ep = ip;
                                 break;
                             }
                         }
@@ -2330,11 +2327,11 @@ namespace Galmevo.CommonDesign
                 if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                 {
                     InitiationPoint ep = null;
-                    foreach (InitiationPoint i in _Loading.InitPoints)
+                    foreach (InitiationPoint ip in _Loading.InitPoints)
                     {
-                        if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                        if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                         {
-                            ep = i;
+                            ep = ip;
                             break;
                         }
                     }
