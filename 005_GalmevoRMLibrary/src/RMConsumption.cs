@@ -32,6 +32,31 @@ namespace Galmevo.RMLibrary
         public double DrillDiameter { get { return (Resource as DrillResource)?.Diameter ?? 0; } }
         /// <summary>What the product was counted for (a tie's selector), if given</summary>
         public object Payload { get; private set; }
+        /// <summary>The unit Quantity is counted in: kg for a weight, m for a length, m³ for a volume, "" for items</summary>
+        public string RawUnits
+        {
+            get
+            {
+                switch (Type)
+                {
+                    case RMConsumptionType.ExplWeight:
+                    case RMConsumptionType.Bulk:
+                    case RMConsumptionType.BULK:
+                        return "kg";
+                    case RMConsumptionType.ISLength:
+                    case RMConsumptionType.ExplLength:
+                    case RMConsumptionType.DrillLength:
+                    case RMConsumptionType.Upline:
+                    case RMConsumptionType.REELOFF:
+                    case RMConsumptionType.METRE:
+                        return "m";
+                    case RMConsumptionType.ExplVolume:
+                        return "m³";
+                    default:
+                        return "";
+                }
+            }
+        }
 
         /// <summary>Orders items by type, then product name, then key</summary>
         public static int Compare(ConsumptionItem a, ConsumptionItem b)

@@ -26,7 +26,7 @@ namespace Galmevo.CommonDesign
     /// measurement histories that are persisted through ReadXml and WriteXml.
     /// </summary>
     [XSerializable]
-    public abstract class BaseHole : BaseNode, IHoleLoading, ICoordinateList
+    public abstract partial class BaseHole : BaseNode, IHoleLoading, ICoordinateList
     {
         public const int FLAG_OK = 0;
         public const int FLAG_BLOCKAGE = 16;
@@ -3343,7 +3343,7 @@ namespace Galmevo.CommonDesign
             _HoleState = HoleStateType.Designed;
         }
 
-        public override bool Delete(bool withUndo, bool massive)
+        public override bool Delete(bool withUndo = true, bool massive = false)
         {
             return base.Delete(withUndo, massive);
         }

@@ -17,7 +17,7 @@ namespace Galmevo.CommonDesign
     /// (detonators tied in at the collar) build up in NodeNominal, NodeMean and NodeVariance, and
     /// electronic detonators take their program time per horizon.
     /// </summary>
-    public abstract class BaseNode : BaseEntity
+    public abstract partial class BaseNode : BaseEntity
     {
         public const double MAX_FIRING_TIME = 1.0e9;
 
@@ -50,7 +50,7 @@ namespace Galmevo.CommonDesign
             set { _NotionalCoords.AssignData(value); }
         }
 
-        public Guid Guid => _Guid;
+        public Guid Guid { get => _Guid; set => _Guid = value; }
         public List<BaseTie> ForwardTies => _ForwardTies;
         public List<BaseTie> BackwardTies => _BackwardTies;
         public BaseRow Row => _Row;

@@ -58,7 +58,17 @@ namespace Galmevo.CommonDesign
             /// <summary>
             /// A dowline extension initiation tie.
             /// </summary>
-            Downline = 2
+            Downline = 2,
+            // The underground blast's names: a surface tie between collars is a normal one.
+            Standard = Normal,
+            Surface = Normal,
+            DetToCollar = 3,
+            DetToSurface = 4,
+            PowerTube = 5,
+            Primer = 6,
+            ToePuck = 7,
+            InholeCrossBased = 8,
+            InholeReverseCrossBased = 9
         }
 
         /// <summary>
@@ -347,7 +357,7 @@ namespace Galmevo.CommonDesign
         /// </summary>
         /// <param name="withUndo">Whether or not to generate an undo event.</param>
         /// <returns>true if the tie was deleted.</returns>
-        public override bool Delete(bool withUndo, bool massive)
+        public override bool Delete(bool withUndo = true, bool massive = false)
         {
             return base.Delete(withUndo, massive);
         }

@@ -3,7 +3,7 @@ namespace Galmevo.CommonDesign
     /// <summary>
     /// Holds definitions for data model constants used by the Common Design Interface, ie, maximum array sizes.
     /// </summary>
-    public static class CDDefinitions
+    public static partial class CDDefinitions
     {
         /// <summary>
         /// As a const, this value is compiled into every assembly that uses it; change it and

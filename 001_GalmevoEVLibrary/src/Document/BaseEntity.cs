@@ -314,6 +314,29 @@ namespace Galmevo.EVLibrary
 		{
 		}
 
+		Calnoza.Utils.BaseReportItem _ReportData;
+
+		/// <summary>
+		/// The entity's item in a report, made on first read; a reporting session sets it back to null.
+		/// </summary>
+		public Calnoza.Utils.BaseReportItem ReportData
+		{
+			get
+			{
+				if (_ReportData == null)
+					MakeReportItem();
+				return _ReportData;
+			}
+			set { _ReportData = value; }
+		}
+
+		/// <summary>
+		/// Entities that appear in reports set ReportData here.
+		/// </summary>
+		protected virtual void MakeReportItem()
+		{
+		}
+
 		public virtual void BeforePaste()
 		{
 		}

@@ -1,9 +1,7 @@
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.Classes.Cuber;
 using Galmevo.SPUground.Entities;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
-using Galmevo.SPReporting.Report;
 using System.Collections.Generic;
 
 namespace Galmevo.SPUground.Calculations

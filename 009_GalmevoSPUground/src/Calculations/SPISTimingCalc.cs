@@ -1,17 +1,11 @@
 using Calnoza.Utils;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Classes;
-using Galmevo.CommonDesign.XLinqWorker;
 using Galmevo.EVLibrary;
-using Galmevo.QuateLio;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Classes.EncoderData;
 using Galmevo.SPUground.Entities;
-using Galmevo.SPUground.Events;
-using Galmevo.SPUground.Enums;
-using Galmevo.SPUground.Helpers;
-using Galmevo.SPUground.Interfaces;
 using Galmevo.SPUground.Properties;
 using C5;
 using CD = Galmevo.CommonDesign;

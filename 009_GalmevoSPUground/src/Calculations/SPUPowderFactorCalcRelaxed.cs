@@ -7,7 +7,6 @@ using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Classes;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
-using Galmevo.SPUground.Entities.Enums;
 using QuateLio;
 using static Galmevo.EVLibrary.T3DVector;
 

@@ -3,7 +3,6 @@ using Galmevo.CommonDesign;
 using Galmevo.SPReporting;
 using QuateLio;
 
-using Galmevo.GeometrixDataModel;
 
 namespace Galmevo.SPUground.Classes
 {

@@ -1,4 +1,3 @@
-using Galmevo.SHOTPlus.Shared;
 
 using Galmevo.WinForms;
 using Galmevo.WinForms;

@@ -10,7 +10,7 @@ using Galmevo.CommonDesign.Classes;
 using Galmevo.CommonDesign.Extensions;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Properties;
-using EncoderData;
+using Galmevo.SPUground.Extensions;
 
 
 

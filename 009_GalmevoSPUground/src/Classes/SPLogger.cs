@@ -16,9 +16,9 @@ using QuateLio;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Classes;
 using Galmevo.CommonDesign.Extensions;
-using Galmevo.SPUground.Extensions;
 using Galmevo.SPUground.Properties;
 using EBSLoggerType = Galmevo.CommonDesign.CDDefinitions.EBSLoggerType;
+using Galmevo.SPUground.Extensions;
 
 namespace Galmevo.SPUground.Classes
 {

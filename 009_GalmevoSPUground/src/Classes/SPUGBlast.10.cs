@@ -8,25 +8,13 @@ using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using QuateLio;
-using Galmevo.SPGalmevoWin;
 using Galmevo.SPUground.Entities;
 using Calnoza.WinForms;
-using Galmevo.CommonDesign.Priming;
 using Galmevo.SPReporting;
-using Galmevo.SPVision2.Classes;
 using Calnoza.Utils.IO;
 using C5;
-using Galmevo.EVLibrary.LabelManager;
-using Galmevo.KernelInterface;
-using Galmevo.SPUground.Classes.Reports;
-using Galmevo.SPUground.Classes.Serialization;
-using Galmevo.SPUground.Entities.Serialization;
 using Galmevo.SPUground.Forms;
-using Galmevo.SPUground.Options;
 using Galmevo.SPUground.Properties;
-using Galmevo.SPVision2.Shared.Reports.Utilities;
-using static Galmevo.SPGalmevoWin.WinFormsUtils;
-using PrimingFactory = Galmevo.CommonDesign.Priming.PrimingFactory;
 
 namespace Galmevo.SPUground.Classes
 {
@@ -447,7 +435,7 @@ namespace Galmevo.SPUground.Classes
                             if ((node as SPUGHole).ChargeInHorizonLoc(area, deckLocation, geoHeight))
                             {
                                 double x = 0, y = 0, z1 = 0, z2 = 0;
-                                (node as SPUGHole).CalcNotionalChargeCoord(area, ref x, ref y, ref z1, ref z2);
+                                (node as SPUGHole).CalcNotionalChargeCoord(area, out x, out y, out z1, out z2);
 
                                 double weight = ch.ExplWeight;
 

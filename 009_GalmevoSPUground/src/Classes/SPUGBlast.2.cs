@@ -646,8 +646,8 @@ namespace Galmevo.SPUground.Classes
                 {
                     extraHole.RemoveFromHarness();
                     extraHole.InsertInHarnessAfter(lastHole);
-                    extraHole.Coords.AssignValues(lastHole.Coords.Add(new T3DVector(0.0, 2.5, 0.0)));
-                    extraHole.DesignCoords.AssignValues(lastHole.Coords.Add(new T3DVector(0.0, 2.5, 0.0)));
+                    extraHole.Coords.AssignData(lastHole.Coords.Add(new T3DVector(0.0, 2.5, 0.0)));
+                    extraHole.DesignCoords.AssignData(lastHole.Coords.Add(new T3DVector(0.0, 2.5, 0.0)));
                     extraHole.AfterMove();
                 }
                 // The state for the next group is reset whether or not an extra hole was moved.

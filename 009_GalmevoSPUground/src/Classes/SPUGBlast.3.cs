@@ -13,9 +13,9 @@ using QuateLio;
 using Calnoza.Utils.IO;
 using Calnoza.WinForms;
 using C5;
-using Galmevo.SPUground.Extensions;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;
+using Galmevo.SPUground.Extensions;
 
 namespace Galmevo.SPUground.Classes
 {
@@ -247,7 +247,7 @@ namespace Galmevo.SPUground.Classes
                             holes.Add(newHigh);
                             // Loading rules run before the detonator lookup, so a detonator they
                             // add is found and no second one is created.
-                            ApplyLoadingRules(holes, out numInvalidRH, out numEbsRH, out numProgGapsRH);
+                            ApplyLoadingRules(holes, out numInvalidRH, out numEbsRH, out numProgGapsRH, false);
                             UndoManager.MarkForAddUndo(newHigh);
                             hole = newHigh;
 
@@ -307,7 +307,7 @@ namespace Galmevo.SPUground.Classes
                 newHole.Invalidate(UndoOperation.UndoOperationType.EntityOnly);
 
                 holes.Add(newHole);
-                ApplyLoadingRules(holes, out numProgGapsRH, out numEbsRH, out numInvalidRH);
+                ApplyLoadingRules(holes, out numProgGapsRH, out numEbsRH, out numInvalidRH, false);
 
                 UndoManager.MarkForAddUndo(newHole);
 
@@ -377,7 +377,7 @@ namespace Galmevo.SPUground.Classes
                 depth = init.Depth - 0.005;
             }
             // The detonator is added at depth 0, and its depth is set afterwards.
-            InitiationPoint newWarmer = new InitiationPoint(init.Selector, 0);
+            InitiationPoint newWarmer = new InitiationPoint(init.Selector, 0.0);
             hole.Loading.AddInitPt(newWarmer, 0);
             newWarmer.Depth = depth;
             // Marked as an extra detonator so it can be told apart from design detonators.

@@ -4,34 +4,17 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Galmevo.EVLibrary;
-using Galmevo.EVLibrary.Utils;
-using Galmevo.QuateLio;
-using Galmevo.QuateLio.Extensions;
-using Galmevo.RmLib2000;
-using Galmevo.RMLibrary.Revisions3;
 using Galmevo.RMLibrary;
-using Galmevo.SHOTPlus;
-using Galmevo.SHOTPlus.FileSystem;
-using Galmevo.SHOTPlus.NewFileFormat;
-using Galmevo.SHOTPlus.NewFileFormat.Data;
-using Galmevo.SHOTPlus.NewFileFormat.Serialization;
-using Galmevo.SPCommon;
 using Galmevo.SPReporting;
 using CD = Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.SPUground.Properties;
-using Galmevo.SPUground.Csv;
 using System.IO.Ports;
-using Galmevo.EVLibrary.OGL;
 using Calnoza.Utils;
 using Calnoza.WinForms;
 using Newtonsoft.Json;
-using Galmevo.SPReporting.Bitmap;
-using Galmevo.SPReporting.BlastData;
 using Galmevo.SPUground;
 using System.Windows;
-using Galmevo.RmLib2000.Server.BillingData;
 using Galmevo.CommonDesign;
-using Galmevo.EVLibrary.VirtualBlast;
 using DevExpress.XtraCharts;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
@@ -40,18 +23,10 @@ using Galmevo.SPUground.Extensions;
 namespace Galmevo.SPUground.Classes
 {
 	using DevExpress.XtraPrinting;
-	using UGB = Entities.SPUGBlast;
 	using UGH = Entities.SPUGHole;
 	using UGP = Entities.SPUGBasePlane;
-	using UGL = Entities.SPUGLink;
-	using UGL1 = Entities.SPUGBasePlaneLink;
-	using UGM = Entities.SPUGMorphPlane;
-	using UGR = Entities.SPUGRing;
-	using UGI = Entities.SPUGSideInit;
 
-	using M3 = Galmevo.SPUground.Entities.SPUGHoleMarker;
 	using DevExpress.XtraEditors;
-	using Galmevo.SPUground.Extensions;
 	using C5;
 	using Galmevo.SPUground.Entities;
 
@@ -193,7 +168,7 @@ namespace Galmevo.SPUground.Classes
 			}
 			else
 			{
-				holeToCopy = GetOrderedHoleList().LastOrDefault(x=>x.Ring!=null);
+				holeToCopy = GetOrderedHoleList(ReportSelection.All).LastOrDefault(x=>x.Ring!=null);
 				if (holeToCopy != null)
 				{
 					targetRing = holeToCopy.Ring;
@@ -329,7 +304,7 @@ namespace Galmevo.SPUground.Classes
 					// detData.HoleGuid.Value throws when HoleGuid is null. !firstInhole is passed
 					// so the new detonator is placed according to whether it is the first in its
 					// hole.
-					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole, detData.HoleGuid.Value,loadLogger:false,leadin:leadin);
+					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole, detData.HoleGuid.Value,generateHoleGuid:false,logger:leadin);
 					if(extraHole!=null)
 					{
 						// The new hole takes the GUID of the uploaded entry, so later detonators
@@ -458,7 +433,7 @@ namespace Galmevo.SPUground.Classes
 					{
 						// The matched extra hole does not contain this DetID, so another extra
 						// hole is added after it, and it is passed as the previous hole.
-						extraHole = AddExtraIkonHole(owner, detData.DetNum,extraHole , "", out newDetonator, true, detData.HoleGuid.Value,loadLogger:false);
+						extraHole = AddExtraIkonHole(owner, detData.DetNum,extraHole , "", out newDetonator, true, detData.HoleGuid.Value,generateHoleGuid:false);
 						if (extraHole != null)
 						{
 							if (newDetonator != null)
@@ -675,7 +650,7 @@ namespace Galmevo.SPUground.Classes
 					{ if (leadin.LoggerType == CD.EBSLoggerType.LoggerII || leadin.LoggerType == CD.EBSLoggerType.LoggerIII || leadin.LoggerType == CD.EBSLoggerType.LoggerIII_Guardian) { ID = detData.HoleString; } }
 
 					Galmevo.CommonDesign.InitiationPoint newDetonator;
-					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole,detData.HoleGuid.Value,loadLogger:false,leadin:leadin);
+					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole,detData.HoleGuid.Value,generateHoleGuid:false,logger:leadin);
 					if (extraHole == null)
 					{
 						detData.Notes = strResources.stCantAddExtraHole;
@@ -824,7 +799,7 @@ namespace Galmevo.SPUground.Classes
 					}
 					else
 					{
-						extraHole = AddExtraIkonHole(owner,detData.DetNum, extraHole, "", out newDetonator, true, detData.HoleGuid.Value,loadLogger:false);
+						extraHole = AddExtraIkonHole(owner,detData.DetNum, extraHole, "", out newDetonator, true, detData.HoleGuid.Value,generateHoleGuid:false);
 						if (extraHole != null)
 						{
 							if (newDetonator != null)

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Data;
 using System.ComponentModel;
 using System.Xml;
+using System.Xml.Serialization;
+using static Galmevo.CommonDesign.CDDefinitions;
 using System.Windows.Forms;
 using C5;
 using Newtonsoft.Json;
@@ -15,18 +17,16 @@ using DevExpress.XtraBars;
 using Calnoza.WinForms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Calnoza.QuateLio;
 using QuateLio;
 using Galmevo.EVLibrary;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Properties;
-using Galmevo.CommonDesign.UserMessages;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Forms;
-using Galmevo.SPUground.Extensions;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
+using Galmevo.SPUground.Extensions;
 
 #endregion
 
@@ -1041,7 +1041,7 @@ namespace Galmevo.SPUground.Classes
 		}
 
 		/// <summary>
-		/// Holes are returned in node order; Selected and Visable filter on the node's selection
+		/// Holes are returned in node order; Selected and Visible filter on the node's selection
 		/// and visibility, and any other selection value returns no holes.
 		/// </summary>
 		public IEnumerable<BaseHole> Holes(ReportSelection selection)
@@ -1054,7 +1054,7 @@ namespace Galmevo.SPUground.Classes
 				{
 					if (selection == ReportSelection.All ||
 					    (selection == ReportSelection.Selected && n.Selected) ||
-					    (selection == ReportSelection.Visable && h.IsVisible()))
+					    (selection == ReportSelection.Visible && h.IsVisible()))
 					{
 						yield return h;
 					}

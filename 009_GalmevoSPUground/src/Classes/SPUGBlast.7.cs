@@ -15,15 +15,9 @@ using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Entities;
 using OpenTK;
 using QuateLio;
-using QuateLio.Serialization;
 using Galmevo.WinForms;
-using Galmevo.WinForms.UserControls;
-using Galmevo.WinForms.UserControls.SHOTPlusEditing;
 using Galmevo.RMLibrary;
 using Calnoza.WinForms;
-using Galmevo.EVLibrary.Serialization;
-using Galmevo.EVLibrary.Import;
-using Galmevo.SHOTPlus.Shared.Models;
 
 namespace Galmevo.SPUground.Classes
 {
@@ -177,7 +171,7 @@ namespace Galmevo.SPUground.Classes
             // remove old ones if requested
             if (deleteOld && convertedList.Count > 0)
             {
-                foreach (ISelectable s in convertedList)
+                foreach (IEntity s in convertedList)
                 {
                     s.Selected = true;
                 }
@@ -192,7 +186,7 @@ namespace Galmevo.SPUground.Classes
             if (newEntities.Count > 0)
             {
                 UndoManager.CommitTransaction();
-                foreach (ISelectable s in newEntities)
+                foreach (IEntity s in newEntities)
                 {
                     s.Selected = true;
                 }
@@ -257,7 +251,7 @@ namespace Galmevo.SPUground.Classes
 
             if (deleteOld && oldEntities.Count > 0)
             {
-                foreach (ISelectable s in oldEntities)
+                foreach (IEntity s in oldEntities)
                 {
                     s.Selected = true;
                 }
@@ -314,7 +308,7 @@ namespace Galmevo.SPUground.Classes
                 joinedPoints = new PolylineClass(PolylineClassType.Point);
                 foreach (BaseEntity bse in pointsToBeFormed)
                 {
-                    (joinedPoints as BasePolyline).CoordsList.Add(new T3DVector((bse as ICoordinate).Coords));
+                    joinedPoints.CoordsList.Add(new T3DVector((bse as ICoordinate).Coords));
                 }
                 linesToBeFormed.Add(joinedPoints); //put joined points in like a poly line
             }
@@ -343,7 +337,7 @@ namespace Galmevo.SPUground.Classes
             BaseEntity next = linesToBeFormed[0];
             for (int j = 0; j < (next as ICoordinateList).CoordsList.Count; j++)
             {
-                (newLine as BasePolyline).CoordsList.Add(new T3DVector((next as ICoordinateList).CoordsList[j]));
+                newLine.CoordsList.Add(new T3DVector((next as ICoordinateList).CoordsList[j]));
             }
             next.Delete();
             linesToBeFormed.RemoveAt(0);
@@ -517,7 +511,7 @@ namespace Galmevo.SPUground.Classes
 
             if (deleteOld && oldEntities.Count > 0)
             {
-                foreach (ISelectable s in oldEntities)
+                foreach (IEntity s in oldEntities)
                 {
                     s.Selected = true;
                 }

@@ -12,14 +12,10 @@ using OpenTK;
 
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Calnoza.Utils.SQLBackedArray;
-using Calnoza.Utils.EBS;
-using Calnoza.RingMeasurement;
 using Calnoza.WinForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using Galmevo.Reporting;
 using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Entities;
 using Galmevo.EVLibrary.Clipper;
@@ -27,9 +23,6 @@ using Galmevo.CommonDesign;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
 using QuateLio;
-using Galmevo.UtilityCode;
-using Galmevo.UtilityCode.ExcelUtilities;
-using Galmevo.DrawingUtilities;
 
 
 using DevExpress.XtraEditors;
@@ -38,9 +31,8 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraBars;
 
 using Galmevo.SPUground.Entities;
-using Galmevo.SPUground.Extensions;
-using Galmevo.SPUground.GUIElements;
 using Galmevo.SPUground.Properties;
+using Galmevo.SPUground.Extensions;
 
 namespace Galmevo.SPUground.Classes {
 	public partial class SPUGBlast : BaseEntityOwner, INodeOwner, IHoleOwner, IScalePrint, IResourceOwner, IBlastContext,
@@ -503,13 +495,13 @@ namespace Galmevo.SPUground.Classes {
 					case FindHoleMode.ByEBSInitID:
 						// A hole matches if any one of its IDs matches, since a hole can carry
 						// several.
-						testFunc = x => InitiatorIDs(x).Any(y => rgx.IsMatch(y));
+						testFunc = x => GetIkonIDs(x).Any(y => rgx.IsMatch(y));
 						break;
 					case FindHoleMode.FindWirelessBoosterID:
-						testFunc = x => BoosterIDs(x).Any(y => rgx.IsMatch(y));
+						testFunc = x => GetBoosterIDs(x).Any(y => rgx.IsMatch(y));
 						break;
 					case FindHoleMode.FindWirelessDrxID:
-						testFunc = x => ReceiverIDs(x).Any(y => rgx.IsMatch(y));
+						testFunc = x => GetDrxIDs(x).Any(y => rgx.IsMatch(y));
 						break;
 					default:
 						return new List<BaseHole>();
@@ -517,13 +509,13 @@ namespace Galmevo.SPUground.Classes {
 			} else {
 				switch(findType) {
 					case FindHoleMode.ByEBSInitID:
-						testFunc = x => InitiatorIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
+						testFunc = x => GetIkonIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
 						break;
 					case FindHoleMode.FindWirelessBoosterID:
-						testFunc = x => BoosterIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
+						testFunc = x => GetBoosterIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
 						break;
 					case FindHoleMode.FindWirelessDrxID:
-						testFunc = x => ReceiverIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
+						testFunc = x => GetDrxIDs(x).Any(y => string.Equals(y, ebsInitID, StringComparison.OrdinalIgnoreCase));
 						break;
 					default:
 						return new List<BaseHole>();
@@ -555,11 +547,9 @@ namespace Galmevo.SPUground.Classes {
 					};
 				})) + "$", RegexOptions.IgnoreCase);
 
-				// Matches against DrxReceiverIDs, which is not the ReceiverIDs list used by the
-				// mode switch above.
-				testFunc = x => DrxReceiverIDs(x).Any(y => rgx.IsMatch(y));
+				testFunc = x => GetDrxIDs(x).Any(y => rgx.IsMatch(y));
 			} else
-				testFunc = x => DrxReceiverIDs(x).Any(y => string.Equals(y, id, StringComparison.OrdinalIgnoreCase));
+				testFunc = x => GetDrxIDs(x).Any(y => string.Equals(y, id, StringComparison.OrdinalIgnoreCase));
 
 			var selectThese = FindMatchingHoles(testFunc, restrictedSet, visibleOnly);
 			return selectThese;
@@ -586,11 +576,9 @@ namespace Galmevo.SPUground.Classes {
 					};
 				})) + "$", RegexOptions.IgnoreCase);
 
-				// Matches against WirelessBoosterIDs, which is not the BoosterIDs list used by the
-				// mode switch above.
-				testFunc = x => WirelessBoosterIDs(x).Any(y => rgx.IsMatch(y));
+				testFunc = x => GetBoosterIDs(x).Any(y => rgx.IsMatch(y));
 			} else
-				testFunc = x => WirelessBoosterIDs(x).Any(y => string.Equals(y, id, StringComparison.OrdinalIgnoreCase));
+				testFunc = x => GetBoosterIDs(x).Any(y => string.Equals(y, id, StringComparison.OrdinalIgnoreCase));
 
 			var selectThese = FindMatchingHoles(testFunc, restrictedSet, visibleOnly);
 			return selectThese;

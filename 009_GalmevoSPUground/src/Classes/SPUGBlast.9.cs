@@ -9,22 +9,16 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Calnoza.QuateLio;
 using Calnoza.WinForms;
 using Galmevo.CommonDesign;
-using Galmevo.CommonDesign.ProtectiveUnit;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
-using Galmevo.Spcosmos.CommonDesign.ProtectiveUnit;
 using Galmevo.SPUground;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.Dialogs;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPReporting;
 using Galmevo.SPReporting.Classes;
-using Galmevo.SPUground.ExternalAPI;
-using Galmevo.SPUground.Classes.ProtectiveUnit;
 using QuateLio;
 
 namespace Galmevo.SPUground.Classes
@@ -559,8 +553,8 @@ namespace Galmevo.SPUground.Classes
                 }
 
 
-                idx = _RingManager.GetOrderedHoleList().Count();
-                foreach (var item in _RingManager.GetOrderedHoleList())
+                idx = _RingManager.GetOrderedHoleList(ReportSelection.All).Count();
+                foreach (var item in _RingManager.GetOrderedHoleList(ReportSelection.All))
                 {
                     item.ReportSequence = idx;
                     idx--;
@@ -575,7 +569,7 @@ namespace Galmevo.SPUground.Classes
                     idx++;
                 }
                 idx = 0;
-                foreach (var item in _RingManager.GetOrderedHoleList())
+                foreach (var item in _RingManager.GetOrderedHoleList(ReportSelection.All))
                 {
                     item.ReportSequence = idx;
                     idx++;
@@ -589,7 +583,7 @@ namespace Galmevo.SPUground.Classes
         /// </summary>
         public void ClearCachedData()
         {
-            foreach (var item in Entities())
+            foreach (var item in Entities().OfType<BaseEntity>())
             {
                 item.ReportData = null;
             }

@@ -348,7 +348,7 @@ namespace Galmevo.SPUground.Classes
                 explWeight[i] = 0.0;
                 pfBlasted[i] = 0.0;
             }
-            foreach (var hole in Holes())
+            foreach (SPUGHole hole in Holes())
             {
                 numberOfHoles[0]++;
                 double vol;
@@ -440,7 +440,7 @@ namespace Galmevo.SPUground.Classes
             CalculateBlastVolume(out blastHoleVolume[0], out drilledHoleVolume[0]);
 
 
-            foreach (var hole in Holes())
+            foreach (SPUGHole hole in Holes())
             {
                 numberOfHoles[0]++;
                 double vol;

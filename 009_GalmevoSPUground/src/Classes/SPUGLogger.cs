@@ -13,21 +13,18 @@ using System.Windows.Forms;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using Calnoza.WinForms;
-using Calnoza.Drawing;
 using Galmevo.CommonDesign;
 using static QuateLio.UndoManager;
 using Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.CommonDesign.BlastContext;
-using Galmevo.CommonDesign.Internal;
 using Galmevo.CommonDesign.Extensions;
 using Galmevo.RMLibrary;
-using Galmevo.CommonDesign.Classes.Converters;
 using Galmevo.CommonDesign.Classes;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;
-using Galmevo.SPUground.Dev;
 using Galmevo.SPUground.Entities;
 using C5;
+using Galmevo.SPUground.Extensions;
 
 namespace Galmevo.SPUground.Classes
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Galmevo.CommonDesign;
 using Galmevo.SPUground.Tools;
-using Galmevo.SPUground.UI;
 using Galmevo.WinForms;
 
 namespace Galmevo.SPUground.Entities

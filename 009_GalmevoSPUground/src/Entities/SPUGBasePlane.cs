@@ -29,7 +29,6 @@ using Galmevo.SPUground.Classes;
 using Galmevo.CommonDesign;
 using Galmevo.RMLibrary;
 
-using Galmevo.EVLibrary.Entities.Graphics;
 
 #endregion
 
@@ -249,9 +248,9 @@ namespace Galmevo.SPUground.Entities
             {
                 default:
                     return SPUGBlast.OrderedHoles(Holes);
-                case ReportSelection.ReportCheckedTreeviewItems:
+                case ReportSelection.Selected:
                     return SPUGBlast.OrderedHoles(Holes.Where(x => x.Selected));
-                case ReportSelection.ReportVisibleTreeviewItems:
+                case ReportSelection.Visible:
                     return SPUGBlast.OrderedHoles(Holes.Where(x => x.IsVisible()));
             }
         }
@@ -618,7 +617,7 @@ namespace Galmevo.SPUground.Entities
 
         protected override void MakeReportItem()
         {
-            MakeReportItem(ReportSelection.Full);
+            MakeReportItem(ReportSelection.All);
         }
 
         public override void Link()

@@ -23,7 +23,6 @@ namespace Galmevo.SPUground.Entities
 	using Galmevo.CommonDesign;
 	using Galmevo.CommonDesign.Classes;
 	using Galmevo.CommonDesign.Controls;
-	using Galmevo.CommonDesign.Command;
 	using Galmevo.RMLibrary;
 	using Galmevo.SPReporting.Classes;
 	using Galmevo.WinForms;

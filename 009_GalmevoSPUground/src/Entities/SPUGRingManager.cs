@@ -18,7 +18,6 @@ using static QuateLio.UndoManager;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;
-using Galmevo.SPUground.UndoManager;
 using Galmevo.SPUground.ViewObjects;
 
 using DevExpress.Data.Helpers;

@@ -6017,6 +6017,48 @@ namespace Galmevo.SPUground.Properties {
             }
         }
         
+        public static string stDesignGroupName {
+            get {
+                return ResourceManager.GetString("stDesignGroupName", resourceCulture);
+            }
+        }
+        
+        public static string stPolygonLayerName {
+            get {
+                return ResourceManager.GetString("stPolygonLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stClipLayerName {
+            get {
+                return ResourceManager.GetString("stClipLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stTieLayerName {
+            get {
+                return ResourceManager.GetString("stTieLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stLeadinLayerName {
+            get {
+                return ResourceManager.GetString("stLeadinLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stRingLayerName {
+            get {
+                return ResourceManager.GetString("stRingLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stPlanLayerName {
+            get {
+                return ResourceManager.GetString("stPlanLayerName", resourceCulture);
+            }
+        }
+        
         public static string stSurveyGroupName {
             get {
                 return ResourceManager.GetString("stSurveyGroupName", resourceCulture);

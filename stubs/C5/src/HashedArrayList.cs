@@ -5,7 +5,7 @@ using SCG = System.Collections.Generic;
 
 namespace C5
 {
-    public class HashedArrayList<T> : SCG.IList<T>, SCG.IReadOnlyList<T>
+    public class HashedArrayList<T> : SCG.IList<T>, SCG.IReadOnlyList<T>, System.Collections.IList
     {
         readonly SCG.List<T> _Items = new SCG.List<T>();
         readonly SCG.HashSet<T> _Index = new SCG.HashSet<T>();
@@ -96,5 +96,17 @@ namespace C5
         public SCG.IEnumerator<T> GetEnumerator() => _Items.GetEnumerator();
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+        // The untyped list, as readers that fill any IList use it.
+        object System.Collections.IList.this[int index] { get => this[index]; set => this[index] = (T)value; }
+        bool System.Collections.IList.IsFixedSize => false;
+        int System.Collections.IList.Add(object value) => Add((T)value) ? _Items.Count - 1 : -1;
+        bool System.Collections.IList.Contains(object value) => value is T t && Contains(t);
+        int System.Collections.IList.IndexOf(object value) => value is T t ? IndexOf(t) : -1;
+        void System.Collections.IList.Insert(int index, object value) => Insert(index, (T)value);
+        void System.Collections.IList.Remove(object value) { if (value is T t) Remove(t); }
+        bool System.Collections.ICollection.IsSynchronized => false;
+        object System.Collections.ICollection.SyncRoot => _Items;
+        void System.Collections.ICollection.CopyTo(Array array, int index) => ((System.Collections.ICollection)_Items).CopyTo(array, index);
     }
 }
