@@ -26,6 +26,12 @@ namespace Galmevo.CommonDesign
             return GetPointDownHole(depth, true);
         }
 
+        /// <summary>A pyrotechnic (non-electronic) tie comes into the hole on the surface.</summary>
+        public bool HasPyroSurface()
+        {
+            return BackwardTies.Any(x => !x.IsEBS());
+        }
+
         /// <summary>A tie already runs from the given hole to this one.</summary>
         public bool IsPreviousConnection(BaseHole node)
         {

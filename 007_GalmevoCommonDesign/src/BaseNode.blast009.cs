@@ -1,3 +1,5 @@
+using Galmevo.EVLibrary;
+
 namespace Galmevo.CommonDesign
 {
     // Members of BaseNode that 009 (the underground blast) calls; piece written by blast009 until 007 holds them.
@@ -10,6 +12,37 @@ namespace Galmevo.CommonDesign
         public const byte IED_INPUT_INVALID = 0x43;
         public const byte IED_LOGGER_II_UNUSED_DET = 0x44;
 
+        /// <summary>A node at the given point, on the given layer.</summary>
+        protected BaseNode(T3DVector coords, ILayer layer) : this()
+        {
+            _Coords.AssignData(coords);
+            _NotionalCoords.AssignData(coords);
+            Layer = layer;
+        }
+
+        /// <summary>The ties and the lead-in at the node follow it (after it moved).</summary>
+        public void UpdateTies()
+        {
+            foreach (BaseTie tie in _ForwardTies)
+                tie.UpdatePosition();
+            foreach (BaseTie tie in _BackwardTies)
+                tie.UpdatePosition();
+            Leadin?.UpdatePosition();
+        }
+
+        /// <summary>Puts the node into a row at the given place (appended when the place is past the end).</summary>
+        public void SetPlaceInRow(BaseRow row, int index)
+        {
+            _Row?.Holes.Remove(this);
+            _Row = row;
+            if (row == null)
+                return;
+            if (index >= 0 && index < row.Holes.Count)
+                row.Holes.Insert(index, this);
+            else
+                row.Holes.Add(this);
+        }
+
         /// <summary>The lead-in that ties this node to a logger, if any; set when the lead-in is linked.</summary>
         public BaseLeadin Leadin { get; set; }
 
@@ -21,6 +54,12 @@ namespace Galmevo.CommonDesign
 
         /// <summary>Order in which the hole fires, from the timing calculation (-1 when it does not fire).</summary>
         public int HoleFiringSequence { get; set; } = -1;
+
+        /// <summary>Start of a move by a grip: the node is marked as moved.</summary>
+        protected void StartMove()
+        {
+            MovedFlag = true;
+        }
 
         /// <summary>The node's collar is reached by the firing (its nominal time is set).</summary>
         public bool IsCollarIsFiring()

@@ -20,7 +20,7 @@ namespace Galmevo.EVLibrary
 	public abstract class BaseEntity : IEntity, IUndoDataObject, IXmlSerializable, ICloneable
 	{
 		IEntityOwner _Owner;
-		ILayer _Layer;
+		protected ILayer _Layer;
 		int _Handle;
 		int _Version;
 		bool _Linked;

@@ -78,6 +78,13 @@ namespace Galmevo.WinForms
 
         public static string DecimalFormatStr(string uiClass) => UINumberFormat(uiClass);
 
+        /// <summary>A value in the class's own unit type, converted as below.</summary>
+        public static string DecimalFormatStr(string uiClass, double value)
+        {
+            UnitType unitType = GetUIClassSettings(uiClass) is UINumberEditSettings settings ? settings.UnitType : UnitType.NONE;
+            return DecimalFormatStr(uiClass, value, unitType);
+        }
+
         /// <summary>A value converted to the user's units, with the class's decimals and the unit.</summary>
         public static string DecimalFormatStr(string uiClass, double value, UnitType unitType)
         {

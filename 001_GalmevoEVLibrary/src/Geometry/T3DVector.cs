@@ -131,6 +131,12 @@ namespace Galmevo.EVLibrary
 			return _X * _X + _Y * _Y + _Z * _Z;
 		}
 
+		/// <summary>Length in plan (X and Y only).</summary>
+		public double Magnitude2D()
+		{
+			return Math.Sqrt(_X * _X + _Y * _Y);
+		}
+
 		public static double MagnitudeSqr(T3DVector v)
 		{
 			return v.MagnitudeSqr();

@@ -350,7 +350,7 @@ public class rootPatternBlasterBlaster3000 {
 // import use them: objects as elements, values as attributes.
 [System.SerializableAttribute()]
 [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
-public class rootPatternBlasterLogger {
+public partial class rootPatternBlasterLogger {
     [System.Xml.Serialization.XmlElementAttribute("Hole", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
     public rootPatternBlasterLoggerHole[] Holes { get; set; }
     [System.Xml.Serialization.XmlAttributeAttribute()]

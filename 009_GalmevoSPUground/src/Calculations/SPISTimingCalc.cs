@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using static Galmevo.SPUground.Classes.EncoderData;
 
 namespace Galmevo.SPUground.Calculations
 {
@@ -499,7 +500,7 @@ namespace Galmevo.SPUground.Calculations
             {
                 holeIDStr = hole.FullHoleID;
 
-                if (!SPUGHole.IsValidLoggerIIHoleName(ref holeIDStr, out string rowIDHold, out uint holeIDHold))
+                if (!SPUGHole.IsValidLoggerIIHoleName(ref holeIDStr, out string rowIDHold, out uint holeIDHold, logger.LoggerType == CD.CDDefinitions.EBSLoggerType.LoggerII))
                 {
                     _BadHoleID = true;
                     _LastBadID = hole.FullHoleID;

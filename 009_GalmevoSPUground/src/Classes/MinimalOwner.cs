@@ -133,8 +133,8 @@ namespace Galmevo.SPUground.Classes
         protected override void MakeDefaultLayers()
         {
             LayerManager.EnsureGroupExists(1, strResources.stSurveyGroupName, 30); // Holes collection
-            LayerManager.EnsureLayerExists(1, 1, strResources.stSurveyLayerName, Color.Black);
-            LayerManager.EnsureLayerExists(1, 2, strResources.stCollarLayerName, Color.Blue); // Holes and Collars - HOLES AS HOLE POINT LAYER
+            LayerManager.EnsureLayerExists(1, 1, strResources.stSurveyLayerName, Color.Black, BaseLayer.LayerLineStyle.Solid, BaseLayer.LayerPointStyle.Cross, BaseLayer.LayerBrushStyle.Solid, false);
+            LayerManager.EnsureLayerExists(1, 2, strResources.stCollarLayerName, Color.Blue, BaseLayer.LayerLineStyle.Solid, BaseLayer.LayerPointStyle.Cross, BaseLayer.LayerBrushStyle.Solid, false); // Holes and Collars - HOLES AS HOLE POINT LAYER
         }
 
         #endregion Protected Methods

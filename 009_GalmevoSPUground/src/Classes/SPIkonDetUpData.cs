@@ -11,6 +11,7 @@ using Galmevo.CommonDesign.Extensions;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Extensions;
+using static Galmevo.SPUground.Classes.EncoderData;
 
 
 

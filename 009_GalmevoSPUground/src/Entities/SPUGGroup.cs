@@ -11,123 +11,6 @@ using static QuateLio.UndoOperation;
 
 namespace Galmevo.SPUground.Entities
 {
-    public interface IUGGroupItem : IUndoDataObject
-    {
-        /// <summary>
-        /// Gets and sets the group visibility
-        /// </summary>
-        bool Visible { get; set; }
-
-        /// <summary>
-        /// Gets and sets parent group
-        /// </summary>
-        IUGElementGroup ElementGroup { get; set; }
-
-        /// <summary>
-        /// Gets and sets owner of this goup as well as any child groups
-        /// </summary>
-        IUGGroupOwner Owner { get; set; }
-
-        /// <summary>
-        /// Gets report Group name
-        /// </summary>
-        string Name { get; set; }
-
-        /// <summary>
-        /// Gets report Group description
-        /// </summary>
-        string Description { get; set; }
-
-
-
-        // General 
-
-        bool Delete(bool provideUndo, bool massive);
-
-        bool IsRoot();
-
-        string GetDisplayName();
-
-        string GetDescription();
-
-        /// <summary>
-        /// Remove any references this item makes to other items
-        /// </summary>
-        void Unlink();
-
-        /// <summary>
-        /// Link this items reference to the group ot other items
-        /// </summary>
-        void Link();
-
-        /// <summary>
-        /// Move this down 1 index
-        /// </summary>
-        void MoveDown();
-
-    }
-
-    public interface IUGElementGroup : IUGGroupItem
-    {
-        /// <summary>
-        /// Gets collection of group children
-        /// </summary>
-        List<IUGGroupItem> GroupChildren { get; }
-
-        /// <summary>
-        /// Gets cont of all items in group.  Groups as items count as 1
-        /// </summary>
-        int Count { get; }
-
-        /// <summary>
-        /// gets a group item by its list index
-        /// </summary>
-        /// <param name="i"></param>
-        /// <returns></returns>
-        IUGGroupItem GetItem(int i);
-
-        /// <summary>
-        /// Gets index of a specific item
-        /// </summary>
-        /// <param name="item"></param>
-        /// <returns></returns>
-        int IndexOf(IUGGroupItem item);
-
-        /// <summary>
-        /// Swaps an item with the one below it in the list
-        /// </summary>
-        /// <param name="index"></param>
-        void Swap(int index, bool provideUndo);
-
-        /// <summary>
-        /// Adds item to the group
-        /// </summary>
-        /// <param name="group"></param>
-        /// <returns>new item index</returns>
-        int AddItem(IUGGroupItem item, bool provideUndo);
-
-        /// <summary>
-        /// Adds item to the group at a specified index
-        /// </summary>
-        /// <param name="item"></param>
-        /// <param name="provideUndo"></param>
-        /// <param name="index"></param>
-        void AddItem(IUGGroupItem item, bool provideUndo, int index);
-
-        /// <summary>
-        /// Removes item to the group
-        /// </summary>
-        /// <param name="group"></param>
-        /// <returns>index of removed item</returns>
-        int RemoveItem(IUGGroupItem item);
-
-        /// <summary>
-        /// Remove this group and move all childern to its parent
-        /// </summary>
-        /// <returns></returns>
-        IUGElementGroup RemoveGroup(bool provideUndo);
-
-    }
 
     /// <summary>
     /// Element group holding group items
@@ -311,7 +194,7 @@ namespace Galmevo.SPUground.Entities
         public System.Collections.IList Collection
         {
             // Returns null when there is no owner.
-            get { return _Owner?.GroupCollection; }
+            get { return _Owner?.GroupCollection as System.Collections.IList; }
         }
         #endregion
 

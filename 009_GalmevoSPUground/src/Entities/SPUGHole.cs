@@ -31,6 +31,7 @@ namespace Galmevo.SPUground.Entities
 	using Galmevo.SPUground.Forms;
 	using Galmevo.SPUground.ViewObjects;
 	using System.Xml.Linq;
+	using DevExpress.XtraPrinting;
 
 	/// <summary>
 	/// Represents a Blast hole with no concept of loading.
@@ -40,6 +41,8 @@ namespace Galmevo.SPUground.Entities
 	public class SPUGHole : BaseHole, ILoadingRulesHoleData, IBlastHoleData, IHoleLoading
     {
 		internal SPUGBasePlane _Ring;
+		// The hole's place in its ring, kept by Unlink so that Link puts it back there
+		int _Index = -1;
         public int ReportSequence { get; set; } = -1;
 
 		public static double DEFAULT_HOLE_DIAMETER = 89.0;
@@ -733,7 +736,7 @@ namespace Galmevo.SPUground.Entities
 			}
 
 			item.Diameter = Diameter;
-			item.DrillName = "Drill " + UnitsMgr.DisplayStrWithUnits(Diameter, UnitType.holeDiameter);
+			item.DrillName = "Drill " + UnitsMgr.DisplayStrWithUnits(Diameter, UnitType.holeDiameter, "0.#");
 			// just collapse the uncharged collar property into the stemming since we are ust writing the length
 			if (holeLoad.Decks[0].Explosive.Stemming == true)
 			{
@@ -1984,7 +1987,7 @@ namespace Galmevo.SPUground.Entities
             // the old collar the toe. The direction is then recomputed from them.
             T3DVector newCoords = new T3DVector(ToePt);
             T3DVector newToe = new T3DVector(Coords);
-            Coords.AssignValues(ToePt);
+            Coords.AssignData(ToePt);
 			// Forward drilling is set before DrillHole so the rebuilt toe follows the new collar.
 			DrillMethod = DrillingMethodType.forward;
             Length = T3DVector.Distance3D(newCoords, newToe);
@@ -2578,7 +2581,7 @@ namespace Galmevo.SPUground.Entities
 					{
 						tie.Delete(true, false);
 						// reconnect anything
-						SPTie.AddTie(tie.Node1, spareNode, tie.Selector);
+						SPTie.AddTie(tie.Node1, spareNode, tie.Selector, tie.Bent);
                         return;
 					}
 				}

@@ -1,5 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
 
 namespace Galmevo.SPUground.Extensions
 {
@@ -38,5 +42,40 @@ namespace Galmevo.SPUground.Extensions
             decimal.Round(value, maxDigits) == value;
 
         public static uint FromHexToUInt(this string value) => Convert.ToUInt32(value, 16);
+    
+        /// <summary>The text trimmed and cut to at most maxLength characters (null gives "").</summary>
+        public static string TruncateWithTrim(this string value, int maxLength)
+        {
+            string s = (value ?? "").Trim();
+            return s.Length <= maxLength ? s : s.Substring(0, maxLength).Trim();
+        }
+
+        /// <summary>
+        /// The object written as XML (XmlSerializer) in the given encoding; a fragment (omitDeclaration) has no XML
+        /// declaration and no namespace declarations.
+        /// </summary>
+        public static string Serialise<T>(this T value, Encoding encoding, bool omitDeclaration)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings { Encoding = encoding, OmitXmlDeclaration = omitDeclaration };
+            XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
+            if (omitDeclaration)
+                namespaces.Add("", "");
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (XmlWriter writer = XmlWriter.Create(ms, settings))
+                    new XmlSerializer(typeof(T)).Serialize(writer, value, namespaces);
+                byte[] bytes = ms.ToArray();
+                int preamble = encoding.GetPreamble().Length;
+                bool hasPreamble = preamble > 0 && bytes.Length >= preamble && bytes.Take(preamble).SequenceEqual(encoding.GetPreamble());
+                return hasPreamble ? encoding.GetString(bytes, preamble, bytes.Length - preamble) : encoding.GetString(bytes);
+            }
+        }
+    
+        /// <summary>The object read from XML bytes (XmlSerializer).</summary>
+        public static T ToObject<T>(this byte[] data)
+        {
+            using (MemoryStream ms = new MemoryStream(data))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(ms);
+        }
     }
 }
