@@ -136,9 +136,9 @@ namespace Galmevo.CommonDesign.Forms
 									OldHoleLoadingRules	loadingRules,
 									IUndoManager		undoMgr,
 									bool				readOnly,
-									double				preferedDia,
-									double				preferedLength,
-									double				preferedGrade)
+									double				preferedDia = -1,
+									double				preferedLength = -1,
+									double				preferedGrade = -1)
 		{
 			// The form is disposed when this block exits, so every result must be read before
 			// leaving it. Edits go straight into the caller's loadingRules object, not a copy;
