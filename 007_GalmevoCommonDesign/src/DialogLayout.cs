@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -18,10 +19,7 @@ namespace Galmevo.CommonDesign
             form.StartPosition = FormStartPosition.CenterParent;
             form.MinimizeBox = form.MaximizeBox = false;
             form.ShowInTaskbar = false;
-            form.AutoSize = true;
-            form.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            form.Padding = new Padding(8);
-            var table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Top, Name = "tableRows" };
+            var table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Location = new Point(8, 8), Name = "tableRows" };
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 150));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 230));
             form.Controls.Add(table);
@@ -51,17 +49,21 @@ namespace Galmevo.CommonDesign
             return spin;
         }
 
-        /// <summary>Puts the buttons in a row under the editors; the first is OK, the last Cancel.</summary>
+        /// <summary>
+        /// Puts the buttons in a row at the bottom right, under the editors, and sizes the form
+        /// to hold them; the first button is OK, the last Cancel.
+        /// </summary>
         public static void End(Form form, params SimpleButton[] buttons)
         {
-            var row = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Top, Name = "panelButtons", Padding = new Padding(0, 8, 0, 0) };
-            for (int i = buttons.Length - 1; i >= 0; i--)
+            TableLayoutPanel table = (TableLayoutPanel)form.Controls["tableRows"];
+            Size rows = table.GetPreferredSize(Size.Empty);
+            int width = Math.Max(rows.Width, buttons.Length * 96) + 16;
+            for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i].Size = new Size(90, 26);
-                row.Controls.Add(buttons[i]);
+                buttons[i].Bounds = new Rectangle(width - 8 - (buttons.Length - i) * 96 + 6, rows.Height + 20, 90, 26);
+                form.Controls.Add(buttons[i]);
             }
-            form.Controls.Add(row);
-            row.BringToFront();
+            form.ClientSize = new Size(width, rows.Height + 56);
             form.AcceptButton = buttons[0];
             form.CancelButton = buttons[buttons.Length - 1];
         }

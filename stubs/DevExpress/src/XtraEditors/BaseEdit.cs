@@ -286,7 +286,8 @@ namespace DevExpress.XtraEditors
                 width += button.Width;
             }
             _buttons.Width = width;
-            Inner.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+            // A combo box draws its own drop-down button: without its text it would show nothing at all
+            Inner.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor || Inner is ComboBox;
             if (Inner is TextBox box && Properties.TextEditStyle == TextEditStyles.DisableTextEditor) box.ReadOnly = true;
         }
     }
