@@ -83,7 +83,7 @@ namespace Galmevo.EVLibrary
 
     public virtual int GetCount()
     {
-      throw new NotImplementedException();
+      return _Entities.Count;
     }
 
     public virtual bool CheckAssemblyForLoad(Assembly asm)
@@ -698,6 +698,14 @@ namespace Galmevo.EVLibrary
     }
 
     #endregion
+
+    /// <summary>
+    /// Deletes the selected entities (one undo step when allowUndo).
+    /// </summary>
+    public void Delete(bool allowUndo = true)
+    {
+      DeleteRange(_SelectedEntities.ToArray(), allowUndo);
+    }
 
     protected void DeleteRange(IEnumerable<BaseEntity> entities, bool allowUndo = true, Action afterDelete = null)
     {

@@ -10,7 +10,6 @@ using OpenTK.Platform;
 
 using Calnoza;
 using Calnoza.Utils;
-using Calnoza.Enums;
 using Calnoza.WinForms;
 
 using T3DPointF = OpenTK.Vector3;
@@ -912,7 +911,7 @@ namespace Galmevo.EVLibrary
 
 					int cnt = 0;
 					var sortList = new List<BaseEntity>();
-					foreach (var entity in _Manager.EntityOwner.Selected()) {
+					foreach (BaseEntity entity in _Manager.EntityOwner.Selected()) {
 						if (!entity.Immobile) {
 							cnt++;
 							// MovedFlag is cleared before moving. Entities are moved in descending

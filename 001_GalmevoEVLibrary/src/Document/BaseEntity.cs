@@ -1,3 +1,4 @@
+using Galmevo.EVLibrary.Classes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,6 +69,11 @@ namespace Galmevo.EVLibrary
 		public int Version => _Version;
 		public int Rank => GetRank();
 		public BaseGroupEntity Group { get; set; }
+		/// <summary>
+		/// The part of the entity (e.g. a deck index) the last pick in a view hit; null for the
+		/// whole entity.
+		/// </summary>
+		public object SubSelection { get; set; }
 		public string ClassName => GetType().Name;
 
 		/// <summary>
@@ -77,6 +83,17 @@ namespace Galmevo.EVLibrary
 		{
 			get { return _Layer?.LayerColor ?? Color.Black; }
 			set { }
+		}
+
+		/// <summary>
+		/// The colour to draw in: black for black and white output, otherwise the layer's colour
+		/// or (useLayerColor false) the entity's own.
+		/// </summary>
+		public virtual Color GetColor(bool blackAndWhite, bool useLayerColor)
+		{
+			if (blackAndWhite)
+				return Color.Black;
+			return useLayerColor && _Layer != null ? _Layer.LayerColor : DrawingColor;
 		}
 
 		protected virtual int GetRank()
@@ -116,7 +133,7 @@ namespace Galmevo.EVLibrary
 				collection.Add(this);
 		}
 
-		public virtual bool Delete(bool withUndo, bool massive)
+		public virtual bool Delete(bool withUndo = true, bool massive = false)
 		{
 			if (_Owner == null)
 				return false;
@@ -158,6 +175,7 @@ namespace Galmevo.EVLibrary
 		{
 			_Version++;
 			Invalidate(SPInvalidationSet.INVLD_COORDS);
+			_Layer?.UpdatedEntity();
 		}
 
 		public virtual void InvalidateCalculations()
@@ -189,6 +207,14 @@ namespace Galmevo.EVLibrary
 		public virtual IViewObject GetViewObject(IDataView viewer)
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// The straight pieces the entity is drawn with, for printing; none by default.
+		/// </summary>
+		public virtual IEnumerable<SimpleLineSegment> GetLineSegments()
+		{
+			yield break;
 		}
 
 		public virtual T3DVector GetOrigin()
@@ -227,6 +253,12 @@ namespace Galmevo.EVLibrary
 				info.Add(_Layer.Name);
 		}
 
+		/// <summary>Writes the entity's DXF entities (colour index bestColor); false when it has none.</summary>
+		public virtual bool WriteDXF(System.Text.StringBuilder sb, int bestColor)
+		{
+			return false;
+		}
+
 		public virtual bool Verify(List<string> messages)
 		{
 			if (_Layer != null)
@@ -238,6 +270,22 @@ namespace Galmevo.EVLibrary
 		public virtual string GetID()
 		{
 			return _Handle.ToString();
+		}
+
+		/// <summary>
+		/// Whether the grip may be dragged even though the entity is immobile.
+		/// </summary>
+		public virtual bool GripActive(int grip)
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// The parts of the entity that a selection polygon can select on their own.
+		/// </summary>
+		public virtual IEnumerable<SelectDataGrip> SubSelectors()
+		{
+			yield break;
 		}
 
 		public virtual object[] AllSubSelectors()
@@ -300,15 +348,23 @@ namespace Galmevo.EVLibrary
 			AddToLayer();
 		}
 
+		/// <summary>
+		/// Takes the entity off its layer and out of the selection (undo of an add, redo of a
+		/// delete).
+		/// </summary>
 		public virtual void Unlink()
 		{
 			_Linked = false;
+			if (_Owner != null && _Owner.IsSelected(this))
+				_Owner.PerformSelectEntity(this, false);
 			(_Layer as BaseLayer)?.RemoveEntity(this);
 		}
 
+		/// <summary>
+		/// Called by the undo manager just before it records an edit of this entity.
+		/// </summary>
 		public virtual void MarkEdit()
 		{
-			_Owner?.UndoManager.MarkForEditUndo(this);
 		}
 
 		public virtual void Invalidate(UndoOperation.UndoOperationType uType)

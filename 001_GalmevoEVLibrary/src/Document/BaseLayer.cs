@@ -89,6 +89,10 @@ namespace Galmevo.EVLibrary
 		public LayerPointStyle PointStyle { get; set; }
 		public LayerBrushStyle BrushStyle { get; set; }
 		public bool InFillPolygons { get; set; }
+		/// <summary>
+		/// How solid filled polygons and surfaces are drawn, 0 to 100 (percent).
+		/// </summary>
+		public double Opacity { get; set; } = 100;
 		public int ID { get; set; }
 		public bool IsCustomLayer { get; set; }
 		public int Count => _Entities.Count;
@@ -100,11 +104,13 @@ namespace Galmevo.EVLibrary
 		{
 			if (!_Entities.Contains(entity))
 				_Entities.Add(entity);
+			Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		internal void RemoveEntity(BaseEntity entity)
 		{
-			_Entities.Remove(entity);
+			if (_Entities.Remove(entity))
+				Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		public bool Delete(bool withUndo)
@@ -138,9 +144,13 @@ namespace Galmevo.EVLibrary
 				entity.Delete(provideUndo, false);
 		}
 
+		/// <summary>
+		/// An entity of the layer changed: the views rebuild the layer's view objects.
+		/// </summary>
 		public void UpdatedEntity()
 		{
 			Invalidate(SPInvalidationSet.INVLD_COORDS);
+			Invalidate(SPInvalidationSet.INVLD_LAYERS);
 		}
 
 		public void SetHasSelected()
@@ -169,6 +179,7 @@ namespace Galmevo.EVLibrary
 			PointStyle = (LayerPointStyle)x.ReadInt("PointStyle", 0);
 			BrushStyle = (LayerBrushStyle)x.ReadInt("BrushStyle", 0);
 			InFillPolygons = x.ReadBool("InFill", false);
+			Opacity = x.ReadDouble("Opacity", 100);
 			HasSelected = x.ReadBool("HasSelected", false);
 			x.EndWrapper();
 		}
@@ -189,6 +200,7 @@ namespace Galmevo.EVLibrary
 			x.WriteValue("PointStyle", (int)PointStyle);
 			x.WriteValue("BrushStyle", (int)BrushStyle);
 			x.WriteValue("InFill", InFillPolygons);
+			x.WriteValue("Opacity", Opacity);
 			x.WriteValue("HasSelected", HasSelected);
 			x.EndWrapper();
 		}
