@@ -143,7 +143,6 @@ namespace Galmevo.CommonDesign
         public virtual bool IsLoaded() { return false; }
         public virtual bool IsPartiallyLoaded() { return false; }
         public virtual bool IsFocussed() { return false; }
-        public virtual bool GripActive(int grip) { return true; }
         public virtual int GetHoleType() { return 0; }
         public virtual int GetMaterialType() { return 0; }
         public virtual HoleStateType GetHoleState() { return HoleStateType.Designed; }
@@ -153,7 +152,6 @@ namespace Galmevo.CommonDesign
         public virtual void UpdateConsumption(RMConsumption consumption) { }
         public virtual void UpdateProductLength() { }
         public virtual void DeleteSelector(RMISSelector selector) { }
-        public virtual IEnumerable<SelectDataGrip> SubSelectors() { return Enumerable.Empty<SelectDataGrip>(); }
 
         public override T3DVector GetOrigin()
         {
