@@ -97,7 +97,6 @@ namespace Galmevo.CommonDesign
         {
             XmlExtendedReader r = reader as XmlExtendedReader;
             _Measurements.Clear();
-            _IgnoreBefore = r.ReadNullableDateTime("IgnoreBefore");
             int count = r.ReadInt("Count", 0);
             for (int i = 0; i < count; i++)
             {
@@ -110,13 +109,12 @@ namespace Galmevo.CommonDesign
                 _Measurements.Add(m);
                 r.EndWrapper();
             }
+            _IgnoreBefore = r.ReadNullableDateTime("IgnoreBefore");
         }
 
         public void WriteXml(XmlWriter writer)
         {
             XmlExtendedWriter w = writer as XmlExtendedWriter;
-            if (_IgnoreBefore != null)
-                w.WriteValue("IgnoreBefore", _IgnoreBefore.Value);
             w.WriteValue("Count", _Measurements.Count);
             foreach (MeasureHistoryItem<T> m in _Measurements)
             {
@@ -127,6 +125,8 @@ namespace Galmevo.CommonDesign
                 w.WriteValue("Value", (object)m.DataItem);
                 w.EndWrapper();
             }
+            if (_IgnoreBefore != null)
+                w.WriteValue("IgnoreBefore", _IgnoreBefore.Value);
         }
     }
 
