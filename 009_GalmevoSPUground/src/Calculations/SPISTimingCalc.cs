@@ -4,7 +4,6 @@ using Galmevo.CommonDesign.Classes;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.Classes.EncoderData;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Properties;
 using C5;
