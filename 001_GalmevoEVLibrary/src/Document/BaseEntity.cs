@@ -64,6 +64,10 @@ namespace Galmevo.EVLibrary
 		}
 
 		public bool Immobile { get; set; }
+		/// <summary>
+		/// Set by entities that keep their own highlight and freeze states rather than their layer's.
+		/// </summary>
+		public bool UseOwnStates { get; set; }
 		public bool UnSelectable { get; set; }
 		public int Handle => _Handle;
 		public int Version => _Version;
@@ -332,6 +336,14 @@ namespace Galmevo.EVLibrary
 			Layer = other._Layer;
 			Immobile = other.Immobile;
 			UnSelectable = other.UnSelectable;
+		}
+
+		/// <summary>
+		/// Copies another entity's data, as a clone does.
+		/// </summary>
+		public void AssignData(object anObj)
+		{
+			AssignData(anObj, UndoManager.AssignDataType.Clone);
 		}
 
 		public virtual object Clone()

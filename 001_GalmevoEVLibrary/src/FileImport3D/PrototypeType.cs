@@ -1,4 +1,3 @@
-using Calnoza.Utils.Security;
 using System;
 
 namespace Galmevo.EVLibrary.FileImport3D

@@ -1,8 +1,10 @@
 using System.Drawing;
-using Galmevo.EVLibrary.TextPrinter.Graphics.Text;
 
 namespace Galmevo.EVLibrary.TextPrinter.Graphics
 {
+    // Inside the namespace, so that its TextBlock is found before Galmevo.EVLibrary.TextBlock.
+    using Galmevo.EVLibrary.TextPrinter.Graphics.Text;
+
     /// <summary>
     /// Measures text with GDI+ and prints it into the current OpenGL context from cached glyph
     /// textures. Print calls go between Begin and End; measuring needs no context.
