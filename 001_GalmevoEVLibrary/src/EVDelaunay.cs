@@ -28,6 +28,8 @@ namespace Galmevo.EVLibrary
         public bool Visible { get; set; } = true;
 
         public bool IsValid() => Visible;
+
+        public bool IsVisible() => Visible;
     }
 
     /// <summary>A triangle of an EVDelaunay, which can give its plane.</summary>
@@ -39,6 +41,12 @@ namespace Galmevo.EVLibrary
         {
             Owner = owner;
         }
+
+        /// <summary>
+        /// The index of the valid triangle across edge j (from GetV(j) to the next corner);
+        /// int.MaxValue on the hull.
+        /// </summary>
+        public int GetE(int j) => Owner.Neighbour(this, _V[j - 1], _V[j % 3]);
 
         /// <summary>The plane n.p + np = 0 through the triangle in world coordinates, with the unit normal upward for an anticlockwise triangle.</summary>
         public void GetWorldPlaneEq(ref double nx, ref double ny, ref double nz, ref double np)
@@ -78,6 +86,8 @@ namespace Galmevo.EVLibrary
         protected List<T3DVector> _Points = new List<T3DVector>();
         protected List<BaseTriangle> _Triangles = new List<BaseTriangle>();
         List<ContourLevel> _DefaultContours;
+        Dictionary<(int, int), int> _Edges;
+        List<BaseTriangle> _EdgesOf;
 
         public EVDelaunay() { }
 
@@ -171,6 +181,20 @@ namespace Galmevo.EVLibrary
             foreach (var t in tris)
                 if (t.a < n && t.b < n && t.c < n)
                     _Triangles.Add(new DelTriangle(this, t.a, t.b, t.c));
+        }
+
+        /// <summary>The valid triangle that has the edge b to a (the other way round from tri's a to b), int.MaxValue when none.</summary>
+        internal int Neighbour(BaseTriangle tri, int a, int b)
+        {
+            if (_EdgesOf != _Triangles)
+            {
+                _EdgesOf = _Triangles;
+                _Edges = new Dictionary<(int, int), int>();
+                for (int i = 0; i < _Triangles.Count; i++)
+                    for (int j = 1; j <= 3; j++)
+                        _Edges[(_Triangles[i].GetV(j), _Triangles[i].GetV(j % 3 + 1))] = i;
+            }
+            return _Edges.TryGetValue((b, a), out int n) && _Triangles[n].IsValid() ? n : int.MaxValue;
         }
 
         /// <summary>The index of the valid triangle holding p in plan, trying hint first; -1 when none does.</summary>

@@ -51,5 +51,5 @@ namespace Galmevo.EVLibrary
 	/// not change with the Z ordinate.  Axes are also drawn where it passes through or is closer
 	/// than the axes.
 	/// </summary>
-	public enum EVGridMode { Simple, Planar, Full, BasePlane };
+	public enum EVGridMode { Simple, Planar, Full, BasePlane, Snap, Hidden };
 }

@@ -11,6 +11,10 @@ namespace Galmevo.EVLibrary
         bool Selected { get; set; }
         bool Immobile { get; set; }
         bool UnSelectable { get; set; }
+        /// <summary>
+        /// The entity's row of report data, kept until the cached report data is cleared.
+        /// </summary>
+        Calnoza.Utils.BaseReportItem ReportData { get; set; }
         int Handle { get; }
         int Version { get; }
         int Rank { get; }

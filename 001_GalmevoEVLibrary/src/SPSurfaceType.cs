@@ -6,6 +6,7 @@ namespace Galmevo.EVLibrary
 		/// None is -1, outside the range 0 to 21 used by real surfaces.
 		/// </summary>
 		None = -1,
+		Undefined = None,
 		DrillBench = 0,
 		DrillFloor1 = 1,
 		BlastFace = 2,

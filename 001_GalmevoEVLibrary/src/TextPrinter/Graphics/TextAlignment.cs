@@ -16,6 +16,8 @@ namespace Galmevo.EVLibrary.TextPrinter.Graphics
         /// <summary>
         /// Aligns text to the right or bottom ned of the bounding <see cref="RectangleF"/>
         /// </summary>
-        Far = 2
+        Far = 2,
+        Centre = Center,
+        ALIGNMENT_LEFT = Near
     }
 }
