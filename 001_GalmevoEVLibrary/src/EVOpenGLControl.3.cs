@@ -753,7 +753,7 @@ namespace Galmevo.EVLibrary
             // from the centre and Z stays up.
             T3DVector projected = normal.Sub(T3DVector.Project(normal, T3DVector.ZUnitVector));
             projected.Normalize();
-            _Viewport.EyePoint = centre.Add(projected).ToVector3();
+            _Viewport.EyePoint = _Viewport.ConvertToLocal(centre.Add(projected));
 
             if (Perspective)
                 _Viewport.EyeDistance = 200.0;

@@ -40,7 +40,8 @@ namespace Galmevo.EVLibrary.ViewObjects
                 DrawTriangles(true);
                 GL.EndList();
             }
-            glControl.EnableLighting(Layer.LayerColor);
+            // White light lets the textures show their own colours.
+            glControl.EnableLighting(_Mesh.ValidImageCount > 0 ? Color.White : Layer.LayerColor);
             PushPlacement();
             GL.CallList(_DisplayList);
             GL.PopMatrix();
@@ -128,17 +129,20 @@ namespace Galmevo.EVLibrary.ViewObjects
             GL.End();
         }
 
-        private static void Vertex(ObjVertex v, bool textured)
+        /// <summary>
+        /// The texture's first row is the image's top, so a texture coordinate that counts up from
+        /// the image's foot is turned (InvertImages takes it as it is).
+        /// </summary>
+        private void Vertex(ObjVertex v, bool textured)
         {
             if (textured)
-                GL.TexCoord2(v.TexCoord);
+                GL.TexCoord2(v.TexCoord.X, _MeshEntity.InvertImages ? v.TexCoord.Y : 1 - v.TexCoord.Y);
             GL.Normal3(v.Normal);
             GL.Vertex3(v.Vertex);
         }
 
         /// <summary>
-        /// One texture per image (0 for a missing one), no larger than the view allows, rows
-        /// turned to start at the bottom as GL reads them (InvertImages keeps them top-down).
+        /// One texture per image (0 for a missing one), no larger than the view allows.
         /// </summary>
         private void MakeTextures()
         {
@@ -158,8 +162,6 @@ namespace Galmevo.EVLibrary.ViewObjects
                 {
                     using (Graphics gr = Graphics.FromImage(img))
                         gr.DrawImage(orig, 0, 0, w, h);
-                    if (!_MeshEntity.InvertImages)
-                        img.RotateFlip(RotateFlipType.RotateNoneFlipY);
                     _Textures[i] = GL.GenTexture();
                     GL.BindTexture(TextureTarget.Texture2D, _Textures[i]);
                     GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMagFilter, (int)TextureMagFilter.Linear);
