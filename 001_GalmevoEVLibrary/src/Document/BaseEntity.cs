@@ -64,7 +64,12 @@ namespace Galmevo.EVLibrary
 		}
 
 		public bool Immobile { get; set; }
+		/// <summary>
+		/// Set by entities that keep their own highlight and freeze states rather than their layer's.
+		/// </summary>
+		public bool UseOwnStates { get; set; }
 		public bool UnSelectable { get; set; }
+		public Calnoza.Utils.BaseReportItem ReportData { get; set; }
 		public int Handle => _Handle;
 		public int Version => _Version;
 		public int Rank => GetRank();
@@ -355,6 +360,14 @@ namespace Galmevo.EVLibrary
 			Layer = other._Layer;
 			Immobile = other.Immobile;
 			UnSelectable = other.UnSelectable;
+		}
+
+		/// <summary>
+		/// Copies another entity's data, as a clone does.
+		/// </summary>
+		public void AssignData(object anObj)
+		{
+			AssignData(anObj, UndoManager.AssignDataType.Clone);
 		}
 
 		public virtual object Clone()
