@@ -69,7 +69,6 @@ namespace Galmevo.EVLibrary
 		/// </summary>
 		public bool UseOwnStates { get; set; }
 		public bool UnSelectable { get; set; }
-		public Calnoza.Utils.BaseReportItem ReportData { get; set; }
 		public int Handle => _Handle;
 		public int Version => _Version;
 		public int Rank => GetRank();

@@ -78,6 +78,9 @@ namespace Galmevo.WinForms
 
         public static string DecimalFormatStr(string uiClass) => UINumberFormat(uiClass);
 
+        /// <summary>The value in the class's own unit type, as DecimalFormatStr(uiClass, value).</summary>
+        public static string DecimalFormatStr(this double value, string uiClass) => DecimalFormatStr(uiClass, value);
+
         /// <summary>A value in the class's own unit type, converted as below.</summary>
         public static string DecimalFormatStr(string uiClass, double value)
         {

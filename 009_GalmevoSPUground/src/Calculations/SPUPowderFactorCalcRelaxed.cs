@@ -9,6 +9,7 @@ using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using QuateLio;
 using static Galmevo.EVLibrary.T3DVector;
+using Galmevo.EVLibrary.Clipper;
 
 namespace Galmevo.SPUground.Calculations
 {

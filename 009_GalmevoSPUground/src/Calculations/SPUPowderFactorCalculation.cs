@@ -6,12 +6,15 @@ using Galmevo.SPUground.Entities;
 namespace Galmevo.SPUground.Calculations
 {
     /// <summary>
-    /// Wraps SPUPowderFactorCalculator so the powder factor is worked out again when the blast
-    /// changes.
+    /// Works the powder factor of a ring out again (with the relaxed calculator, SPUPowderFactorCalcRelaxed) when the
+    /// blast changes.
     /// </summary>
     public class SPUPowderFactorCalculation : ICalculation
     {
-        private readonly SPUPowderFactorCalculator _Calculator = new SPUPowderFactorCalculator(null);
+        public const int GRID_DIMENSION = 100;
+
+        private SPUGRingClass _Ring;
+        private double[,] _GridData;
 
         private SPUGBlast _Blast;
 
@@ -19,7 +22,8 @@ namespace Galmevo.SPUground.Calculations
         {
         }
 
-        public SPUPowderFactorCalculator Calculator => _Calculator;
+        /// <summary>The powder factor over the ring's grid, from the last calculation.</summary>
+        public double[,] GridData => _GridData;
 
         public void Update(IInvalidationSet mask, List<string> problems)
         {
@@ -41,8 +45,8 @@ namespace Galmevo.SPUground.Calculations
 
         public void SetRing(SPUGRingClass ring)
         {
-            _Calculator.Ring = ring;
-            _Calculator.DoCalculation();
+            _Ring = ring;
+            DoCalculation(null);
         }
 
         /// <summary>
@@ -50,7 +54,59 @@ namespace Galmevo.SPUground.Calculations
         /// </summary>
         public void DoCalculation(List<string> problems)
         {
-            _Calculator.DoCalculation();
+            if (_Ring != null)
+                new SPUPowderFactorThread(_Ring, GRID_DIMENSION, null, data => _GridData = data).DoWork();
+        }
+    }
+
+    public class SPUPowderFactorThread
+    {
+        private readonly int _GridDimension;
+        private readonly SPUGRingClass _Ring;
+
+        private readonly ThreadCallbackExtents _ThreadCallbackExtents;
+        private readonly ThreadCallbackData _ThreadCallbackData;
+        public bool IsCancellationRequested = false;
+
+        public SPUPowderFactorThread(SPUGRingClass ring, int gridDimension, ThreadCallbackExtents threadCallbackExtents, ThreadCallbackData threadCallbackData)
+        {
+            _Ring = ring;
+            _GridDimension = gridDimension;
+            _ThreadCallbackExtents = threadCallbackExtents;
+            _ThreadCallbackData = threadCallbackData;
+        }
+
+        public void DoWork()
+        {
+            var calc = new SPUPowderFactorCalcRelaxed(_Ring, _GridDimension);
+            // Extents and the first grid go out before relaxing, so a display can draw the raw
+            // charge distribution at once.
+            _ThreadCallbackExtents?.Invoke(calc.Extents);
+            _ThreadCallbackData?.Invoke(calc.GetGridData());
+
+            int count = 0;
+            do
+            {
+                // Cancellation is checked before each pass. When it is requested, the method
+                // returns without sending a final grid.
+                if (IsCancellationRequested)
+                { return; }
+
+                calc.RelaxedCalculation(out double maxGap);
+                // The loop stops once the largest move is below 0.05, but only after 50 passes. In
+                // any case it ends after about a thousand passes.
+                if (maxGap < 0.05 && count > 50)
+                { break; }
+
+                count++;
+                if (count % 50 == 0)
+                {
+                    _ThreadCallbackData?.Invoke(calc.GetGridData());
+                }
+            }
+            while (count <= 1000);
+
+            _ThreadCallbackData?.Invoke(calc.GetGridData());
         }
     }
 }

@@ -736,7 +736,7 @@ namespace Galmevo.SPUground.Entities
 			}
 
 			item.Diameter = Diameter;
-			item.DrillName = "Drill " + UnitsMgr.DisplayStrWithUnits(Diameter, UnitType.holeDiameter, "0.#");
+			item.DrillName = "Drill " + UnitsMgr.DisplayStrWithUnits(Diameter, UnitType.holeDiameter);
 			// just collapse the uncharged collar property into the stemming since we are ust writing the length
 			if (holeLoad.Decks[0].Explosive.Stemming == true)
 			{

@@ -317,9 +317,9 @@ namespace Galmevo.SPUground.Forms
 					if (hole != _Entities[0])
 					{
 						hole.SaveInitiatorTimes();
-						hole.Loading.AssignTemplate((_Entities[0] as BaseHole).Loading, hole);
+						hole.Loading.AssignTemplate((_Entities[0] as BaseHole).Loading, hole, 0.0);
 						hole.RestoreInitiatorTimes();
-						hole.UpdateGolddetsAfterEdit();
+						hole.UpdateGolddetsAfterEdit(false);
 					}
 					//
 					// Restore original hole uncharged collar for this hole

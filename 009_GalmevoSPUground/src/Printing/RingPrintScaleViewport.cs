@@ -71,7 +71,7 @@ namespace Galmevo.SPUground.Printing
             Vector3 vec3 = WorldToVector3(coords);
             Vector3 vout = default(Vector3);
 
-            OpenGLHelperClass.gluProject(vec3, _ModelViewMatrix, _ProjectionMatrix, _ViewportMatrix, ref vout);
+            OpenGLHelperClass.gluProject(vec3, _ModelViewMatrix, _ProjectionMatrix, _ViewportMatrix, out vout);
             xs = vout.X;
             // OpenGL's y axis points upward, so it is flipped to get screen coordinates that grow
             // downward.

@@ -6958,5 +6958,65 @@ namespace Galmevo.SPUground.Properties {
                 return ResourceManager.GetString("stZoomAll", resourceCulture);
             }
         }
+        public static string stOK {
+            get {
+                return ResourceManager.GetString("stOK", resourceCulture);
+            }
+        }
+        
+        public static string stCancel {
+            get {
+                return ResourceManager.GetString("stCancel", resourceCulture);
+            }
+        }
+        
+        public static string stID {
+            get {
+                return ResourceManager.GetString("stID", resourceCulture);
+            }
+        }
+        
+        public static string stLayer {
+            get {
+                return ResourceManager.GetString("stLayer", resourceCulture);
+            }
+        }
+        
+        public static string stTitle {
+            get {
+                return ResourceManager.GetString("stTitle", resourceCulture);
+            }
+        }
+        
+        public static string stDescription {
+            get {
+                return ResourceManager.GetString("stDescription", resourceCulture);
+            }
+        }
+        
+        public static string stCustomer {
+            get {
+                return ResourceManager.GetString("stCustomer", resourceCulture);
+            }
+        }
+        
+        public static string stShotFirer {
+            get {
+                return ResourceManager.GetString("stShotFirer", resourceCulture);
+            }
+        }
+        
+        public static string stComment {
+            get {
+                return ResourceManager.GetString("stComment", resourceCulture);
+            }
+        }
+        
+        public static string stCustomTextN {
+            get {
+                return ResourceManager.GetString("stCustomTextN", resourceCulture);
+            }
+        }
+        
     }
 }

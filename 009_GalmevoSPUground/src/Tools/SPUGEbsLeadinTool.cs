@@ -159,7 +159,7 @@ public class SPUGEbsLeadinTool : BaseTool
             }
           float createX = 0, createY = 0;
           // A node whose coordinates do not map onto the screen is skipped, along with its toe.
-          if (editView.WorldToScreen(entity.Coords, ref createX, ref createY))
+          if (editView.WorldToScreen(entity.Coords, out createX, out createY))
             {
             if ((Math.Abs(createX - x) < HOLE_SELECT_BOXSIZE) && (Math.Abs(createY - y) < HOLE_SELECT_BOXSIZE))
               {
@@ -176,7 +176,7 @@ public class SPUGEbsLeadinTool : BaseTool
               {
               // check grade point
               float toeX = 0, toeY = 0;
-              if (editView.WorldToScreen(hole.ToePt, ref toeX, ref toeY))
+              if (editView.WorldToScreen(hole.ToePt, out toeX, out toeY))
                 {
                 if ((Math.Abs(toeX - x) < HOLE_SELECT_BOXSIZE) && (Math.Abs(toeY - y) < HOLE_SELECT_BOXSIZE))
                   {

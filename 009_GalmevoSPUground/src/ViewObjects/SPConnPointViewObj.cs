@@ -1,4 +1,3 @@
-using Calnoza.QuateLio;
 using Galmevo.CommonDesign;
 using Galmevo.EVLibrary;
 using Galmevo.SPUground.Entities;
@@ -8,7 +7,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using Galmevo.EVLibrary.MapGraphics;
 using Galmevo.SPUground.Classes;
 
 namespace Galmevo.SPUground.ViewObjects
@@ -125,7 +123,7 @@ namespace Galmevo.SPUground.ViewObjects
                 glControl.WorldToGLScreen(_ConnPt.Coords.X, _ConnPt.Coords.Y, _ConnPt.Coords.Z, out point);
 
                 // X scale
-                SizeF size = glControl.MeasureString("A");
+                SizeF size = glControl.MeasureString("A").Size;
                 
                 // Offsets are in character cells: the width of "A" times the setting, halved. For
                 // example, a width of 8 px and TextXOffset 3 give 12 px.

@@ -138,7 +138,7 @@ namespace Galmevo.SPUground.ViewObjects
                     // For a bent tie, only the interior bend points (i = 1..5) are emitted. It
                     // uses dx, dy, perpx and perpy from the last DrawTie, not pt1 and pt2 from
                     // this call.
-                    if (_Tie.Bent != SPTie._BentType.Straight)
+                    if (_Tie.Bent != SPTie.BendType.None)
                     {
                         for (int i = 1; i < segments; i++)
                         {
@@ -281,7 +281,7 @@ namespace Galmevo.SPUground.ViewObjects
 
                     proportion = 1.0f - (lineHeadSize * (i + 1) / dist);
 
-                    if (_Tie.Bent != SPTie._BentType.Straight)
+                    if (_Tie.Bent != SPTie.BendType.None)
                     {
                         // On a bent tie, both ends of the slot are moved onto the curve at their
                         // own fractions. The offset is rounded to whole pixels.
@@ -337,7 +337,7 @@ namespace Galmevo.SPUground.ViewObjects
                 GL.Begin(PrimitiveType.LineStrip);
                 GL.Vertex2(node1.X, node1.Y);
 
-                if (_Tie.Bent != SPTie._BentType.Straight)
+                if (_Tie.Bent != SPTie.BendType.None)
                 {
                     for (int i = 1; i <= segments; i++)
                     {
@@ -371,7 +371,7 @@ namespace Galmevo.SPUground.ViewObjects
                     PointF j = new PointF(first.X + i * lineHeadSize * dirx / 2,
                         first.Y + i * lineHeadSize * diry / 2);
 
-                    if (_Tie.Bent != SPTie._BentType.Straight)
+                    if (_Tie.Bent != SPTie.BendType.None)
                     {
                         // Every mark gets the midpoint's bend offset, since the marks are close
                         // enough to share one displacement.
@@ -412,7 +412,7 @@ namespace Galmevo.SPUground.ViewObjects
                     PointF labelPos = new PointF(0.2f * node1.X + 0.8f * node2.X,
                                                     0.2f * node1.Y + 0.8f * node2.Y);
 
-                    if (_Tie.Bent != SPTie._BentType.Straight)
+                    if (_Tie.Bent != SPTie.BendType.None)
                     {
                         float disp = _Tie.GetBendDisp(0.8f);
                         labelPos.X += Convert.ToInt32(disp * perpx);
@@ -472,7 +472,7 @@ namespace Galmevo.SPUground.ViewObjects
             // (0,0) is treated the same way, and no grip is drawn.
             if (centrePoint != Point.Empty)
             {
-                if (_Tie.Bent != SPTie._BentType.Straight)
+                if (_Tie.Bent != SPTie.BendType.None)
                 {
                     float disp = _Tie.GetBendDisp(0.5f);
                     centrePoint.X += Convert.ToInt32(disp * perpx);
@@ -557,7 +557,7 @@ namespace Galmevo.SPUground.ViewObjects
         {
             if (_CoordsTransformDelegate == null)
             {
-                _Tie.PrintRender(gr, viewport, viewport.WorldToRect(_Tie.Node1.Coords, rect), viewport.WorldToRect(_Tie.Node2.Coords, rect));
+                _Tie.PrintRender(gr, viewport, viewport.WorldToRect(_Tie.Node1.Coords, rect), viewport.WorldToRect(_Tie.Node2.Coords, rect), 1.0F);
             }
             else
             {
@@ -565,7 +565,7 @@ namespace Galmevo.SPUground.ViewObjects
                 var coord2 = _CoordsTransformDelegate(_Tie.Node2, true);
                 if (coord1 != null && coord2 != null)
                 {
-                    _Tie.PrintRender(gr, viewport, viewport.WorldToRect(coord1, rect), viewport.WorldToRect(coord2, rect));
+                    _Tie.PrintRender(gr, viewport, viewport.WorldToRect(coord1, rect), viewport.WorldToRect(coord2, rect), 1.0F);
                 }
             }
         }

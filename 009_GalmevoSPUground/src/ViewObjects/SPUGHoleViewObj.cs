@@ -114,8 +114,8 @@ namespace Galmevo.SPUground.ViewObjects
             // Calculate sin, cos for arrow to toe
             //
             Point topPt = new Point(), bottomPt = new Point();
-            glControl.WorldToGLScreen(_Hole.Coords, ref topPt);
-            glControl.WorldToGLScreen(_Hole.ToePt, ref bottomPt);
+            glControl.WorldToGLScreen(_Hole.Coords, out topPt);
+            glControl.WorldToGLScreen(_Hole.ToePt, out bottomPt);
 
             // Screen vector collar to toe, e.g. collar (100,100), toe (130,140) gives dx=30,
             // dy=40, dist=50, dir=(0.6,0.8), perp=(-0.8,0.6).
@@ -165,12 +165,12 @@ namespace Galmevo.SPUground.ViewObjects
             // With no uncharged collar set, GetValueOrDefault gives 0, so the marker sits at the
             // collar; it is drawn only when HasValue.
             _unchargedCollarPt = _Hole.GetPointDownHole(_Hole.UnchargedCollar.GetValueOrDefault(), false);
-            glControl.WorldToGLScreen(_unchargedCollarPt, ref _UnchargedMarker);
+            glControl.WorldToGLScreen(_unchargedCollarPt, out _UnchargedMarker);
 
 
             Point topPt = new Point(), bottomPt = new Point();
-            glControl.WorldToGLScreen(_Hole.Coords, ref topPt);
-            glControl.WorldToGLScreen(_Hole.ToePt, ref bottomPt);
+            glControl.WorldToGLScreen(_Hole.Coords, out topPt);
+            glControl.WorldToGLScreen(_Hole.ToePt, out bottomPt);
 
             dx = bottomPt.X - topPt.X;
             dy = bottomPt.Y - topPt.Y;
@@ -295,7 +295,7 @@ namespace Galmevo.SPUground.ViewObjects
                         depth = _Hole.Length;
 
                     pt = _Hole.GetPointDownHole(depth, false);
-                    glControl.WorldToGLScreen(pt, ref screenPt);
+                    glControl.WorldToGLScreen(pt, out screenPt);
                     GL.Color3(Color.DarkGray);
                     glControl.Prepare2DGraphics();
                     // The radius ring is drawn only when a positive radius is set; scale turns
@@ -769,7 +769,7 @@ namespace Galmevo.SPUground.ViewObjects
             try
             {
                 Point pt = new Point();
-                if (!glControl.WorldToGLScreen(p.X, p.Y, p.Z, ref pt))
+                if (!glControl.WorldToGLScreen(p.X, p.Y, p.Z, out pt))
                     return;
 
                 if (mode.Contains(ViewObjectMode.Printing))
@@ -959,7 +959,7 @@ namespace Galmevo.SPUground.ViewObjects
                     if (Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.HoleCollar))
                     {
                         Point surfacePt = new Point();
-                        if (glControl.WorldToGLScreen(_Hole.Coords, ref surfacePt))
+                        if (glControl.WorldToGLScreen(_Hole.Coords, out surfacePt))
                         {
                             // Pick square matches the drawn collar circle, 2*HOLE_RADIUS pixels
                             // wide.
@@ -1061,7 +1061,7 @@ namespace Galmevo.SPUground.ViewObjects
 
                     Point pt = new Point();
                     T3DVector p = _Hole.GetPointDownHole(deck.DeckCentre, false);
-                    if (!glControl.WorldToGLScreen(p, ref pt))
+                    if (!glControl.WorldToGLScreen(p, out pt))
                         continue;
 
                     glControl.DrawString(
@@ -1172,7 +1172,7 @@ namespace Galmevo.SPUground.ViewObjects
                                     : strTime + strDepth;
 
                                 Point point = new Point();
-                                if (glControl.WorldToGLScreen(_Hole.GetPointDownHole(pt.Depth, false), ref point))
+                                if (glControl.WorldToGLScreen(_Hole.GetPointDownHole(pt.Depth, false), out point))
                                     glControl.DrawString(
                                         new[] { txt },
                                         point,
@@ -1228,9 +1228,9 @@ namespace Galmevo.SPUground.ViewObjects
                 Point p = new Point();
                 Boolean showBlock;
                 if (Blast.UserSettings.HoleIdsAtCollar)
-                    showBlock = glControl.WorldToGLScreen(_Hole.Coords, ref p);
+                    showBlock = glControl.WorldToGLScreen(_Hole.Coords, out p);
                 else
-                    showBlock = glControl.WorldToGLScreen(_Hole.ToePt, ref p);
+                    showBlock = glControl.WorldToGLScreen(_Hole.ToePt, out p);
 
                 // Override check if a plane is focused:
                 SPUGBlast blast = _Hole.Owner as SPUGBlast;
@@ -1241,7 +1241,7 @@ namespace Galmevo.SPUground.ViewObjects
                     T3DVector planeCoord = _Hole.CalculatePointAtElevation(blast.FocussedPlan.Elevation, false);
                     if (planeCoord != null)
                     {
-                        glControl.WorldToGLScreen(planeCoord, ref p);
+                        glControl.WorldToGLScreen(planeCoord, out p);
                         showBlock = true;
                     }
                 }
