@@ -428,7 +428,7 @@ namespace Galmevo.SPUground.Classes
       }
 
       UndoManager.BeginTransaction(strResources.stMakeRingFromSelected);
-      SPUGBasePlane ring = MakeRing(Selected().OfType<SPUGHole>(), makePlane);
+      SPUGBasePlane ring = MakeRing(Selected().OfType<SPUGHole>().ToList(), makePlane);
       // MakeRing returns null only for an empty hole list, which the count check above already
       // excludes.
       if (ring != null)
