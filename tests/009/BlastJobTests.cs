@@ -108,5 +108,46 @@ namespace Tests009
             Assert.True(kg > 0);
             Assert.Equal(kg, emulsion.Quantity, 6);
         }
+
+        /// <summary>A programmed electronic tie from a connection point to the first hole, then surface connectors.</summary>
+        internal (SPTie start, SPUGHole[] holes) TieChain()
+        {
+            var ebs = new ISResource { Name = "Electronic detonator", Abbrev = "EDD", PackName = "Electronic detonator 10m", Source = "TEST",
+                TieType = ISShockTube.TieTypeExternal, UnitLength = 10, IsCosmosProduct = false };
+            Blast.Resources.AddResource(ebs);
+            SPUGHole[] holes = AddFan(0, 3);
+            var point = new SPConnectionPoint(new T3DVector(0, -2, 0), Blast.LayerManager.LayerByID(2));
+            Blast.AddEntity(point);
+            SPTie start = SPTie.AddTie(point, holes[0], Selector("Electronic detonator 10m"), SPTie.BendType.None);
+            start.ProgramDelay = 100;
+            SPTie.AddTie(holes[0], holes[1], Selector("Surface connector 17ms"), SPTie.BendType.None);
+            SPTie.AddTie(holes[1], holes[2], Selector("Surface connector 42ms"), SPTie.BendType.None);
+            return (start, holes);
+        }
+
+        [Fact]
+        public void FiringTimesFollowTheTieChain()
+        {
+            var (start, holes) = TieChain();
+            Blast.Invalidate(SPInvalidationSet.INVLD_TIMING);
+            Blast.RefreshViews();
+
+            double first = holes[0].NominalTime;
+            Assert.Equal(start.NomDelay(), first, 6);
+            Assert.Equal(new[] { first + 17, first + 59 }, new[] { holes[1].NominalTime, holes[2].NominalTime });
+        }
+
+        [Fact]
+        public void TimingCheckFindsAnElectronicDelayTooLong()
+        {
+            var (start, holes) = TieChain();
+            var problems = new List<string>();
+            new SPISTimingCalc { Owner = Blast }.DoCalculation(problems);
+            Assert.Empty(problems);
+
+            start.ProgramDelay = 40000;
+            new SPISTimingCalc { Owner = Blast }.DoCalculation(problems);
+            Assert.Contains(holes[0].FullHoleID, Assert.Single(problems));
+        }
     }
 }
