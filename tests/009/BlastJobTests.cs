@@ -34,8 +34,24 @@ namespace Tests009
 
         public void Dispose()
         {
+            foreach (SPUGBlast blast in _Opened.Append(Blast))
+            {
+                Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(blast.SPDefaultValues);
+                Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(blast.SPDesignData);
+                Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(blast.OldLoadingRules);
+                Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(blast.UserSettings);
+            }
             BlastContext.Context = null;
             Directory.Delete(_Folder, true);
+        }
+
+        /// <summary>Projects opened by a test, whose settings pages are taken down with the test's own.</summary>
+        readonly List<SPUGBlast> _Opened = new List<SPUGBlast>();
+
+        SPUGBlast Open(SPUGBlast blast)
+        {
+            _Opened.Add(blast);
+            return blast;
         }
 
         internal ExplResource Product(string name) => Blast.Resources.OfType<ExplResource>().First(x => x.Name == name);
@@ -62,7 +78,7 @@ namespace Tests009
             return Blast.MakeRingFromSelected(out _, false);
         }
 
-        /// <summary>One rule for every hole: 2 m of stemming over emulsion.</summary>
+        /// <summary>One rule for every hole: 2 m of stemming over emulsion primed with an in-hole detonator.</summary>
         internal void AddRule()
         {
             HoleLoadingRule rule = Blast.OldLoadingRules.AddRule();
@@ -71,6 +87,7 @@ namespace Tests009
             loading.AddDeck(0, HoleDeckType.Standard);
             loading.Decks[1].Explosive = Product("Emulsion");
             loading.SetDeckLength(loading.Decks[0], 2);
+            loading.AddInitPt(new InitiationPoint(Selector("In-hole detonator 500ms 12m"), 9.0), 1);
             rule.Loading.AssignData(loading);
         }
 
@@ -148,6 +165,140 @@ namespace Tests009
             start.ProgramDelay = 40000;
             new SPISTimingCalc { Owner = Blast }.DoCalculation(problems);
             Assert.Contains(holes[0].FullHoleID, Assert.Single(problems));
+        }
+
+        [Fact]
+        public void RingsAreOrderedInAFiringSequence()
+        {
+            SPUGBasePlane first = MakeRing(AddFan(0, 3));
+            SPUGBasePlane second = MakeRing(AddFan(3, 3));
+            Blast.Invalidate(SPInvalidationSet.INVLD_TIMESEQUENCE);
+            Blast.RefreshViews();
+            TimeSequenceItem itemOf(SPUGBasePlane ring) => Blast.TimeSequenceMgr.Items().Single(x => x.Id == ring.ID);
+
+            Assert.True(Blast.TimeSequenceMgr.AddTimingChain(new[] { itemOf(second), itemOf(first) }, null, false));
+            Assert.Equal(new[] { second.ID, first.ID }, Blast.TimeSequenceMgr.Items().Select(x => x.Id).Take(2));
+            Assert.Equal(second, first.ParentTiming);
+            Assert.True(first.StartTime >= second.StartTime);
+
+            Assert.True(Blast.TimeSequenceMgr.MoveUpInSequence(itemOf(first), false));
+            Assert.Equal(new[] { first.ID, second.ID }, Blast.TimeSequenceMgr.Items().Select(x => x.Id).Take(2));
+        }
+
+        [Fact]
+        public void ARingsPowderFactorIsSpreadOverItsCharges()
+        {
+            var ring = (SPUGRingClass)MakeRing(AddFan(0, 5));
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+
+            var calc = new SPUPowderFactorCalculation();
+            calc.SetRing(ring);
+            double[,] grid = calc.GridData;
+            double max = grid.Cast<double>().Max();
+            Assert.True(max > 0);
+            Assert.True(grid.Cast<double>().Min() < max);
+        }
+
+        [Fact]
+        public void HolesAreFoundByIDWithWildcardsAndOneAfterAnother()
+        {
+            SPUGHole[] holes = AddFan(0, 4);
+            string prefix = new string(holes[0].HoleID.TakeWhile(char.IsLetter).ToArray());
+
+            Assert.Equal(4, Blast.FindAllMatchingHolesByID(prefix + "%", true));
+            Assert.Equal(1, Blast.FindAllMatchingHolesByID(holes[2].HoleID.ToLower()));
+            Assert.Equal(0, Blast.FindAllMatchingHolesByID(prefix + "%", false));
+
+            Blast.SelectNone();
+            Tuple<int, int> found = Blast.FindNextMatchingHoleByID("*", true);
+            Assert.Equal((1, 4), (found.Item1, found.Item2));
+            BaseEntity firstFound = Blast.GetFirstSelected();
+            found = Blast.FindNextMatchingHoleByID("*", true);
+            Assert.Equal((2, 4), (found.Item1, found.Item2));
+            Assert.NotEqual(firstFound, Blast.GetFirstSelected());
+        }
+
+        [Fact]
+        public void ASavedProjectOpensWithTheSameHolesRingsLoadingAndTiming()
+        {
+            var (start, holes) = TieChain();
+            SPUGBasePlane ring = MakeRing(holes);
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.FileHeader.Title = "Stope 12";
+            Blast.Invalidate(SPInvalidationSet.INVLD_TIMING);
+            Blast.RefreshViews();
+            string file = Path.Combine(_Folder, "stope" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
+            Blast.DataFileMgr.Filename = file;
+            Blast.SaveFile();
+            Assert.False(Blast.IsDirty);
+            Assert.Equal("Stope 12", SPUGBlast.ReadFileHeader(file).Title);
+
+            var opened = Open(new SPUGBlast(file));
+            opened.RefreshViews();
+            SPUGHole[] openedHoles = opened.Holes().OfType<SPUGHole>().OrderBy(x => x.NominalTime).ToArray();
+            Assert.Equal(holes.Select(x => x.HoleID), openedHoles.Select(x => x.HoleID));
+            Assert.Equal(holes.Select(x => x.NominalTime), openedHoles.Select(x => x.NominalTime));
+            Assert.Equal(holes.Select(x => x.Loading.Decks.Count), openedHoles.Select(x => x.Loading.Decks.Count));
+            Assert.Equal(holes.Select(x => x.Loading.ExplosiveWeight), openedHoles.Select(x => x.Loading.ExplosiveWeight));
+            Assert.Equal(ring.ID, Assert.Single(opened.Rings.OfType<SPUGRingClass>()).ID);
+            Assert.All(openedHoles, x => Assert.Equal(ring.ID, x.RingID));
+            Assert.Equal(3, opened.Ties.Count);
+        }
+
+        [Fact]
+        public void ATemplateIsSavedAndReadAsANewProject()
+        {
+            MakeRing(AddFan(0, 3));
+            Blast.FileHeader.Title = "Template";
+            string file = Path.Combine(_Folder, "fan" + SPTemplateMgr.FILE_EXT);
+            Blast.SaveTemplate(file);
+            Assert.Equal("", Blast.DataFileMgr.Filename);
+
+            var project = Open(new SPUGBlast());
+            project.ReadTemplate(file);
+            Assert.Equal(3, project.HoleCount);
+            Assert.Single(project.Rings.OfType<SPUGRingClass>());
+            Assert.Equal(0, project.FileHeader.Revision);
+            Assert.NotEqual(Blast.BlastHeader.Guid, project.BlastHeader.Guid);
+            Assert.Equal("", project.DataFileMgr.Filename);
+        }
+
+        [Fact]
+        public void QuantitiesAndTimingListAreExported()
+        {
+            var (start, holes) = TieChain();
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.Invalidate(SPInvalidationSet.INVLD_TIMING);
+            Blast.RefreshViews();
+
+            string csv = Blast.ExportQuantitiesList(ItemSelection.All);
+            Assert.True(csv.Contains("Emulsion"), csv);
+            Assert.True(SPUGIkonLeadin.AddToNode(Blast, start.Node1));
+            ((SPUGIkonLeadin)start.Node1.Leadin).Logger = Blast.Loggers[0];
+            string timing = Blast.WriteTimingLinkedList(out int nodes, out int charges, false, 0);
+            Assert.Equal(4, nodes);
+            Assert.False(string.IsNullOrEmpty(timing));
+        }
+
+        [Fact]
+        public void ReportDataSourcesAreBuiltFromTheProject()
+        {
+            MakeRing(AddFan(0, 3));
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.RefreshViews();
+
+            var data = new List<ReportDataCollection>();
+            Blast.BeginReportingSession();
+            Blast.GetReportDataSources(null, data, ReportSelection.All, null, false);
+            Blast.EndReportingSession();
+            Assert.Contains(data, x => x.Name == "RPTConsumption" && ((System.Collections.IList)x.Data).Count > 0);
+            Assert.Contains(data, x => x.Name == "RPTDeckLoading" && ((System.Collections.IList)x.Data).Count == 6);
         }
     }
 }

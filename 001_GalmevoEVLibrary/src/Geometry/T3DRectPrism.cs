@@ -7,8 +7,8 @@ namespace Galmevo.EVLibrary
 	/// An axis-aligned box, grown by Include. A cleared box holds nothing and is not Valid until
 	/// a point is included.
 	/// </summary>
-	[Serializable]
-	public class T3DRectPrism : ICloneable
+	[Serializable, Calnoza.Utils.IO.XSerializable]
+	public class T3DRectPrism : ICloneable, System.Xml.Serialization.IXmlSerializable
 	{
 		public T3DVector MinPt = new T3DVector();
 		public T3DVector MaxPt = new T3DVector();
@@ -154,6 +154,24 @@ namespace Galmevo.EVLibrary
 			T3DRectPrism result = new T3DRectPrism();
 			result.AssignData(this);
 			return result;
+		}
+	
+		System.Xml.Schema.XmlSchema System.Xml.Serialization.IXmlSerializable.GetSchema() => null;
+
+		public void ReadXml(System.Xml.XmlReader reader)
+		{
+			Calnoza.Utils.IO.XmlExtendedReader xreader = (Calnoza.Utils.IO.XmlExtendedReader)reader;
+			_Valid = xreader.ReadBool("Valid", false);
+			MinPt = (T3DVector)xreader.ReadObjectValue("Min") ?? new T3DVector();
+			MaxPt = (T3DVector)xreader.ReadObjectValue("Max") ?? new T3DVector();
+		}
+
+		public void WriteXml(System.Xml.XmlWriter writer)
+		{
+			Calnoza.Utils.IO.XmlExtendedWriter xwriter = (Calnoza.Utils.IO.XmlExtendedWriter)writer;
+			xwriter.WriteValue("Valid", _Valid);
+			xwriter.WriteValue("Min", MinPt);
+			xwriter.WriteValue("Max", MaxPt);
 		}
 	}
 }

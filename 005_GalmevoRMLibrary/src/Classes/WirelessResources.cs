@@ -468,13 +468,14 @@ namespace Galmevo.RMLibrary
             TYPE_REEL_OFF = 25,
             TYPE_TRUNKLINE = 26,
             TYPE_IND_TUBE = 27,
-            RM_CONS_RESOURCE_SINGLE = 28,
-            RM_CONS_RESOURCE_DUAL = 29,
-            RM_CONS_RESOURCE_SUBGRADE = 30,
-            RM_CONS_RESOURCE_COLLAR = 31,
-            RM_CONS_RESOURCE_PRIMER = 32,
-            RM_CONS_RESOURCE_LCYPRIMER = 33,
-            RM_CONS_RESOURCE_DRILLING = 34
+            // The quantities list's names for the same kinds
+            RM_CONS_RESOURCE_SINGLE = ISItems,
+            RM_CONS_RESOURCE_DUAL = ISLength,
+            RM_CONS_RESOURCE_SUBGRADE = Items,
+            RM_CONS_RESOURCE_COLLAR = ExplLength,
+            RM_CONS_RESOURCE_PRIMER = ExplWeight,
+            RM_CONS_RESOURCE_LCYPRIMER = ExplVolume,
+            RM_CONS_RESOURCE_DRILLING = DrillLength
         }
     /// <summary>
     /// Members have no explicit values, so each value is its position in the list, as the comments

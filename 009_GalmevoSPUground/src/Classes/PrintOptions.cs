@@ -68,7 +68,8 @@ namespace Galmevo.SPUground.Classes
         private string _CustomText4 = DEF_CustomText4;
         private bool _UseCustomText5 = DEF_UseCustomText5;
         private string _CustomText5 = DEF_CustomText5;
-        private Size _openGlControlSize;
+        // The 3D view's size, which ring diagrams are drawn at; a plain size until the view gives its own
+        private Size _openGlControlSize = new Size(800, 600);
 
 
         /// <summary>
@@ -274,7 +275,7 @@ namespace Galmevo.SPUground.Classes
 
             // Image1 defaults to a logo file in the application's Reports subfolder. Image2 has no
             // default logo.
-            Instance._Image1Location = Calnoza.WinForms.AppUtils.UserData.asString(PREF_NODENAME + "/" + PREF_Image1Location, Calnoza.WinForms.AppUtils.GetAppSubfolder("Reports", false) + "\\GalmevoLogo.jpg");
+            Instance._Image1Location = Calnoza.WinForms.AppUtils.UserData.asString(PREF_NODENAME + "/" + PREF_Image1Location, System.IO.Path.Combine(Calnoza.WinForms.AppUtils.GetAppSubfolder("Reports", false), "GalmevoLogo.jpg"));
             Instance._Image2Location = Calnoza.WinForms.AppUtils.UserData.asString(PREF_NODENAME + "/" + PREF_Image2Location, "");
             // Enum.Parse throws if the stored text is not a PaperKind name, so a corrupted
             // preference stops Initialize here. The custom texts below would then keep their

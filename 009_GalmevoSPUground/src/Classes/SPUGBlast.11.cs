@@ -310,8 +310,9 @@ namespace Galmevo.SPUground.Classes
             }
 
             int all = holes.Count;
-            int blasted = holes.Count(x => x.IsLoaded() || x.IsPartiallyLoaded());
-            int full = holes.Count(x => x.IsLoaded() && !x.IsPartiallyLoaded());
+            // Blast holes carry explosive in their design; full ones have been charged with it.
+            int blasted = holes.Count(x => x.Loading.ExplosiveWeight > 0 || x.IsLoaded());
+            int full = holes.Count(x => x.IsLoaded());
             int ebs = holes.Count(x => x.ContainsEBS());
             int dummy = list.Count(x => !(x is BaseHole));
             int misfire = holes.Count(x => x.ContainsMisfire());

@@ -617,7 +617,7 @@ namespace Galmevo.SPUground.Classes
             }
             Image mainLogo;
             // A configured image is used only if its path is set and the file exists. Otherwise
-            // the report falls back to a file in the Reports folder next to the executable. new
+            // the report falls back to the logo in the program's Reports folder. new
             // Bitmap throws if that file is missing too.
             if (!string.IsNullOrEmpty(PrintOptions.Image1Location) && File.Exists(PrintOptions.Image1Location))
             {
@@ -625,7 +625,7 @@ namespace Galmevo.SPUground.Classes
             }
             else
             {
-                mainLogo = new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\Oricalogo.jpg");
+                mainLogo = new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "GalmevoLogo.jpg"));
             }
             Image subLogo;
             if (!string.IsNullOrEmpty(PrintOptions.Image2Location) && File.Exists(PrintOptions.Image2Location))
@@ -636,8 +636,8 @@ namespace Galmevo.SPUground.Classes
             {
                 // Wireless blasts get their own default sub-logo.
                 subLogo = IsWireless()
-                              ? new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\SubLogo_WebGen.jpg")
-                              : new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\SubLogo.jpg");
+                              ? new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "SubLogo_WebGen.jpg"))
+                              : new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "SubLogo.jpg"));
             }
             Image programLogo = Galmevo.SPUground.Properties.Resources.ProgramLogo;
             // The unit names are read now, so a unit change only shows up after the cache is
