@@ -300,5 +300,29 @@ namespace Tests009
             Assert.Contains(data, x => x.Name == "RPTConsumption" && ((System.Collections.IList)x.Data).Count > 0);
             Assert.Contains(data, x => x.Name == "RPTDeckLoading" && ((System.Collections.IList)x.Data).Count == 6);
         }
+
+        [Fact]
+        public void AHolesLoadingEditedIsCopiedToTheOtherSelectedHoles()
+        {
+            SPUGHole[] holes = AddFan(0, 3);
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.SelectNone();
+            Blast.SelectRange(new[] { holes[0], holes[1] });
+
+            Tests.WinForms.WinFormsTestUtil.RunSta(() =>
+            {
+                Tests.WinForms.WinFormsTestUtil.Answer<Galmevo.CommonDesign.Forms.frmEditLoadingDlg>(dlg =>
+                {
+                    dlg.Loading.Decks.First(d => d.Explosive == Product("Emulsion")).Explosive = Product("ANFO");
+                    dlg.DialogResult = System.Windows.Forms.DialogResult.OK;
+                });
+                Blast.EditLoading(false);
+            });
+
+            Assert.Contains(holes[1].Loading.Decks, d => d.Explosive == Product("ANFO"));
+            Assert.DoesNotContain(holes[2].Loading.Decks, d => d.Explosive == Product("ANFO"));
+            Assert.True(Blast.UndoManager.CanUndo());
+        }
     }
 }
