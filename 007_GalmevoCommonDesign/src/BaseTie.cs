@@ -58,7 +58,16 @@ namespace Galmevo.CommonDesign
             /// <summary>
             /// A dowline extension initiation tie.
             /// </summary>
-            Downline = 2
+            Downline = 2,
+            Surface,
+            DetToCollar,
+            DetToSurface,
+            Primer,
+            PowerTube,
+            ToePuck,
+            InholeCrossBased,
+            InholeReverseCrossBased,
+            Standard = Normal
         }
 
         /// <summary>

@@ -146,6 +146,37 @@ namespace Galmevo.CommonDesign
         /// <summary>
         /// The numbers are set explicitly; changing one changes which type an integer value means.
         /// </summary>
+        /// <summary>
+        /// The hole types by number (a hole's HoleType, from 0, as HoleDefaults holds them).
+        /// </summary>
+        public enum HoleTypes
+        {
+            HoleType1,
+            HoleType2,
+            HoleType3,
+            HoleType4,
+            HoleType5,
+            HoleType6,
+            HoleType7,
+            HoleType8,
+            HoleType9,
+            HoleType10,
+            HoleType11,
+            HoleType12,
+            HoleType13,
+            HoleType14,
+            HoleType15,
+            HoleType16,
+            HoleType17,
+            HoleType18,
+            HoleType19,
+            HoleType20,
+            HoleType21,
+            HoleType22,
+            HoleType23,
+            HoleType24
+        }
+
         public enum EBSBlasterType
         {
             BLASTER_1600 = 0,

@@ -363,6 +363,34 @@ public class rootPatternBlasterLogger {
     public string Line1 { get; set; }
     [System.Xml.Serialization.XmlAttributeAttribute()]
     public string Line2 { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Alias { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public uint SerialNo { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Version { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string PreviousId { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string LIFVersion { get; set; }
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public uint Unlogged { get; set; }
+    [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerBlast Blast { get; set; }
+    [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public rootPatternBlasterLoggerLogParams LogParams { get; set; }
+}
+
+// What a logger reports of its last blast and its logging parameters: a pattern sent to a
+// logger must hold neither.
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerBlast {
+}
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class rootPatternBlasterLoggerLogParams {
 }
 
 [System.SerializableAttribute()]

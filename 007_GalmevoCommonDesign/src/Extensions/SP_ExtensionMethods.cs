@@ -1,19 +1,30 @@
+using System;
 using System.IO;
+using System.Text;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Galmevo.CommonDesign.Extensions
 {
     /// <summary>
-    /// Writes an object of the logger's XML model to a string and reads it back (XmlSerializer).
+    /// Writes an object of the logger's XML model to a string and reads it back (XmlSerializer),
+    /// and the small tests the logger code makes on values.
     /// </summary>
     public static class SP_ExtensionMethods
     {
         public static string Serialise<T>(this T value)
         {
-            using (StringWriter writer = new StringWriter())
+            return value.Serialise(Encoding.UTF8, false);
+        }
+
+        /// <summary>The object as XML text in the encoding, with or without the XML declaration.</summary>
+        public static string Serialise<T>(this T value, Encoding encoding, bool omitXmlDeclaration)
+        {
+            using (MemoryStream stream = new MemoryStream())
             {
-                new XmlSerializer(typeof(T)).Serialize(writer, value);
-                return writer.ToString();
+                using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = encoding, OmitXmlDeclaration = omitXmlDeclaration, Indent = true }))
+                    new XmlSerializer(typeof(T)).Serialize(writer, value);
+                return encoding.GetString(stream.ToArray()).TrimStart('\uFEFF');
             }
         }
 
@@ -22,5 +33,14 @@ namespace Galmevo.CommonDesign.Extensions
             using (StringReader reader = new StringReader(xml))
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
         }
+
+        public static bool IsNull(this object value) => value == null;
+
+        public static bool IsNotNull(this object value) => value != null;
+
+        public static bool IsNotNullOrEmpty(this string value) => !string.IsNullOrEmpty(value);
+
+        /// <summary>Hexadecimal text ("00A1F3C2") as a number.</summary>
+        public static uint FromHexToUInt(this string hex) => Convert.ToUInt32(hex, 16);
     }
 }
