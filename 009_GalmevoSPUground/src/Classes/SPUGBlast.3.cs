@@ -16,6 +16,7 @@ using C5;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Extensions;
+using Galmevo.CommonDesign.Extensions;
 
 namespace Galmevo.SPUground.Classes
 {

@@ -19,6 +19,7 @@ using DevExpress.XtraCharts;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Extensions;
+using Galmevo.CommonDesign.Extensions;
 
 namespace Galmevo.SPUground.Classes
 {

@@ -27,6 +27,7 @@ using Galmevo.SPUground.Forms;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
 using Galmevo.SPUground.Extensions;
+using Galmevo.CommonDesign.Extensions;
 
 #endregion
 
