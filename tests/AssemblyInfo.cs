@@ -1,4 +1,5 @@
-// libgdiplus measures and draws text through pango, which is not safe to use from two threads at
-// once under Mono: test collections that touch WinForms or GDI+ text would crash the test host
-// when run side by side, so the collections run one after another.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+using Xunit;
+
+// The tests open forms and modal dialogs and look for them among the application's open forms:
+// run one at a time so that no test answers another's dialog.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -33,7 +33,7 @@ namespace Galmevo.EVLibrary
             _StillTimer.Tick += (s, e) =>
             {
                 _StillTimer.Stop();
-                if (_StillArgs != null)
+                if (_StillArgs != null && (_EditView as Control)?.IsDisposed != true)
                     _CurrentTool?.MouseStill(_StillArgs);
             };
             _DelayTimer.Tick += (s, e) =>

@@ -21,17 +21,25 @@ namespace Tests.WinForms
                 throw new Exception("UI thread failed", error);
         }
 
-        /// <summary>Calls answer with the first visible form of type T, once, while a modal call runs.</summary>
+        /// <summary>
+        /// Calls answer with the first visible form of type T, once, while a modal call runs. Where none
+        /// shows within 30 s, the open forms are closed so that the test fails instead of hanging.
+        /// </summary>
         public static void Answer<T>(Action<T> answer) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            DateTime deadline = DateTime.Now.AddSeconds(30);
             timer.Tick += (s, e) =>
             {
                 T found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (found == null)
+                if (found == null && DateTime.Now < deadline)
                     return;
                 timer.Stop();
-                answer(found);
+                if (found != null)
+                    answer(found);
+                else
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        open.Close();
             };
             timer.Start();
         }
