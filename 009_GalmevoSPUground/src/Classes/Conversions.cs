@@ -22,7 +22,7 @@ namespace Galmevo.SPUground.Classes
 			}
 		}
 
-		public static ReportSelection FromItemSelection(ItemSelection itemSelection) {
+		public static ReportSelection FromItemSelection(this ItemSelection itemSelection) {
 			switch (itemSelection)
 			{
 			case ItemSelection.All: return ReportSelection.All;

@@ -7,7 +7,8 @@ namespace Galmevo.SPUground.Classes
     {
         All,
         Visible,
-        Selected
+        Selected,
+        Loaded
     }
 
     /// <summary>

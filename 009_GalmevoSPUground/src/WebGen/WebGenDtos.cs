@@ -6,6 +6,7 @@ using Galmevo.CommonDesign;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Extensions;
+using Galmevo.CommonDesign.Extensions;
 
 namespace Galmevo.SPUground.WebGen
 {

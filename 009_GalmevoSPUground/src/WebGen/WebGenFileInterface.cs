@@ -5,10 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using Newtonsoft.Json;
 using Galmevo.CommonDesign;
-using Galmevo.OUtils;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.DataTemplates;
-using Galmevo.SPUground.Logger.SHOTPlusLgf;
 
 namespace Galmevo.SPUground.WebGen
 {

@@ -12,7 +12,7 @@ using Galmevo.WinForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SPExport = SPDxfWriter;
+using SPExport = Galmevo.SPUground.Exports.DXF.SPDxfWriter;
 
 namespace Galmevo.SPUground.Exports.DXF
 {
@@ -175,7 +175,7 @@ namespace Galmevo.SPUground.Exports.DXF
         {
             return new EntityObject[]
             {
-                new Text()
+                new netDxf.Entities.Text()
                 {
                     // Label sits 0.3 internal units along X from the collar, converted with the
                     // point; its height of 1.0 is not converted.

@@ -143,4 +143,18 @@ namespace Galmevo.SPUground.Exports.Text
         None,
         QuoteAllFields
     }
+
+    /// <summary>
+    /// Field groups of the export dialog, by the number it passes to AvailableFields: 0 none, 1 design,
+    /// 2 measured, 3 design loading, 4 actual loading, 5 initiation.
+    /// </summary>
+    public enum SPTextExporterFieldCategory
+    {
+        Identification,
+        HoleGeometry,
+        HoleLoading,
+        HoleInfo,
+        Electronic,
+        Initiation
+    }
 }
