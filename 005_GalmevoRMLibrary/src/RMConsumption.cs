@@ -40,7 +40,6 @@ namespace Galmevo.RMLibrary
                 switch (Type)
                 {
                     case RMConsumptionType.ExplWeight:
-                    case RMConsumptionType.Bulk:
                     case RMConsumptionType.BULK:
                         return "kg";
                     case RMConsumptionType.ISLength:
