@@ -174,6 +174,7 @@ namespace Tests009
         public void SelectedHolesAreExportedToASurpacStringFile()
         {
             SPUGHole[] holes = _Job.AddFan(0, 3);
+            Blast.FileHeader.Title = "Stope 7";
             Blast.SelectNone();
             Blast.SelectRange(holes.Take(2));
             string file = Path.Combine(_Folder, "holes.str");
@@ -190,6 +191,9 @@ namespace Tests009
             });
 
             string[] lines = File.ReadAllLines(file);
+            Assert.StartsWith("Stope 7,", lines[0]);
+            Assert.StartsWith("0,", lines[1]);
+            lines = lines.Skip(2).ToArray();
             Assert.Equal(6, lines.Length);
             for (int i = 0; i < 2; i++)
             {

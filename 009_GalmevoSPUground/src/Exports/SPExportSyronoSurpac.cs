@@ -27,6 +27,10 @@ namespace Galmevo.SPUground.Exports
                 }
 
                 var surpacLines = new StringBuilder();
+                // A string file opens with its header line (name, date) and the axis record;
+                // readers skip the first line.
+                surpacLines.AppendLine(FormattableString.Invariant($"{blast.FileHeader.Title},{DateTime.Now:dd-MMM-yy},,"));
+                surpacLines.AppendLine("0,0.000,0.000,0.000,0.000,0.000,0.000");
 
                 foreach (BaseNode node in blast.Nodes)
                 {
