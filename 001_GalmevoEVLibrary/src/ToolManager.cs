@@ -30,16 +30,18 @@ namespace Galmevo.EVLibrary
 
         public ToolManager()
         {
+            // The timers may fire after the view's window has closed: the tools then leave it alone.
             _StillTimer.Tick += (s, e) =>
             {
                 _StillTimer.Stop();
-                if (_StillArgs != null)
+                if (_StillArgs != null && !ViewClosed)
                     _CurrentTool?.MouseStill(_StillArgs);
             };
             _DelayTimer.Tick += (s, e) =>
             {
                 _DelayTimer.Stop();
-                _CurrentTool?.DelayedMouseDown(_DelayedArgs, _DelayedDoubleClick);
+                if (!ViewClosed)
+                    _CurrentTool?.DelayedMouseDown(_DelayedArgs, _DelayedDoubleClick);
             };
         }
 
@@ -61,6 +63,8 @@ namespace Galmevo.EVLibrary
         public bool OwnerForceClose { get; set; }
 
         public IEnumerable<BaseTool> Tools => _Tools;
+
+        bool ViewClosed => (_EditView as Control)?.IsDisposed ?? true;
 
         public IEditView EditView
         {

@@ -13,7 +13,7 @@ namespace Tests.EVLibrary
 	/// as a window joins them, and the zooms of the view.
 	/// </summary>
 	[Collection("WinForms")]
-	public class ToolTests
+	public partial class ToolTests
 	{
 		sealed class Bench : System.IDisposable
 		{
@@ -54,11 +54,11 @@ namespace Tests.EVLibrary
 				typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(View, new object[] { e });
 			}
 
-			public void Click(T3DVector world, int clicks = 1)
+			public void Click(T3DVector world, int clicks = 1, MouseButtons button = MouseButtons.Left)
 			{
 				Point p = View.WorldToScreen(world);
-				Raise("OnMouseDown", new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
-				Raise("OnMouseUp", new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
+				Raise("OnMouseDown", new MouseEventArgs(button, clicks, p.X, p.Y, 0));
+				Raise("OnMouseUp", new MouseEventArgs(button, clicks, p.X, p.Y, 0));
 			}
 
 			public void Drag(T3DVector from, T3DVector to)
