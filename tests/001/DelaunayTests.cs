@@ -9,6 +9,26 @@ namespace Tests.EVLibrary
     public class DelaunayTests
     {
         [Fact]
+        public void EachEdgeLeadsToTheTriangleAcrossItOrOffTheHull()
+        {
+            var random = new Random(3);
+            var del = new EVDelaunay(Enumerable.Range(0, 30).Select(i => new T3DVector(random.NextDouble() * 100, random.NextDouble() * 100, 0)).ToList());
+            int hullEdges = 0;
+            for (int i = 0; i < del.Triangles.Count; i++)
+            {
+                DelTriangle t = (DelTriangle)del.Triangles[i];
+                for (int j = 1; j <= 3; j++)
+                {
+                    int n = t.GetE(j);
+                    if (n == int.MaxValue) { hullEdges++; continue; }
+                    BaseTriangle other = del.Triangles[n];
+                    Assert.Contains(Enumerable.Range(1, 3), k => other.GetV(k) == t.GetV(j % 3 + 1) && other.GetV(k % 3 + 1) == t.GetV(j));
+                }
+            }
+            Assert.Equal(del.GetBoundaryPoints().Count, hullEdges);
+        }
+
+        [Fact]
         public void ScatteredPointsGiveEmptyCircumcirclesCoveringTheirHull()
         {
             var random = new Random(7);

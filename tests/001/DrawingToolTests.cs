@@ -109,11 +109,14 @@ namespace Tests.EVLibrary
 		[Fact]
 		public void ImageToolPlacesThePictureChosenInItsFileDialog()
 		{
-			// A folder of its own: the file dialog opens next time where this one was picked.
-			string file = System.IO.Path.Combine(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageToolTest")).FullName, "picture.png");
+			// A folder of its own, gone afterwards: Mono's file dialogs open next time where this one
+			// was picked, and hang when closed while making the pictures of a folder's images.
+			string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageToolTest")).FullName;
+			string file = System.IO.Path.Combine(folder, "picture.png");
 			using (Bitmap picture = new Bitmap(8, 6))
 				picture.Save(file);
 			using (Bench bench = new Bench())
+			try
 			{
 				((BaseLayerManager)bench.Owner.LayerManager).EnsureLayerExists(1, 42, "Pictures");
 				Answer(file);
@@ -121,6 +124,10 @@ namespace Tests.EVLibrary
 				Assert.Equal(new Size(8, 6), image.Image.Size);
 				Near(new T3DVector(30, 40, 0), image.Coords);
 				Assert.IsType<NullTool>(bench.Tools.CurrentTool);
+			}
+			finally
+			{
+				System.IO.Directory.Delete(folder, true);
 			}
 		}
 

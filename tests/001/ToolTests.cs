@@ -73,7 +73,12 @@ namespace Tests.EVLibrary
 			public void DoubleClick() => Raise("OnDoubleClick", System.EventArgs.Empty);
 			public void Key(Keys key) => Raise("OnKeyDown", new KeyEventArgs(key));
 
-			public void Dispose() => Form.Dispose();
+			public void Dispose()
+			{
+				// Closing the tool hides the windows it opened (the measurement workbox).
+				Tools.CurrentTool = Tools.DefaultTool;
+				Form.Dispose();
+			}
 		}
 
 		static void Near(T3DVector expected, T3DVector actual)
