@@ -9,13 +9,10 @@ using System.Text;
 using System.Xml;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Galmevo.CommonDesign.Classes.PowderMgr;
 using Galmevo.CommonDesign.Properties;
 using Galmevo.EVLibrary;
-using Galmevo.MathAlgor;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
-using Galmevo.SPLibrary;
 using QuateLio;
 using static QuateLio.UndoManager;
 using Galmevo.WinForms;
@@ -29,7 +26,7 @@ namespace Galmevo.CommonDesign
     /// measurement histories that are persisted through ReadXml and WriteXml.
     /// </summary>
     [XSerializable]
-    public abstract class BaseHole : BaseNode, IHoleLoading, ICoordinateList
+    public abstract partial class BaseHole : BaseNode, IHoleLoading, ICoordinateList
     {
         public const int FLAG_OK = 0;
         public const int FLAG_BLOCKAGE = 16;
@@ -2306,11 +2303,11 @@ namespace Galmevo.CommonDesign
                     else if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                     {
                         InitiationPoint ep = null;
-                        foreach (InitiationPoint i in _Loading.InitPoints)
+                        foreach (InitiationPoint ip in _Loading.InitPoints)
                         {
-                            if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                            if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                             {
-                                ep = i;
+                                ep = ip;
                                 break;
                             }
                         }
@@ -2330,11 +2327,11 @@ namespace Galmevo.CommonDesign
                 if (tie.TieType == BaseTie.InholeTieType.Downline && tie.GetSelector().ItemType == SelectorType.NonEL)
                 {
                     InitiationPoint ep = null;
-                    foreach (InitiationPoint i in _Loading.InitPoints)
+                    foreach (InitiationPoint ip in _Loading.InitPoints)
                     {
-                        if (i.DLineExt == null && i.Selector.XRID == tie.GetRID())
+                        if (ip.DLineExt == null && ip.Selector.XRID == tie.GetRID())
                         {
-                            ep = i;
+                            ep = ip;
                             break;
                         }
                     }
@@ -3346,7 +3343,7 @@ namespace Galmevo.CommonDesign
             _HoleState = HoleStateType.Designed;
         }
 
-        public override bool Delete(bool withUndo, bool massive)
+        public override bool Delete(bool withUndo = true, bool massive = false)
         {
             return base.Delete(withUndo, massive);
         }

@@ -16,6 +16,13 @@ namespace Galmevo.CommonDesign.Controls {
 	{
 		DontShow,
 		ShowOnLeft,
-		ShowOnRight
+		ShowOnRight,
+		Center,
+		Bottom,
+		Middle,
+		NoShow = DontShow,
+		None = DontShow,
+		Left = ShowOnLeft,
+		Right = ShowOnRight
 	}
 }

@@ -3,7 +3,7 @@ namespace Galmevo.CommonDesign
     /// <summary>
     /// Holds definitions for data model constants used by the Common Design Interface, ie, maximum array sizes.
     /// </summary>
-    public static class CDDefinitions
+    public static partial class CDDefinitions
     {
         /// <summary>
         /// As a const, this value is compiled into every assembly that uses it; change it and
@@ -146,6 +146,37 @@ namespace Galmevo.CommonDesign
         /// <summary>
         /// The numbers are set explicitly; changing one changes which type an integer value means.
         /// </summary>
+        /// <summary>
+        /// The hole types by number (a hole's HoleType, from 0, as HoleDefaults holds them).
+        /// </summary>
+        public enum HoleTypes
+        {
+            HoleType1,
+            HoleType2,
+            HoleType3,
+            HoleType4,
+            HoleType5,
+            HoleType6,
+            HoleType7,
+            HoleType8,
+            HoleType9,
+            HoleType10,
+            HoleType11,
+            HoleType12,
+            HoleType13,
+            HoleType14,
+            HoleType15,
+            HoleType16,
+            HoleType17,
+            HoleType18,
+            HoleType19,
+            HoleType20,
+            HoleType21,
+            HoleType22,
+            HoleType23,
+            HoleType24
+        }
+
         public enum EBSBlasterType
         {
             BLASTER_1600 = 0,
@@ -158,7 +189,26 @@ namespace Galmevo.CommonDesign
             BLASTER_3000 = 7,
             BLASTER_CEBS = 8,
             WEBGEN_100 = 9, //Internal series 100 Blaster
-            WEBGEN_200 = 10 //Internal  series 200 Blaster
+            WEBGEN_200 = 10, //Internal  series 200 Blaster
+            EBS100,
+            EBS200,
+            eW100,
+            eW200,
+            eChallenger,
+            eBlaster2400S,
+            eBlaster2400SX,
+            eBlaster400,
+            eUnitronic,
+            BunchFireXT30,
+            BunchFireXT120,
+            EBSMode_Blaster9000,
+            Demon,
+            Demon3000,
+            ShotPlusI,
+            ShotPlusE,
+            DemonE,
+            DemonE3000,
+            SpInfinity
         }
 
         public enum EBSLoggerType
@@ -173,7 +223,37 @@ namespace Galmevo.CommonDesign
             /// </summary>
             UNI_SCANNER        = 100,
             WEBGEN_100_ENCODER = 5, //Internal series 100 Logger
-            WEBGEN_200_ENCODER = 6  //Internal series 200 Logger
+            WEBGEN_200_ENCODER = 6,  //Internal series 200 Logger
+            IKON_LOGGER_NS,
+            IkonLoggerII,
+            IkonSeismograph,
+            Harness,
+            BHIDApex,
+            LoggerII,
+            LoggerIII,
+            LoggerIV,
+            eEncoder,
+            eWebGen200Encoder,
+            WebGenIkonII,
+            WebGen,
+            WebGenDrx,
+            StandardLogger,
+            WirelessS2R2,
+            WirelessR2,
+            WirelessS2,
+            Ikon,
+            IkonPlus,
+            SHOTPlus,
+            Logger3,
+            Demon,
+            DemonE3000,
+            ShotPlus,
+            Spark,
+            ReloadA,
+            ReloadB,
+            Ikon2dets,
+            Ikon1det,
+            LoggerIII_Guardian
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Galmevo.EVLibrary
 	public abstract class BaseEntity : IEntity, IUndoDataObject, IXmlSerializable, ICloneable
 	{
 		IEntityOwner _Owner;
-		ILayer _Layer;
+		protected ILayer _Layer;
 		int _Handle;
 		int _Version;
 		bool _Linked;
@@ -69,7 +69,6 @@ namespace Galmevo.EVLibrary
 		/// </summary>
 		public bool UseOwnStates { get; set; }
 		public bool UnSelectable { get; set; }
-		public Calnoza.Utils.BaseReportItem ReportData { get; set; }
 		public int Handle => _Handle;
 		public int Version => _Version;
 		public int Rank => GetRank();
@@ -316,6 +315,29 @@ namespace Galmevo.EVLibrary
 		}
 
 		public virtual void AfterLoad()
+		{
+		}
+
+		Calnoza.Utils.BaseReportItem _ReportData;
+
+		/// <summary>
+		/// The entity's item in a report, made on first read; a reporting session sets it back to null.
+		/// </summary>
+		public Calnoza.Utils.BaseReportItem ReportData
+		{
+			get
+			{
+				if (_ReportData == null)
+					MakeReportItem();
+				return _ReportData;
+			}
+			set { _ReportData = value; }
+		}
+
+		/// <summary>
+		/// Entities that appear in reports set ReportData here.
+		/// </summary>
+		protected virtual void MakeReportItem()
 		{
 		}
 

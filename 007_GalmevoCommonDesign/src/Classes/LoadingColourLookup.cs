@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 
 
-using QuateLio.IO;
 
 
 using Galmevo.RMLibrary;

@@ -1,17 +1,10 @@
 using Calnoza.Utils;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Classes;
-using Galmevo.CommonDesign.XLinqWorker;
 using Galmevo.EVLibrary;
-using Galmevo.QuateLio;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.Classes.EncoderData;
 using Galmevo.SPUground.Entities;
-using Galmevo.SPUground.Events;
-using Galmevo.SPUground.Enums;
-using Galmevo.SPUground.Helpers;
-using Galmevo.SPUground.Interfaces;
 using Galmevo.SPUground.Properties;
 using C5;
 using CD = Galmevo.CommonDesign;
@@ -21,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using static Galmevo.SPUground.Classes.EncoderData;
 
 namespace Galmevo.SPUground.Calculations
 {
@@ -505,7 +499,7 @@ namespace Galmevo.SPUground.Calculations
             {
                 holeIDStr = hole.FullHoleID;
 
-                if (!SPUGHole.IsValidLoggerIIHoleName(ref holeIDStr, out string rowIDHold, out uint holeIDHold))
+                if (!SPUGHole.IsValidLoggerIIHoleName(ref holeIDStr, out string rowIDHold, out uint holeIDHold, logger.LoggerType == CD.CDDefinitions.EBSLoggerType.LoggerII))
                 {
                     _BadHoleID = true;
                     _LastBadID = hole.FullHoleID;

@@ -9,22 +9,16 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Calnoza.Utils;
 using Calnoza.Utils.IO;
-using Calnoza.QuateLio;
 using Calnoza.WinForms;
 using Galmevo.CommonDesign;
-using Galmevo.CommonDesign.ProtectiveUnit;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
-using Galmevo.Spcosmos.CommonDesign.ProtectiveUnit;
 using Galmevo.SPUground;
 using Galmevo.SPUground.Classes;
-using Galmevo.SPUground.Dialogs;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPReporting;
 using Galmevo.SPReporting.Classes;
-using Galmevo.SPUground.ExternalAPI;
-using Galmevo.SPUground.Classes.ProtectiveUnit;
 using QuateLio;
 
 namespace Galmevo.SPUground.Classes
@@ -559,8 +553,8 @@ namespace Galmevo.SPUground.Classes
                 }
 
 
-                idx = _RingManager.GetOrderedHoleList().Count();
-                foreach (var item in _RingManager.GetOrderedHoleList())
+                idx = _RingManager.GetOrderedHoleList(ReportSelection.All).Count();
+                foreach (var item in _RingManager.GetOrderedHoleList(ReportSelection.All))
                 {
                     item.ReportSequence = idx;
                     idx--;
@@ -575,7 +569,7 @@ namespace Galmevo.SPUground.Classes
                     idx++;
                 }
                 idx = 0;
-                foreach (var item in _RingManager.GetOrderedHoleList())
+                foreach (var item in _RingManager.GetOrderedHoleList(ReportSelection.All))
                 {
                     item.ReportSequence = idx;
                     idx++;
@@ -589,7 +583,7 @@ namespace Galmevo.SPUground.Classes
         /// </summary>
         public void ClearCachedData()
         {
-            foreach (var item in Entities())
+            foreach (var item in Entities().OfType<BaseEntity>())
             {
                 item.ReportData = null;
             }
@@ -623,7 +617,7 @@ namespace Galmevo.SPUground.Classes
             }
             Image mainLogo;
             // A configured image is used only if its path is set and the file exists. Otherwise
-            // the report falls back to a file in the Reports folder next to the executable. new
+            // the report falls back to the logo in the program's Reports folder. new
             // Bitmap throws if that file is missing too.
             if (!string.IsNullOrEmpty(PrintOptions.Image1Location) && File.Exists(PrintOptions.Image1Location))
             {
@@ -631,7 +625,7 @@ namespace Galmevo.SPUground.Classes
             }
             else
             {
-                mainLogo = new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\Oricalogo.jpg");
+                mainLogo = new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "GalmevoLogo.jpg"));
             }
             Image subLogo;
             if (!string.IsNullOrEmpty(PrintOptions.Image2Location) && File.Exists(PrintOptions.Image2Location))
@@ -642,8 +636,8 @@ namespace Galmevo.SPUground.Classes
             {
                 // Wireless blasts get their own default sub-logo.
                 subLogo = IsWireless()
-                              ? new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\SubLogo_WebGen.jpg")
-                              : new Bitmap(Path.GetDirectoryName(Application.ExecutablePath) + "\\Reports\\SubLogo.jpg");
+                              ? new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "SubLogo_WebGen.jpg"))
+                              : new Bitmap(Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "SubLogo.jpg"));
             }
             Image programLogo = Galmevo.SPUground.Properties.Resources.ProgramLogo;
             // The unit names are read now, so a unit change only shows up after the cache is

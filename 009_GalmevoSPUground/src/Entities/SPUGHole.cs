@@ -23,7 +23,6 @@ namespace Galmevo.SPUground.Entities
 	using Galmevo.CommonDesign;
 	using Galmevo.CommonDesign.Classes;
 	using Galmevo.CommonDesign.Controls;
-	using Galmevo.CommonDesign.Command;
 	using Galmevo.RMLibrary;
 	using Galmevo.SPReporting.Classes;
 	using Galmevo.WinForms;
@@ -32,6 +31,7 @@ namespace Galmevo.SPUground.Entities
 	using Galmevo.SPUground.Forms;
 	using Galmevo.SPUground.ViewObjects;
 	using System.Xml.Linq;
+	using DevExpress.XtraPrinting;
 
 	/// <summary>
 	/// Represents a Blast hole with no concept of loading.
@@ -41,6 +41,8 @@ namespace Galmevo.SPUground.Entities
 	public class SPUGHole : BaseHole, ILoadingRulesHoleData, IBlastHoleData, IHoleLoading
     {
 		internal SPUGBasePlane _Ring;
+		// The hole's place in its ring, kept by Unlink so that Link puts it back there
+		int _Index = -1;
         public int ReportSequence { get; set; } = -1;
 
 		public static double DEFAULT_HOLE_DIAMETER = 89.0;
@@ -1985,7 +1987,7 @@ namespace Galmevo.SPUground.Entities
             // the old collar the toe. The direction is then recomputed from them.
             T3DVector newCoords = new T3DVector(ToePt);
             T3DVector newToe = new T3DVector(Coords);
-            Coords.AssignValues(ToePt);
+            Coords.AssignData(ToePt);
 			// Forward drilling is set before DrillHole so the rebuilt toe follows the new collar.
 			DrillMethod = DrillingMethodType.forward;
             Length = T3DVector.Distance3D(newCoords, newToe);
@@ -2579,7 +2581,7 @@ namespace Galmevo.SPUground.Entities
 					{
 						tie.Delete(true, false);
 						// reconnect anything
-						SPTie.AddTie(tie.Node1, spareNode, tie.Selector);
+						SPTie.AddTie(tie.Node1, spareNode, tie.Selector, tie.Bent);
                         return;
 					}
 				}

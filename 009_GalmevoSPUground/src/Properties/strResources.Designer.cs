@@ -6017,6 +6017,48 @@ namespace Galmevo.SPUground.Properties {
             }
         }
         
+        public static string stDesignGroupName {
+            get {
+                return ResourceManager.GetString("stDesignGroupName", resourceCulture);
+            }
+        }
+        
+        public static string stPolygonLayerName {
+            get {
+                return ResourceManager.GetString("stPolygonLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stClipLayerName {
+            get {
+                return ResourceManager.GetString("stClipLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stTieLayerName {
+            get {
+                return ResourceManager.GetString("stTieLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stLeadinLayerName {
+            get {
+                return ResourceManager.GetString("stLeadinLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stRingLayerName {
+            get {
+                return ResourceManager.GetString("stRingLayerName", resourceCulture);
+            }
+        }
+        
+        public static string stPlanLayerName {
+            get {
+                return ResourceManager.GetString("stPlanLayerName", resourceCulture);
+            }
+        }
+        
         public static string stSurveyGroupName {
             get {
                 return ResourceManager.GetString("stSurveyGroupName", resourceCulture);
@@ -6916,5 +6958,65 @@ namespace Galmevo.SPUground.Properties {
                 return ResourceManager.GetString("stZoomAll", resourceCulture);
             }
         }
+        public static string stOK {
+            get {
+                return ResourceManager.GetString("stOK", resourceCulture);
+            }
+        }
+        
+        public static string stCancel {
+            get {
+                return ResourceManager.GetString("stCancel", resourceCulture);
+            }
+        }
+        
+        public static string stID {
+            get {
+                return ResourceManager.GetString("stID", resourceCulture);
+            }
+        }
+        
+        public static string stLayer {
+            get {
+                return ResourceManager.GetString("stLayer", resourceCulture);
+            }
+        }
+        
+        public static string stTitle {
+            get {
+                return ResourceManager.GetString("stTitle", resourceCulture);
+            }
+        }
+        
+        public static string stDescription {
+            get {
+                return ResourceManager.GetString("stDescription", resourceCulture);
+            }
+        }
+        
+        public static string stCustomer {
+            get {
+                return ResourceManager.GetString("stCustomer", resourceCulture);
+            }
+        }
+        
+        public static string stShotFirer {
+            get {
+                return ResourceManager.GetString("stShotFirer", resourceCulture);
+            }
+        }
+        
+        public static string stComment {
+            get {
+                return ResourceManager.GetString("stComment", resourceCulture);
+            }
+        }
+        
+        public static string stCustomTextN {
+            get {
+                return ResourceManager.GetString("stCustomTextN", resourceCulture);
+            }
+        }
+        
     }
 }
