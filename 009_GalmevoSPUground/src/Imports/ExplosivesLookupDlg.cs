@@ -15,7 +15,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Galmevo.CommonDesign;
-using Galmevo.CommonDesign.Product;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground.Properties;
 

@@ -557,7 +557,7 @@ namespace Galmevo.SPUground.Imports
 			int i = 0;
 			for (; i < 6; i++)
 			{
-				SPTextImporterFieldType id = SPTextImporterFieldType.DesignDeck1 + i;
+				SPTextImporterFieldType id = SPTextImporterFieldType.DesignDeckProduct1 + i;
 				if (!_Parser.Format.HasField(id))
 				{
 					break;

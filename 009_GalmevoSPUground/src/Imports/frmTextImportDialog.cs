@@ -549,16 +549,16 @@ namespace Galmevo.SPUground.Imports
 		private bool LoadingDesignDataValidate() {
 			SPTextImporterFormat format = GetFormat();
 
-			// Counts the consecutive design decks that have a top initiation level
+			// Counts the consecutive design decks that have a product column
 			int GetNumDesignDecks() {
-				// Stops at the first deck without a top initiation level, so decks 1, 2 and 4
+				// Stops at the first deck without a product column, so decks 1, 2 and 4
 				// mapped gives a count of 2 and deck 4 is then caught by the second loop below.
 				int numDecks = 0;
 				for( ; numDecks < NUM_DESIGN_DECKS; numDecks++ ) {
 					// Design-deck field types are assumed to be laid out consecutively in the
-					// enum, one per deck, so deck n is DckDsgnTopInitLvl + n; reordering the enum
+					// enum, one per deck, so deck n is DesignDeckProduct1 + n; reordering the enum
 					// would silently break this lookup.
-					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnTopInitLvl + numDecks );
+					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckProduct1 + numDecks );
 					if( !format.HasField( deckType ) ) break;
 				}
 				return numDecks;
@@ -568,24 +568,24 @@ namespace Galmevo.SPUground.Imports
 			// decks fails.
 			if( format.HasAnyField( SPTextImporter.DECK_DESIGN_FIELDS ) ) {
 				for( int i = 0; i < GetNumDesignDecks(); i++ ) {
-					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnTopInitLvl + i );
+					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckProduct1 + i );
 					if( !format.HasField( deckType ) ) return false;
 
 					// Check at least one length is present
-					if( !format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnInitLen1 + i ) ) &&
-						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnPrime1 + i ) ) &&
-						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnChrgLen1 + i ) ) &&
-						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnMass1 + i ) ) )
+					if( !format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckLength1 + i ) ) &&
+						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckQty1 + i ) ) &&
+						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckHorizon1 + i ) ) &&
+						!format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckWeight1 + i ) ) )
 						return false;
 				}
 				// Make sure none of the other decks are present
 				for( int i = GetNumDesignDecks(); i < NUM_DESIGN_DECKS; i++ ) {
-					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnTopInitLvl + i );
+					SPTextImporterFieldType deckType = (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckProduct1 + i );
 					if( format.HasField( deckType ) ||
-						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnInitLen1 + i ) ) ||
-						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnPrime1 + i ) ) ||
-						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnChrgLen1 + i ) ) ||
-						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DckDsgnMass1 + i ) ) )
+						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckLength1 + i ) ) ||
+						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckQty1 + i ) ) ||
+						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckHorizon1 + i ) ) ||
+						format.HasField( (SPTextImporterFieldType)( (int)SPTextImporterFieldType.DesignDeckWeight1 + i ) ) )
 						return false;
 				}
 			}
