@@ -38,6 +38,17 @@ namespace Calnoza.Utils.IO {
             return false;
         }
 
+        /// <summary>
+        /// The preferences under a node, read by paths relative to it (a copy: it stores nothing).
+        /// </summary>
+        public PreferenceMgr NavigatePath (string path) {
+            PreferenceMgr node = new PreferenceMgr (null);
+            foreach (KeyValuePair<string, string> pair in _Values)
+                if (pair.Key.StartsWith (path + "/"))
+                    node._Values[pair.Key.Substring (path.Length + 1)] = pair.Value;
+            return node;
+        }
+
         public string asString (string path, string defValue = "") => Find (path) ?? defValue;
 
         public double asDouble (string path, double defValue = 0) =>

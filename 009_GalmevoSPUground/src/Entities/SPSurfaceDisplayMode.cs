@@ -9,6 +9,8 @@ namespace Galmevo.SPUground.Entities
         Boundary,
         Contours,
         Rendered,
-        PhotoRealistic
+        PhotoRealistic,
+        Points,
+        Texture
     }
 }

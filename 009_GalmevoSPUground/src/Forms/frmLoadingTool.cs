@@ -10,6 +10,7 @@ using Galmevo.EVLibrary ;
 using Galmevo.SPUground.Classes ;
 using QuateLio;
 using Galmevo.SPUground.Entities ;
+using Galmevo.RMLibrary;
 using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Forms;
 using Galmevo.SPReporting;

@@ -3,7 +3,7 @@ namespace Galmevo.SPUground.Forms
 {
 	using Calnoza.WinForms;
 	using DevExpress.XtraEditors;
-	using Galmevo.CommonDesign.BlastContext;
+	using Galmevo.CommonDesign;
 	using Galmevo.RMLibrary;
 	using Galmevo.RMLibrary.Forms;
 	using Galmevo.SPUground.Classes;

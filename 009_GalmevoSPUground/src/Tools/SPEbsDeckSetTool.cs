@@ -237,7 +237,8 @@ namespace Galmevo.SPUground.Tools
                         if (editView.WorldToScreen(node.GetPositionDownHole(node.Loading.Decks[i].DeckStart), out float x1, out float y1)
                             && editView.WorldToScreen(node.GetPositionDownHole(node.Loading.Decks[i].DeckEnd), out float x2, out float y2))
                         {
-                            double distance = EVGeometricAlgor.FindClosestApproachSegment(x, y, x1, y1, x2, y2, out float _, out float __);
+                            float px = 0, py = 0;
+                            double distance = EVGeometricAlgor.FindClosestApproachSegment(x, y, x1, y1, x2, y2, ref px, ref py);
                             if (distance < minDistance)
                             {
                                 minDistance = distance;

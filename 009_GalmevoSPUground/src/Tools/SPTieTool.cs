@@ -1038,8 +1038,7 @@ namespace Galmevo.SPUground.Tools
 			//go through all holes and calculate, horizontal distance from startNode - if within tolerance add holes to a list
 			foreach (BaseNode node in blast.Nodes)
 			{
-				T3DVector newVec = new T3DVector();
-				trans.Transform(node.Coords, newVec);
+				T3DVector newVec = trans.Transform(node.Coords);
 
 				// Only nodes more than 0.1 ahead are taken, which also excludes startNode itself.
 				if (newVec.Y > 0.1) //greater than zero is in the forwards direction. 0.1 added as this is >max tolerance

@@ -1,4 +1,4 @@
-using Calnoza.QuateLio;
+using QuateLio;
 using Galmevo.EVLibrary;
 using Galmevo.SPUground.Entities;
 using Galmevo.WinForms;

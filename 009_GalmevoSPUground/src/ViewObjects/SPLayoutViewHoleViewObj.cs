@@ -92,7 +92,7 @@ namespace Galmevo.SPUground.ViewObjects
         {
           Point collar = default;
 
-          if (glControl.WorldToGLScreen(Coords(), ref collar))
+          if (glControl.WorldToGLScreen(Coords(), out collar))
           {
             // The pick square is the collar circle's bounding box: with HOLE_RADIUS 3 it is 6 by 6
             // pixels centred on the collar.
@@ -186,7 +186,7 @@ namespace Galmevo.SPUground.ViewObjects
         }
 
         Point pt = default;
-        if (glControl.WorldToGLScreen(Coords(), ref pt))
+        if (glControl.WorldToGLScreen(Coords(), out pt))
         {
           if (Blast != null)  // Flat
           {
@@ -310,7 +310,7 @@ namespace Galmevo.SPUground.ViewObjects
       }
 
       Point collarPt = default;
-      if (glControl.WorldToGLScreen(p, ref collarPt))
+      if (glControl.WorldToGLScreen(p, out collarPt))
       {
         GL.Color3(c);
         GL.LineWidth(1.0f);
@@ -421,7 +421,7 @@ namespace Galmevo.SPUground.ViewObjects
               strToeTime = string.Format(" {0:F0}ms", dTime);
 
             Point pt = default;
-            if (glControl.WorldToGLScreen(PointAlongHole(chg.EndDepth), ref pt))
+            if (glControl.WorldToGLScreen(PointAlongHole(chg.EndDepth), out pt))
             {
               glControl.DrawString(new string[1] { strToeTime }, pt, _HoleVisibilityMgr.TextAngle,
                 -textX, textY, sizeBase.Height, new Color[1] { glControl.GetColor(textColor) }, new Color[1] { glControl.BackColor },
@@ -484,7 +484,7 @@ namespace Galmevo.SPUground.ViewObjects
               strtimingtext + strDepthText;
 
             Point pt = default;
-            if (glControl.WorldToGLScreen(PointAlongHole(init.Depth), ref pt))
+            if (glControl.WorldToGLScreen(PointAlongHole(init.Depth), out pt))
             {
               glControl.DrawString(new[] { outputText }, pt, _HoleVisibilityMgr.TextAngle,
                 -textX, textY, sizeBase.Height, new Color[1] { glControl.GetColor(textColor) }, new Color[1] { glControl.BackColor },

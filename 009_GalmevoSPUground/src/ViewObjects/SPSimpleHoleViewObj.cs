@@ -74,7 +74,7 @@ namespace Galmevo.SPUground.ViewObjects
                 }
                 if (_VisibilityOptions.HasFlag(SPHoleVisibilityType.HoleCollar))
                 {
-                    if (glControl.WorldToGLScreen(SPHole.Coords, ref pt))
+                    if (glControl.WorldToGLScreen(SPHole.Coords, out pt))
                     {
                         // The pick rectangle is the same 2*HOLE_RADIUS square in screen pixels as
                         // the drawn collar circle.
@@ -171,7 +171,7 @@ namespace Galmevo.SPUground.ViewObjects
                 {
                     rightTextBlock.Add(UnitsMgr.DisplayStrWithUnits(SPHole.Length, UnitType.Length, "F1"), textColor, glControl.BackColor);
                 }
-                if (glControl.WorldToGLScreen(SPHole.Coords.X, SPHole.Coords.Y, SPHole.Coords.Z, ref pt))
+                if (glControl.WorldToGLScreen(SPHole.Coords.X, SPHole.Coords.Y, SPHole.Coords.Z, out pt))
                 {
                     if (Blast != null)
                     {
@@ -215,7 +215,7 @@ namespace Galmevo.SPUground.ViewObjects
         {
             glControl.Prepare2DGraphics();
             Point pt = Point.Empty;
-            if (glControl.WorldToGLScreen(p.X, p.Y, p.Z, ref pt))
+            if (glControl.WorldToGLScreen(p.X, p.Y, p.Z, out pt))
             {
                 glControl.DrawCircle2D(pt.X, pt.Y, HOLE_RADIUS, false);
             }
