@@ -103,9 +103,9 @@ namespace Galmevo.SPUground.Forms {
         public void Notification(NotificationMessage anObject) {
         }
 
-        private SPEbsDeckSetTool Tool {
+        private SPEbsDeckAddSubTool Tool {
             get {
-                return _Tool as SPEbsDeckSetTool;
+                return _Tool as SPEbsDeckAddSubTool;
             }
         }
 
