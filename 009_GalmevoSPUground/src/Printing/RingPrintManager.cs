@@ -21,7 +21,7 @@ using System.Drawing;
 using OpenTK;
 namespace Galmevo.SPUground.Printing
 {
-    public partial class RingPrintManager
+    public partial class RingPrintManager : BaseScalePrintManager
     {
         /// <summary>
         /// ZoomAll fits each ring to its page; LastView reuses the ring's stored view, looked up
@@ -93,17 +93,32 @@ namespace Galmevo.SPUground.Printing
             set { _ShowTitleBox = value; }
         }
 
-        public bool BlackAndWhite
+        public override bool BlackAndWhite
         {
             get { return _BlackAndWhite; }
             set { _BlackAndWhite = value; }
         }
 
-        public double TextSize
+        public override double TextSize
         {
             get { return _TextSize; }
             set { _TextSize = value; }
         }
+
+        /// <summary>
+        /// The title block, or the footer with the file name when the title block is off.
+        /// </summary>
+        public override TitleOptions TitleDisplayOptions
+        {
+            get { return _ShowTitleBox ? TitleOptions.TitleBlock : TitleOptions.FileName; }
+            set { _ShowTitleBox = value == TitleOptions.TitleBlock; }
+        }
+
+        /// <summary>
+        /// Each ring is fitted to its page (ScaleOption), so the scale dialog is opened with a fixed scale and the
+        /// value it passes is not used.
+        /// </summary>
+        public override void SetPrintScale(double printScale) { }
 
         public ScaleOptionType ScaleOption
         {
@@ -126,7 +141,7 @@ namespace Galmevo.SPUground.Printing
         /// Setting this copies the paper kind into _PaperKind, which later page links read only
         /// through the printing system's page settings.
         /// </summary>
-        public PaperSize PaperSize { get { return _PaperSize; } set{
+        public override PaperSize PaperSize { get { return _PaperSize; } set{
                 _PaperSize = value;
                 _PaperKind = _PaperSize.Kind;
                 var printerSettings = new PrinterSettingsUsing { UsePaperKind = true };
@@ -137,7 +152,7 @@ namespace Galmevo.SPUground.Printing
         /// before building, then copies back whatever the user changed in the preview. Margins come
         /// back truncated to int.
         /// </summary>
-        public void ShowPreview(IWin32Window parent)
+        public override void ShowPreview(IWin32Window parent)
         {
             _PrintingSystem.PageSettings.Landscape = _PageSettings.Landscape;
             _PrintingSystem.PageSettings.Margins.Top = _PageSettings.Margins.Top;
@@ -186,7 +201,7 @@ namespace Galmevo.SPUground.Printing
         /// with the current time in the last used folder, e.g. 14:05:09 gives "...140509.pdf"
         /// inside the resource pattern.
         /// </summary>
-        public string ExportFilename
+        public override string ExportFilename
         {
             get
             {
@@ -201,7 +216,7 @@ namespace Galmevo.SPUground.Printing
         /// Rebuilds the link before exporting so the PDF matches the current settings even when no
         /// preview was shown.
         /// </summary>
-        public void ExportDocument(string filename)
+        public override void ExportDocument(string filename)
         {
             _PrintingSystem.ExportOptions.Pdf.DocumentOptions.Author = Environment.UserName;
             _PrintingSystem.ExportOptions.Pdf.DocumentOptions.Application = Application.ProductName;
