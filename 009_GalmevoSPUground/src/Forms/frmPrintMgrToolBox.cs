@@ -500,7 +500,7 @@ namespace Galmevo.SPUground.Forms
         {
             return new[]
             {
-                Utils.SPFeatures.AppDisplayName + " " + Application.ProductVersion + " " +
+                QuateLio.SPFeatures.AppDisplayName + " " + Application.ProductVersion + " " +
                 DateTime.Now.ToShortDateString(), "", _Blast.FileName
             };
         }
@@ -1011,7 +1011,7 @@ namespace Galmevo.SPUground.Forms
 
             else
             {
-                strings[0, 0] = Utils.SPFeatures.AppDisplayName + @" " + Application.ProductVersion;
+                strings[0, 0] = QuateLio.SPFeatures.AppDisplayName + @" " + Application.ProductVersion;
                 strings[0, 1] = DateTime.Now.ToString("d");
                 // The app name and the date sit on one row; the five spaces set the smallest gap
                 // between them.
@@ -1344,6 +1344,10 @@ namespace Galmevo.SPUground.Forms
         /// </summary>
         private void SetPrintArea()
         {
+            // Mono reports no printable area: the whole paper is printable then.
+            RectangleF printable = _PrintDocument.DefaultPageSettings.PrintableArea;
+            if (printable.IsEmpty)
+                printable = new RectangleF(0, 0, _PrintDocument.DefaultPageSettings.PaperSize.Width, _PrintDocument.DefaultPageSettings.PaperSize.Height);
             int left, right, top, bottom;
             if (_PageSettings.Landscape)
             {
@@ -1364,8 +1368,8 @@ namespace Galmevo.SPUground.Forms
                     : 0;
 
                 _PrintArea = new Rectangle(left, top,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Height - left - right,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Width - top - bottom);
+                    (int) printable.Height - left - right,
+                    (int) printable.Width - top - bottom);
             }
             else
             {
@@ -1383,8 +1387,8 @@ namespace Galmevo.SPUground.Forms
                     : 0;
 
                 _PrintArea = new Rectangle(left, top,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Width - left - right,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Height - top - bottom);
+                    (int) printable.Width - left - right,
+                    (int) printable.Height - top - bottom);
             }
         }
 

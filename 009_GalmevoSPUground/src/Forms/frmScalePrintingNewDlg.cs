@@ -435,6 +435,10 @@ namespace Galmevo.SPUground.Forms
         /// </summary>
         private void SetPrintArea()
         {
+            // Mono reports no printable area: the whole paper is printable then.
+            RectangleF printable = _PrintDocument.DefaultPageSettings.PrintableArea;
+            if (printable.IsEmpty)
+                printable = new RectangleF(0, 0, _PrintDocument.DefaultPageSettings.PaperSize.Width, _PrintDocument.DefaultPageSettings.PaperSize.Height);
             int left;
             int right;
             int top;
@@ -455,8 +459,8 @@ namespace Galmevo.SPUground.Forms
                     : 0;
 
                 _PrintArea = new Rectangle(
-                    left, top, (int) _PrintDocument.DefaultPageSettings.PrintableArea.Height - left - right,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Width - top - bottom);
+                    left, top, (int) printable.Height - left - right,
+                    (int) printable.Width - top - bottom);
             }
             else
             {
@@ -474,8 +478,8 @@ namespace Galmevo.SPUground.Forms
                     : 0;
 
                 _PrintArea = new Rectangle(
-                    left, top, (int) _PrintDocument.DefaultPageSettings.PrintableArea.Width - left - right,
-                    (int) _PrintDocument.DefaultPageSettings.PrintableArea.Height - top - bottom);
+                    left, top, (int) printable.Width - left - right,
+                    (int) printable.Height - top - bottom);
             }
         }
 

@@ -62,8 +62,8 @@ namespace DevExpress.XtraPrinting
         public bool Landscape { get; set; }
         /// <summary>Hundredths of an inch.</summary>
         public Margins Margins { get; set; } = new Margins(100, 100, 100, 100);
-        /// <summary>A PageHeaderFooter, printed in the top and bottom margins of every page.</summary>
-        public object PageHeaderFooter { get; set; }
+        /// <summary>A PageHeaderFooter (an empty one at first), printed in the top and bottom margins of every page.</summary>
+        public object PageHeaderFooter { get; set; } = new PageHeaderFooter();
 
         public event CreateAreaEventHandler CreateReportFooterArea;
 
