@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using Galmevo.CommonDesign;
 using Galmevo.SPUground.Tools;
+using Galmevo.SPUground.Forms;
+using Calnoza.WinForms;
 using Galmevo.WinForms;
 
 namespace Galmevo.SPUground.Entities
@@ -323,10 +325,10 @@ namespace Galmevo.SPUground.Entities
         /// <param name="group">Entity grouping for multi edits</param>
         /// <param name="editViewObj">View object</param>
         /// <param name="grip">Grip number</param>
-        /// <returns>bool (always false)</returns>
+        /// <returns>true when the tie dialog closed with OK</returns>
         public override bool Edit(ToolManager manager, List<BaseEntity> group, IViewObject editViewObj, int grip)
         {
-            return false;
+            return frmEditTieDlg.Execute(AppUtils.MainForm, Owner, group);
         }
 
         /// <summary>

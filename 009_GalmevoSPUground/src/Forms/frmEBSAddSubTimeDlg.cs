@@ -15,6 +15,7 @@ namespace Galmevo.SPUground.Forms
         private UserInterfacePrefsMgr _UIPrefs;
         private BaseEntityOwner _Blast = null;
         private bool _TransCheck = false;
+        private bool _Applied = false;
 
         /// <summary>
         /// Modal entry point. The blast must be set before ShowDialog because Apply and OK both act
@@ -33,6 +34,8 @@ namespace Galmevo.SPUground.Forms
         {
             InitializeComponent();
             _UIPrefs = new UserInterfacePrefsMgr(this);
+            editTime.EditValueChanged += (s, e) => _Applied = false;
+            rbgOption.EditValueChanged += (s, e) => _Applied = false;
         }
 
         private void frmEBSAddSubTimeDlg_Load(object sender, EventArgs e)
@@ -73,9 +76,11 @@ namespace Galmevo.SPUground.Forms
             }
 
             // Settings persist only on OK, so a cancelled session leaves the last accepted time
-            // and option in place.
+            // and option in place. OK applies the time unless Apply already applied these values.
             if (DialogResult == DialogResult.OK)
             {
+                if (!_Applied)
+                    UpdateTimes();
                 _UIPrefs.Save();
             }
         }
@@ -156,6 +161,7 @@ namespace Galmevo.SPUground.Forms
         private void btnApply_Click(object sender, EventArgs e)
         {
             UpdateTimes();
+            _Applied = true;
             _Blast.RefreshViews();
         }
 

@@ -13,7 +13,6 @@ using Galmevo.RMLibrary.Classes;
 using System.IO;
 using Calnoza.Utils.IO;
 using System.Xml;
-using Calnoza.Utils.License;
 using QuateLio;
 using SHOTPlus.Services;
 

@@ -557,6 +557,12 @@ namespace Galmevo.SPUground.Properties {
             }
         }
         
+        public static string stConfiguration {
+            get {
+                return ResourceManager.GetString("stConfiguration", resourceCulture);
+            }
+        }
+        
         public static string stConfirm {
             get {
                 return ResourceManager.GetString("stConfirm", resourceCulture);
