@@ -11,7 +11,7 @@ namespace Galmevo.EVLibrary.Forms
     /// </summary>
     public class ucLayerEdit : UserControl
     {
-        readonly ComboBox _Combo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        readonly ComboBox _Combo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
         ILayer _Layer;
         bool _Mixed;
 
@@ -26,7 +26,14 @@ namespace Galmevo.EVLibrary.Forms
             Height = _Combo.Height;
         }
 
-        public BaseLayerManager LayerManager { get; set; }
+        BaseLayerManager _LayerManager;
+
+        /// <summary>The layers offered; setting it fills the list.</summary>
+        public BaseLayerManager LayerManager
+        {
+            get { return _LayerManager; }
+            set { _LayerManager = value; RefreshList(); }
+        }
 
         public bool AllowNew
         {

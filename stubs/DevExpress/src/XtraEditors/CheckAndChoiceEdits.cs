@@ -154,6 +154,13 @@ namespace DevExpress.XtraEditors
                 _buttons[i].Bounds = new Rectangle(area.X + i % cols * w, area.Y + i / cols * h, w, h);
         }
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // An item's description may be changed after it is added
+            for (int i = 0; i < _buttons.Count && i < Properties.Items.Count; i++) _buttons[i].Text = Properties.Items[i].Description;
+        }
+
         protected override void UpdateDisplay()
         {
             int selected = SelectedIndex;
