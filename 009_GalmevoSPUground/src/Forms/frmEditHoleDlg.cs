@@ -67,10 +67,10 @@ namespace Galmevo.SPUground.Forms
 
 			UIEditControlsMgr.SetUIEditors(this);
 
-			labelUnitStr1.Text = UnitsMgr.UnitStr(UnitType.Depth);
-			labelUnitStr2.Text = UnitsMgr.UnitStr(UnitType.Density);
-			labelUnitStr3.Text = UnitsMgr.UnitStr(UnitType.Density);
-			labelUnitStr4.Text = UnitsMgr.UnitStr(UnitType.Density);
+			labelUnitStr1.Text = UnitsMgr.UnitStr(UnitType.holeDiameter);
+			labelUnitStr2.Text = UnitsMgr.UnitStr(UnitType.Length);
+			labelUnitStr3.Text = UnitsMgr.UnitStr(UnitType.Length);
+			labelUnitStr4.Text = UnitsMgr.UnitStr(UnitType.Length);
 
 			foreach (string name in _Blast.HoleTypeNames)
 				cbxHoleType.comboBoxEdit.Properties.Items.Add(name);
