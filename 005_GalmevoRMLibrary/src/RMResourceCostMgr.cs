@@ -24,14 +24,15 @@ namespace Galmevo.RMLibrary
         public RMResourceCostRecord(string resourceID, string name, double cost, string unit, BaseResource resource)
         {
             ResourceID = resourceID;
-            Name = name;
+            ResourceDisplayName = name;
             Cost = cost;
             Unit = unit;
             Resource = resource;
         }
 
         public string ResourceID { get; set; }
-        public string Name { get; set; }
+        /// <summary>The product as the cost list shows it (name, density, size)</summary>
+        public string ResourceDisplayName { get; set; }
         public double Cost { get; set; }
         public string Unit { get; set; }
         public BaseResource Resource { get; set; }
@@ -42,7 +43,7 @@ namespace Galmevo.RMLibrary
         {
             XmlExtendedReader r = reader as XmlExtendedReader;
             ResourceID = r.ReadString("ResourceID", "");
-            Name = r.ReadString("Name", "");
+            ResourceDisplayName = r.ReadString("Name", "");
             Cost = r.ReadDouble("Cost", 0);
             Unit = r.ReadString("Unit", "");
         }
@@ -51,7 +52,7 @@ namespace Galmevo.RMLibrary
         {
             XmlExtendedWriter w = writer as XmlExtendedWriter;
             w.WriteValue("ResourceID", ResourceID ?? "");
-            w.WriteValue("Name", Name ?? "");
+            w.WriteValue("Name", ResourceDisplayName ?? "");
             w.WriteValue("Cost", Cost);
             w.WriteValue("Unit", Unit ?? "");
         }
