@@ -205,7 +205,7 @@ namespace QuateLio
         /// The shown value and its unit, such as "12.5m"; an imperial length in feet and inches
         /// looks like 41' 0.1".
         /// </summary>
-        public static string DisplayStrWithUnits(double value, UnitType unitType = UnitType.Length, string format = "F2")
+        public static string DisplayStrWithUnits(this double value, UnitType unitType = UnitType.Length, string format = "F2")
         {
             if (IsMetric || !ImperialFeetAndInches || KindOf(unitType) != Kind.Length)
                 return DisplayStr(value, unitType, format) + UnitStr(unitType);

@@ -41,14 +41,11 @@ namespace Galmevo.RMLibrary
                 {
                     case RMConsumptionType.ExplWeight:
                     case RMConsumptionType.Bulk:
-                    case RMConsumptionType.BULK:
                         return "kg";
                     case RMConsumptionType.ISLength:
                     case RMConsumptionType.ExplLength:
                     case RMConsumptionType.DrillLength:
                     case RMConsumptionType.Upline:
-                    case RMConsumptionType.REELOFF:
-                    case RMConsumptionType.METRE:
                         return "m";
                     case RMConsumptionType.ExplVolume:
                         return "m³";

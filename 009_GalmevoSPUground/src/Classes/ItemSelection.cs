@@ -19,7 +19,8 @@ namespace Galmevo.SPUground.Classes
         Manual,
         FixedStart,
         OffsetFromStart,
-        OffsetFromLast
+        OffsetFromLast,
+        Invalid
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ using Calnoza.Utils;
 using Calnoza.WinForms;
 using Galmevo.CommonDesign;
 using Galmevo.EVLibrary;
+using Galmevo.RMLibrary;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Printing;
 using QuateLio;
