@@ -13,6 +13,7 @@ using Calnoza.Utils;
 using Calnoza.WinForms;
 using DevExpress.Drawing;
 using DevExpress.XtraPrinting;
+using Galmevo.SPReporting.Classes;
 
 namespace Galmevo.SPReporting
 {
@@ -58,6 +59,66 @@ namespace Galmevo.SPReporting
                 if (dlg.ShowDialog() == DialogResult.OK)
                     try { ps.Print(dlg.PrinterSettings); }
                     catch (Exception e) when (e is InvalidPrinterException || e is System.ComponentModel.Win32Exception) { MessageBoxEnh.Show(e.Message); }
+        }
+
+        /// <summary>The printer the electronic blast's reports go to, chosen by the first of them printed.</summary>
+        private PrinterSettings _PrintSettings;
+
+        /// <summary>The next electronic blast report printed asks for its printer again.</summary>
+        public void ClearPrintSettings()
+        {
+            _PrintSettings = null;
+        }
+
+        /// <summary>Prints the electronic blast's field report: a row for each logger.</summary>
+        public void PrintFieldReport(RPTHeader header, List<RPTEBSFieldReport> data, string reportName)
+        {
+            PrintEBSReport(EBSReportData(header, "RPTEBSFieldReport", data), reportName);
+        }
+
+        /// <summary>Shows the report of one logger: its header and a row for each detonator.</summary>
+        public void ShowLoggerReport(RPTHeader header, RPTEBSLoggerHeader loggerHeader, List<RPTEBSLogger> data, string reportName)
+        {
+            List<ReportDataCollection> sources = EBSReportData(header, "RPTEBSLogger", data);
+            sources.Add(new ReportDataCollection("RPTEBSLoggerHeader", new List<RPTEBSLoggerHeader> { loggerHeader }));
+            PreviewReports(sources, new List<string> { reportName });
+        }
+
+        /// <summary>Prints the report of one logger (see ShowLoggerReport).</summary>
+        public void PrintLoggerReport(RPTHeader header, RPTEBSLoggerHeader loggerHeader, List<RPTEBSLogger> data, string reportName)
+        {
+            List<ReportDataCollection> sources = EBSReportData(header, "RPTEBSLogger", data);
+            sources.Add(new ReportDataCollection("RPTEBSLoggerHeader", new List<RPTEBSLoggerHeader> { loggerHeader }));
+            PrintEBSReport(sources, reportName);
+        }
+
+        /// <summary>Prints the status the blaster reported.</summary>
+        public void PrintStatusReport(RPTHeader header, List<RPTEBSBlasterStatus> data, string reportName)
+        {
+            PrintEBSReport(EBSReportData(header, "RPTEBSBlasterStatus", data), reportName);
+        }
+
+        private static List<ReportDataCollection> EBSReportData(RPTHeader header, string source, object rows)
+        {
+            return new List<ReportDataCollection>
+            {
+                new ReportDataCollection("RPTHeader", new List<RPTHeader> { header }),
+                new ReportDataCollection(source, rows)
+            };
+        }
+
+        private void PrintEBSReport(List<ReportDataCollection> data, string report)
+        {
+            if (_PrintSettings == null)
+                using (PrintDialog dlg = new PrintDialog { UseEXDialog = true, PrinterSettings = new PrinterSettings() })
+                {
+                    if (dlg.ShowDialog() != DialogResult.OK)
+                        return;
+                    _PrintSettings = dlg.PrinterSettings;
+                }
+            using (PrintingSystem ps = CreateDocument(data, new List<string> { report }))
+                try { ps.Print(_PrintSettings); }
+                catch (Exception e) when (e is InvalidPrinterException || e is System.ComponentModel.Win32Exception) { MessageBoxEnh.Show(e.Message); }
         }
 
         /// <summary>The pages of all the reports, each laid out with its own orientation.</summary>
