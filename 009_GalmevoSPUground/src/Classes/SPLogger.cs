@@ -132,7 +132,7 @@ namespace Galmevo.SPUground.Classes
         /// </summary>
         /// <param name="handshake"> Hardware handshake</param>
         /// <param name="filename">MC3 file name</param>
-        public SPLogger(Handshake handshake, string filename)
+        public SPLogger(Handshake handshake, string filename = null)
         {
             // The file name decides the mode for the whole object: a null name means serial-port
             // transfer, and any other value means file exchange. The serial port is created and
