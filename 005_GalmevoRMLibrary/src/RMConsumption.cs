@@ -40,7 +40,6 @@ namespace Galmevo.RMLibrary
                 switch (Type)
                 {
                     case RMConsumptionType.ExplWeight:
-                    case RMConsumptionType.Bulk:
                         return "kg";
                     case RMConsumptionType.ISLength:
                     case RMConsumptionType.ExplLength:

@@ -451,12 +451,14 @@ namespace Galmevo.RMLibrary
             Drill = DrillLength,
             Upline = 9,
             RID_FACTORY = 10,
-            KElectric = 11,
-            KNonElectric = 12,
-            Bulk = 13,
+            // The quantities workbook's names: detonators by the item, cord by length, products by
+            // the item, by weight and by length
+            KElectric = ISItems,
+            KNonElectric = ISLength,
+            Bulk = ExplWeight,
             BottomCharge = 14,
-            Decking = 15,
-            Primer = 16,
+            Decking = ExplLength,
+            Primer = Items,
             // The costs list's names for the kinds decks and ties count
             BULK = ExplWeight,
             PACKAGED = Items,

@@ -17,6 +17,9 @@ namespace Galmevo.SPUground.Extensions
         public static bool IsNullOrEmpty(this string value, bool ignoreWhiteSpace = true) =>
             ignoreWhiteSpace ? string.IsNullOrWhiteSpace(value) : string.IsNullOrEmpty(value);
 
+        /// <summary>The value as a T; null when it is none.</summary>
+        public static T As<T>(this object value) where T : class => value as T;
+
         /// <summary>
         /// A null string has length zero.
         /// </summary>

@@ -26,6 +26,7 @@ using Newtonsoft.Json;
 using Galmevo.CommonDesign;
 using static Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.CommonDesign.Classes;
+using Galmevo.CommonDesign.Extensions;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
