@@ -20,7 +20,8 @@ namespace Galmevo.SPUground.Classes
         Manual,
         FixedStart,
         OffsetFromStart,
-        OffsetFromLast
+        OffsetFromLast,
+        Invalid
     }
 
     /// <summary>
