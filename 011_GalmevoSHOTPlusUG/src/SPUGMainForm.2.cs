@@ -11,8 +11,6 @@ using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using Galmevo.RMLibrary.Forms;
-using Galmevo.SHOTPlus;
-using Galmevo.SHOTPlus.Utils;
 using Galmevo.SPCosmos.Services;
 using Galmevo.SPUground;
 using Galmevo.SPUground.CountryResources;

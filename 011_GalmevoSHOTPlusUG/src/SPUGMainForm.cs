@@ -13,16 +13,20 @@ using Calnoza.WinForms;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Forms;
 using Microsoft.Win32;
-using Galmevo.SPUground.Forms.Input;
 using System.Runtime.InteropServices;
 using Galmevo.EVLibrary;
-using Galmevo.SPUground.Db;
 using Galmevo.SPUground.Cosmos.XApi;
 using Cosmos.Authentication;
 using Galmevo.SPUground.Cosmos;
 using System.Threading.Tasks;
-using Galmevo.SPUground.Cosmos.XApi.JsonObjects;
 using Galmevo.SHOTPlusUG.Properties;
+using Galmevo.SPReporting.Forms;
+using Galmevo.SPUground.Exports;
+using Galmevo.SPUground.Exports.Excel;
+using Galmevo.SPUground.Exports.Text;
+using Galmevo.SPUground.Imports;
+using Galmevo.SPUground.Imports.DXF;
+using Galmevo.SPUground.Tools;
 
 
 
@@ -30,11 +34,467 @@ namespace Galmevo.SHOTPlusUG
 {
     public partial class SPUGMainForm : DevExpress.XtraEditors.XtraForm, INotifyObserver
     {
+        const int DOCK_PANEL_HEADER_HEIGHT = 20;
+        const double Licence_Check_Interval_Mins = 60;
+
+        SPUGBlast _Project;
+        string _FileName = "";
+        bool _ManualSet;
+        DateTime _LastLicenceRevocationCheck = DateTime.Now;
+        Tuple<FindHoleMode, string, bool> lastFindHoleCriteria;
+        readonly ToolManager _ToolManager = new ToolManager();
+        Form _HoleTable, _Quantities, _ProjectCosts, _TimingOverlap, _EBSFieldReport, _EBSFiringSummary;
+
+        public SPUGMainForm()
+        {
+            InitializeComponent();
+            AppUtils.MainForm = this;
+
+            _ToolManager._BarManager = barManager1;
+            _ToolManager._ParentForm = this;
+            _ToolManager.ContextMenu = popupMenuTools;
+            _ToolManager.EditView = glControl1;
+            _ToolManager.AddTool(new SPUGSelectTool(mnuSelectTool));
+            _ToolManager.AddTool(new EVPanTool(mnuPanTool));
+            _ToolManager.AddTool(new EVZoomTool(mnuZoomTool));
+            _ToolManager.AddTool(new EVZoomAllTool(mnuZoomAllTool));
+            _ToolManager.AddTool(new EVRotateViewsTool(mnuRotateTool));
+            _ToolManager.AddTool(new RotateCardinalViewsTool(mnuCardinalViewsTool));
+            _ToolManager.AddTool(new SPTieTool(mnuTieTool, ucISPalette1));
+            _ToolManager.AddTool(new SPUGPlanTool(mnuPlanTool));
+            _ToolManager.AddTool(new SPUGSectionTool(mnuSectionTool));
+            _ToolManager.AddTool(new SPUGLoadingTool(mnuLoadingTool));
+            _ToolManager.AddTool(new SPHoleLabellingTool(mnuHoleLabellingTool));
+            _ToolManager.AddTool(new SPDummyHoleTool(mnuDummyHoleTool));
+            _ToolManager.AddTool(new DrillDirectionArrowTool(mnuDrillArrowTool));
+            _ToolManager.AddTool(new SPUGEbsLeadinTool(mnuEbsLeadinTool));
+            _ToolManager.AddTool(new SPEBSSetTool(mnuEBSSetTool, ucEBSToolBar1));
+            _ToolManager.AddTool(new SPEbsDeckAddSubTool(mnuEbsDeckAddSubTool));
+            _ToolManager.AddTool(new SPClipPolylineToPolygonTool(mnuClipPolylinesTool));
+            _ToolManager.AddTool(new SPRelabelDuplTool(mnuRelabelDuplTool));
+            _ToolManager.AddTool(new SPPrintMgrTool(mnuPrintMgrTool));
+            _ToolManager.DefaultTool = _ToolManager.ToolFromButton(mnuSelectTool);
+
+            ucRingViewControls1.ToolManager = _ToolManager;
+            ucRingViewControls1.GlControl = glControl1;
+            NotificationMgr.RegisterObserver(this);
+            NotificationMgr.RegisterObserver(_ToolManager);
+
+            UpdateSelectedDisplayUnits();
+            UpdateSelectedCosmosEnvironment();
+            UpdateEnableState();
+        }
+
+        private void SPUGMainForm_Shown(object sender, EventArgs e)
+        {
+            CosmosLicenceMgr.CheckForRenewLicence(this, CosmosLicenceMgr.WARNING_DAYS);
+            _LastLicenceRevocationCheck = DateTime.Now;
+            timerLicenceRevocation.Start();
+        }
+
+        private void SPUGMainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (_Project != null && !CloseFile())
+                e.Cancel = true;
+            else
+                NotificationMgr.UnRegisterObserver(this);
+        }
+
+        #region Project
+
+        /// <summary>Makes the project the one the window shows and works on.</summary>
+        private void SetProject(SPUGBlast project)
+        {
+            _Project = project;
+            _Project.AttachView(glControl1);
+            _ToolManager.EntityOwner = _Project;
+            NotificationMgr.RegisterObserver(_Project);
+            ucRingViewControls1.Project = _Project;
+            ucFilterAndSearch1.Initialise(_Project, _ToolManager);
+            ucISPalette1.Initialize(_Project.Resources, _Project.PickLists);
+            _ToolManager.CurrentTool = _ToolManager.DefaultTool;
+            _Project.Invalidate(SPInvalidationSet.INVLD_ALL);
+            _Project.RefreshViews();
+            glControl1.ZoomAll();
+            UpdateEnableState();
+        }
+
+        /// <summary>Opens the project file _FileName.</summary>
+        private void OpenFile()
+        {
+            AppUtils.LogInfo(string.Format(strResources.stOpenedFile, _FileName));
+            try
+            {
+                SetProject(new SPUGBlast(_FileName));
+            }
+            catch (Exception ex)
+            {
+                AppUtils.LogError(string.Format(strResources.stOpenError, _FileName), ex);
+                XtraMessageBox.Show(this, string.Format(strResources.stOpenError, _FileName), strResources.stError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ReleaseProject();
+            }
+        }
+
+        /// <summary>Closes the project, offering to save it first; false when the user cancels.</summary>
+        private bool CloseFile()
+        {
+            if (_Project != null && _Project.IsDirty)
+            {
+                switch (XtraMessageBox.Show(this, strResources.stWishToSave, strResources.stConfirmation, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+                {
+                    case DialogResult.Cancel: return false;
+                    case DialogResult.Yes:
+                        if (!DoFileSave()) return false;
+                        break;
+                }
+            }
+            ReleaseProject();
+            return true;
+        }
+
+        private bool DoFileSave()
+        {
+            if (string.IsNullOrEmpty(_FileName))
+                return DoFileSaveAs();
+            _Project.DataFileMgr.Filename = _FileName;
+            _Project.SaveFile();
+            barStaticStatus.Caption = string.Format(strResources.stFileSaved, _FileName);
+            UpdateEnableState();
+            return true;
+        }
+
+        private bool DoFileSaveAs()
+        {
+            using (var dlg = new SaveFileDialog { Title = strResources.stSPUGSaveCaption, Filter = strResources.stShotplusSaveFilter, FileName = _FileName })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return false;
+                _FileName = dlg.FileName;
+            }
+            return DoFileSave();
+        }
+
+        /// <summary>Lets go of the project: its views, windows, tools and settings pages.</summary>
+        private void ReleaseProject()
+        {
+            if (_Project != null)
+            {
+                _ToolManager.CurrentTool = null;
+                FloatingWindowManager.CloseAllForms();
+                _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
+                NotificationMgr.UnRegisterObserver(_Project);
+                AppSettingsMgr.DeRegisterModule(_Project.SPDefaultValues);
+                AppSettingsMgr.DeRegisterModule(_Project.SPDesignData);
+                AppSettingsMgr.DeRegisterModule(_Project.OldLoadingRules);
+                AppSettingsMgr.DeRegisterModule(_Project.UserSettings);
+                _Project.ReleaseAll();
+                _ToolManager.EntityOwner = null;
+                ucRingViewControls1.Project = null;
+                _Project = null;
+                glControl1.RefreshViewImmediate();
+            }
+            _FileName = "";
+            UpdateEnableState();
+        }
+
+        /// <summary>Asks the other running copies of the program to close.</summary>
+        private void CloseOtherInstances()
+        {
+            var current = System.Diagnostics.Process.GetCurrentProcess();
+            foreach (var process in System.Diagnostics.Process.GetProcessesByName(current.ProcessName))
+                if (process.Id != current.Id && process.MainWindowHandle != IntPtr.Zero)
+                    process.CloseMainWindow();
+        }
+
+        private void UpdateEnableState()
+        {
+            bool open = _Project != null;
+            foreach (BarItem item in barManager1.Items)
+                if (item is BarButtonItem && item.Name != nameof(mnuFileNew) && item.Name != nameof(mnuFileNewFromTemplate) && item.Name != nameof(mnuFileOpen)
+                    && item.Name != nameof(mnuFileExit) && item.Name != nameof(mnuEditSettings) && !item.Name.StartsWith("mnuBlastIQ"))
+                    item.Enabled = open;
+            _ManualSet = true;
+            mnuViewHoleIdsAtCollar.Enabled = open;
+            mnuViewHoleIdsAtCollar.Checked = open && _Project.UserSettings.HoleIdsAtCollar;
+            _ManualSet = false;
+            Text = SPFeatures.AppDisplayName + (open ? " - " + (string.IsNullOrEmpty(_FileName) ? strResources.stNewProject : _FileName) : "");
+        }
+
+        #endregion
+
+        #region Find holes
+
+        private void AfterFindHole(string msg)
+        {
+            barStaticStatus.Caption = msg;
+            _Project.RefreshViews();
+        }
+
+        private void AfterFindMatchingHoleByID(string criteria, bool wildcardsAllowed, int numMatches, int? matchIndex = null)
+        {
+            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.ByID, criteria, wildcardsAllowed);
+            AfterFindHole(matchIndex.HasValue && numMatches > 0
+                ? string.Format(strResources.stAfterFindNextMatchingHoleByID, matchIndex, numMatches, criteria)
+                : string.Format(strResources.stAfterFindAllMatchingHolesByID, numMatches, criteria));
+        }
+
+        /// <summary>Finds the holes the filter and search panel asks for; find next repeats the last search.</summary>
+        private void FindHoles(NotificationFindHolesRequestType request)
+        {
+            if (_Project == null) return;
+            switch (request)
+            {
+                case NotificationFindHolesRequestType.FindByID:
+                    new frmFindHoleByIDDlg().Show(this, _Project, AfterFindMatchingHoleByID,
+                        lastFindHoleCriteria?.Item1 == FindHoleMode.ByID ? new Tuple<string, bool>(lastFindHoleCriteria.Item2, lastFindHoleCriteria.Item3) : null);
+                    break;
+                case NotificationFindHolesRequestType.FindEmpty:
+                    lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.Empty, null, false);
+                    AfterFindHole(string.Format(strResources.stAfterFindAllEmptyHoles, _Project.FindAllEmptyHoles()));
+                    break;
+                case NotificationFindHolesRequestType.FindLoaded:
+                    lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.ChargingData, null, false);
+                    AfterFindHole(string.Format(strResources.stAfterFindAllHolesWithChargingData, _Project.FindAllHolesWithChargingData()));
+                    break;
+                case NotificationFindHolesRequestType.FindMisfires:
+                    lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.Misfired, null, false);
+                    AfterFindHole(string.Format(strResources.stAfterFindAllMisfires, _Project.FindAllMisfiredHoles()));
+                    break;
+                case NotificationFindHolesRequestType.FindUnprogrammed:
+                    lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.UnprogrammedEBSInits, null, false);
+                    AfterFindHole(string.Format(strResources.stAfterFindAllHolesWithUnprogrammedEBSInits, _Project.FindAllHolesWithUnprogrammedEBSInits()));
+                    break;
+                case NotificationFindHolesRequestType.FindNext when lastFindHoleCriteria != null:
+                    string criteria = lastFindHoleCriteria.Item2;
+                    bool wildcards = lastFindHoleCriteria.Item3;
+                    switch (lastFindHoleCriteria.Item1)
+                    {
+                        case FindHoleMode.ByID:
+                            var found = _Project.FindNextMatchingHoleByID(criteria, wildcards);
+                            AfterFindMatchingHoleByID(criteria, wildcards, found.Item2, found.Item1);
+                            break;
+                        case FindHoleMode.FindWirelessDrxID:
+                            found = _Project.FindNextMatchingHoleByWirelessDrxID(criteria, wildcards);
+                            AfterFindMatchingHoleByWirelessDrxID(criteria, wildcards, found.Item2, found.Item1);
+                            break;
+                        case FindHoleMode.FindWirelessBoosterID:
+                            found = _Project.FindNextMatchingHoleByWirelessBoosterID(criteria, wildcards);
+                            AfterFindMatchingHoleByWirelessBoosterID(criteria, wildcards, found.Item2, found.Item1);
+                            break;
+                        case FindHoleMode.Empty:
+                            AfterFindHole(string.Format(strResources.stAfterFindNextEmptyHole, _Project.FindNextEmptyHole().Item1));
+                            break;
+                        case FindHoleMode.ChargingData:
+                            AfterFindHole(string.Format(strResources.stAfterFindNextHoleWithChargingData, _Project.FindNextHoleWithChargingData().Item1));
+                            break;
+                        case FindHoleMode.Misfired:
+                            AfterFindHole(string.Format(strResources.stAfterFindNextMisfire, _Project.FindNextMisfiredHole().Item1));
+                            break;
+                        case FindHoleMode.UnprogrammedEBSInits:
+                            AfterFindHole(string.Format(strResources.stAfterFindNextHoleWithUnprogrammedEBSInits, _Project.FindNextHoleWithUnprogrammedEBSInits().Item1));
+                            break;
+                    }
+                    break;
+            }
+        }
+
+        #endregion
+
+        public void Notification(NotificationMessage anObject)
+        {
+            switch (anObject)
+            {
+                case NotifyPreferencesUpdated _:
+                    UpdateSelectedDisplayUnits();
+                    break;
+                case NotificationFindHolesRequest request:
+                    FindHoles(request._Type);
+                    break;
+                case NotifyProjectRefreshViews _:
+                    _Project?.RefreshViews();
+                    break;
+                case NotifyImmediateRefreshGLControl _:
+                    glControl1.RefreshViewImmediate();
+                    break;
+                case NotificationStatusProgress progress when progress._Message != null:
+                    barStaticStatus.Caption = progress._Message;
+                    break;
+                case NotificationProjectChanged _:
+                    UpdateEnableState();
+                    break;
+            }
+        }
+
+        #region Menu items
+
+        private void mnuFileNew_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (!CloseFile()) return;
+            SetProject(new SPUGBlast());
+        }
+
+        private void mnuFileNewFromTemplate_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var dlg = new OpenFileDialog { Filter = strResources.stShotplusTemplateFilter, InitialDirectory = SPTemplateMgr.TemplateFolder() })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK || !CloseFile()) return;
+                var project = new SPUGBlast();
+                project.ReadTemplate(dlg.FileName);
+                SetProject(project);
+            }
+        }
+
+        private void mnuFileOpen_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var dlg = new OpenFileDialog { Filter = strResources.stShotplusFilter })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK || !CloseFile()) return;
+                _FileName = dlg.FileName;
+                OpenFile();
+            }
+        }
+
+        private void mnuFileSave_ItemClick(object sender, ItemClickEventArgs e) => DoFileSave();
+
+        private void mnuFileSaveAs_ItemClick(object sender, ItemClickEventArgs e) => DoFileSaveAs();
+
+        private void mnuFileSaveTemplate_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var dlg = new SaveFileDialog { Title = strResources.stSPUGTemplateSaveCaption, Filter = strResources.stShotplusTemplateFilter, InitialDirectory = SPTemplateMgr.TemplateFolder() })
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    _Project.SaveTemplate(dlg.FileName);
+        }
+
+        private void mnuFileClose_ItemClick(object sender, ItemClickEventArgs e) => CloseFile();
+
+        private void mnuFileExit_ItemClick(object sender, ItemClickEventArgs e) => Close();
+
+        private void AfterImport(bool zoomAll)
+        {
+            _Project.Invalidate(SPInvalidationSet.INVLD_ALL);
+            _Project.RefreshViews();
+            if (zoomAll) glControl1.ZoomAll();
+        }
+
+        private void mnuImportText_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (frmTextImportDialog.Execute(this, _Project)) AfterImport(true);
+        }
+
+        private void mnuImportSurpac_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (frmSurpacImportDialog.Execute(this, _Project, out bool zoomAll)) AfterImport(zoomAll);
+        }
+
+        private void mnuImportDXF_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var dlg = new OpenFileDialog { Title = strResources.stDXFImportCaption, Filter = strResources.stDXFExportDXFFiles + " (*.dxf)|*.dxf" })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                SPnetDxfReader.ReadDXF(dlg.FileName, _Project, false, false, SPDxfReader.DxfPointFilter.None, out int entities, out _, out _, out string missing);
+                AfterImport(true);
+                XtraMessageBox.Show(this, string.Format(strResources.stDXFImportResult, entities) + (string.IsNullOrEmpty(missing) ? "" : Environment.NewLine + missing),
+                                    strResources.stDXFImportCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+        }
+
+        private void mnuExportText_ItemClick(object sender, ItemClickEventArgs e) => frmTextExportDialog.Execute(this, _Project);
+
+        private void mnuExportSurpac_ItemClick(object sender, ItemClickEventArgs e) => frmExportSurpacDlg.Execute(this, _Project);
+
+        private void mnuExportQuantities_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (!frmAllOrVisibleOrSelectedDlg.Execute(this, out ItemSelection selection)) return;
+            using (var dlg = new SaveFileDialog { Title = strResources.stExportQuantitiesFile, Filter = "Excel (*.xlsx)|*.xlsx|Excel 97-2003 (*.xls)|*.xls|CSV (*.csv)|*.csv" })
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    ExcelExport.ExportQuantities(dlg.FileName, _Project, selection, dlg.FilterIndex == 1 ? ExcelExportFormat.MicrosoftExcel2007
+                        : dlg.FilterIndex == 2 ? ExcelExportFormat.MicrosoftExcel : ExcelExportFormat.CommaDelimitedText);
+        }
+
+        private void mnuFileReports_ItemClick(object sender, ItemClickEventArgs e) => frmSelectReportDlg.Execute(this, _Project);
+
+        private void mnuEditSettings_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (AppSettingsMgr.EditSettings(null, true, null) && _Project != null)
+            {
+                _Project.Invalidate(SPInvalidationSet.INVLD_ALL);
+                _Project.RefreshViews();
+            }
+        }
+
+        private void mnuEditDefaultHoleProps_ItemClick(object sender, ItemClickEventArgs e) => frmDefaultSPUGHoleProps.Execute(this, out _);
+
+        private void mnuEditLoadingRules_ItemClick(object sender, ItemClickEventArgs e) => _Project.EditRules();
+
+        private void mnuEditApplyRules_ItemClick(object sender, ItemClickEventArgs e) => _Project.ApplyRules();
+
+        private void mnuEditCostSchema_ItemClick(object sender, ItemClickEventArgs e) => frmEditCostSchema.Execute(this);
+
+        private void mnuEditBlastOutcomes_ItemClick(object sender, ItemClickEventArgs e) => frmBlastOutcomesDlg.Execute(this, _Project);
+
+        private void mnuEditFindHole_ItemClick(object sender, ItemClickEventArgs e) => FindHoles(NotificationFindHolesRequestType.FindByID);
+
+        private void mnuEditFindNext_ItemClick(object sender, ItemClickEventArgs e) => FindHoles(NotificationFindHolesRequestType.FindNext);
+
+        private void mnuEditRelabelDupls_ItemClick(object sender, ItemClickEventArgs e) => frmRelabelDuplsDlg.Execute(this, _Project);
+
+        private void mnuViewRingViewControls_ItemClick(object sender, ItemClickEventArgs e) => dockRingViewControls.Visibility = DockVisibility.Visible;
+
+        private void mnuViewPalette_ItemClick(object sender, ItemClickEventArgs e) => dockPalette.Visibility = DockVisibility.Visible;
+
+        private void mnuViewEBSToolBar_ItemClick(object sender, ItemClickEventArgs e) => dockEBSToolBar.Visibility = DockVisibility.Visible;
+
+        /// <summary>Shows a window of the project's data, made on first use and kept until the project closes.</summary>
+        private Form ShowDataWindow(Form window, Func<Form> create, Func<Form, IDataView> view)
+        {
+            if (window == null || window.IsDisposed)
+            {
+                window = create();
+                _Project.AttachView(view(window));
+                FloatingWindowManager.AddWindow((IFloatingWindow)window);
+            }
+            FloatingWindowManager.ShowWindow(window);
+            return window;
+        }
+
+        private void mnuViewHoleTable_ItemClick(object sender, ItemClickEventArgs e) =>
+            _HoleTable = ShowDataWindow(_HoleTable, () => new frmHoleTableView(), f => (IDataView)f);
+
+        private void mnuViewQuantities_ItemClick(object sender, ItemClickEventArgs e) =>
+            _Quantities = ShowDataWindow(_Quantities, () => new frmQuantitiesCalculation(), f => (IDataView)f);
+
+        private void mnuViewProjectCosts_ItemClick(object sender, ItemClickEventArgs e) =>
+            _ProjectCosts = ShowDataWindow(_ProjectCosts, () => new frmProjectCosts(), f => (IDataView)f);
+
+        private void mnuViewTimingOverlap_ItemClick(object sender, ItemClickEventArgs e) =>
+            _TimingOverlap = ShowDataWindow(_TimingOverlap, () => new frmTimingOverlap(), f => (IDataView)f);
+
+        private void mnuViewEBSFieldReport_ItemClick(object sender, ItemClickEventArgs e) =>
+            _EBSFieldReport = ShowDataWindow(_EBSFieldReport, () => new frmEBSFieldReport(), f => ((frmEBSFieldReport)f).Viewer);
+
+        private void mnuViewEBSFiringSummary_ItemClick(object sender, ItemClickEventArgs e) =>
+            _EBSFiringSummary = ShowDataWindow(_EBSFiringSummary, () => new frmEBSFiringSummary(), f => ((frmEBSFiringSummary)f).Viewer);
+
+        private void mnuEBSDeprogram_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).DeProgramEBS2(this);
+
+        private void mnuEBSAddSubTime_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).AddSubtractTime(this);
+
+        private void mnuEBSAddToHoles_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).AddEbsToHoles(this);
+
+        private void mnuEBSFindID_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).FindID(this);
+
+        private void mnuEBSAdjustIntervals_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).AdjustIntervals(this);
+
+        private void mnuBlastIQRefreshProducts_ItemClick(object sender, ItemClickEventArgs e) => RefreshProducts();
+
+        private void mnuBlastIQDownloadProducts_ItemClick(object sender, ItemClickEventArgs e) => DownloadBISProducts();
+
+        #endregion
+
         private void AfterFindMatchingHoleByWirelessDrxID(string criteria, bool wildcardsAllowed, int numMatches, int? matchIndex = null)
         {
             // The criteria are kept so that a later find-next repeats this wireless detonator
             // search.
-            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.FindNextMatchWirelessDRXID, criteria, wildcardsAllowed);
+            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.FindWirelessDrxID, criteria, wildcardsAllowed);
             string msg;
             // The "next match" message is shown only when an index is given and there was at least
             // one match; otherwise the total count is shown.
@@ -49,7 +509,7 @@ namespace Galmevo.SHOTPlusUG
         {
             // The criteria are kept so that a later find-next repeats this wireless booster
             // search.
-            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.FindNextMatchWirelessBoosterID, criteria, wildcardsAllowed);
+            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.FindWirelessBoosterID, criteria, wildcardsAllowed);
             string msg;
             if (matchIndex.HasValue && numMatches > 0)
                 msg = string.Format(strResources.stAfterFindNextMatchingHoleByWirelessBoosterID, matchIndex, numMatches, criteria);
