@@ -841,12 +841,12 @@ namespace Galmevo.SHOTPlusUG
             this.radioGridSpacing.Dock = System.Windows.Forms.DockStyle.Fill;
             this.radioGridSpacing.Name = "radioGridSpacing";
             this.radioGridSpacing.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "1 m"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "2 m"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "5 m"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "10 m"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "20 m"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(null, "50 m")});
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "1 m"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "2 m"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "5 m"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(3, "10 m"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(4, "20 m"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(5, "50 m")});
             this.radioGridSpacing.SelectedIndexChanged += new System.EventHandler(this.radioGridSpacing_SelectedIndexChanged);
             // 
             // popupMenuTools
@@ -863,7 +863,8 @@ namespace Galmevo.SHOTPlusUG
             this.dockManager1.RootPanels.AddRange(new DevExpress.XtraBars.Docking.DockPanel[] {
             this.dockRingViewControls,
             this.dockPalette,
-            this.dockEBSToolBar});
+            this.dockEBSToolBar,
+            this.dockFilterAndSearch});
             this.dockManager1.TopZIndexControls.AddRange(new string[] {
             "DevExpress.XtraBars.BarDockControl"});
             // 
@@ -931,9 +932,10 @@ namespace Galmevo.SHOTPlusUG
             // 
             // glControl1
             // 
-            this.glControl1.BackColor = System.Drawing.Color.Black;
             this.glControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.glControl1.Name = "glControl1";
+            this.glControl1.Paint += new System.Windows.Forms.PaintEventHandler(this.glControl1_Paint);
+            this.glControl1.Resize += new System.EventHandler(this.glControl1_Resize);
             // 
             // timerLicenceRevocation
             // 

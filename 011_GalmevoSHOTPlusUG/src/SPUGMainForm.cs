@@ -78,7 +78,6 @@ namespace Galmevo.SHOTPlusUG
             ucRingViewControls1.ToolManager = _ToolManager;
             ucRingViewControls1.GlControl = glControl1;
             NotificationMgr.RegisterObserver(this);
-            NotificationMgr.RegisterObserver(_ToolManager);
 
             UpdateSelectedDisplayUnits();
             UpdateSelectedCosmosEnvironment();
@@ -100,6 +99,10 @@ namespace Galmevo.SHOTPlusUG
                 NotificationMgr.UnRegisterObserver(this);
         }
 
+        private void glControl1_Paint(object sender, PaintEventArgs e) => glControl1.DoPaint();
+
+        private void glControl1_Resize(object sender, EventArgs e) => glControl1.ResizeWindow();
+
         #region Project
 
         /// <summary>Makes the project the one the window shows and works on.</summary>
@@ -109,6 +112,7 @@ namespace Galmevo.SHOTPlusUG
             _Project.AttachView(glControl1);
             _ToolManager.EntityOwner = _Project;
             NotificationMgr.RegisterObserver(_Project);
+            NotificationMgr.RegisterObserver(_ToolManager);
             ucRingViewControls1.Project = _Project;
             ucFilterAndSearch1.Initialise(_Project, _ToolManager);
             ucISPalette1.Initialize(_Project.Resources, _Project.PickLists);
@@ -182,6 +186,7 @@ namespace Galmevo.SHOTPlusUG
                 FloatingWindowManager.CloseAllForms();
                 _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
                 NotificationMgr.UnRegisterObserver(_Project);
+                NotificationMgr.UnRegisterObserver(_ToolManager);
                 AppSettingsMgr.DeRegisterModule(_Project.SPDefaultValues);
                 AppSettingsMgr.DeRegisterModule(_Project.SPDesignData);
                 AppSettingsMgr.DeRegisterModule(_Project.OldLoadingRules);
@@ -209,7 +214,7 @@ namespace Galmevo.SHOTPlusUG
         {
             bool open = _Project != null;
             foreach (BarItem item in barManager1.Items)
-                if (item is BarButtonItem && item.Name != nameof(mnuFileNew) && item.Name != nameof(mnuFileNewFromTemplate) && item.Name != nameof(mnuFileOpen)
+                if (item is BarButtonItem && item.Name?.StartsWith("mnu") == true && item.Name != nameof(mnuFileNew) && item.Name != nameof(mnuFileNewFromTemplate) && item.Name != nameof(mnuFileOpen)
                     && item.Name != nameof(mnuFileExit) && item.Name != nameof(mnuEditSettings) && !item.Name.StartsWith("mnuBlastIQ"))
                     item.Enabled = open;
             _ManualSet = true;

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Calnoza.WinForms;
+using Galmevo.CommonDesign;
+using Galmevo.EVLibrary;
+using Galmevo.RMLibrary;
+using Galmevo.SHOTPlusUG;
+using Galmevo.SPUground.Classes;
+using Galmevo.SPUground.Cosmos;
+using Galmevo.SPUground.Cosmos.XApi;
+using QuateLio;
+using Tests.WinForms;
+using Xunit;
+using Verify = Galmevo.SPUground.Cosmos.CosmosLicenceResult.CosmosLicenceVerifyResult;
+
+namespace Tests011
+{
+    /// <summary>
+    /// The program's start and its main window: the start stops at the licence check without a licence; behind the
+    /// check (the window built directly) a saved project opens, a menu item runs its job and the units switch.
+    /// </summary>
+    [Collection("CosmosLicenceMgr")]
+    public class MainWindowTests : IDisposable
+    {
+        readonly string _Folder = Path.Combine(Path.GetTempPath(), "main011-" + Guid.NewGuid().ToString("N"));
+
+        public MainWindowTests() => Directory.CreateDirectory(_Folder);
+
+        public void Dispose()
+        {
+            AppUtils.MainForm = null;
+            BlastContext.Context = null;
+            Directory.Delete(_Folder, true);
+        }
+
+        static object Field(Form form, string name) =>
+            typeof(SPUGMainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        /// <summary>Clicks the menu entry with the text among the window's bars, as the user does.</summary>
+        static void Click(Control form, string text)
+        {
+            IEnumerable<ToolStripItem> Items(ToolStripItemCollection items) =>
+                items.OfType<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripMenuItem m ? Items(m.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
+            IEnumerable<ToolStrip> Strips(Control c) => c.Controls.OfType<Control>().SelectMany(k => (k is ToolStrip t ? new[] { t } : new ToolStrip[0]).Concat(Strips(k)));
+            Strips(form).SelectMany(s => Items(s.Items)).OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == text).PerformClick();
+        }
+
+        [Fact]
+        public void WithoutALicenceTheStartStopsAtTheRequestAndEnds()
+        {
+            bool requested = false, mainWindow = true;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmRequestLicence>(dialog =>
+                {
+                    requested = true;
+                    dialog.Close();
+                });
+                // Were the check passed, the main window would open: it is closed so that the test ends
+                WinFormsTestUtil.Answer<SPUGMainForm>(form => form.Close());
+                typeof(SPUGMainForm).Assembly.EntryPoint.Invoke(null, new object[0]);
+                mainWindow = AppUtils.MainForm != null;
+            });
+
+            Assert.True(requested);
+            Assert.False(mainWindow);
+            Assert.Equal(Verify.NoLicence, CosmosLicenceMgr.VerifyLicence().VerificationResult);
+        }
+
+        [Fact]
+        public void TheMainWindowOpensASavedProjectAndSavesItsEditsThroughTheFileMenu()
+        {
+            string file = Path.Combine(_Folder, "fan" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
+            var saved = new SPUGBlast();
+            saved.DataFileMgr.Filename = file;
+            ((RMResourceMgr)saved.Resources).AddTestResources();
+            for (int i = 0; i < 3; i++)
+                saved.CreateHole(new T3DVector(i, 0, 0), new T3DVector(i * 3, 0, 10), new SPUGHoleDesignData { Diameter = 89 });
+            saved.SaveFile();
+            AppSettingsMgr.DeRegisterModule(saved.SPDefaultValues);
+            AppSettingsMgr.DeRegisterModule(saved.SPDesignData);
+            AppSettingsMgr.DeRegisterModule(saved.OldLoadingRules);
+            AppSettingsMgr.DeRegisterModule(saved.UserSettings);
+
+            int opened = 0;
+            bool closed = false;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    typeof(SPUGMainForm).GetField("_FileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
+                    typeof(SPUGMainForm).GetMethod("OpenFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    var project = (SPUGBlast)Field(form, "_Project");
+                    opened = project.HoleCount;
+
+                    project.CreateHole(new T3DVector(9, 0, 0), new T3DVector(9, 0, 10), new SPUGHoleDesignData { Diameter = 89 });
+                    project.IsDirty = true;
+                    Click(form, "Save");
+                    Click(form, "Close");
+                    closed = Field(form, "_Project") == null;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(3, opened);
+            Assert.True(closed);
+            var reopened = new SPUGBlast(file);
+            Assert.Equal(4, reopened.HoleCount);
+            AppSettingsMgr.DeRegisterModule(reopened.SPDefaultValues);
+            AppSettingsMgr.DeRegisterModule(reopened.SPDesignData);
+            AppSettingsMgr.DeRegisterModule(reopened.OldLoadingRules);
+            AppSettingsMgr.DeRegisterModule(reopened.UserSettings);
+        }
+
+        [Fact]
+        public void TheUnitsMenuSwitchesBetweenMetricImperialAndFeetAndInches()
+        {
+            UnitsMgr.SetUnits(true);
+            UnitsMgr.SetImperialFeetAndInches(false);
+            var states = new List<(bool metric, bool feetAndInches, bool feetAndInchesOffered)>();
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    var feetAndInches = (DevExpress.XtraBars.BarItem)Field(form, "mnuDisplayUnitsImperialFeetAndInches");
+                    foreach (string item in new[] { "Imperial", "Feet and inches", "Metric" })
+                    {
+                        Click(form, item);
+                        states.Add((UnitsMgr.IsMetric, UnitsMgr.ImperialFeetAndInches, feetAndInches.Enabled));
+                    }
+                    form.Close();
+                }
+            });
+            UnitsMgr.SetImperialFeetAndInches(false);
+
+            Assert.Equal(new[] { (false, false, true), (false, true, true), (true, true, false) }, states);
+            Assert.Equal("m", UnitsMgr.UnitStr(UnitType.Length));
+        }
+    }
+}
