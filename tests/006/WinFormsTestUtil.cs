@@ -22,16 +22,17 @@ namespace Tests.WinForms
         }
 
         /// <summary>
-        /// Calls answer with the first visible form of type T, once, while a modal call runs. Where none
-        /// shows within 30 s, the open forms are closed so that the test fails instead of hanging.
+        /// Calls answer with the first visible form of type T (that which accepts, if given), once, while a
+        /// modal call runs. Where none shows within 30 s, the open forms are closed so that the test fails
+        /// instead of hanging.
         /// </summary>
-        public static void Answer<T>(Action<T> answer) where T : Form
+        public static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             DateTime deadline = DateTime.Now.AddSeconds(30);
             timer.Tick += (s, e) =>
             {
-                T found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (found == null && DateTime.Now < deadline)
                     return;
                 timer.Stop();
