@@ -89,6 +89,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEBSAdjustIntervals = new DevExpress.XtraBars.BarButtonItem();
             this.barBlastIQ = new DevExpress.XtraBars.BarSubItem();
             this.mnuBlastIQSetSite = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuBlastIQGetResources = new DevExpress.XtraBars.BarButtonItem();
             this.mnuBlastIQRefreshProducts = new DevExpress.XtraBars.BarButtonItem();
             this.mnuBlastIQDownloadProducts = new DevExpress.XtraBars.BarButtonItem();
             this.mnuBlastIQLogoff = new DevExpress.XtraBars.BarButtonItem();
@@ -207,6 +208,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEBSAdjustIntervals,
             this.barBlastIQ,
             this.mnuBlastIQSetSite,
+            this.mnuBlastIQGetResources,
             this.mnuBlastIQRefreshProducts,
             this.mnuBlastIQDownloadProducts,
             this.mnuBlastIQLogoff,
@@ -760,6 +762,7 @@ namespace Galmevo.SHOTPlusUG
             this.barBlastIQ.Name = "barBlastIQ";
             this.barBlastIQ.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuBlastIQSetSite),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuBlastIQGetResources),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuBlastIQRefreshProducts),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuBlastIQDownloadProducts),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuBlastIQLogoff),
@@ -771,6 +774,12 @@ namespace Galmevo.SHOTPlusUG
             this.mnuBlastIQSetSite.Caption = "Set site...";
             this.mnuBlastIQSetSite.Name = "mnuBlastIQSetSite";
             this.mnuBlastIQSetSite.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuBlastIQSetSite_ItemClick);
+            // 
+            // mnuBlastIQGetResources
+            // 
+            this.mnuBlastIQGetResources.Caption = "Get site resources...";
+            this.mnuBlastIQGetResources.Name = "mnuBlastIQGetResources";
+            this.mnuBlastIQGetResources.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuBlastIQGetResources_ItemClick);
             // 
             // mnuBlastIQRefreshProducts
             // 
@@ -1044,6 +1053,7 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarButtonItem mnuEBSAdjustIntervals;
         private DevExpress.XtraBars.BarSubItem barBlastIQ;
         private DevExpress.XtraBars.BarButtonItem mnuBlastIQSetSite;
+        private DevExpress.XtraBars.BarButtonItem mnuBlastIQGetResources;
         private DevExpress.XtraBars.BarButtonItem mnuBlastIQRefreshProducts;
         private DevExpress.XtraBars.BarButtonItem mnuBlastIQDownloadProducts;
         private DevExpress.XtraBars.BarButtonItem mnuBlastIQLogoff;

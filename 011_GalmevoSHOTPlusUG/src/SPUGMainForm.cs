@@ -215,7 +215,7 @@ namespace Galmevo.SHOTPlusUG
             bool open = _Project != null;
             foreach (BarItem item in barManager1.Items)
                 if (item is BarButtonItem && item.Name?.StartsWith("mnu") == true && item.Name != nameof(mnuFileNew) && item.Name != nameof(mnuFileNewFromTemplate) && item.Name != nameof(mnuFileOpen)
-                    && item.Name != nameof(mnuFileExit) && item.Name != nameof(mnuEditSettings) && !item.Name.StartsWith("mnuBlastIQ"))
+                    && item.Name != nameof(mnuFileExit) && item.Name != nameof(mnuEditSettings) && item != mnuBlastIQLogoff)
                     item.Enabled = open;
             _ManualSet = true;
             mnuViewHoleIdsAtCollar.Enabled = open;
@@ -488,6 +488,12 @@ namespace Galmevo.SHOTPlusUG
         private void mnuEBSFindID_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).FindID(this);
 
         private void mnuEBSAdjustIntervals_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).AdjustIntervals(this);
+
+        private void mnuBlastIQGetResources_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (frmGetAvailableResourcesFromCosmos.Execute(this, _Project, frmGetAvailableResourcesFromCosmos.DownloadOptions.Both, out _))
+                _Project.IsDirty = true;
+        }
 
         private void mnuBlastIQRefreshProducts_ItemClick(object sender, ItemClickEventArgs e) => RefreshProducts();
 
