@@ -242,6 +242,21 @@ namespace Galmevo.SHOTPlusUG
                 : string.Format(strResources.stAfterFindAllMatchingHolesByID, numMatches, criteria));
         }
 
+        private void AfterFindMatchingHoleByEBSInitID(string criteria, bool wildcardsAllowed, int numMatches, int? matchIndex = null)
+        {
+            lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.ByEBSInitID, criteria, wildcardsAllowed);
+            AfterFindHole(matchIndex.HasValue && numMatches > 0
+                ? string.Format(strResources.stAfterFindNextMatchingHoleByEBSInitID, matchIndex, numMatches, criteria)
+                : string.Format(strResources.stAfterFindAllMatchingHolesByEBSInitID, numMatches, criteria));
+        }
+
+        /// <summary>Asks for an ID (wildcards allowed) and finds all holes whose initiators carry it.</summary>
+        private void FindByInput(FindHoleMode mode, string caption, Action<string, bool, int, int?> afterFind)
+        {
+            if (InputBoxEnh.Show(caption, caption, out string criteria) == DialogResult.OK && !string.IsNullOrWhiteSpace(criteria))
+                afterFind(criteria, true, _Project.FindAllMatchingHolesByEBSInitID(criteria, true, false, mode), null);
+        }
+
         /// <summary>Finds the holes the filter and search panel asks for; find next repeats the last search.</summary>
         private void FindHoles(NotificationFindHolesRequestType request)
         {
@@ -251,6 +266,15 @@ namespace Galmevo.SHOTPlusUG
                 case NotificationFindHolesRequestType.FindByID:
                     new frmFindHoleByIDDlg().Show(this, _Project, AfterFindMatchingHoleByID,
                         lastFindHoleCriteria?.Item1 == FindHoleMode.ByID ? new Tuple<string, bool>(lastFindHoleCriteria.Item2, lastFindHoleCriteria.Item3) : null);
+                    break;
+                case NotificationFindHolesRequestType.FindByInitID:
+                    FindByInput(FindHoleMode.ByEBSInitID, Galmevo.SPUground.Properties.strResources.stFindIDCaption, AfterFindMatchingHoleByEBSInitID);
+                    break;
+                case NotificationFindHolesRequestType.FindWirelessDrxID:
+                    FindByInput(FindHoleMode.FindWirelessDrxID, strResources.stFindByWirelessDrxID, AfterFindMatchingHoleByWirelessDrxID);
+                    break;
+                case NotificationFindHolesRequestType.FindWirelessBoosterID:
+                    FindByInput(FindHoleMode.FindWirelessBoosterID, strResources.stFindByWirelessBoosterID, AfterFindMatchingHoleByWirelessBoosterID);
                     break;
                 case NotificationFindHolesRequestType.FindEmpty:
                     lastFindHoleCriteria = new Tuple<FindHoleMode, string, bool>(FindHoleMode.Empty, null, false);
@@ -276,6 +300,10 @@ namespace Galmevo.SHOTPlusUG
                         case FindHoleMode.ByID:
                             var found = _Project.FindNextMatchingHoleByID(criteria, wildcards);
                             AfterFindMatchingHoleByID(criteria, wildcards, found.Item2, found.Item1);
+                            break;
+                        case FindHoleMode.ByEBSInitID:
+                            found = _Project.FindNextMatchingHoleByEBSInitID(criteria, wildcards);
+                            AfterFindMatchingHoleByEBSInitID(criteria, wildcards, found.Item2, found.Item1);
                             break;
                         case FindHoleMode.FindWirelessDrxID:
                             found = _Project.FindNextMatchingHoleByWirelessDrxID(criteria, wildcards);
