@@ -118,6 +118,42 @@ namespace Tests011
         }
 
         [Fact]
+        public void ARevokedLicenceIsDeletedAndTheWindowOffersToSaveThenCloses()
+        {
+            CosmosLicenceMgr.CreateLicenceMgr("SPUgroundTests", CosmosLicenceMgr.SPU_APPLICATION_CODES, CosmosLicenceMgr.WARNING_DAYS, new Dictionary<string, string>());
+            var details = new CosmosLicenceDetails { ComputerHash = CosmosLicence.GetDeviceID(), ApplicationCode = CosmosLicenceMgr.SPU_PRO, ExpiryDate = DateTime.UtcNow.AddYears(1), SiteName = "Test mine", Addons = new List<string>() };
+            CosmosLicenceMgr.SaveLicence(new CosmosLicence { License = Newtonsoft.Json.JsonConvert.SerializeObject(details), Signature = "c2lnbmVk" });
+            bool offered = false, closed = false, released = false;
+            try
+            {
+                WinFormsTestUtil.RunSta(() =>
+                {
+                    using (var form = new SPUGMainForm())
+                    {
+                        form.Show();
+                        Click(form, "New");
+                        ((SPUGBlast)Field(form, "_Project")).IsDirty = true;
+                        typeof(SPUGMainForm).GetField("_LastLicenceRevocationCheck", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, DateTime.Now.AddHours(-2));
+                        WinFormsTestUtil.Answer<frmMsgBox>(box => box.Close());
+                        WinFormsTestUtil.Answer<Form>(box => { offered = true; box.DialogResult = DialogResult.No; box.Close(); }, box => box.Modal && !(box is frmMsgBox));
+                        typeof(SPUGMainForm).GetMethod("timerLicenceRevocation_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                        closed = !form.Visible;
+                        released = Field(form, "_Project") == null;
+                    }
+                });
+            }
+            finally
+            {
+                CosmosLicenceMgr.DeleteLicenceFile(out _);
+            }
+
+            Assert.True(offered);
+            Assert.True(released);
+            Assert.True(closed);
+            Assert.Null(CosmosLicenceMgr.GetCurrentLicence());
+        }
+
+        [Fact]
         public void TheUnitsMenuSwitchesBetweenMetricImperialAndFeetAndInches()
         {
             UnitsMgr.SetUnits(true);
