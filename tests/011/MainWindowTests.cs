@@ -28,7 +28,12 @@ namespace Tests011
     {
         readonly string _Folder = Path.Combine(Path.GetTempPath(), "main011-" + Guid.NewGuid().ToString("N"));
 
-        public MainWindowTests() => Directory.CreateDirectory(_Folder);
+        /// <summary>The start makes the licence manager before the window; the tests make it under a name of their own.</summary>
+        public MainWindowTests()
+        {
+            Directory.CreateDirectory(_Folder);
+            CosmosLicenceMgr.CreateLicenceMgr("SPUgroundTests", CosmosLicenceMgr.SPU_APPLICATION_CODES, CosmosLicenceMgr.WARNING_DAYS, new Dictionary<string, string>());
+        }
 
         public void Dispose()
         {
@@ -120,7 +125,6 @@ namespace Tests011
         [Fact]
         public void ARevokedLicenceIsDeletedAndTheWindowOffersToSaveThenCloses()
         {
-            CosmosLicenceMgr.CreateLicenceMgr("SPUgroundTests", CosmosLicenceMgr.SPU_APPLICATION_CODES, CosmosLicenceMgr.WARNING_DAYS, new Dictionary<string, string>());
             var details = new CosmosLicenceDetails { ComputerHash = CosmosLicence.GetDeviceID(), ApplicationCode = CosmosLicenceMgr.SPU_PRO, ExpiryDate = DateTime.UtcNow.AddYears(1), SiteName = "Test mine", Addons = new List<string>() };
             CosmosLicenceMgr.SaveLicence(new CosmosLicence { License = Newtonsoft.Json.JsonConvert.SerializeObject(details), Signature = "c2lnbmVk" });
             bool offered = false, closed = false, released = false;
