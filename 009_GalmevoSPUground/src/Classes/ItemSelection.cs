@@ -7,7 +7,8 @@ namespace Galmevo.SPUground.Classes
     {
         All,
         Visible,
-        Selected
+        Selected,
+        Loaded
     }
 
     /// <summary>
@@ -19,7 +20,8 @@ namespace Galmevo.SPUground.Classes
         Manual,
         FixedStart,
         OffsetFromStart,
-        OffsetFromLast
+        OffsetFromLast,
+        Invalid
     }
 
     /// <summary>
