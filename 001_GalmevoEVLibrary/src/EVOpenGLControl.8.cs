@@ -27,11 +27,12 @@ namespace Galmevo.EVLibrary
             Front = 9,
             Left = 10,
             Right = 11,
-            IS60 = 12,
-            IS120 = 13,
-            IS240 = 14,
-            IS300 = 15,
-            PLAN = Top,
+            // The layout view's four plan rotations.
+            IS60 = Top,
+            IS120 = Top2,
+            IS240 = Top3,
+            IS300 = Top4,
+            PLAN = 12,
         }
 
         public enum AccelerateDrawFlags

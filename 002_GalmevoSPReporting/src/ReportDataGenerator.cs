@@ -46,5 +46,5 @@ namespace Galmevo.SPReporting
     /// <summary>
     /// Enum ReportSelection
     /// </summary>
-    public enum ReportSelection { All, Visible, Selected }
+    public enum ReportSelection { All, Visible, Selected, SelectedRings = Selected, FilteredRings = Visible, FilteredHoles = Visible }
 }

@@ -44,7 +44,7 @@ namespace Galmevo.SPUground.Classes
       return RingManager.GetPrintingRingList(selection);
     }
 
-    public IEnumerable<SPUGHole> GetOrderedHoleList(ReportSelection selection)
+    public IEnumerable<SPUGHole> GetOrderedHoleList(ReportSelection selection = ReportSelection.All)
     {
       return RingManager.GetOrderedHoleList(selection);
     }

@@ -8,7 +8,6 @@ namespace Galmevo.SPUground.Forms
     using System.Drawing;
 
     using Galmevo.EVLibrary;
-    using Galmevo.EVLibrary.BaseLayer;
     using Galmevo.SPUground.Properties;
 
     using Galmevo.SPUground.Entities;
@@ -114,7 +113,7 @@ namespace Galmevo.SPUground.Forms
         {
             // Every layer uses cross point markers and shows labels; only colour, line style,
             // frozen and locked differ between layers.
-            var result = LayerManager.EnsureLayerExists(groupID, layerID, layerName, color, style, BaseLayer.LayerPointStyle.psCross);
+            var result = LayerManager.EnsureLayerExists(groupID, layerID, layerName, color, style, BaseLayer.LayerPointStyle.psCross, BaseLayer.LayerBrushStyle.Solid, false);
             result.Frozen = frozen;
             result.Locked = locked;
             result.ShowLabels = true;

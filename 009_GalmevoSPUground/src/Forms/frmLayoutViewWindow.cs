@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using Calnoza.QuateLio;
+using QuateLio;
 using Calnoza.Utils;
 using Calnoza.WinForms;
 using Cosmos.Products.Contracts;
@@ -18,6 +18,7 @@ using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Tools;
 using Galmevo.SPUground.ViewObjects;
+using TextPrinter = Galmevo.EVLibrary.TextPrinter;
 using SHOTPlus.Services;
 
 namespace Galmevo.SPUground.Forms
@@ -126,6 +127,35 @@ namespace Galmevo.SPUground.Forms
         public void InvalidateView()
         {
             glControl.InvalidateView();
+        }
+
+        private void frmPlanViewWindow_Load(object sender, EventArgs e)
+        {
+            if (_TransCheck)
+                return;
+
+            _UIPrefs.RememberForm();
+            Calnoza.WinForms.NotificationMgr.RegisterObserver(this);
+
+            // The tools find and change the blast's nodes through the tool manager, so it holds
+            // the view and the blast.
+            glControl.ToolManager = _ToolManager;
+            _ToolManager.EntityOwner = _Blast;
+            _ToolManager.EditView = glControl;
+            _ToolManager._BarManager = barManager1;
+            Calnoza.WinForms.NotificationMgr.RegisterObserver(_ToolManager);
+
+            // The control draws the layout of the chosen rings, not the blast's own view objects.
+            Text = Caption;
+            glControl.Perspective = false;
+            glControl.DataOwner = _Blast;
+            glControl.GetViewObjectsDelegate = GetViewObjects;
+            glControl.CoordinateOriginDelegate = CoordinateOrigin;
+            glControl.UpdateExtentsDelegate = UpdateExtents;
+            glControl.AfterRender = AfterRender;
+            if (_TextSize > 0)
+                glControl.PrintFontSize = _TextSize;
+            PrepareScreenObjects();
         }
 
         private void frmPlanViewWindow_Shown(object sender, EventArgs e)

@@ -256,11 +256,11 @@ namespace Galmevo.SPUground.Forms
         {
             PrinterSettings PS = new PrinterSettings();
             PaperSize currentSize = null;
-            PaperSize currentPaperSize = PS.DefaultPageSettings.PaperSize;
             comboPaperSize.Properties.Items.Clear();
 
             try
             {
+                PaperSize currentPaperSize = PS.DefaultPageSettings.PaperSize;
                 foreach (PaperSize Size in PS.PaperSizes)
                 {
                     if (checkAllPaperSizes.Checked || Size.Kind != PaperKind.Custom)

@@ -16,6 +16,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;
 using Galmevo.SPUground.Entities;
 using Galmevo.CommonDesign.Controls;
+using Galmevo.SPUground.Printing;
 using SHOTPlus.Services;
 
 namespace Galmevo.SPUground.Forms

@@ -906,7 +906,7 @@ namespace Galmevo.SPUground.Forms
                 {
                     BaseHole hole = node as BaseHole;
                     if (hole != null && hole.IsVisible())
-                        yield return hole.GetTimingViewObject(view, _VisibilityOptions);
+                        yield return hole.GetTimingViewObject(view, _VisibilityOptions) as EVBaseViewObject;
                 }
             }
             else
@@ -914,18 +914,22 @@ namespace Galmevo.SPUground.Forms
                 foreach (BaseEntity e in (_DataOwner.LayerManager as BaseLayerManager).EnumerateVisibleEntities())
                 {
                     if (e is BaseHole && e.IsVisible())
-                        yield return (e as BaseHole).GetTimingViewObject(view, _VisibilityOptions);
+                        yield return (e as BaseHole).GetTimingViewObject(view, _VisibilityOptions) as EVBaseViewObject;
                     else
-                        yield return e.GetViewObject(view);
+                        yield return e.GetViewObject(view) as EVBaseViewObject;
                 }
             }
         }
 
         public bool NeedsUpdate(IInvalidationSet mask)
         {
-            // Timing changes rebuild the events before the view reports that it needs an update.
+            // Timing changes rebuild the events, and the playback buttons follow them, before the
+            // view reports that it needs an update.
             if (mask.IsInvalid(SPInvalidationSet.INVLD_TIMING))
+            {
                 PrepareEvents();
+                UpdateEnableState();
+            }
 
             return mask.IsInvalid(SPInvalidationSet.INVLD_TIMING) ||
                 mask.IsInvalid(SPInvalidationSet.INVLD_LAYERPROPS) ||

@@ -278,7 +278,7 @@ namespace DevExpress.XtraBars
         {
             var editor = Edit?.CreateEditor();
             if (editor == null) return new ToolStripLabel();
-            editor.EditValue = EditValue;
+            editor.ShowInitialValue(EditValue);
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
             editors.Add(editor);
             editor.Disposed += (s, e) => editors.Remove(editor);

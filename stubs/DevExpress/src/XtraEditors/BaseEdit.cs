@@ -75,6 +75,13 @@ namespace DevExpress.XtraEditors
         /// <summary>Sets the value with no events (the editor's initial value).</summary>
         protected void InitEditValue(object value) => _editValue = value;
 
+        /// <summary>Shows a value with no events (the value a bar's editor starts with).</summary>
+        internal void ShowInitialValue(object value)
+        {
+            InitEditValue(value);
+            RefreshDisplay();
+        }
+
         protected virtual void OnEditValueChanged()
         {
             EditValueChanged?.Invoke(this, EventArgs.Empty);
