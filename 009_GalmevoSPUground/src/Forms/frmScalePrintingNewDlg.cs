@@ -11,13 +11,12 @@ using Calnoza.WinForms;
 using Galmevo.EVLibrary;
 using QuateLio;
 using QuateLio.Forms;
-using QuateLio.Translation;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Properties;
 using Galmevo.SPUground.Tools;
 using DevExpress.XtraPrinting;
 using Galmevo.SPUground.Printing;
-using Galmevo.CommonDesign.BlastContext;
+using Galmevo.CommonDesign;
 using Calnoza.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraPrintingLinks;
@@ -257,11 +256,11 @@ namespace Galmevo.SPUground.Forms
         {
             PrinterSettings PS = new PrinterSettings();
             PaperSize currentSize = null;
-            PaperSize currentPaperSize = PS.DefaultPageSettings.PaperSize;
             comboPaperSize.Properties.Items.Clear();
 
             try
             {
+                PaperSize currentPaperSize = PS.DefaultPageSettings.PaperSize;
                 foreach (PaperSize Size in PS.PaperSizes)
                 {
                     if (checkAllPaperSizes.Checked || Size.Kind != PaperKind.Custom)
