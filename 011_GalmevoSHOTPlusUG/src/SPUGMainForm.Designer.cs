@@ -55,6 +55,10 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewRingViewControls = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewPalette = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewEBSToolBar = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewLayout = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewTiming = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewSingleHole = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewPowderFactor = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewHoleTable = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewQuantities = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewProjectCosts = new DevExpress.XtraBars.BarButtonItem();
@@ -174,6 +178,10 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewRingViewControls,
             this.mnuViewPalette,
             this.mnuViewEBSToolBar,
+            this.mnuViewLayout,
+            this.mnuViewTiming,
+            this.mnuViewSingleHole,
+            this.mnuViewPowderFactor,
             this.mnuViewHoleTable,
             this.mnuViewQuantities,
             this.mnuViewProjectCosts,
@@ -493,6 +501,10 @@ namespace Galmevo.SHOTPlusUG
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewRingViewControls),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewPalette),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewEBSToolBar),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewLayout),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewTiming),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewSingleHole),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewPowderFactor),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewHoleTable),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewQuantities),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewProjectCosts),
@@ -538,6 +550,30 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewEBSToolBar.Caption = "&EBS tool bar";
             this.mnuViewEBSToolBar.Name = "mnuViewEBSToolBar";
             this.mnuViewEBSToolBar.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewEBSToolBar_ItemClick);
+            // 
+            // mnuViewLayout
+            // 
+            this.mnuViewLayout.Caption = "Ring &layout";
+            this.mnuViewLayout.Name = "mnuViewLayout";
+            this.mnuViewLayout.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewLayout_ItemClick);
+            // 
+            // mnuViewTiming
+            // 
+            this.mnuViewTiming.Caption = "Timing play&back";
+            this.mnuViewTiming.Name = "mnuViewTiming";
+            this.mnuViewTiming.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewTiming_ItemClick);
+            // 
+            // mnuViewSingleHole
+            // 
+            this.mnuViewSingleHole.Caption = "&Single hole";
+            this.mnuViewSingleHole.Name = "mnuViewSingleHole";
+            this.mnuViewSingleHole.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewSingleHole_ItemClick);
+            // 
+            // mnuViewPowderFactor
+            // 
+            this.mnuViewPowderFactor.Caption = "Powder factor";
+            this.mnuViewPowderFactor.Name = "mnuViewPowderFactor";
+            this.mnuViewPowderFactor.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewPowderFactor_ItemClick);
             // 
             // mnuViewHoleTable
             // 
@@ -1019,6 +1055,10 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarButtonItem mnuViewRingViewControls;
         private DevExpress.XtraBars.BarButtonItem mnuViewPalette;
         private DevExpress.XtraBars.BarButtonItem mnuViewEBSToolBar;
+        private DevExpress.XtraBars.BarButtonItem mnuViewLayout;
+        private DevExpress.XtraBars.BarButtonItem mnuViewTiming;
+        private DevExpress.XtraBars.BarButtonItem mnuViewSingleHole;
+        private DevExpress.XtraBars.BarButtonItem mnuViewPowderFactor;
         private DevExpress.XtraBars.BarButtonItem mnuViewHoleTable;
         private DevExpress.XtraBars.BarButtonItem mnuViewQuantities;
         private DevExpress.XtraBars.BarButtonItem mnuViewProjectCosts;

@@ -43,7 +43,7 @@ namespace Galmevo.SHOTPlusUG
         DateTime _LastLicenceRevocationCheck = DateTime.Now;
         Tuple<FindHoleMode, string, bool> lastFindHoleCriteria;
         readonly ToolManager _ToolManager = new ToolManager();
-        Form _HoleTable, _Quantities, _ProjectCosts, _TimingOverlap, _EBSFieldReport, _EBSFiringSummary;
+        Form _Layout, _Timing, _SingleHole, _HoleTable, _Quantities, _ProjectCosts, _TimingOverlap, _EBSFieldReport, _EBSFiringSummary;
 
         public SPUGMainForm()
         {
@@ -184,7 +184,7 @@ namespace Galmevo.SHOTPlusUG
             {
                 _ToolManager.CurrentTool = null;
                 FloatingWindowManager.CloseAllForms();
-                _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
+                _Layout = _Timing = _SingleHole = _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
                 NotificationMgr.UnRegisterObserver(_Project);
                 NotificationMgr.UnRegisterObserver(_ToolManager);
                 AppSettingsMgr.DeRegisterModule(_Project.SPDefaultValues);
@@ -482,12 +482,30 @@ namespace Galmevo.SHOTPlusUG
             if (window == null || window.IsDisposed)
             {
                 window = create();
-                _Project.AttachView(view(window));
+                if (view(window) != null) _Project.AttachView(view(window));
                 FloatingWindowManager.AddWindow((IFloatingWindow)window);
             }
             FloatingWindowManager.ShowWindow(window);
             return window;
         }
+
+        private void mnuViewLayout_ItemClick(object sender, ItemClickEventArgs e) =>
+            _Layout = ShowDataWindow(_Layout, () => new frmLayoutViewWindow { Blast = _Project, Palette = ucISPalette1 }, f => (IDataView)f);
+
+        private void mnuViewTiming_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _Timing = ShowDataWindow(_Timing, () => new frmVisualiseTiming { DataOwner = _Project }, f => null);
+            if (!_Timing.Visible) return;
+            var timing = (frmVisualiseTiming)_Timing;
+            timing.InitialiseView();
+            timing.ZoomAll();
+            timing.InvalidateView();
+        }
+
+        private void mnuViewSingleHole_ItemClick(object sender, ItemClickEventArgs e) =>
+            _SingleHole = ShowDataWindow(_SingleHole, () => new frmSingleHoleView(), f => (IDataView)f);
+
+        private void mnuViewPowderFactor_ItemClick(object sender, ItemClickEventArgs e) => frmPowderFactorView.Execute(this, _Project);
 
         private void mnuViewHoleTable_ItemClick(object sender, ItemClickEventArgs e) =>
             _HoleTable = ShowDataWindow(_HoleTable, () => new frmHoleTableView(), f => (IDataView)f);
