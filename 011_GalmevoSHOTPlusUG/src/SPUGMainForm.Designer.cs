@@ -495,7 +495,6 @@ namespace Galmevo.SHOTPlusUG
             this.mnuView.Caption = "&View";
             this.mnuView.Name = "mnuView";
             this.mnuView.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewGrid),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewHoleIdsAtCollar),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewFilterAndSearch),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewRingViewControls),
