@@ -2613,6 +2613,8 @@ namespace Galmevo.CommonDesign
                 BlastContext.Context.UndoManager.CommitTransaction();
                 if (frmEditExplDeckDlg.Execute(this, deck, this) == true)
                 {
+                    // The hole keeps its length: its variable deck takes up the edited deck's change.
+                    currLoading.Length = _HoleLength;
                     BlastContext.Context.UndoManager.CommitTransaction();
                 }
                 else

@@ -174,18 +174,22 @@ namespace Tests007
                         Assert.InRange(loading.Decks[0].Length, 4.5, 5.5);
                         Assert.Equal(12, loading.Length, 6);
 
+                        // A double-click on the top deck edits it: it becomes 3 m long.
                         WinFormsTestUtil.Answer<frmEditExplDeckDlg>(dlg =>
                         {
                             Find<DevExpress.XtraEditors.SpinEdit>(dlg, "editLength").Value = 3;
                             Click(dlg, "btnOK");
                         });
-                        Assert.True(frmEditExplDeckDlg.Execute(form, loading.Decks[0], editor));
+                        int y3 = outline.Top + outline.Height / 6;
+                        raise("OnMouseMove", y3);
+                        mouse.First(m => m.Name == "OnMouseDown" && m.GetParameters().Length == 1).Invoke(editor, new object[] { new MouseEventArgs(MouseButtons.Left, 2, x, y3, 0) });
                         form.Close();
                     };
                     Application.Run(form);
                 }
             });
             Assert.Equal(3, loading.Decks[0].Length, 6);
+            Assert.Equal(12, loading.Length, 6);
         }
 
         [Fact]
@@ -233,6 +237,62 @@ namespace Tests007
             HoleLoadingRuleTest added = rules.Rules[1].Conditions.Last();
             Assert.Equal(RuleDataValue.HoleAngle, added.DataValueType);
             Assert.Equal(RuleCondition.rcGreaterThan, added.ConditionType);
+        }
+
+        [Fact]
+        public void BlastSettingsPagesShowAndApplyTheirSettings()
+        {
+            // The other pages, as the program shows them: a project's settings modules in the
+            // settings dialog, with the features that list the strata, material, logging and
+            // rules pages. Each page gets one change and the dialog is closed with OK.
+            QuateLio.SPFeatures.CosmosFeatures = "UseHorizons|UseMaterialType|UseMWD|AdvLoadingRules";
+            var blast = new Galmevo.SPUground.Classes.SPUGBlast();
+            AppSettingsMgr.DeRegisterModule(blast.UserSettings);
+            bool autoFlip = blast.SPDefaultValues.AutoFlipTies, ok = false;
+            try
+            {
+                WinFormsTestUtil.RunSta(() =>
+                {
+                    WinFormsTestUtil.Answer<frmAppSettings>(dlg =>
+                    {
+                        ListBox pages = dlg.Controls.OfType<ListBox>().Single();
+                        Action<string> show = caption => pages.SelectedIndex = pages.Items.IndexOf(caption);
+                        Func<string, GridView> grid = name => (GridView)Find<DevExpress.XtraGrid.GridControl>(dlg, name).MainView;
+                        show("Electronic initiation");
+                        Find<DevExpress.XtraEditors.SpinEdit>(dlg, "editDelayInc1").Value = 30;
+                        show("Strata");
+                        Find<DevExpress.XtraEditors.TextEdit>(dlg, "editHorizon1").Text = "Footwall";
+                        show("Material types");
+                        grid("gridMaterialTypes").SetRowCellValue(0, grid("gridMaterialTypes").Columns["Name"], "Ore");
+                        show("Hole logging");
+                        Find<DevExpress.XtraEditors.TextEdit>(dlg, "editNewName").Text = "Hardness";
+                        Click(dlg, "btnAddName");
+                        show("Initiation");
+                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "chkAutoTieFlip").Checked = !autoFlip;
+                        show("Hole types");
+                        grid("gridHoleTypes").SetRowCellValue(0, grid("gridHoleTypes").Columns["Name"], "Ring");
+                        show("Loading rules");
+                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "chkMergeDry").Checked = true;
+                        All(dlg).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    });
+                    ok = AppSettingsMgr.EditData(null);
+                });
+            }
+            finally
+            {
+                QuateLio.SPFeatures.CosmosFeatures = "";
+                AppSettingsMgr.DeRegisterModule(blast.SPDefaultValues);
+                AppSettingsMgr.DeRegisterModule(blast.SPDesignData);
+                AppSettingsMgr.DeRegisterModule(blast.OldLoadingRules);
+            }
+            Assert.True(ok);
+            Assert.Equal(30, blast.SPDesignData.EBSDelayInc1);
+            Assert.Equal("Footwall", blast.SPDefaultValues.HorizonNames[0]);
+            Assert.Equal("Ore", blast.SPDefaultValues.MaterialTypes[0]);
+            Assert.Contains("Hardness", blast.SPDefaultValues.LogDataNames);
+            Assert.Equal(!autoFlip, blast.SPDefaultValues.AutoFlipTies);
+            Assert.Equal("Ring", blast.SPDesignData.HoleDefaults[0].Name);
+            Assert.True(blast.SPDesignData.MergeDryLoading);
         }
 
         [Theory]
