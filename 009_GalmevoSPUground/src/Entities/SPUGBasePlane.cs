@@ -976,7 +976,8 @@ namespace Galmevo.SPUground.Entities
         #endregion Default Ring Diagram Printing
 
         #region Reversal
-        public static bool USE_METAFILE_DIAGRAMS = true;
+        // Under Mono a metafile records nothing (its stream stays empty): the diagrams are pictures there.
+        public static bool USE_METAFILE_DIAGRAMS = Type.GetType("Mono.Runtime") == null;
         #endregion
 
         #region IPrintingRings member
