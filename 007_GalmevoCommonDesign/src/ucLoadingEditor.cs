@@ -2515,6 +2515,8 @@ namespace Galmevo.CommonDesign
                 currDeck.Length = currDeck.Length - _SelectedExpl.Length;
             }
             newDeck.Length = _SelectedExpl.Length;
+            // The hole keeps its length: its variable deck takes up the new deck.
+            currLoading.Length = _HoleLength;
 
             if (OnUpdate != null)
             {

@@ -183,12 +183,27 @@ namespace Tests007
                         int y3 = outline.Top + outline.Height / 6;
                         raise("OnMouseMove", y3);
                         mouse.First(m => m.Name == "OnMouseDown" && m.GetParameters().Length == 1).Invoke(editor, new object[] { new MouseEventArgs(MouseButtons.Left, 2, x, y3, 0) });
+
+                        // 2 m of ANFO picked from the Add list is dropped 6 m down, into the emulsion,
+                        // which gives up the 2 m above that point.
+                        var add = Find<DevExpress.XtraEditors.ListBoxControl>(editor, "lbxAddItems");
+                        add.SelectedIndex = 0;
+                        WinFormsTestUtil.Answer<frmPickExplDlg>(pick =>
+                        {
+                            var product = Find<DevExpress.XtraEditors.ComboBoxEdit>(pick, "cbxExplosive");
+                            product.SelectedIndex = product.Properties.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "ANFO");
+                            Find<DevExpress.XtraEditors.SpinEdit>(pick, "editLength").Value = 2;
+                            Click(pick, "btnOK");
+                        });
+                        mouse.First(m => m.Name == "OnClick").Invoke(add, new object[] { EventArgs.Empty });
+                        raise("OnMouseDown", outline.Top + outline.Height / 2);
                         form.Close();
                     };
                     Application.Run(form);
                 }
             });
-            Assert.Equal(3, loading.Decks[0].Length, 6);
+            Assert.Equal(new[] { 3.0, 1, 2, 6 }, loading.Decks.Select(d => Math.Round(d.Length, 6)));
+            Assert.Equal("ANFO", loading.Decks[2].Explosive.Name);
             Assert.Equal(12, loading.Length, 6);
         }
 
