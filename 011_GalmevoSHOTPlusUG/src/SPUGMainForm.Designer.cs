@@ -32,6 +32,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExportText = new DevExpress.XtraBars.BarButtonItem();
             this.mnuExportSurpac = new DevExpress.XtraBars.BarButtonItem();
             this.mnuExportQuantities = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuFilePrintRings = new DevExpress.XtraBars.BarButtonItem();
             this.mnuFileReports = new DevExpress.XtraBars.BarButtonItem();
             this.mnuFileExit = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEdit = new DevExpress.XtraBars.BarSubItem();
@@ -155,6 +156,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExportText,
             this.mnuExportSurpac,
             this.mnuExportQuantities,
+            this.mnuFilePrintRings,
             this.mnuFileReports,
             this.mnuFileExit,
             this.mnuEdit,
@@ -283,6 +285,7 @@ namespace Galmevo.SHOTPlusUG
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuFileClose),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuImport),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuExport),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuFilePrintRings),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuFileReports),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuFileExit)});
             // 
@@ -381,6 +384,12 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExportQuantities.Caption = "Quantities (Excel or CSV)...";
             this.mnuExportQuantities.Name = "mnuExportQuantities";
             this.mnuExportQuantities.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuExportQuantities_ItemClick);
+            // 
+            // mnuFilePrintRings
+            // 
+            this.mnuFilePrintRings.Caption = "&Print rings...";
+            this.mnuFilePrintRings.Name = "mnuFilePrintRings";
+            this.mnuFilePrintRings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuFilePrintRings_ItemClick);
             // 
             // mnuFileReports
             // 
@@ -1031,6 +1040,7 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarButtonItem mnuExportText;
         private DevExpress.XtraBars.BarButtonItem mnuExportSurpac;
         private DevExpress.XtraBars.BarButtonItem mnuExportQuantities;
+        private DevExpress.XtraBars.BarButtonItem mnuFilePrintRings;
         private DevExpress.XtraBars.BarButtonItem mnuFileReports;
         private DevExpress.XtraBars.BarButtonItem mnuFileExit;
         private DevExpress.XtraBars.BarSubItem mnuEdit;

@@ -26,6 +26,7 @@ using Galmevo.SPUground.Exports.Excel;
 using Galmevo.SPUground.Exports.Text;
 using Galmevo.SPUground.Imports;
 using Galmevo.SPUground.Imports.DXF;
+using Galmevo.SPUground.Printing;
 using Galmevo.SPUground.Tools;
 
 
@@ -442,6 +443,9 @@ namespace Galmevo.SHOTPlusUG
                     ExcelExport.ExportQuantities(dlg.FileName, _Project, selection, dlg.FilterIndex == 1 ? ExcelExportFormat.MicrosoftExcel2007
                         : dlg.FilterIndex == 2 ? ExcelExportFormat.MicrosoftExcel : ExcelExportFormat.CommaDelimitedText);
         }
+
+        private void mnuFilePrintRings_ItemClick(object sender, ItemClickEventArgs e) =>
+            frmScalePrintingDlg.Execute(this, new RingPrintManager(this, _Project, _Project.FileHeader.Title, glControl1.Size));
 
         private void mnuFileReports_ItemClick(object sender, ItemClickEventArgs e) => frmSelectReportDlg.Execute(this, _Project);
 
