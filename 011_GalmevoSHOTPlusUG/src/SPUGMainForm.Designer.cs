@@ -82,6 +82,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuDrillArrowTool = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEbsLeadinTool = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEBSSetTool = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuEbsDeckSetTool = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEbsDeckAddSubTool = new DevExpress.XtraBars.BarButtonItem();
             this.mnuClipPolylinesTool = new DevExpress.XtraBars.BarButtonItem();
             this.mnuRelabelDuplTool = new DevExpress.XtraBars.BarButtonItem();
@@ -206,6 +207,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuDrillArrowTool,
             this.mnuEbsLeadinTool,
             this.mnuEBSSetTool,
+            this.mnuEbsDeckSetTool,
             this.mnuEbsDeckAddSubTool,
             this.mnuClipPolylinesTool,
             this.mnuRelabelDuplTool,
@@ -639,6 +641,7 @@ namespace Galmevo.SHOTPlusUG
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuDrillArrowTool),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEbsLeadinTool),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEBSSetTool),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuEbsDeckSetTool),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEbsDeckAddSubTool),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuClipPolylinesTool),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuRelabelDuplTool),
@@ -735,9 +738,15 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEBSSetTool.Name = "mnuEBSSetTool";
             this.mnuEBSSetTool.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
             // 
+            // mnuEbsDeckSetTool
+            // 
+            this.mnuEbsDeckSetTool.Caption = "EBS deck time";
+            this.mnuEbsDeckSetTool.Name = "mnuEbsDeckSetTool";
+            this.mnuEbsDeckSetTool.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            // 
             // mnuEbsDeckAddSubTool
             // 
-            this.mnuEbsDeckAddSubTool.Caption = "EBS deck time";
+            this.mnuEbsDeckAddSubTool.Caption = "EBS deck time add or subtract";
             this.mnuEbsDeckAddSubTool.Name = "mnuEbsDeckAddSubTool";
             this.mnuEbsDeckAddSubTool.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
             // 
@@ -1090,6 +1099,7 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarButtonItem mnuDrillArrowTool;
         private DevExpress.XtraBars.BarButtonItem mnuEbsLeadinTool;
         private DevExpress.XtraBars.BarButtonItem mnuEBSSetTool;
+        private DevExpress.XtraBars.BarButtonItem mnuEbsDeckSetTool;
         private DevExpress.XtraBars.BarButtonItem mnuEbsDeckAddSubTool;
         private DevExpress.XtraBars.BarButtonItem mnuClipPolylinesTool;
         private DevExpress.XtraBars.BarButtonItem mnuRelabelDuplTool;

@@ -70,6 +70,7 @@ namespace Galmevo.SHOTPlusUG
             _ToolManager.AddTool(new DrillDirectionArrowTool(mnuDrillArrowTool));
             _ToolManager.AddTool(new SPUGEbsLeadinTool(mnuEbsLeadinTool));
             _ToolManager.AddTool(new SPEBSSetTool(mnuEBSSetTool, ucEBSToolBar1));
+            _ToolManager.AddTool(new SPEbsDeckSetTool(mnuEbsDeckSetTool, ucEBSToolBar1));
             _ToolManager.AddTool(new SPEbsDeckAddSubTool(mnuEbsDeckAddSubTool));
             _ToolManager.AddTool(new SPClipPolylineToPolygonTool(mnuClipPolylinesTool));
             _ToolManager.AddTool(new SPRelabelDuplTool(mnuRelabelDuplTool));
