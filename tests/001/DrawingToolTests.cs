@@ -151,29 +151,62 @@ namespace Tests.EVLibrary
 			}
 		}
 
+		/// <summary>
+		/// The select tool as a window gives it, its bar manager and popup menu, with a circle
+		/// on the default layer clicked and so selected.
+		/// </summary>
+		static CircleClass SelectCircle(Bench bench)
+		{
+			bench.Tools._BarManager = new BarManager { Form = bench.Form };
+			bench.Tools.ContextMenu = new PopupMenu { Manager = bench.Tools._BarManager };
+			CircleClass circle = new CircleClass(new T3DVector(50, 40, 0), new T3DVector(0, 0, 1), 10, bench.Owner.LayerManager.DefaultLayer);
+			bench.Owner.AddEntity(circle);
+			bench.Owner.SelectNone();
+			bench.Owner.RefreshViews();
+			bench.Tools.AddTool(new SelectTool());
+			bench.Tools.CurrentTool = bench.Tools.Tools.OfType<SelectTool>().Single();
+			bench.Click(new T3DVector(60, 40, 0));
+			return circle;
+		}
+
+		/// <summary>
+		/// Right-clicks the view and picks the entry of the menu that opens.
+		/// </summary>
+		static void PickFromMenu(Bench bench, string entry)
+		{
+			bench.Click(new T3DVector(60, 40, 0), button: MouseButtons.Right);
+			ContextMenuStrip menu = (ContextMenuStrip)typeof(PopupMenu).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bench.Tools.ContextMenu);
+			ToolStripItem item = menu.Items.Cast<ToolStripItem>().Single(i => i.Text == entry);
+			menu.Close();
+			item.PerformClick();
+		}
+
 		[Fact]
 		public void SelectToolMenuDeletesTheSelectionAndUndoBringsItBack()
 		{
 			using (Bench bench = new Bench())
 			{
-				bench.Tools._BarManager = new BarManager { Form = bench.Form };
-				bench.Tools.ContextMenu = new PopupMenu { Manager = bench.Tools._BarManager };
-				CircleClass circle = new CircleClass(new T3DVector(50, 40, 0), new T3DVector(0, 0, 1), 10, bench.Owner.LayerManager.DefaultLayer);
-				bench.Owner.AddEntity(circle);
-				bench.Owner.SelectNone();
-				bench.Owner.RefreshViews();
-				bench.Tools.AddTool(new SelectTool());
-				bench.Tools.CurrentTool = bench.Tools.Tools.OfType<SelectTool>().Single();
-				bench.Click(new T3DVector(60, 40, 0));
-				bench.Click(new T3DVector(60, 40, 0), button: MouseButtons.Right);
-
-				ContextMenuStrip menu = (ContextMenuStrip)typeof(PopupMenu).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bench.Tools.ContextMenu);
-				ToolStripItem delete = menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete");
-				menu.Close();
-				delete.PerformClick();
+				CircleClass circle = SelectCircle(bench);
+				PickFromMenu(bench, "Delete");
 				Assert.False(bench.Owner.Contains(circle));
 				bench.Owner.UndoManager.Undo();
 				Assert.True(bench.Owner.Contains(circle));
+			}
+		}
+
+		[Fact]
+		public void SelectToolMenuHidesTheLayerOfTheSelectionFromTheView()
+		{
+			using (Bench bench = new Bench())
+			{
+				ILayer other = ((BaseLayerManager)bench.Owner.LayerManager).EnsureLayerExists(1, 3, "Other");
+				bench.Owner.AddEntity(new SimpleLineClass(new T3DVector(20, 70, 0), new T3DVector(40, 70, 0), other));
+				SelectCircle(bench);
+				PickFromMenu(bench, "Hide layers");
+
+				Point circle = bench.View.WorldToScreen(new T3DVector(60, 40, 0)), line = bench.View.WorldToScreen(new T3DVector(30, 70, 0));
+				Assert.False(bench.View.TestPickObject(circle.X, circle.Y, out object picked, out object data, false));
+				Assert.True(bench.View.TestPickObject(line.X, line.Y, out picked, out data, false));
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Entities;
@@ -22,8 +23,18 @@ namespace Tests.EVLibrary
 			}
 		}
 
+		static int Dark(Bitmap screen, Point from, Point to)
+		{
+			int count = 0;
+			for (int x = from.X; x <= to.X; x++)
+				for (int y = from.Y; y <= to.Y; y++)
+					if (screen.GetPixel(x, y).GetBrightness() < 0.3f)
+						count++;
+			return count;
+		}
+
 		[Fact]
-		public void ViewDrawsZoomsToAllAndPicksTheEntityUnderTheMouse()
+		public void ViewDrawsItsEntitiesTextAndGridZoomsToAllAndPicksTheEntityUnderTheMouse()
 		{
 			BaseEntityOwner owner = new BaseEntityOwner();
 			using (Form form = new Form { ClientSize = new Size(400, 300) })
@@ -39,11 +50,26 @@ namespace Tests.EVLibrary
 				owner.AddEntity(line);
 				PointClass point = new PointClass(new T3DVector(1020, 2040, 50), owner.LayerManager.DefaultLayer);
 				owner.AddEntity(point);
+				owner.AddEntity(new TextClass(new T3DVector(1060, 2000, 50), owner.LayerManager.DefaultLayer) { Text = "WWW", TextSize = 8 });
 				owner.SelectNone();
 				owner.Invalidate(SPInvalidationSet.INVLD_ALL);
 				owner.RefreshViews();
 				view.ZoomAll();
 				Pump();
+
+				// The text hangs below and right of its point; the grid is drawn only when shown.
+				using (Bitmap screen = view.GetScreenBitmap())
+					Assert.True(Dark(screen, view.WorldToScreen(new T3DVector(1062, 1999, 50)), view.WorldToScreen(new T3DVector(1075, 1993, 50))) > 10);
+				System.Func<int> grey = () =>
+				{
+					using (Bitmap screen = view.GetScreenBitmap())
+						return Enumerable.Range(0, screen.Width * 40).Select(i => screen.GetPixel(i % screen.Width, i / screen.Width))
+							.Count(c => c.R > 60 && c.R < 200 && System.Math.Abs(c.R - c.B) < 10);
+				};
+				view.ShowGrid = false;
+				Assert.Equal(0, grey());
+				view.ShowGrid = true;
+				Assert.True(grey() > 0);
 
 				Point p = view.WorldToScreen(point.Coords);
 				Assert.True(view.ClientRectangle.Contains(p), p.ToString());

@@ -79,7 +79,22 @@ namespace Galmevo.EVLibrary
 		public IInvalidationSet UpdateMask => _UpdateMask;
 		public string Name { get; set; }
 		public bool HasSelected { get; set; }
-		public bool Visible { get; set; } = true;
+		bool _Visible = true;
+
+		/// <summary>
+		/// Showing or hiding the layer has the views rebuild their objects from the visible layers.
+		/// </summary>
+		public bool Visible
+		{
+			get { return _Visible; }
+			set
+			{
+				if (_Visible == value)
+					return;
+				_Visible = value;
+				Invalidate(SPInvalidationSet.INVLD_LAYERS);
+			}
+		}
 		public bool Locked { get; set; }
 		public bool Frozen { get; set; }
 		public bool ShowLabels { get; set; } = true;

@@ -223,8 +223,9 @@ namespace Galmevo.EVLibrary
         {
             if (string.IsNullOrEmpty(_Text.Text))
                 return;
+            // RenderText draws at GL coordinates, which are taken from the view's origin.
             using (Font font = new Font(_Text.FontName, 32))
-                glControl.RenderText(_Text.Text, font, glControl.GetColor(Layer.LayerColor), _Text.Coords, _Text.Normal, _Text.UpVector,
+                glControl.RenderText(_Text.Text, font, glControl.GetColor(Layer.LayerColor), _Text.Coords - glControl.Origin, _Text.Normal, _Text.UpVector,
                     _Text.TextSize, out double upSize, out T3DVector xAxis);
         }
 
