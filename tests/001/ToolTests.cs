@@ -188,6 +188,24 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void RotateViewsToolStepsFromPlanThroughTheFourElevationsBackToPlan()
+		{
+			using (Bench bench = new Bench())
+			{
+				EVRotateViewsTool tool = new EVRotateViewsTool();
+				bench.Tools.AddTool(tool);
+				var seen = new System.Collections.Generic.List<EVOpenGLControl.ViewType>();
+				for (int i = 0; i < 5; i++)
+				{
+					bench.Tools.CurrentTool = tool;
+					bench.Tools.CurrentTool = bench.Tools.DefaultTool;
+					seen.Add(bench.View.GetCurrentViewType());
+				}
+				Assert.Equal(new[] { EVOpenGLControl.ViewType.YAxisPlus, EVOpenGLControl.ViewType.XAxisPlus, EVOpenGLControl.ViewType.YAxisMinus, EVOpenGLControl.ViewType.XAxisMinus, EVOpenGLControl.ViewType.Top }, seen.ToArray());
+			}
+		}
+
+		[Fact]
 		public void ZoomToARectangleShowsItAndUndoZoomGoesBack()
 		{
 			using (Bench bench = new Bench())
