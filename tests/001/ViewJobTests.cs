@@ -5,6 +5,7 @@ using DevExpress.XtraPrinting;
 using Galmevo.EVLibrary;
 using Galmevo.EVLibrary.Classes;
 using Galmevo.EVLibrary.Entities;
+using Galmevo.SPUground.Classes;
 using OpenTK;
 using Xunit;
 
@@ -17,9 +18,11 @@ namespace Tests.EVLibrary
 	[Collection("WinForms")]
 	public class ViewJobTests
 	{
-		static BaseEntityOwner Show(Form form, out EVOpenGLControl view, params BaseEntity[] entities)
+		static BaseEntityOwner Show(Form form, out EVOpenGLControl view, params BaseEntity[] entities) => Show<BaseEntityOwner>(form, out view, entities);
+
+		static T Show<T>(Form form, out EVOpenGLControl view, params BaseEntity[] entities) where T : BaseEntityOwner, new()
 		{
-			BaseEntityOwner owner = new BaseEntityOwner();
+			T owner = new T();
 			view = new EVOpenGLControl { Dock = DockStyle.Fill };
 			form.Controls.Add(view);
 			owner.AttachView(view);
@@ -69,6 +72,41 @@ namespace Tests.EVLibrary
 				Point centre = view.WorldToScreen(new T3DVector(8, 8, 0));
 				Assert.True(Near(Color.Red, page.GetPixel(centre.X, centre.Y)), page.GetPixel(centre.X, centre.Y).ToString());
 				Assert.False(Near(Color.Red, page.GetPixel(5, 5)));
+			}
+		}
+
+		[Fact]
+		public void ScalePrintOfABlastDrawsItsLinesGroupedOrNot()
+		{
+			PolylineClass polyline = new PolylineClass(PolylineClassType.Polyline, null);
+			polyline.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(100, 0, 0) });
+			using (Form form = new Form { ClientSize = new Size(400, 300) })
+			using (Bitmap paper = new Bitmap(400, 300))
+			using (Graphics gr = Graphics.FromImage(paper))
+			{
+				SPUGBlast blast = Show<SPUGBlast>(form, out EVOpenGLControl view, polyline, new SimpleLineClass(new T3DVector(0, 50, 0), new T3DVector(100, 50, 0), null));
+				try
+				{
+					blast.SelectRange(blast.Entities().OfType<SimpleLineClass>().ToArray());
+					blast.Group();
+					gr.Clear(Color.White);
+					Rectangle rect = new Rectangle(0, 0, 400, 300);
+					view.SetPrintRegion(view.ClientRectangle, rect, 1);
+					blast.PrintRender(gr, rect, view, 1f);
+
+					foreach (T3DVector middle in new[] { new T3DVector(50, 0, 0), new T3DVector(50, 50, 0) })
+					{
+						Point p = view.WorldToRect(middle, rect);
+						Assert.True(Enumerable.Range(-1, 3).Any(dy => paper.GetPixel(p.X, p.Y + dy).GetBrightness() < 0.5f), middle.ToString());
+					}
+				}
+				finally
+				{
+					// A new blast registers its settings with the program's settings manager.
+					foreach (object module in new object[] { blast.SPDefaultValues, blast.SPDesignData, blast.OldLoadingRules, blast.UserSettings })
+						Calnoza.WinForms.AppSettingsMgr.DeRegisterModule((Calnoza.WinForms.IModuleAppSettings)module);
+					Galmevo.CommonDesign.BlastContext.Context = null;
+				}
 			}
 		}
 

@@ -310,8 +310,14 @@ namespace Galmevo.EVLibrary
 			return false;
 		}
 
+		/// <summary>
+		/// Prints the entity's line segments in its colour, as the view draws them.
+		/// </summary>
 		public virtual void PrintRender(Graphics gr, Rectangle rect, IScalePrintViewport viewport, float screenPrint)
 		{
+			using (Pen pen = EVOpenGLControl.CustomDashPen(viewport.CheckPrintColor(GetColor(false, viewport.UseLayerColor)), _Layer?.LineWeight ?? 1, _Layer?.LineStyle ?? BaseLayer.LayerLineStyle.Solid))
+				foreach (SimpleLineSegment segment in GetLineSegments())
+					gr.DrawLine(pen, viewport.WorldToRect(segment.Start, rect), viewport.WorldToRect(segment.End, rect));
 		}
 
 		public virtual void AfterLoad()

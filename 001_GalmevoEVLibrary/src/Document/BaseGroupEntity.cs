@@ -45,6 +45,12 @@ namespace Galmevo.EVLibrary
             MovedFlag = true;
         }
 
+        public override void PrintRender(System.Drawing.Graphics gr, System.Drawing.Rectangle rect, IScalePrintViewport viewport, float screenPrint)
+        {
+            foreach (BaseEntity sub in _SubEntities)
+                sub.PrintRender(gr, rect, viewport, screenPrint);
+        }
+
         public override void SetNewManager(IEntityOwner newOwner)
         {
             base.SetNewManager(newOwner);
