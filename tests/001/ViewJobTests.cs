@@ -76,7 +76,7 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
-		public void ScalePrintOfABlastDrawsItsLinesGroupedOrNot()
+		public void ScalePrintOfABlastDrawsItsLinesGroupedOrNotPointsAndText()
 		{
 			PolylineClass polyline = new PolylineClass(PolylineClassType.Polyline, null);
 			polyline.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(100, 0, 0) });
@@ -84,7 +84,8 @@ namespace Tests.EVLibrary
 			using (Bitmap paper = new Bitmap(400, 300))
 			using (Graphics gr = Graphics.FromImage(paper))
 			{
-				SPUGBlast blast = Show<SPUGBlast>(form, out EVOpenGLControl view, polyline, new SimpleLineClass(new T3DVector(0, 50, 0), new T3DVector(100, 50, 0), null));
+				SPUGBlast blast = Show<SPUGBlast>(form, out EVOpenGLControl view, polyline, new SimpleLineClass(new T3DVector(0, 50, 0), new T3DVector(100, 50, 0), null),
+					new PointClass(new T3DVector(20, 25, 0), null), new TextClass(new T3DVector(60, 35, 0), null) { Text = "WWW", TextSize = 8 });
 				try
 				{
 					blast.SelectRange(blast.Entities().OfType<SimpleLineClass>().ToArray());
@@ -94,11 +95,13 @@ namespace Tests.EVLibrary
 					view.SetPrintRegion(view.ClientRectangle, rect, 1);
 					blast.PrintRender(gr, rect, view, 1f);
 
-					foreach (T3DVector middle in new[] { new T3DVector(50, 0, 0), new T3DVector(50, 50, 0) })
+					// The lines, the point's cross and the text hanging from its point are on the paper.
+					foreach (T3DVector mark in new[] { new T3DVector(50, 0, 0), new T3DVector(50, 50, 0), new T3DVector(20, 25, 0), new T3DVector(61, 31, 0) })
 					{
-						Point p = view.WorldToRect(middle, rect);
-						Assert.True(Enumerable.Range(-1, 3).Any(dy => paper.GetPixel(p.X, p.Y + dy).GetBrightness() < 0.5f), middle.ToString());
+						Point p = view.WorldToRect(mark, rect);
+						Assert.True(Enumerable.Range(-2, 5).Any(d => paper.GetPixel(p.X + d, p.Y).GetBrightness() < 0.5f || paper.GetPixel(p.X, p.Y + d).GetBrightness() < 0.5f), mark.ToString());
 					}
+					Assert.True(paper.GetPixel(view.WorldToRect(new T3DVector(61, 39, 0), rect).X, view.WorldToRect(new T3DVector(61, 39, 0), rect).Y).GetBrightness() > 0.5f, "text above its point");
 				}
 				finally
 				{

@@ -50,6 +50,25 @@ namespace Galmevo.EVLibrary.Entities
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVPointViewObj(this, viewer);
 
+        /// <summary>
+        /// Prints a cross (no mark for the layer's no-point style) with the label beside it.
+        /// </summary>
+        public override void PrintRender(System.Drawing.Graphics gr, System.Drawing.Rectangle rect, IScalePrintViewport viewport, float screenPrint)
+        {
+            System.Drawing.Point p = viewport.WorldToRect(_Coords, rect);
+            System.Drawing.Color color = viewport.CheckPrintColor(GetColor(false, viewport.UseLayerColor));
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(color))
+            {
+                if (_Layer?.PointStyle != BaseLayer.LayerPointStyle.lpsNone)
+                {
+                    gr.DrawLine(pen, p.X - 3, p.Y, p.X + 3, p.Y);
+                    gr.DrawLine(pen, p.X, p.Y - 3, p.X, p.Y + 3);
+                }
+                if ((_Layer?.ShowLabels ?? true) && !string.IsNullOrWhiteSpace(DisplayText))
+                    gr.DrawString(DisplayText, viewport.TextPrintFont, pen.Brush, p.X + 4, p.Y);
+            }
+        }
+
         public override string CopyText() => string.Format("{0}\t{1}\t{2}", _Coords.X, _Coords.Y, _Coords.Z);
 
         public override void AssignData(object anObj, UndoManager.AssignDataType assignType)

@@ -87,6 +87,25 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVTextViewObj(this, viewer);
+
+        /// <summary>
+        /// Prints the text as the view draws it: hanging from Coords, TextSize high, along its up
+        /// vector's direction on the paper.
+        /// </summary>
+        public override void PrintRender(Graphics gr, Rectangle rect, IScalePrintViewport viewport, float screenPrint)
+        {
+            Point top = viewport.WorldToRect(_Coords, rect), bottom = viewport.WorldToRect(_Coords - _UpVector.Normalized() * TextSize, rect);
+            float height = (float)Math.Sqrt((bottom.X - top.X) * (bottom.X - top.X) + (bottom.Y - top.Y) * (bottom.Y - top.Y));
+            if (string.IsNullOrEmpty(Text) || height < 1)
+                return;
+            var state = gr.Save();
+            gr.TranslateTransform(top.X, top.Y);
+            gr.RotateTransform((float)(Math.Atan2(bottom.Y - top.Y, bottom.X - top.X) * 180 / Math.PI) - 90);
+            using (Font font = new Font(FontName, height, GraphicsUnit.Pixel))
+            using (Brush brush = new SolidBrush(viewport.CheckPrintColor(GetColor(false, viewport.UseLayerColor))))
+                gr.DrawString(Text, font, brush, 0, 0);
+            gr.Restore(state);
+        }
         public override string CopyText() => Text;
         public override string GetStatusString() => Text;
 
@@ -169,6 +188,12 @@ namespace Galmevo.EVLibrary.Entities
         }
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVSimpleTextViewObj(this, viewer);
+
+        public override void PrintRender(Graphics gr, Rectangle rect, IScalePrintViewport viewport, float screenPrint)
+        {
+            using (Brush brush = new SolidBrush(viewport.CheckPrintColor(GetColor(false, viewport.UseLayerColor))))
+                gr.DrawString(Text, viewport.TextPrintFont, brush, viewport.WorldToRect(_Coords, rect));
+        }
         public override string CopyText() => Text;
         public override string GetStatusString() => Text;
 
