@@ -52,7 +52,7 @@ namespace Galmevo.WinForms
             Add("DENSITY", 2, 2, 0.01m, UnitType.Density); Add("LOADING_FACTOR", 2, 2, 0.01m, UnitType.LinearFactor);
             Add("POWDER_FACTOR", 2, 2, 0.01m, UnitType.PowderFactor); Add("TEMPERATURE", 0, 0, 1m, UnitType.Temperature);
             Add("NUMBER", 2, 2, 1m); Add("ROCK_INDEX", 1, 1, 1m);
-            Add("DELAY_TIME", 0, 0, 1m); Add("EBSDELAY_TIME", 0, 0, 1m); Add("EBSDELAY_TIME_SUBMILLISECOND", 1, 1, 0.1m);
+            Add("DELAY_TIME", 0, 0, 1m, UnitType.NONE, 0, 99999); Add("EBSDELAY_TIME", 0, 0, 1m); Add("EBSDELAY_TIME_SUBMILLISECOND", 1, 1, 0.1m);
             Add("COUNT", 0, 0, 1m); Add("PACK_COUNT", 0, 0, 1m); Add("MAT_TYPE_NUM", 0, 0, 1m); Add("HOLE_TYPE_NUM", 0, 0, 1m);
         }
 

@@ -98,7 +98,7 @@ namespace Galmevo.SPUground.Forms
         {
             // Clearing image 1 falls back to the default logo in the Reports subfolder. Only if
             // that file is absent does the setting become empty.
-            PrintOptions.Image1Location = AppUtils.GetAppSubfolder("Reports", false) + "\\GalmevoLogo.jpg";
+            PrintOptions.Image1Location = Path.Combine(AppUtils.GetAppSubfolder("Reports", false), "GalmevoLogo.jpg");
             if (File.Exists(PrintOptions.Image1Location))
                 SetImage(pictureEdit1, PrintOptions.Image1Location);
             else
