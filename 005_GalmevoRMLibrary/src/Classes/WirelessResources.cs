@@ -562,13 +562,14 @@ namespace Galmevo.RMLibrary
         CordDelay = ISPAL_CORDDEL,
         HarnessWire = ISPAL_WIRE, Harness = ISPAL_WIRE, DET_CORDLESS = ISPAL_WIRE,
         EBS = ISPAL_EBS, Electronic = ISPAL_EBS, DET_ELECTRONIC = ISPAL_EBS, SurfDet = ISPAL_EBS,
+        EBSPointM = ISPAL_EBS, EBSDetM = ISPAL_EBS,
         Electric = ISPAL_ELECTRIC, Elec = ISPAL_ELECTRIC,
         Wireless = ISPAL_WIRELESS,
         Unknown = ISPAL_OTHER,
         SurfaceBigWhiteFrontDetonator = SurfaceDelay, DET_NONEL = SurfaceDelay, Connector = SurfaceDelay,
         Air = 13, Plain, LP, CLM, LeadIn, SnapLine, Extension, ExtensionTie, FieldTie, Hybrid, LowEnergyCord,
         SurfaceBigWhite, BoosterLead, BoosterLeadWire, BoosterLeadDetonator, InholeTimer, Downlines, OrepaxTube,
-        SignalDetonator, DigitalDetM1, EBSPointM, EBSDetM, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
+        SignalDetonator, DigitalDetM1, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
         SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut, SEL_SPUG
     }
 

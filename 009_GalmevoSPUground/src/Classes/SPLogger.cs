@@ -914,7 +914,7 @@ namespace Galmevo.SPUground.Classes
             var gzFileName = _MC3Filename + ".gz";
             // The target name is the transfer name with its extension replaced by ".lgf", in the
             // same folder.
-            var lgfFileName = $"{Path.GetDirectoryName(_MC3Filename)}\\{Path.GetFileNameWithoutExtension(_MC3Filename)}.lgf";
+            var lgfFileName = Path.Combine(Path.GetDirectoryName(_MC3Filename), Path.GetFileNameWithoutExtension(_MC3Filename) + ".lgf");
 
             File.WriteAllBytes(gzFileName, Utilities.GZipArray(Encoding.UTF8.GetBytes(loggerIIData.Serialise(Encoding.UTF8, false))));
 

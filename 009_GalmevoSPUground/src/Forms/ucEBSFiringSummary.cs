@@ -1425,7 +1425,7 @@ namespace Galmevo.SPUground.Forms
                                 string downloadFileName = string.Format(DOWNLOAD_FILENAME_FORMAT, blastTitle, loggerIDString)+ ".xml";
                                 // This builds the same name as downloadFileName, placed in the
                                 // chosen folder.
-                                filename = $"{selectedFolder}\\SP5_{blastTitle}_{loggerIDString}.xml";
+                                filename = Path.Combine(selectedFolder, $"SP5_{blastTitle}_{loggerIDString}.xml");
 
                                 if (!BaseHole.IsValidISO(downloadFileName))
                                 {
