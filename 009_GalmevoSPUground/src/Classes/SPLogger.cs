@@ -132,7 +132,7 @@ namespace Galmevo.SPUground.Classes
         /// </summary>
         /// <param name="handshake"> Hardware handshake</param>
         /// <param name="filename">MC3 file name</param>
-        public SPLogger(Handshake handshake, string filename)
+        public SPLogger(Handshake handshake, string filename = null)
         {
             // The file name decides the mode for the whole object: a null name means serial-port
             // transfer, and any other value means file exchange. The serial port is created and
@@ -914,7 +914,7 @@ namespace Galmevo.SPUground.Classes
             var gzFileName = _MC3Filename + ".gz";
             // The target name is the transfer name with its extension replaced by ".lgf", in the
             // same folder.
-            var lgfFileName = $"{Path.GetDirectoryName(_MC3Filename)}\\{Path.GetFileNameWithoutExtension(_MC3Filename)}.lgf";
+            var lgfFileName = Path.Combine(Path.GetDirectoryName(_MC3Filename), Path.GetFileNameWithoutExtension(_MC3Filename) + ".lgf");
 
             File.WriteAllBytes(gzFileName, Utilities.GZipArray(Encoding.UTF8.GetBytes(loggerIIData.Serialise(Encoding.UTF8, false))));
 
