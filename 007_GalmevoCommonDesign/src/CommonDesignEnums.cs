@@ -494,8 +494,11 @@ namespace Galmevo.CommonDesign.Classes {
 		DelayNo,
 		
 		SP5,
-		Item4,
-		AUTO
+		/// <summary>The names the Logger II writer and its check give the SP5 mode.</summary>
+		[XmlIgnore]
+		Item4 = SP5,
+		[XmlIgnore]
+		AUTO = SP5
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 
@@ -535,7 +538,9 @@ namespace Galmevo.CommonDesign.Classes {
 		Blaster2400M,
 		
 		Blaster2400S,
-		Item1
+		/// <summary>The name the Logger II check gives the Blaster 3000.</summary>
+		[XmlIgnore]
+		Item1 = Blaster3000
 	}
 #endregion	// XMLSerialization rootPatternBlaster data Model
 }

@@ -562,7 +562,9 @@ namespace Galmevo.RMLibrary
         CordDelay = ISPAL_CORDDEL,
         HarnessWire = ISPAL_WIRE, Harness = ISPAL_WIRE, DET_CORDLESS = ISPAL_WIRE,
         EBS = ISPAL_EBS, Electronic = ISPAL_EBS, DET_ELECTRONIC = ISPAL_EBS, SurfDet = ISPAL_EBS,
-        EBSPointM = ISPAL_EBS, EBSDetM = ISPAL_EBS,
+        EBSDetM = ISPAL_EBS,
+        // The harness wire of an electronic blast, from a logger's lead-in from hole to hole
+        EBSPointM = ISPAL_WIRE, SEL_SPUG = ISPAL_WIRE,
         Electric = ISPAL_ELECTRIC, Elec = ISPAL_ELECTRIC,
         Wireless = ISPAL_WIRELESS,
         Unknown = ISPAL_OTHER,
@@ -570,7 +572,7 @@ namespace Galmevo.RMLibrary
         Air = 13, Plain, LP, CLM, LeadIn, SnapLine, Extension, ExtensionTie, FieldTie, Hybrid, LowEnergyCord,
         SurfaceBigWhite, BoosterLead, BoosterLeadWire, BoosterLeadDetonator, InholeTimer, Downlines, OrepaxTube,
         SignalDetonator, DigitalDetM1, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
-        SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut, SEL_SPUG
+        SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut
     }
 
 

@@ -409,6 +409,9 @@ public class rootPatternBlasterLoggerHole {
 [System.SerializableAttribute()]
 [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
 public class rootPatternBlasterLoggerHoleDet {
+    public rootPatternBlasterLoggerHoleDet() {
+        Status = "00000000";
+    }
     [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
     public rootPatternBlasterLoggerHoleDetFlags Flags { get; set; }
     [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]

@@ -17,13 +17,19 @@ namespace Galmevo.CommonDesign.Extensions
             return value.Serialise(Encoding.UTF8, false);
         }
 
-        /// <summary>The object as XML text in the encoding, with or without the XML declaration.</summary>
+        /// <summary>
+        /// The object as XML text in the encoding, with or without the XML declaration. No indenting and no namespace
+        /// declarations, so that an element is the same text alone as inside its parent (the logger file's fingerprint
+        /// is taken from its Pattern alone and checked on the whole file).
+        /// </summary>
         public static string Serialise<T>(this T value, Encoding encoding, bool omitXmlDeclaration)
         {
             using (MemoryStream stream = new MemoryStream())
             {
-                using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = encoding, OmitXmlDeclaration = omitXmlDeclaration, Indent = true }))
-                    new XmlSerializer(typeof(T)).Serialize(writer, value);
+                var noNamespaces = new XmlSerializerNamespaces();
+                noNamespaces.Add("", "");
+                using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = encoding, OmitXmlDeclaration = omitXmlDeclaration }))
+                    new XmlSerializer(typeof(T)).Serialize(writer, value, noNamespaces);
                 return encoding.GetString(stream.ToArray()).TrimStart('\uFEFF');
             }
         }

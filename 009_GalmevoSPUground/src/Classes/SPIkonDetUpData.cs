@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -522,7 +523,8 @@ namespace Galmevo.SPUground.Classes
             // Guid.Parse throws if the hole UUID is null or malformed.
             _HoleGuid = Guid.Parse(hole.UUID);
             _DetNr = (int)detonator.Order;
-            _Delay = Convert.ToDouble(detonator.Delay);
+            // A delay the logger has not assigned yet (a file as written for the logger) is the SP5 delay sent.
+            _Delay = Convert.ToDouble(detonator.Delay != "unassigned" ? detonator.Delay : detonator.DelaySP5, CultureInfo.InvariantCulture);
             _Timestamp = detonator.TimestampSpecified ? detonator.Timestamp : (DateTime?)null;
             _loggerIIDetStatus = detonator.Status;
             // The flags object is shared with the source detonator, not copied, so later changes

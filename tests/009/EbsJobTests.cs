@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Windows.Forms;
+using Calnoza.WinForms;
+using DevExpress.XtraEditors;
+using Galmevo.CommonDesign;
+using Galmevo.EVLibrary;
+using Galmevo.RMLibrary;
+using Galmevo.SPUground;
+using Galmevo.SPUground.Classes;
+using Galmevo.SPUground.Entities;
+using Galmevo.SPUground.Forms;
+using Tests.WinForms;
+using Xunit;
+using static Galmevo.CommonDesign.CDDefinitions;
+using static Tests009.DialogJobTests;
+
+namespace Tests009
+{
+    /// <summary>
+    /// The blast-wide EBS commands as the main window calls them (SPEBSUtils), and the logger files they lead to.
+    /// </summary>
+    [Collection("BaseBlastContext")]
+    public class EbsJobTests : IDisposable
+    {
+        readonly DialogJobTests _Dlg = new DialogJobTests();
+        SPUGBlast Blast => _Dlg.Blast;
+
+        public void Dispose() => _Dlg.Dispose();
+
+        static double[] Times(SPUGHole hole) => hole.Loading.InitPoints.Select(p => p.ProgramTime).ToArray();
+
+        [Fact]
+        public void DeprogrammingClearsTheSelectedHolesTimes()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            Blast.SelectNone();
+            Blast.SelectRange(new[] { holes[1] });
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmDeprogramEBSDlg>(f => { Field<RadioGroup>(f, "rgpItems").SelectedIndex = 2; Press(f, true); });
+                new SPEBSUtils(Blast).DeProgramEBS2(null);
+            });
+            Assert.Equal(new[] { ISResource.EBS_UNDEF_TIME }, Times(holes[1]));
+            Assert.Equal(new[] { 100.0 }, Times(holes[0]));
+        }
+
+        /// <summary>Time added to the selected holes; what is taken off stops at 0; on Cancel the times stay.</summary>
+        [Fact]
+        public void TimeIsAddedToOrTakenFromTheSelectedHoles()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            Blast.SelectNone();
+            Blast.SelectRange(new[] { holes[0] });
+            void AddSub(double time, int option, bool ok) => WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmEBSAddSubTimeDlg>(f =>
+                {
+                    Field<SpinEdit>(f, "editTime").Value = (decimal)time;
+                    Field<RadioGroup>(f, "rbgOption").SelectedIndex = option;
+                    Press(f, ok);
+                });
+                new SPEBSUtils(Blast).AddSubtractTime(null);
+            });
+
+            AddSub(25, 0, true);
+            Assert.Equal(new[] { 125.0 }, Times(holes[0]));
+            Assert.Equal(new[] { 100.0 }, Times(holes[1]));
+            AddSub(300, 1, true);
+            Assert.Equal(new[] { 0.0 }, Times(holes[0]));
+            AddSub(40, 2, false);
+            Assert.Equal(new[] { 0.0 }, Times(holes[0]));
+        }
+
+        [Fact]
+        public void EbsDetonatorsAreAddedToTheHolesWithoutOne()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(2);
+            SPUGHole[] plain = _Dlg.Job.AddFan(3, 2);
+            Assert.False(plain[0].ContainsEBS());
+            int before = holes[0].Loading.InitPoints.Count;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmEBSPickDeviceDlg>(f => Press(f, true));
+                new SPEBSUtils(Blast).AddEbsToHoles(null);
+            });
+            Assert.True(plain[0].ContainsEBS());
+            Assert.Equal(ISResource.EBS_UNDEF_TIME, plain[0].Loading.InitPoints.Single().ProgramTime);
+            Assert.Equal(before, holes[0].Loading.InitPoints.Count);
+        }
+
+        [Fact]
+        public void AHoleIsFoundByItsDetonatorsID()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            holes[2].Loading.InitPoints[0].IkonID = 0x1A2F;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmMsgBox>(box =>
+                {
+                    All(box).OfType<TextBox>().Single().Text = "1A2F";
+                    box.AcceptButton.PerformClick();
+                });
+                new SPEBSUtils(Blast).FindID(null);
+            });
+            Assert.Equal(new[] { holes[2] }, Blast.Selected().ToArray());
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c) =>
+            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        /// <summary>Holes firing at one time are spread so that each fires the interval after the one before.</summary>
+        [Fact]
+        public void IntervalsAreWidenedToTheLeastInterval()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmEBSIntervalAdjDlg>(f => { Field<SpinEdit>(f, "spinInterval").Value = 9; Press(f, true); });
+                new SPEBSUtils(Blast).AdjustIntervals(null);
+            });
+            double[] times = holes.SelectMany(Times).OrderBy(t => t).ToArray();
+            Assert.Equal(new[] { 100.0, 109, 118 }, times);
+        }
+
+        /// <summary>
+        /// A logger's detonators, reached from its lead-in along the harness wire, written to a Logger II transfer file as
+        /// the firing summary writes it, and read back as the firing summary reads an upload.
+        /// </summary>
+        [Fact]
+        public void LoggerFilesWrittenAreReadBack()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            for (int i = 0; i < holes.Length; i++)
+                holes[i].Loading.InitPoints[0].IkonID = (uint)(0xA0 + i);
+            Blast.SPDefaultValues.EBSBlasterModel = EBSBlasterType.SpInfinity;
+            Blast.SetupLoggers();
+            SPUGIkonLeadin.AddToNode(Blast, holes[0]);
+            ((SPUGIkonLeadin)holes[0].Leadin).Logger = Blast.Loggers[0];
+            for (int i = 1; i < holes.Length; i++)
+                SPTie.AddTie(holes[i - 1], holes[i], _Dlg.Job.Selector("Harness wire"), SPTie.BendType.None);
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            SPUGLogger logger = Blast.Loggers[0];
+            logger.LogID = logger.ID; // as the firing summary numbers it on a one-blaster model
+            Assert.Equal(new long[] { 0xA0, 0xA1, 0xA2 }, logger.DetData.Select(d => (long)d.DetID));
+
+            string folder = Path.Combine(Path.GetTempPath(), "logger009-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string lgf = Path.Combine(folder, "SP5_Stope_1.xml");
+                using (var writer = new SPLogger(Handshake.None, lgf) { _logger = logger })
+                {
+                    writer.SendData(EBSLoggerType.LoggerII, out string message);
+                    Assert.True(message == "", message);
+                }
+                using (var reader = new SPLogger(Handshake.None, Path.ChangeExtension(lgf, ".lgf")) { _logger = new SPUGLogger() })
+                {
+                    reader.ReadXmlData();
+                    Assert.Equal(logger.DetData.Select(d => (d.DetID, d.Delay)), reader._logger.UploadedData.Select(d => (d.DetID, d.Delay)));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
