@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Calnoza.WinForms;
 using DevExpress.XtraEditors;
 using Galmevo.CommonDesign;
+using static Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.SPUground;
@@ -75,6 +76,26 @@ namespace Tests009
                 h.SetHorizonToManual(0);
                 h.SetHorizonProgramTime(100, 0, false);
             }
+            return holes;
+        }
+
+        /// <summary>
+        /// Electronic holes on one harness wire from the first logger's lead-in, their detonators numbered A0, A1, ...
+        /// (a one-blaster model that writes Logger II files).
+        /// </summary>
+        internal SPUGHole[] LoggedHoles(int count)
+        {
+            SPUGHole[] holes = EbsHoles(count);
+            for (int i = 0; i < holes.Length; i++)
+                holes[i].Loading.InitPoints[0].IkonID = (uint)(0xA0 + i);
+            Blast.SPDefaultValues.EBSBlasterModel = EBSBlasterType.SpInfinity;
+            Blast.SetupLoggers();
+            SPUGIkonLeadin.AddToNode(Blast, holes[0]);
+            ((SPUGIkonLeadin)holes[0].Leadin).Logger = Blast.Loggers[0];
+            for (int i = 1; i < holes.Length; i++)
+                SPTie.AddTie(holes[i - 1], holes[i], Job.Selector("Harness wire"), SPTie.BendType.None);
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
             return holes;
         }
 

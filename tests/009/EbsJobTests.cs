@@ -132,17 +132,7 @@ namespace Tests009
         [Fact]
         public void LoggerFilesWrittenAreReadBack()
         {
-            SPUGHole[] holes = _Dlg.EbsHoles(3);
-            for (int i = 0; i < holes.Length; i++)
-                holes[i].Loading.InitPoints[0].IkonID = (uint)(0xA0 + i);
-            Blast.SPDefaultValues.EBSBlasterModel = EBSBlasterType.SpInfinity;
-            Blast.SetupLoggers();
-            SPUGIkonLeadin.AddToNode(Blast, holes[0]);
-            ((SPUGIkonLeadin)holes[0].Leadin).Logger = Blast.Loggers[0];
-            for (int i = 1; i < holes.Length; i++)
-                SPTie.AddTie(holes[i - 1], holes[i], _Dlg.Job.Selector("Harness wire"), SPTie.BendType.None);
-            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
-            Blast.RefreshViews();
+            _Dlg.LoggedHoles(3);
             SPUGLogger logger = Blast.Loggers[0];
             logger.LogID = logger.ID; // as the firing summary numbers it on a one-blaster model
             Assert.Equal(new long[] { 0xA0, 0xA1, 0xA2 }, logger.DetData.Select(d => (long)d.DetID));
