@@ -112,6 +112,48 @@ namespace Tests009
             Assert.Contains(rows, r => r[0] == "Emulsion" && r[3] == kg.ToString("F1") + "kg" && r[4].EndsWith((2 * kg).ToString("N2")));
         }
 
+        /// <summary>Charges firing within the overlap window are counted together: three holes at one time make three.</summary>
+        [Fact]
+        public void TimingOverlapAddsTheChargesFiringTogether()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(3);
+            var view = new frmTimingOverlap();
+            double most = 0;
+            Show(view, view, () => most = Field<DevExpress.XtraCharts.ChartControl>(view, "chartControl1").Series[0].Points.Max(p => p.Value));
+            Assert.Equal(holes.Sum(h => h.Charges.Length), most);
+        }
+
+        /// <summary>The firing summary lists the detonators the first logger is sent, with their holes, delays and IDs.</summary>
+        [Fact]
+        public void FiringSummaryListsTheDetonatorsOfTheLogger()
+        {
+            SPUGHole[] holes = _Dlg.LoggedHoles(3);
+            var summary = new frmEBSFiringSummary();
+            List<string[]> rows = Show(summary, summary.Viewer);
+            Assert.Equal(holes.Select(h => h.HoleID), rows.Select(r => r[2]));
+            Assert.Equal(new[] { "000000A0", "000000A1", "000000A2" }, rows.Select(r => r[5]));
+            Assert.All(rows, r => Assert.Equal("100", r[4]));
+        }
+
+        /// <summary>A lead-in taken off its logger from the logger panel's menu.</summary>
+        [Fact]
+        public void ALeadinIsUnassignedFromItsLogger()
+        {
+            SPUGHole[] holes = _Dlg.LoggedHoles(3);
+            var panel = new ucLoggerAssignment();
+            Show(panel, panel, () =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(panel, "LoggerTreeList");
+                IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> all(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes) =>
+                    nodes.SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
+                tree.Selection.Add(all(tree.Nodes).Single(n => n.Tag == holes[0].Leadin));
+                typeof(ucLoggerAssignment).GetMethod("PopupUnassignLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(panel, new object[] { null, EventArgs.Empty });
+            });
+            Assert.Null(((SPUGIkonLeadin)holes[0].Leadin).Logger);
+            Assert.Empty(Blast.Loggers[0].Leadins);
+        }
+
         /// <summary>A ring given a fixed start time from the timing dependency panel's menu.</summary>
         [Fact]
         public void ARingIsGivenAFixedStartTime()
