@@ -562,14 +562,17 @@ namespace Galmevo.RMLibrary
         CordDelay = ISPAL_CORDDEL,
         HarnessWire = ISPAL_WIRE, Harness = ISPAL_WIRE, DET_CORDLESS = ISPAL_WIRE,
         EBS = ISPAL_EBS, Electronic = ISPAL_EBS, DET_ELECTRONIC = ISPAL_EBS, SurfDet = ISPAL_EBS,
+        EBSDetM = ISPAL_EBS,
+        // The harness wire of an electronic blast, from a logger's lead-in from hole to hole
+        EBSPointM = ISPAL_WIRE, SEL_SPUG = ISPAL_WIRE,
         Electric = ISPAL_ELECTRIC, Elec = ISPAL_ELECTRIC,
         Wireless = ISPAL_WIRELESS,
         Unknown = ISPAL_OTHER,
         SurfaceBigWhiteFrontDetonator = SurfaceDelay, DET_NONEL = SurfaceDelay, Connector = SurfaceDelay,
         Air = 13, Plain, LP, CLM, LeadIn, SnapLine, Extension, ExtensionTie, FieldTie, Hybrid, LowEnergyCord,
         SurfaceBigWhite, BoosterLead, BoosterLeadWire, BoosterLeadDetonator, InholeTimer, Downlines, OrepaxTube,
-        SignalDetonator, DigitalDetM1, EBSPointM, EBSDetM, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
-        SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut, SEL_SPUG
+        SignalDetonator, DigitalDetM1, EBSTwo, EBSIKON, EBSSTAR, IKON, STAR, SURF_CORD,
+        SL5, SL5_Det, SL5_Dr, SL5_NonDet, HarnessOut
     }
 
 
