@@ -98,7 +98,9 @@ namespace DevExpress.Utils
             if (value == null || value is DBNull) return "";
             if (FormatType == FormatType.None || string.IsNullOrEmpty(FormatString)) return Convert.ToString(value, CultureInfo.CurrentCulture);
             string fmt = FormatString.Contains("{") ? FormatString : "{0:" + FormatString + "}";
-            return string.Format(CultureInfo.CurrentCulture, fmt, value);
+            // An integer format such as "d" given a decimal (a spin edit's value) shows the plain number
+            try { return string.Format(CultureInfo.CurrentCulture, fmt, value); }
+            catch (FormatException) { return Convert.ToString(value, CultureInfo.CurrentCulture); }
         }
     }
 
