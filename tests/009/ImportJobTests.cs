@@ -9,7 +9,11 @@ using Galmevo.RMLibrary;
 using Galmevo.SPUground;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
+using Galmevo.SPUground.Forms;
+using Galmevo.EVLibrary.Entities;
+using Galmevo.SPUground.Exports.DXF;
 using Galmevo.SPUground.Imports;
+using Galmevo.SPUground.Imports.DXF;
 using Galmevo.SPUground.Imports.Text;
 using Tests.WinForms;
 using Xunit;
@@ -32,6 +36,8 @@ namespace Tests009
             Blast = new SPUGBlast();
             ((RMResourceMgr)Blast.Resources).AddTestResources();
             Directory.CreateDirectory(_Folder);
+            QuateLio.UnitsMgr.SetUnits(true); // the files are in metres, Z up
+            QuateLio.UnitsMgr.SetZDirection(true);
         }
 
         public void Dispose()
@@ -111,6 +117,102 @@ namespace Tests009
             });
             Assert.True(ok);
             Assert.Equal(new[] { "(1, 2, 3)", "(4, 5, 6)", "(7, 8, 9.5)" }, points.Select(p => $"({p.X}, {p.Y}, {p.Z})"));
+        }
+
+        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
+
+        /// <summary>
+        /// Runs the Surpac import dialog on file with a user template (.SRT) of the columns Y, X, Z, hole ID, ring ID,
+        /// answering the hole properties asked for and the result shown; the texts of the plain message boxes are returned.
+        /// </summary>
+        List<string> ImportSurpac(string file)
+        {
+            var template = new SurpacTemplate("imp009 " + Guid.NewGuid().ToString("N"), new[] { 2, 1, 3, 5, 4, -1 });
+            string templateFile = frmSurpacImportDialog.GetTemplateFullFilename(template.Name);
+            template.SaveToFile(templateFile);
+            var shown = new List<string>();
+            try
+            {
+                WinFormsTestUtil.RunSta(() =>
+                {
+                    WinFormsTestUtil.Answer<frmSurpacImportDialog>(dlg =>
+                    {
+                        Find<DevExpress.XtraEditors.ButtonEdit>(dlg, "editFilename").Text = file;
+                        var list = Find<DevExpress.XtraEditors.ListBoxControl>(dlg, "listboxTemplates");
+                        list.SelectedIndex = list.Items.IndexOf(template.Name);
+                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "checkReverseHoleCoordinates").Checked = false;
+                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "checkAutoCreateRings").Checked = true;
+                        WinFormsTestUtil.Answer<frmDefaultSPUGHoleProps>(props =>
+                        {
+                            WinFormsTestUtil.Answer<Form>(box => { shown.Add(box.Text); box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
+                            WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box => box.Close()); // the counts read
+                            Click(props, "btnOK");
+                        });
+                        Click(dlg, "btnImport");
+                    });
+                    Assert.True(frmSurpacImportDialog.ExecuteBlastHoles(null, Blast, out bool zoomAll));
+                    Assert.True(zoomAll);
+                });
+            }
+            finally { File.Delete(templateFile); }
+            return shown;
+        }
+
+        [Fact]
+        public void SurpacHolesAndStringsImportedThroughTheDialog()
+        {
+            string file = Write("stope.str", "Stope 7,13-Dec-26,,", "0,0.000,0.000,0.000,0.000,0.000,0.000",
+                "1,10.000,0.000,0.000,1,R1", "1,10.000,5.000,8.000", "0,0,0,0",
+                "1,10.000,0.000,0.000,2,R1", "1,10.000,-5.000,8.000", "0,0,0,0",
+                "7,20,0,0", "7,20,4,0", "7,24,4,0", "7,20,0,0", "0,0,0,0",
+                "7,30,0,0", "7,30,4,x", "0,0,0,0", "0,0,0,0,END");
+            Assert.Single(ImportSurpac(file)); // the bad record reported; what came before it is kept
+            Assert.Equal(2, Blast.HoleCount);
+            SPUGHole hole = Blast.FindHoleByID("R1/2");
+            Assert.NotNull(hole);
+            Assert.Equal(new T3DVector(0, 10, 0).ToString(), hole.Coords.ToString());
+            Assert.Equal(new T3DVector(-5, 10, 8).ToString(), hole.ToePt.ToString());
+            var polygon = Blast.Entities().OfType<PolylineClass>().Single();
+            Assert.Equal(PolylineClassType.Polygon, polygon.PolylineType);
+            Assert.Equal(3, polygon.CoordsList.Count);
+        }
+
+        /// <summary>
+        /// Holes and a polyline exported to DXF in an AutoCAD format and the holes in the program's own (legacy) one,
+        /// both read back into the project: each hole comes back as its ID, collar point and collar-to-toe line, the
+        /// polyline whole.
+        /// </summary>
+        [Fact]
+        public void DxfExportedAndReadBack()
+        {
+            SPUGHole[] holes = { Blast.CreateHole(new T3DVector(0, 10, 0), new T3DVector(5, 10, 8), new SPUGHoleDesignData { Diameter = 89 }),
+                Blast.CreateHole(new T3DVector(0, 10, 0), new T3DVector(-5, 10, 8), new SPUGHoleDesignData { Diameter = 89 }) };
+            var drive = new PolylineClass(PolylineClassType.LineSegment) { Layer = holes[0].Layer };
+            drive.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(0, 20, 0), new T3DVector(4, 20, 1) });
+            Blast.AddEntity(drive);
+            var list = new List<BaseEntity>(holes) { drive };
+
+            string legacy = Path.Combine(_Folder, "legacy.dxf"), file = Path.Combine(_Folder, "stope.dxf");
+            SPDxfWriter.WriteDXF(legacy, holes.ToList<BaseEntity>(), SPDxfWriter.DxfExportFormat.SHOTPlusLegacy, SPDxfWriter.SurfaceExportMode.PolyfaceMesh, out int written);
+            Assert.Equal(2, written);
+            string text = File.ReadAllText(legacy);
+            Assert.Contains(holes[1].HoleID, text);
+            Assert.EndsWith("EOF", text.TrimEnd());
+            SPDxfWriter.WriteDXF(file, list, SPDxfWriter.DxfExportFormat.AutoCad2013, SPDxfWriter.SurfaceExportMode.Face3D, out written);
+            Assert.Equal(3, written);
+
+            var before = new HashSet<IEntity>(Blast.Entities());
+            SPnetDxfReader.ReadDXF(file, Blast, false, false, SPDxfReader.DxfPointFilter.None, out int entities, out int points, out _, out string missing);
+            Assert.Equal(("", 5, 2), (missing, entities, points));
+            string describe(IEntity e) => e is TextClass t ? t.Text + " at " + t.Coords : e is PointClass p ? p.Coords.ToString() : string.Join("; ", ((ICoordinateList)e).CoordsList);
+            string[] holeEntities = { "0.000, 10.000, 0.000", "0.000, 10.000, 0.000", "0.000, 10.000, 0.000; -5.000, 10.000, 8.000",
+                "0.000, 10.000, 0.000; 5.000, 10.000, 8.000", holes[0].HoleID + " at 0.300, 10.000, 0.000", holes[1].HoleID + " at 0.300, 10.000, 0.000" };
+            IEnumerable<string> added(HashSet<IEntity> old) => Blast.Entities().Where(e => !old.Contains(e)).Select(describe).OrderBy(x => x, StringComparer.Ordinal);
+            Assert.Equal(new[] { "0.000, 0.000, 0.000; 0.000, 20.000, 0.000; 4.000, 20.000, 1.000" }.Concat(holeEntities), added(before));
+
+            before = new HashSet<IEntity>(Blast.Entities());
+            SPnetDxfReader.ReadDXF(legacy, Blast, false, false, SPDxfReader.DxfPointFilter.None, out entities, out points, out _, out missing);
+            Assert.Equal(holeEntities, added(before));
         }
     }
 }

@@ -14,11 +14,7 @@ using Galmevo.CommonDesign;
 
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
-using Galmevo.SPUground.Utils;
-using Galmevo.SPUground.Infos;
-using Galmevo.SPUground.UndoRedo;
 using Galmevo.SPUground.Forms;
-using Galmevo.SPUground.ShotPlus;
 using DevExpress.XtraEditors;
 
 namespace Galmevo.SPUground.Imports
