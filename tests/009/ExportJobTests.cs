@@ -206,6 +206,12 @@ namespace Tests009
                 Assert.Equal(hole.ToePt.Y, double.Parse(lines[3 * i + 1].Split(',')[1], CultureInfo.InvariantCulture), 3);
                 Assert.Equal("0,0,0,0", lines[3 * i + 2]);
             }
+
+            // Read back (columns Y, X, Z, hole ID), the file gives the same holes again.
+            var before = Blast.Nodes.OfType<SPUGHole>().ToList();
+            Assert.Equal(0, ImportJobTests.ImportSurpac(Blast, file, new[] { 2, 1, 3, -1, 4, -1 }));
+            Assert.Equal(holes.Take(2).Select(h => $"{h.HoleID} {h.Coords} {h.ToePt}"),
+                Blast.Nodes.OfType<SPUGHole>().Except(before).Select(h => $"{h.HoleID} {h.Coords} {h.ToePt}"));
         }
 
         [Fact]

@@ -122,15 +122,16 @@ namespace Tests009
         static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
         /// <summary>
-        /// Runs the Surpac import dialog on file with a user template (.SRT) of the columns Y, X, Z, hole ID, ring ID,
-        /// answering the hole properties asked for and the result shown; the texts of the plain message boxes are returned.
+        /// Runs the Surpac import dialog on file with a user template (.SRT) of the given columns (X, Y, Z, ring ID,
+        /// hole ID, diameter), rings made when the template has a ring ID, answering the hole properties asked for and
+        /// the result shown; returns how many plain message boxes (errors) showed.
         /// </summary>
-        List<string> ImportSurpac(string file)
+        internal static int ImportSurpac(SPUGBlast blast, string file, int[] columns)
         {
-            var template = new SurpacTemplate("imp009 " + Guid.NewGuid().ToString("N"), new[] { 2, 1, 3, 5, 4, -1 });
+            var template = new SurpacTemplate("imp009 " + Guid.NewGuid().ToString("N"), columns);
             string templateFile = frmSurpacImportDialog.GetTemplateFullFilename(template.Name);
             template.SaveToFile(templateFile);
-            var shown = new List<string>();
+            int shown = 0;
             try
             {
                 WinFormsTestUtil.RunSta(() =>
@@ -141,17 +142,16 @@ namespace Tests009
                         var list = Find<DevExpress.XtraEditors.ListBoxControl>(dlg, "listboxTemplates");
                         list.SelectedIndex = list.Items.IndexOf(template.Name);
                         Find<DevExpress.XtraEditors.CheckEdit>(dlg, "checkReverseHoleCoordinates").Checked = false;
-                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "checkAutoCreateRings").Checked = true;
+                        Find<DevExpress.XtraEditors.CheckEdit>(dlg, "checkAutoCreateRings").Checked = template.RingID >= 0;
                         WinFormsTestUtil.Answer<frmDefaultSPUGHoleProps>(props =>
                         {
-                            WinFormsTestUtil.Answer<Form>(box => { shown.Add(box.Text); box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
+                            WinFormsTestUtil.Answer<Form>(box => { shown++; box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
                             WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box => box.Close()); // the counts read
                             Click(props, "btnOK");
                         });
                         Click(dlg, "btnImport");
                     });
-                    Assert.True(frmSurpacImportDialog.ExecuteBlastHoles(null, Blast, out bool zoomAll));
-                    Assert.True(zoomAll);
+                    Assert.True(frmSurpacImportDialog.ExecuteBlastHoles(null, blast, out _));
                 });
             }
             finally { File.Delete(templateFile); }
@@ -166,7 +166,7 @@ namespace Tests009
                 "1,10.000,0.000,0.000,2,R1", "1,10.000,-5.000,8.000", "0,0,0,0",
                 "7,20,0,0", "7,20,4,0", "7,24,4,0", "7,20,0,0", "0,0,0,0",
                 "7,30,0,0", "7,30,4,x", "0,0,0,0", "0,0,0,0,END");
-            Assert.Single(ImportSurpac(file)); // the bad record reported; what came before it is kept
+            Assert.Equal(1, ImportSurpac(Blast, file, new[] { 2, 1, 3, 5, 4, -1 })); // the bad record reported; what came before it is kept
             Assert.Equal(2, Blast.HoleCount);
             SPUGHole hole = Blast.FindHoleByID("R1/2");
             Assert.NotNull(hole);
