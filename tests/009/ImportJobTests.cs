@@ -119,6 +119,49 @@ namespace Tests009
             Assert.Equal(new[] { "(1, 2, 3)", "(4, 5, 6)", "(7, 8, 9.5)" }, points.Select(p => $"({p.X}, {p.Y}, {p.Z})"));
         }
 
+        /// <summary>
+        /// The parsing rules: a semicolon delimiter with a decimal comma and a thousands point, coordinates in feet, a
+        /// row whose X is no number reported and skipped (the hole import lists it, the point import asks on its row).
+        /// </summary>
+        [Fact]
+        public void TextFieldsAreConvertedAndABadRowReported()
+        {
+            string file = Write("feet.txt", "Ring;Hole;X;Y;Z;TX;TY;TZ", "R1;1;1.000,5;10;0;1.005,5;10;8", "R1;2;x;10;0;0;10;8", "R1;3;0;10;0;-5;10;8");
+            var fields = new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ };
+            var shown = new List<string>();
+            QuateLio.UnitsMgr.SetUnits(false);
+            try
+            {
+                WinFormsTestUtil.RunSta(() =>
+                {
+                    WinFormsTestUtil.Answer<Form>(box =>
+                    {
+                        shown.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box));
+                        All(box).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    }, box => box.GetType().Name == "MessageBoxForm");
+                    Assert.True(Importer(Blast, file, new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ";", ",", ".", 1, fields)).Import(Blast, false, out _));
+
+                    SPTextImporter points = Importer(Blast, file, new SPTextImporterFormat(SPTextImporter.ImportType.points, ";", ",", ".", 1, fields));
+                    WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box =>
+                    {
+                        shown.Add(string.Join(" ", All(box).OfType<Label>().Select(l => l.Text)));
+                        WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(status => { shown.Add(string.Join(" ", All(status).OfType<Label>().Select(l => l.Text))); status.Close(); }, other => other != box);
+                        All(box).OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                    });
+                    Assert.Equal(2, points.ImportPoints(false).Count);
+                });
+            }
+            finally { QuateLio.UnitsMgr.SetUnits(true); }
+            Assert.Equal(2, Blast.HoleCount);
+            Assert.Equal(1000.5 * 0.3048, Blast.FindHoleByID("R1/1").Coords.X, 6);
+            Assert.Equal(1005.5 * 0.3048, Blast.FindHoleByID("R1/1").ToePt.X, 6);
+            Assert.Null(Blast.FindHoleByID("R1/2"));
+            Assert.Equal(3, shown.Count);
+            Assert.Contains("The field X is missing or is not a number.", shown[0]);
+            Assert.Contains("Row 2: The field X is missing or is not a number.", shown[1]);
+            Assert.Contains("2 points imported.", shown[2]);
+        }
+
         static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
         /// <summary>

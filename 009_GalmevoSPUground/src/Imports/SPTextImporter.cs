@@ -702,6 +702,7 @@ namespace Galmevo.SPUground.Imports
 		{
 			if (_OnErrorAction != OnErrorAction.ignore)
 			{
+				Error = _Errors.LastOrDefault();
 				DialogResult dialogResult = MessageBoxEnh.Show(string.Format(strResources.stImportValidationError, row, Error), strResources.stImportValidateErrorCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				if (dialogResult == DialogResult.Yes)
 				{
@@ -712,7 +713,6 @@ namespace Galmevo.SPUground.Imports
 					_OnErrorAction = OnErrorAction.abort;
 				}
 			}
-			// Error is never set in the code shown here, so the prompt may be missing its detail.
 			return _OnErrorAction != OnErrorAction.abort;
 		}
 
