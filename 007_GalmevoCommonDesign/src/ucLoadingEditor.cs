@@ -2515,6 +2515,8 @@ namespace Galmevo.CommonDesign
                 currDeck.Length = currDeck.Length - _SelectedExpl.Length;
             }
             newDeck.Length = _SelectedExpl.Length;
+            // The hole keeps its length: its variable deck takes up the new deck.
+            currLoading.Length = _HoleLength;
 
             if (OnUpdate != null)
             {
@@ -2613,6 +2615,8 @@ namespace Galmevo.CommonDesign
                 BlastContext.Context.UndoManager.CommitTransaction();
                 if (frmEditExplDeckDlg.Execute(this, deck, this) == true)
                 {
+                    // The hole keeps its length: its variable deck takes up the edited deck's change.
+                    currLoading.Length = _HoleLength;
                     BlastContext.Context.UndoManager.CommitTransaction();
                 }
                 else
