@@ -57,11 +57,11 @@ namespace Tests009
             return file;
         }
 
-        static SPTextImporter Importer(SPUGBlast blast, string file, SPTextImporterFormat format)
+        static SPTextImporter Importer(SPUGBlast blast, string file, SPTextImporterFormat format, ExplosivesLookupMgr lookup = null)
         {
             using (Stream stream = File.OpenRead(file))
             {
-                var importer = new SPTextImporter(blast, stream, new ExplosivesLookupMgr()) { DefaultHoleData = true };
+                var importer = new SPTextImporter(blast, stream, lookup ?? new ExplosivesLookupMgr()) { DefaultHoleData = true };
                 importer.Parse(format);
                 return importer;
             }
@@ -84,6 +84,33 @@ namespace Tests009
             Assert.NotNull(hole);
             Assert.Equal(new T3DVector(-5, 10, 8).ToString(), hole.ToePt.ToString());
             Assert.Equal(102, Blast.FindHoleByID("R2/1").Diameter, 6);
+        }
+
+        /// <summary>The file's explosive names are looked up to products in the lookup dialog; each hole is charged with its product.</summary>
+        [Fact]
+        public void TextHolesChargedThroughTheExplosivesLookup()
+        {
+            string file = Write("charged.csv", "Ring,Hole,X,Y,Z,TX,TY,TZ,Expl,Charge",
+                "R1,1,0,10,0,5,10,8,Emul,6", "R1,2,0,10,0,-5,10,8,Emul,5.5");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ",", ".", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ, F.Explosive, F.ChargeLength });
+            var lookup = new ExplosivesLookupMgr();
+            SPTextImporter importer = Importer(Blast, file, format, lookup);
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<ExplosivesLookupDlg>(dlg =>
+                {
+                    var combo = Find<DevExpress.XtraEditors.ComboBoxEdit>(dlg, "comboExplosive");
+                    combo.SelectedIndex = combo.Properties.Items.Cast<object>().ToList().FindIndex(x => x.ToString().Contains("Emulsion"));
+                    Click(dlg, "btnSelectExplosive");
+                    Click(dlg, "btnOK");
+                });
+                Assert.True(lookup.EditLookups(null, importer.ImportExplosives()));
+            });
+            Assert.True(importer.Import(Blast, false, out string status), status);
+            SPUGHole hole = Blast.FindHoleByID("R1/2");
+            Assert.Equal("Emulsion", hole.Loading.Decks[1].Explosive.Name);
+            Assert.Equal(5.5, hole.Loading.Decks[1].Length, 6);
         }
 
         static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
