@@ -248,9 +248,8 @@ namespace Tests009
         }
 
         /// <summary>
-        /// Holes and a polyline exported to DXF in an AutoCAD format and the holes in the program's own (legacy) one,
-        /// both read back into the project: each hole comes back as its ID, collar point and collar-to-toe line, the
-        /// polyline whole.
+        /// Holes and a polyline exported to DXF in an AutoCAD format and in the program's own (legacy) one, both read
+        /// back into the project: each hole comes back as its ID, collar point and collar-to-toe line, the polyline whole.
         /// </summary>
         [Fact]
         public void DxfExportedAndReadBack()
@@ -260,29 +259,33 @@ namespace Tests009
             var drive = new PolylineClass(PolylineClassType.LineSegment) { Layer = holes[0].Layer };
             drive.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(0, 20, 0), new T3DVector(4, 20, 1) });
             Blast.AddEntity(drive);
-            var list = new List<BaseEntity>(holes) { drive };
+            var survey = new PointClass(new T3DVector(2, 3, 4), holes[0].Layer);
+            var label = new TextClass(new T3DVector(1, 2, 3), holes[0].Layer) { Text = "Stope 7" };
+            var list = new List<BaseEntity>(holes) { drive, survey, label };
 
             string legacy = Path.Combine(_Folder, "legacy.dxf"), file = Path.Combine(_Folder, "stope.dxf");
-            SPDxfWriter.WriteDXF(legacy, holes.ToList<BaseEntity>(), SPDxfWriter.DxfExportFormat.SHOTPlusLegacy, SPDxfWriter.SurfaceExportMode.PolyfaceMesh, out int written);
-            Assert.Equal(2, written);
+            SPDxfWriter.WriteDXF(legacy, list, SPDxfWriter.DxfExportFormat.SHOTPlusLegacy, SPDxfWriter.SurfaceExportMode.PolyfaceMesh, out int written);
+            Assert.Equal(5, written);
             string text = File.ReadAllText(legacy);
             Assert.Contains(holes[1].HoleID, text);
             Assert.EndsWith("EOF", text.TrimEnd());
             SPDxfWriter.WriteDXF(file, list, SPDxfWriter.DxfExportFormat.AutoCad2013, SPDxfWriter.SurfaceExportMode.Face3D, out written);
-            Assert.Equal(3, written);
+            Assert.Equal(5, written);
 
             var before = new HashSet<IEntity>(Blast.Entities());
             SPnetDxfReader.ReadDXF(file, Blast, false, false, SPDxfReader.DxfPointFilter.None, out int entities, out int points, out _, out string missing);
-            Assert.Equal(("", 5, 2), (missing, entities, points));
+            Assert.Equal("", missing);
             string describe(IEntity e) => e is TextClass t ? t.Text + " at " + t.Coords : e is PointClass p ? p.Coords.ToString() : string.Join("; ", ((ICoordinateList)e).CoordsList);
             string[] holeEntities = { "0.000, 10.000, 0.000", "0.000, 10.000, 0.000", "0.000, 10.000, 0.000; -5.000, 10.000, 8.000",
                 "0.000, 10.000, 0.000; 5.000, 10.000, 8.000", holes[0].HoleID + " at 0.300, 10.000, 0.000", holes[1].HoleID + " at 0.300, 10.000, 0.000" };
             IEnumerable<string> added(HashSet<IEntity> old) => Blast.Entities().Where(e => !old.Contains(e)).Select(describe).OrderBy(x => x, StringComparer.Ordinal);
-            Assert.Equal(new[] { "0.000, 0.000, 0.000; 0.000, 20.000, 0.000; 4.000, 20.000, 1.000" }.Concat(holeEntities), added(before));
+            var all = new[] { "0.000, 0.000, 0.000; 0.000, 20.000, 0.000; 4.000, 20.000, 1.000", "2.000, 3.000, 4.000" }.Concat(holeEntities)
+                .Append("Stope 7 at 1.000, 2.000, 3.000").OrderBy(x => x, StringComparer.Ordinal);
+            Assert.Equal(all, added(before));
 
             before = new HashSet<IEntity>(Blast.Entities());
             SPnetDxfReader.ReadDXF(legacy, Blast, false, false, SPDxfReader.DxfPointFilter.None, out entities, out points, out _, out missing);
-            Assert.Equal(holeEntities, added(before));
+            Assert.Equal(all, added(before));
         }
     }
 }

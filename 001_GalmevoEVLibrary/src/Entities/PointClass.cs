@@ -50,6 +50,12 @@ namespace Galmevo.EVLibrary.Entities
 
         public override IViewObject GetViewObject(IDataView viewer) => new EVPointViewObj(this, viewer);
 
+        public override bool WriteDXF(System.Text.StringBuilder sb, int bestColor)
+        {
+            EVDxfHelper.WriteEntityAt(sb, "POINT", this, bestColor, _Coords);
+            return true;
+        }
+
         /// <summary>
         /// Prints a cross (no mark for the layer's no-point style) with the label beside it.
         /// </summary>

@@ -93,6 +93,31 @@ namespace Galmevo.EVLibrary.Entities
                 yield return new SimpleLineSegment(_CoordsList[_CoordsList.Count - 1], _CoordsList[0]);
         }
 
+        /// <summary>A POINT for each point of a points type; else a 3D POLYLINE (closed for a polygon) of VERTEXes.</summary>
+        public override bool WriteDXF(StringBuilder sb, int bestColor)
+        {
+            if (PolylineType == PolylineClassType.Points)
+            {
+                foreach (T3DVector p in _CoordsList)
+                    EVDxfHelper.WriteEntityAt(sb, "POINT", this, bestColor, p);
+                return _CoordsList.Count > 0;
+            }
+            if (_CoordsList.Count < 2)
+                return false;
+            EVDxfHelper.WriteGroup(sb, 0, "POLYLINE");
+            EVDxfHelper.WriteGroup(sb, 8, EVDxfHelper.ValidDxfLayerName(Layer?.Name));
+            EVDxfHelper.WriteGroup(sb, 62, bestColor);
+            EVDxfHelper.WriteGroup(sb, 70, IsClosed ? 9 : 8);
+            EVDxfHelper.WriteGroup(sb, 66, 1);
+            foreach (T3DVector p in _CoordsList)
+            {
+                EVDxfHelper.WriteEntityAt(sb, "VERTEX", this, bestColor, p);
+                EVDxfHelper.WriteGroup(sb, 70, 32);
+            }
+            EVDxfHelper.WriteGroup(sb, 0, "SEQEND");
+            return true;
+        }
+
         public override string CopyText()
         {
             StringBuilder sb = new StringBuilder();

@@ -106,6 +106,17 @@ namespace Galmevo.EVLibrary.Entities
                 gr.DrawString(Text, font, brush, 0, 0);
             gr.Restore(state);
         }
+
+        /// <summary>A TEXT at the point, its size high, turned from east by its bearing.</summary>
+        public override bool WriteDXF(System.Text.StringBuilder sb, int bestColor)
+        {
+            EVDxfHelper.WriteEntityAt(sb, "TEXT", this, bestColor, _Coords);
+            EVDxfHelper.WriteGroup(sb, 40, UnitsMgr.Convert(TextSize, UnitType.Distance));
+            EVDxfHelper.WriteGroup(sb, 1, Text.Trim());
+            EVDxfHelper.WriteGroup(sb, 50, (Math.PI * 2 - Bearing) * 180 / Math.PI % 360);
+            return true;
+        }
+
         public override string CopyText() => Text;
         public override string GetStatusString() => Text;
 

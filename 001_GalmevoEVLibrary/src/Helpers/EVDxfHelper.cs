@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
+using QuateLio;
 
 namespace Galmevo.EVLibrary
 {
@@ -57,6 +58,20 @@ namespace Galmevo.EVLibrary
         {
             sb.Append(code.ToString(CultureInfo.InvariantCulture).PadLeft(3)).Append("\r\n");
             sb.Append(value is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : Convert.ToString(value)).Append("\r\n");
+        }
+
+        /// <summary>
+        /// Opens an entity of the type on the entity's layer, in the colour index, at the point (groups 10, 20, 30, in
+        /// the length units shown), as the program's own DXF entities are written.
+        /// </summary>
+        public static void WriteEntityAt(StringBuilder sb, string type, BaseEntity entity, int color, T3DVector p)
+        {
+            WriteGroup(sb, 0, type);
+            WriteGroup(sb, 8, ValidDxfLayerName(entity.Layer?.Name));
+            WriteGroup(sb, 62, color);
+            WriteGroup(sb, 10, UnitsMgr.Convert(p.X, UnitType.Distance));
+            WriteGroup(sb, 20, UnitsMgr.Convert(p.Y, UnitType.Distance));
+            WriteGroup(sb, 30, UnitsMgr.Convert(p.Z, UnitType.Distance));
         }
 
         /// <summary>
