@@ -136,7 +136,7 @@ namespace Galmevo.EVLibrary
         /// </summary>
         void ToolClicked(BaseTool tool)
         {
-            if (tool.ToolType == ToolMode.Action || tool.ToolType == ToolMode.State)
+            if (tool.ToolType == ToolMode.Action || tool.ToolType == ToolMode.State || tool.ToolType == ToolMode.ViewManipulationTool)
                 tool.OnClick();
             else if (_CurrentTool == tool)
                 SetDown(tool, true);

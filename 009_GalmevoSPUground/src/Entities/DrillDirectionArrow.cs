@@ -19,5 +19,7 @@ namespace Galmevo.SPUground.Entities
         public DrillDirectionArrow(T3DVector aPt, T3DVector bPt, ILayer alayer) : base(aPt, bPt, alayer)
         {
         }
+
+        public override IViewObject GetViewObject(IDataView viewer) => new ViewObjects.DrillDirectionArrowViewObj(this, viewer);
     }
 }
