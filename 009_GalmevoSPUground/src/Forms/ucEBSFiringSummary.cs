@@ -24,8 +24,9 @@ using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout.Utils;
 using Newtonsoft.Json;
 using Galmevo.CommonDesign;
-using Galmevo.CommonDesign.CDDefinitions;
+using static Galmevo.CommonDesign.CDDefinitions;
 using Galmevo.CommonDesign.Classes;
+using Galmevo.CommonDesign.Extensions;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
@@ -542,7 +543,7 @@ namespace Galmevo.SPUground.Forms
             if (cb_Loggers.SelectedIndex > -1)
             {
                 LoadLoggerDetailReport((cb_Loggers.SelectedItem as ListItemHelper<int>).Payload);
-                SPReporting.SPReporting _SPReporting = new SPReporting.SPReporting();
+                SPReporting _SPReporting = new SPReporting();
                 LogFile.Add( LogLevel.INFORMATION, "Previewing report " + _ReportName );
                 _SPReporting.DoEBSLoggerReport( _Blast, _Header, _ReportData, _ReportName );
             }
@@ -824,7 +825,7 @@ namespace Galmevo.SPUground.Forms
 
         private void bt_PrintAll_Click(object sender, EventArgs e)
         {
-            SPReporting.SPReporting _SPReporting = new SPReporting.SPReporting();
+            SPReporting _SPReporting = new SPReporting();
 
             // Always print all loggers
             _Leadins = _Blast.GetEBSLeadins();
