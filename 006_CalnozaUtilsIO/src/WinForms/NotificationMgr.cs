@@ -38,12 +38,13 @@ namespace Calnoza.WinForms {
         }
 
         /// <summary>
-        /// Delivers the message now when called on the main form's thread; from another thread it
-        /// is queued to that thread and this returns at once.
+        /// Queues the message to the main form's thread and returns at once, so the observers see it
+        /// after the work that posted it is done (SendNotification delivers at once); without a
+        /// main form window it is delivered now.
         /// </summary>
         public static void PostNotification (NotificationMessage message) {
             Form main = AppUtils.MainForm;
-            if (main != null && main.IsHandleCreated && main.InvokeRequired)
+            if (main != null && main.IsHandleCreated)
                 main.BeginInvoke (new Action<NotificationMessage> (Deliver), message);
             else
                 Deliver (message);

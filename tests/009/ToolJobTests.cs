@@ -1,0 +1,343 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Galmevo.CommonDesign;
+using Galmevo.EVLibrary;
+using Galmevo.EVLibrary.Entities;
+using Galmevo.RMLibrary;
+using Galmevo.SPUground;
+using Galmevo.SPUground.Classes;
+using Galmevo.SPUground.Entities;
+using Galmevo.SPUground.Forms;
+using Galmevo.SPUground.Tools;
+using Xunit;
+
+namespace Tests009
+{
+    /// <summary>
+    /// 009's mouse tools in the 3D view of a project, driven by the view's own mouse events
+    /// through the tool manager as the main window joins them.
+    /// </summary>
+    [Collection("BaseBlastContext")]
+    public class ToolJobTests : IDisposable
+    {
+        readonly SPUGBlast Blast = new SPUGBlast();
+        readonly Form Form = new Form { ClientSize = new Size(600, 450) };
+        readonly EVOpenGLControl View = new EVOpenGLControl { Dock = DockStyle.Fill };
+        readonly ToolManager Tools = new ToolManager();
+        readonly SPUGHole[] Holes;
+
+        public ToolJobTests()
+        {
+            ((RMResourceMgr)Blast.Resources).AddTestResources();
+            Form.Controls.Add(View);
+            View.Paint += (s, e) => View.DoPaint();
+            View.Load += (s, e) => View.SetupViewport();
+            Blast.AttachView(View);
+            Form.Show();
+            // The main window: notifications posted while a tool works reach the observers after it.
+            Calnoza.WinForms.AppUtils.MainForm = Form;
+            Tools.EntityOwner = Blast;
+            Tools.EditView = View;
+            Tools.DefaultTool = new NullTool();
+            Tools.AddTool(Tools.DefaultTool);
+            // A ring of five holes in the plane z = 0: collars 4 m apart along x, toes 10 m up y.
+            Holes = Enumerable.Range(0, 5).Select(i => Blast.CreateHole(new T3DVector(i * 4, 0, 0), new T3DVector(i * 4, 10, 0), new SPUGHoleDesignData { Diameter = 89 })).ToArray();
+            Blast.SelectRange(Holes);
+            Blast.MakeRingFromSelected(out _, false);
+            Blast.SelectNone();
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            View.ZoomAll();
+            Pump(5);
+        }
+
+        public void Dispose()
+        {
+            Tools.CurrentTool = Tools.DefaultTool;
+            Calnoza.WinForms.AppUtils.MainForm = null;
+            Form.Dispose();
+            Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.SPDefaultValues);
+            Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.SPDesignData);
+            Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.OldLoadingRules);
+            Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.UserSettings);
+            BlastContext.Context = null;
+        }
+
+        static void Pump(int times = 3)
+        {
+            for (int i = 0; i < times; i++)
+                Application.DoEvents();
+        }
+
+        void Raise(string method, EventArgs e) =>
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(View, new object[] { e });
+
+        /// <summary>A left click at a world point; the tool manager hands it on after the double-click time.</summary>
+        void Click(T3DVector world, MouseButtons button = MouseButtons.Left)
+        {
+            Point p = View.WorldToScreen(world);
+            Raise("OnMouseDown", new MouseEventArgs(button, 1, p.X, p.Y, 0));
+            Raise("OnMouseUp", new MouseEventArgs(button, 1, p.X, p.Y, 0));
+            DateTime until = DateTime.Now.AddMilliseconds(SystemInformation.DoubleClickTime + 200);
+            while (DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        T Use<T>(T tool) where T : BaseTool
+        {
+            Tools.AddTool(tool);
+            Tools.CurrentTool = tool;
+            Pump();
+            return tool;
+        }
+
+        void Shot(string name)
+        {
+            Pump(5);
+            System.Diagnostics.Process.Start("import", "-window root /tmp/shot-" + name + ".png").WaitForExit();
+            if (_Docked != null)
+                using (Bitmap bitmap = new Bitmap(Math.Max(_Docked.Width, 10), Math.Max(_Docked.Height, 10)))
+                {
+                    _Docked.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                    bitmap.Save("/tmp/dock-" + name + ".png");
+                }
+        }
+
+        /// <summary>The control placed in a dock panel, as the main window holds its tool bars and palettes.</summary>
+        Control _Docked;
+        T Docked<T>(T control) where T : Control
+        {
+            var container = new DevExpress.XtraBars.Docking.ControlContainer();
+            container.Controls.Add(control);
+            var dock = new DevExpress.XtraBars.Docking.DockPanel { Width = 220 };
+            dock.Controls.Add(container);
+            new DevExpress.XtraBars.Docking.DockManager { Form = Form }.AddPanel(DevExpress.XtraBars.Docking.DockingStyle.Left, dock);
+            _Docked = control;
+            return control;
+        }
+
+        /// <summary>Every hole loaded by one rule: 2 m of stemming over emulsion primed by an electronic detonator at 9 m.</summary>
+        void LoadWithElectronicDetonators()
+        {
+            Blast.Resources.AddResource(new ISResource { Name = "Electronic detonator", Abbrev = "EDD", PackName = "Electronic detonator 10m", Source = "TEST",
+                TieType = ISShockTube.TieTypeExternal, UnitLength = 10, CompLength = 1, IsCosmosProduct = false });
+            HoleLoadingRule rule = Blast.OldLoadingRules.AddRule();
+            var loading = new HoleLoading { Diameter = 89, Length = 10 };
+            loading.AddDeck(0, HoleDeckType.Standard);
+            loading.Decks[1].Explosive = Blast.Resources.OfType<ExplResource>().First(x => x.Name == "Emulsion");
+            loading.SetDeckLength(loading.Decks[0], 2);
+            loading.AddInitPt(new InitiationPoint(Blast.Resources.GetSelector(Blast.Resources.OfType<ISResource>().First(x => x.Name == "Electronic detonator").GetRID(), true), 9.0), 1);
+            rule.Loading.AssignData(loading);
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.Rings.First().AutoTiming = false;
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            Pump();
+        }
+
+        [Fact]
+        public void TieToolTiesTheHolesClickedOneAfterTheOther()
+        {
+            var palette = Docked(new ucISPalette());
+            var resources = (RMSelectorMgr)Blast.Resources;
+            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 0);
+            palette.Initialize(resources, Blast.PickLists);
+            Use(new SPTieTool(new DevExpress.XtraBars.BarButtonItem(), palette));
+            Click(Holes[0].Coords);
+            Click(Holes[1].Coords);
+            Shot("tie");
+            SPTie tie = Assert.IsType<SPTie>(Holes[0].ForwardTies.Single());
+            Assert.Same(Holes[1], tie.Node2);
+            Assert.Equal("Surface connector 42ms", tie.Selector.DeviceResource.PackName);
+        }
+
+        [Fact]
+        public void EbsToolTimesTheHolesClickedAndStepsItsTime()
+        {
+            var toolbar = Docked(new ucEBSToolBar());
+            Use(new SPEBSSetTool(new DevExpress.XtraBars.BarButtonItem(), toolbar));
+            toolbar.SetTime(100);
+            Click(Holes[2].Coords);
+            Click(Holes[3].Coords);
+            Shot("ebs");
+            Assert.Equal(100, Holes[2].ProgramTime);
+            Assert.True(Holes[3].ProgramTime > 100);
+        }
+
+        [Fact]
+        public void DeckToolSetsTheTimeOfTheDeckClicked()
+        {
+            LoadWithElectronicDetonators();
+            var toolbar = Docked(new ucEBSToolBar());
+            Use(new SPEbsDeckSetTool(new DevExpress.XtraBars.BarButtonItem(), toolbar));
+            toolbar.SetTime(250);
+            Click(Holes[1].GetPositionDownHole(6));
+            Assert.Equal(250, Holes[1].Loading.InitPoints.Single().ProgramTime);
+        }
+
+        [Fact]
+        public void DeckAddSubtractToolAddsTheWorkboxTimeToTheDecksPicked()
+        {
+            LoadWithElectronicDetonators();
+            Holes[1].SetDeckTime(40, 1);
+            SPEbsDeckAddSubTool tool = Use(new SPEbsDeckAddSubTool());
+            var workbox = Application.OpenForms.OfType<EbsDeckSetToolWorkbox>().Single();
+            Click(Holes[1].GetPositionDownHole(6));
+            Shot("decktime");
+            var group = (DevExpress.XtraEditors.RadioGroup)typeof(EbsDeckSetToolWorkbox).GetField("rgActionType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
+            var time = (DevExpress.XtraEditors.SpinEdit)typeof(EbsDeckSetToolWorkbox).GetField("editTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
+            group.SelectedIndex = 1;
+            time.Value = 25;
+            ((Button)typeof(EbsDeckSetToolWorkbox).GetField("btnApply", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox)).PerformClick();
+            Assert.Equal(65, Holes[1].Loading.InitPoints.Single().ProgramTime);
+        }
+
+        [Fact]
+        public void LabellingToolGivesTheClickedHoleTheWorkboxLabelAndStepsIt()
+        {
+            Use(new SPHoleLabellingTool());
+            var workbox = Application.OpenForms.OfType<HoleLabelWorkboxForm>().Single();
+            workbox.HoleID = "R7";
+            Click(Holes[3].Coords);
+            Shot("label");
+            Assert.Equal("R7", Holes[3].HoleID);
+            Assert.Equal("R8", workbox.HoleID);
+        }
+
+        [Fact]
+        public void DummyHoleToolAddsAConnectionPointWhereClicked()
+        {
+            Use(new SPDummyHoleTool());
+            Click(new T3DVector(6, 5, 0));
+            SPConnectionPoint point = Blast.Nodes.OfType<SPConnectionPoint>().Single();
+            Assert.Equal(6, point.Coords.X, 0);
+            Assert.Equal(5, point.Coords.Y, 0);
+        }
+
+        [Fact]
+        public void DrillDirectionArrowAcrossTheRingOutlineTurnsItsDrillDirection()
+        {
+            Use(new DrillDirectionArrowTool());
+            Click(new T3DVector(8, 5, 0));
+            Click(new T3DVector(8, -6, 0));
+            T3DVector direction = ((SPUGRingClass)Blast.Rings.First()).DrillDirection;
+            Assert.Equal(-1, direction.Y, 1);
+        }
+
+        [Fact]
+        public void PlanToolAddsThePlanDraggedAtTheElevationGiven()
+        {
+            Tests.WinForms.WinFormsTestUtil.Answer<frmAddPlanClass>(dialog =>
+            {
+                dialog.Controls.OfType<DevExpress.XtraEditors.TextEdit>().First().Text = "P1";
+                dialog.AcceptButton.PerformClick();
+            });
+            Use(new SPUGPlanTool());
+            Point a = View.WorldToScreen(new T3DVector(2, 2, 0)), b = View.WorldToScreen(new T3DVector(10, 8, 0));
+            Raise("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, a.X, a.Y, 0));
+            Raise("OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, b.X, b.Y, 0));
+            Raise("OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, b.X, b.Y, 0));
+            SPUGPlanClass plan = Blast.Entities().OfType<SPUGPlanClass>().Single();
+            Assert.Equal("P1", plan.ID);
+            Assert.Equal(8, plan.Extents.MaxX - plan.Extents.MinX, 0);
+        }
+
+        [Fact]
+        public void SectionToolAddsASectionToTheFocussedPlan()
+        {
+            var plan = new SPUGPlanClass(Blast.LayerManager.LayerByID(72), 0, "P1");
+            Blast.AddEntity(plan);
+            Blast.FocussedPlan = plan;
+            Use(new SPUGSectionTool());
+            Click(new T3DVector(2, 2, 0));
+            Click(new T3DVector(14, 2, 0));
+            SectionClass section = plan.Sections.Single();
+            Assert.Equal(2, section.StartPt.X, 0);
+            Assert.Equal(14, section.EndPt.X, 0);
+        }
+
+        [Fact]
+        public void LeadinToolAddsALeadinToTheHoleClicked()
+        {
+            Use(new SPUGEbsLeadinTool());
+            Click(Holes[4].Coords);
+            Shot("leadin");
+            Assert.NotNull(Holes[4].Leadin);
+        }
+
+        [Fact]
+        public void LoadingToolShowsTheLoadingOfTheHolePicked()
+        {
+            LoadWithElectronicDetonators();
+            Use(new SPUGLoadingTool());
+            var workbox = Application.OpenForms.OfType<frmLoadingTool>().Single();
+            Click(Holes[2].Coords);
+            Shot("loading");
+            var combo = (DevExpress.XtraEditors.ComboBoxEdit)typeof(frmLoadingTool).GetField("cbxHoleID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
+            Assert.EndsWith("/" + Holes[2].HoleID, combo.Text);
+        }
+
+        [Fact]
+        public void CardinalViewsToolTurnsTheViewOnItsClick()
+        {
+            var button = new DevExpress.XtraBars.BarButtonItem();
+            Tools.AddTool(new RotateCardinalViewsTool(button));
+            T3DVector before = new T3DVector(View.WorldViewer);
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { null });
+            Pump();
+            Assert.False(before.Equals(View.WorldViewer, 0.01));
+        }
+
+        static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void ClipToolKeepsThePartOfThePolylinesInsideThePolygonPicked()
+        {
+            var polygon = new PolylineClass(PolylineClassType.Polygon, Blast.LayerManager.DefaultLayer);
+            polygon.CoordsList.AddRange(new[] { new T3DVector(-1, 2, 0), new T3DVector(17, 2, 0), new T3DVector(17, 8, 0), new T3DVector(-1, 8, 0) });
+            var line = new PolylineClass(PolylineClassType.Polyline, Blast.LayerManager.DefaultLayer);
+            line.CoordsList.AddRange(new[] { new T3DVector(-3, 5, 0), new T3DVector(21, 5, 0) });
+            Blast.AddEntity(polygon);
+            Blast.AddEntity(line);
+            Blast.SelectNone();
+            Blast.RefreshViews();
+            Use(new SPClipPolylineToPolygonTool());
+            var dialog = Application.OpenForms.OfType<frmClipPolylinesToPolygonDlg>().Single();
+            Field<DevExpress.XtraEditors.CheckEdit>(dialog, "checkPolygon").Checked = true;
+            Click(new T3DVector(10, 8, 0));
+            Click(new T3DVector(19, 5, 0));
+            Shot("clip");
+            Field<Button>(dialog, "btnApply").PerformClick();
+            PolylineClass clipped = Blast.Entities().OfType<PolylineClass>().Single(x => x.PolylineType == PolylineClassType.Polyline);
+            Assert.Equal(new[] { -1.0, 17.0 }, clipped.CoordsList.Select(x => Math.Round(x.X, 1)).OrderBy(x => x));
+            Assert.False(Blast.Contains(line));
+        }
+
+        [Fact]
+        public void SelectToolMenuMakesARingOfTheHolesPicked()
+        {
+            SPUGHole[] more = Enumerable.Range(0, 3).Select(i => Blast.CreateHole(new T3DVector(i * 4, 14, 0), new T3DVector(i * 4, 24, 0), new SPUGHoleDesignData { Diameter = 89 })).ToArray();
+            Blast.RefreshViews();
+            View.ZoomAll();
+            Pump();
+            Tools._BarManager = new DevExpress.XtraBars.BarManager { Form = Form };
+            Tools.ContextMenu = new DevExpress.XtraBars.PopupMenu { Manager = Tools._BarManager };
+            Use(new SPUGSelectTool());
+            Blast.SelectRange(more);
+            Click(more[1].Coords, MouseButtons.Right);
+            ContextMenuStrip menu = Field<ContextMenuStrip>(Tools.ContextMenu, "menu");
+            ToolStripItem make = menu.Items.Cast<ToolStripItem>().Single(i => i.Text == Galmevo.SPUground.Properties.strResources.stMakeRingFromSelected);
+            menu.Close();
+            make.PerformClick();
+            Assert.Equal(2, Blast.Rings.Count);
+            Assert.All(more, x => Assert.Same(Blast.Rings.Last(), x.Ring));
+        }
+    }
+}
