@@ -149,7 +149,12 @@ namespace Galmevo.CommonDesign
         public virtual void ClearAssignedHoleData() { }
         public virtual void ApplyProductSubstitutions(RMProductSubstitutions substitutions) { }
         public virtual void FindProductSubstitutions(RMProductSubstitutions substitutions) { }
-        public virtual void UpdateConsumption(RMConsumption consumption) { }
+        /// <summary>Adds the products of the ties leaving this node (each tie is counted at its start).</summary>
+        public virtual void UpdateConsumption(RMConsumption consumption)
+        {
+            foreach (BaseTie tie in _ForwardTies)
+                tie.UpdateConsumption(consumption);
+        }
         public virtual void UpdateProductLength() { }
         public virtual void DeleteSelector(RMISSelector selector) { }
 

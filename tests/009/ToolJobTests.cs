@@ -115,6 +115,7 @@ namespace Tests009
         T Docked<T>(T control) where T : Control
         {
             var container = new DevExpress.XtraBars.Docking.ControlContainer();
+            control.Dock = DockStyle.Fill;
             container.Controls.Add(control);
             var dock = new DevExpress.XtraBars.Docking.DockPanel { Width = 220 };
             dock.Controls.Add(container);
@@ -143,19 +144,27 @@ namespace Tests009
         }
 
         [Fact]
-        public void TieToolTiesTheHolesClickedOneAfterTheOther()
+        public void TieToolTiesTheHolesClickedOneAfterTheOtherWithThePaletteProduct()
         {
             var palette = Docked(new ucISPalette());
             var resources = (RMSelectorMgr)Blast.Resources;
-            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 0);
+            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 17ms").GetRID(), 0);
+            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 1);
             palette.Initialize(resources, Blast.PickLists);
             Use(new SPTieTool(new DevExpress.XtraBars.BarButtonItem(), palette));
+            // The second product of the palette is picked for the tie.
+            CheckBox second = Field<CheckBox>(palette, "checkButton2");
+            second.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(second, new object[] { EventArgs.Empty });
             Click(Holes[0].Coords);
             Click(Holes[1].Coords);
             Shot("tie");
             SPTie tie = Assert.IsType<SPTie>(Holes[0].ForwardTies.Single());
             Assert.Same(Holes[1], tie.Node2);
             Assert.Equal("Surface connector 42ms", tie.Selector.DeviceResource.PackName);
+            // The tie's connector is counted in the project's quantities.
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.RefreshViews();
+            Assert.Equal(1, Blast.Consumption.GetConsumption(tie.Selector.DeviceResource));
         }
 
         [Fact]
@@ -338,6 +347,36 @@ namespace Tests009
             make.PerformClick();
             Assert.Equal(2, Blast.Rings.Count);
             Assert.All(more, x => Assert.Same(Blast.Rings.Last(), x.Ring));
+        }
+
+        [Fact]
+        public void RingViewControlsStepToTheNextRing()
+        {
+            SPUGHole[] more = Enumerable.Range(0, 3).Select(i => Blast.CreateHole(new T3DVector(i * 4, 14, 0), new T3DVector(i * 4, 24, 0), new SPUGHoleDesignData { Diameter = 89 })).ToArray();
+            Blast.SelectRange(more);
+            Blast.MakeRingFromSelected(out _, false);
+            var controls = Docked(new ucRingViewControls { Project = Blast, ToolManager = Tools, GlControl = View });
+            controls.SelectedRing = Blast.Rings.First();
+            var entered = new Observer();
+            Calnoza.WinForms.NotificationMgr.RegisterObserver(entered);
+            try
+            {
+                Field<Button>(controls, "btnMoveDown").PerformClick();
+                Shot("ringview");
+            }
+            finally
+            {
+                Calnoza.WinForms.NotificationMgr.UnRegisterObserver(entered);
+            }
+            var message = entered.Messages.OfType<Calnoza.WinForms.NotificationEnterMode>().Single();
+            Assert.Equal("RingView", message._Mode);
+            Assert.Same(Blast.Rings.Last(), message._Target);
+        }
+
+        sealed class Observer : Calnoza.WinForms.INotifyObserver
+        {
+            public readonly System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage> Messages = new System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage>();
+            public void Notification(Calnoza.WinForms.NotificationMessage message) => Messages.Add(message);
         }
     }
 }
