@@ -373,6 +373,61 @@ namespace Tests009
             Assert.Same(Blast.Rings.Last(), message._Target);
         }
 
+        [Fact]
+        public void HolesTiesPlansAndSurfacesDrawInTheView()
+        {
+            var plan = new SPUGPlanClass(Blast.LayerManager.LayerByID(72), 0, "P1");
+            plan.Extents.Include(new T3DVector(-2, -2, 0));
+            plan.Extents.Include(new T3DVector(18, 12, 0));
+            plan.SetExtentsElevation();
+            Blast.AddEntity(plan);
+            var surface = new SPSurfaceClass(Blast.LayerManager.DefaultLayer);
+            typeof(BaseSurface).GetField("_Delaunay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(surface,
+                new EVDelaunay(new[] { new T3DVector(20, 0, 0), new T3DVector(28, 0, 0), new T3DVector(28, 10, 0), new T3DVector(20, 10, 0) }));
+            Blast.AddEntity(surface);
+            SPTie.AddTie(Holes[0], Holes[1], Blast.Resources.GetSelector(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), true), 0);
+            Blast.LayerManager.LayerByID(72).Visible = true;
+            Blast.SelectNone();
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            View.ZoomAll();
+            Pump(5);
+            using (Bitmap picture = View.GetScreenBitmap())
+            {
+                Color background = picture.GetPixel(2, 2);
+                bool Drawn(T3DVector at)
+                {
+                    Point p = View.WorldToScreen(at);
+                    for (int x = p.X - 2; x <= p.X + 2; x++)
+                        for (int y = p.Y - 2; y <= p.Y + 2; y++)
+                            if (picture.GetPixel(x, y).ToArgb() != background.ToArgb())
+                                return true;
+                    return false;
+                }
+                Assert.True(Drawn(new T3DVector(8, 5, 0)), "hole track");
+                Assert.True(Drawn(new T3DVector(2, 0, 0)), "tie");
+                Assert.True(Drawn(new T3DVector(8, 12, 0)), "plan outline");
+                Assert.True(Drawn(new T3DVector(24, 5, 0)), "surface triangle edge");
+                Assert.False(Drawn(new T3DVector(10, 5, 0)), "empty ground");
+            }
+        }
+
+        [Fact]
+        public void ClipOutsideKeepsThePiecesOutsideThePolygonAndCanKeepTheOriginal()
+        {
+            var polygon = new PolylineClass(PolylineClassType.Polygon, Blast.LayerManager.DefaultLayer);
+            polygon.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(10, 0, 0), new T3DVector(10, 10, 0), new T3DVector(0, 10, 0) });
+            var line = new PolylineClass(PolylineClassType.Polyline, Blast.LayerManager.DefaultLayer);
+            line.CoordsList.AddRange(new[] { new T3DVector(-5, 5, 0), new T3DVector(15, 5, 0) });
+            Blast.AddEntity(line);
+            Blast.UndoManager.BeginTransaction("clip");
+            Blast.ClipPolylinesToPolygon(polygon, new System.Collections.Generic.List<PolylineClass> { line }, View.GetTransform(), Blast.LayerManager.LayerByID(33), false, true);
+            Blast.UndoManager.CommitTransaction();
+            var pieces = Blast.Entities().OfType<PolylineClass>().Where(x => x != line).Select(x => x.CoordsList.Select(c => Math.Round(c.X, 1)).OrderBy(c => c).ToArray()).OrderBy(x => x[0]).ToList();
+            Assert.Equal(new[] { new[] { -5.0, 0.0 }, new[] { 10.0, 15.0 } }, pieces);
+            Assert.True(Blast.Contains(line));
+        }
+
         sealed class Observer : Calnoza.WinForms.INotifyObserver
         {
             public readonly System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage> Messages = new System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage>();
