@@ -59,6 +59,9 @@ namespace Tests009
         {
             Tools.CurrentTool = Tools.DefaultTool;
             Calnoza.WinForms.AppUtils.MainForm = null;
+            // The workboxes the tools opened go with their window.
+            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList())
+                open.Dispose();
             Form.Dispose();
             Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.SPDefaultValues);
             Calnoza.WinForms.AppSettingsMgr.DeRegisterModule(Blast.SPDesignData);
@@ -426,6 +429,25 @@ namespace Tests009
             var pieces = Blast.Entities().OfType<PolylineClass>().Where(x => x != line).Select(x => x.CoordsList.Select(c => Math.Round(c.X, 1)).OrderBy(c => c).ToArray()).OrderBy(x => x[0]).ToList();
             Assert.Equal(new[] { new[] { -5.0, 0.0 }, new[] { 10.0, 15.0 } }, pieces);
             Assert.True(Blast.Contains(line));
+        }
+
+        [Fact]
+        public void PrintManagerToolFramesTheAreaDraggedInThePapersShape()
+        {
+            var button = new DevExpress.XtraBars.BarButtonItem();
+            var tool = new SPPrintMgrTool(button);
+            Tools.AddTool(tool);
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { null });
+            Pump();
+            Point a = View.WorldToScreen(new T3DVector(0, 0, 0)), b = View.WorldToScreen(new T3DVector(16, 10, 0));
+            Raise("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, a.X, a.Y, 0));
+            Raise("OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, b.X, b.Y, 0));
+            Raise("OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, b.X, b.Y, 0));
+            Assert.Same(tool, Tools.CurrentTool);
+            Assert.NotNull(tool.Workbox);
+            // The frame takes the paper's shape across the width dragged.
+            Assert.Equal(Math.Abs(b.X - a.X), tool.ScreenRectangle.Width);
+            Assert.InRange(tool.ScreenRectangle.Height, (int)(tool.ScreenRectangle.Width * tool.Workbox.AspectRatio) - 1, (int)(tool.ScreenRectangle.Width * tool.Workbox.AspectRatio) + 1);
         }
 
         sealed class Observer : Calnoza.WinForms.INotifyObserver

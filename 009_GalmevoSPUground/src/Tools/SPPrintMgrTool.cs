@@ -27,7 +27,7 @@ namespace Galmevo.SPUground.Tools
 
         public SPPrintMgrTool(BarItem button) : base(button)
         {
-            _ToolType = ToolMode.Action;
+            _ToolType = ToolMode.WorkMode;
             _ToolName = strResources.stPrintMgrTool;
             _ToolHint = strResources.stPrintMgrToolHint;
             BeforePrintRender = PrintGrid;
