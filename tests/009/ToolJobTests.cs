@@ -450,6 +450,21 @@ namespace Tests009
             Assert.InRange(tool.ScreenRectangle.Height, (int)(tool.ScreenRectangle.Width * tool.Workbox.AspectRatio) - 1, (int)(tool.ScreenRectangle.Width * tool.Workbox.AspectRatio) + 1);
         }
 
+        [Fact]
+        public void RelabelToolGivesTheDuplicateHoleANewLabel()
+        {
+            Holes[3].HoleID = Holes[1].HoleID;
+            Use(new SPRelabelDuplTool());
+            Pump(5);
+            var dialog = Application.OpenForms.OfType<frmRelabelDuplsDlg>().Single();
+            Field<Button>(dialog, "simpleButton1").PerformClick();
+            Shot("relabel");
+            Field<Button>(dialog, "btnOK").PerformClick();
+            Pump();
+            Assert.Equal(5, Holes.Select(x => x.HoleID).Distinct().Count());
+            Assert.Same(Tools.DefaultTool, Tools.CurrentTool);
+        }
+
         sealed class Observer : Calnoza.WinForms.INotifyObserver
         {
             public readonly System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage> Messages = new System.Collections.Generic.List<Calnoza.WinForms.NotificationMessage>();
