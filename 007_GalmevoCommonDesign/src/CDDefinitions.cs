@@ -255,5 +255,10 @@ namespace Galmevo.CommonDesign
             Ikon1det,
             LoggerIII_Guardian
         }
+
+        // Definitions that 009 (the underground blast) reads.
+
+        /// <summary>Detonator flag of a logger II upload: the position is a detonator of the design.</summary>
+        public const byte LOGGER_II_DETONATOR = 0x50;
     }
 }

@@ -42,11 +42,15 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Shared look settings of bars and dock panels; the system look is kept.</summary>
-    public partial class BarAndDockingController : Component
+    public partial class BarAndDockingController : Component, ISupportInitialize
     {
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) : this() { container.Add(this); }
         public BarPropertiesOptions PropertiesBar { get; } = new BarPropertiesOptions();
+
+        // A designer begins and ends its initialisation.
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public partial class BarPropertiesOptions

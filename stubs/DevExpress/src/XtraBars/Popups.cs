@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraBars
 {
-    public partial class PopupMenu : Component
+    public partial class PopupMenu : Component, ISupportInitialize
     {
         ContextMenuStrip menu;
         bool prepared;
@@ -72,10 +72,14 @@ namespace DevExpress.XtraBars
             if (disposing) menu?.Dispose();
             base.Dispose(disposing);
         }
+
+        // The Designer code initialises it like the other components.
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     /// <summary>A panel of controls that stays hidden on its form and shows as a drop-down.</summary>
-    public partial class PopupControlContainer : Panel, DevExpress.Utils.Menu.IDXDropDownControl
+    public partial class PopupControlContainer : Panel, DevExpress.Utils.Menu.IDXDropDownControl, ISupportInitialize
     {
         ToolStripDropDown dropDown;
         BorderStyles borderStyle;
@@ -126,5 +130,9 @@ namespace DevExpress.XtraBars
             if (disposing) owned?.Dispose();
             base.Dispose(disposing);
         }
+
+        // The Designer code initialises it like the other controls.
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

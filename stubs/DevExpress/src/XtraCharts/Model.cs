@@ -128,7 +128,7 @@ namespace DevExpress.XtraCharts
         private void Changed() { if (_UpdateCount == 0) _Owner.OnChanged(); }
     }
 
-    public partial class Series
+    public partial class Series : ISupportInitialize
     {
         public Series() : this("", ViewType.Bar) { }
 
@@ -161,6 +161,10 @@ namespace DevExpress.XtraCharts
             foreach (var p in Points) s.Points.Add(p);
             return s;
         }
+
+        // A designer begins and ends its initialisation.
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public partial class SeriesCollection : Collection<Series>

@@ -7,7 +7,7 @@ namespace Galmevo.CommonDesign
 {
     /// <summary>
     /// A lead-in: the wire from a node (a hole or connection point) to a logger of the electronic initiation.
-    /// The node keeps it as its Leadin while it is linked. Written by blast009 for 009's lead-ins until 007 holds it.
+    /// The node keeps it as its Leadin while it is linked.
     /// </summary>
     [XSerializable]
     public class BaseLeadin : BaseEntity

@@ -3,8 +3,7 @@ using System;
 namespace Galmevo.CommonDesign
 {
     /// <summary>
-    /// Options of the loading dialog (frmEditLoadingDlg's options) that the hole dialogs of 009 combine; written by
-    /// blast009 until 007 holds it.
+    /// Options of the loading dialog (frmEditLoadingDlg's options) that the hole dialogs of 009 combine.
     /// </summary>
     [Flags]
     public enum LoadingRulesFlags

@@ -1,7 +1,7 @@
 namespace Galmevo.CommonDesign
 {
-    // Record flags of the electronic initiation data that 009's timing checks read; written by blast009 until 007
-    // holds them. The values follow the detonator flags of BaseHole (FLAG_NOHOLE, FLAG_MISSING, FLAG_DELETED, ...).
+    // Record flags of the electronic initiation data that 009's timing checks read. The values follow the detonator
+    // flags of BaseHole (FLAG_NOHOLE, FLAG_MISSING, FLAG_DELETED, ...).
     public static class CDResource
     {
         public const ushort IKON_RECORD_EMPTY_HOLE = 0x11;
