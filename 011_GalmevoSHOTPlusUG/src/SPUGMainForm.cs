@@ -28,6 +28,7 @@ using Galmevo.SPUground.Imports;
 using Galmevo.SPUground.Imports.DXF;
 using Galmevo.SPUground.Printing;
 using Galmevo.SPUground.Tools;
+using Galmevo.SPUground.ViewObjects;
 
 
 
@@ -77,6 +78,11 @@ namespace Galmevo.SHOTPlusUG
             _ToolManager.AddTool(new SPPrintMgrTool(mnuPrintMgrTool));
             _ToolManager.DefaultTool = _ToolManager.ToolFromButton(mnuSelectTool);
 
+            glControl1.AfterRender = view =>
+            {
+                if (_Project != null && _Project.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.TieLegend))
+                    SPTieLegend.DrawTieLegend(_Project, view);
+            };
             ucRingViewControls1.ToolManager = _ToolManager;
             ucRingViewControls1.GlControl = glControl1;
             NotificationMgr.RegisterObserver(this);
