@@ -31,6 +31,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExport = new DevExpress.XtraBars.BarSubItem();
             this.mnuExportText = new DevExpress.XtraBars.BarButtonItem();
             this.mnuExportSurpac = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuExportDXF = new DevExpress.XtraBars.BarButtonItem();
             this.mnuExportQuantities = new DevExpress.XtraBars.BarButtonItem();
             this.mnuFilePrintRings = new DevExpress.XtraBars.BarButtonItem();
             this.mnuFileReports = new DevExpress.XtraBars.BarButtonItem();
@@ -156,6 +157,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExport,
             this.mnuExportText,
             this.mnuExportSurpac,
+            this.mnuExportDXF,
             this.mnuExportQuantities,
             this.mnuFilePrintRings,
             this.mnuFileReports,
@@ -367,6 +369,7 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExport.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuExportText),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuExportSurpac),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuExportDXF),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuExportQuantities)});
             // 
             // mnuExportText
@@ -380,6 +383,12 @@ namespace Galmevo.SHOTPlusUG
             this.mnuExportSurpac.Caption = "Surpac STR...";
             this.mnuExportSurpac.Name = "mnuExportSurpac";
             this.mnuExportSurpac.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuExportSurpac_ItemClick);
+            // 
+            // mnuExportDXF
+            // 
+            this.mnuExportDXF.Caption = "DXF...";
+            this.mnuExportDXF.Name = "mnuExportDXF";
+            this.mnuExportDXF.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuExportDXF_ItemClick);
             // 
             // mnuExportQuantities
             // 
@@ -1048,6 +1057,7 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarSubItem mnuExport;
         private DevExpress.XtraBars.BarButtonItem mnuExportText;
         private DevExpress.XtraBars.BarButtonItem mnuExportSurpac;
+        private DevExpress.XtraBars.BarButtonItem mnuExportDXF;
         private DevExpress.XtraBars.BarButtonItem mnuExportQuantities;
         private DevExpress.XtraBars.BarButtonItem mnuFilePrintRings;
         private DevExpress.XtraBars.BarButtonItem mnuFileReports;

@@ -22,6 +22,7 @@ using System.Threading.Tasks;
 using Galmevo.SHOTPlusUG.Properties;
 using Galmevo.SPReporting.Forms;
 using Galmevo.SPUground.Exports;
+using Galmevo.SPUground.Exports.DXF;
 using Galmevo.SPUground.Exports.Excel;
 using Galmevo.SPUground.Exports.Text;
 using Galmevo.SPUground.Imports;
@@ -441,6 +442,17 @@ namespace Galmevo.SHOTPlusUG
         private void mnuExportText_ItemClick(object sender, ItemClickEventArgs e) => frmTextExportDialog.Execute(this, _Project);
 
         private void mnuExportSurpac_ItemClick(object sender, ItemClickEventArgs e) => frmExportSurpacDlg.Execute(this, _Project);
+
+        private void mnuExportDXF_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var dlg = new SaveFileDialog { Title = strResources.stDXFExportCaption, Filter = strResources.stDXFExportDXFFiles + " (*.dxf)|*.dxf" })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                SPDxfWriter.WriteDXF(dlg.FileName, _Project.Entities().OfType<BaseEntity>().Where(x => x.IsVisible()).ToList(),
+                                     SPDxfWriter.DxfExportFormat.AutoCad2000, SPDxfWriter.SurfaceExportMode.Face3D, out _);
+                XtraMessageBox.Show(this, strResources.stDXFExportResult, strResources.stDXFExportCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+        }
 
         private void mnuExportQuantities_ItemClick(object sender, ItemClickEventArgs e)
         {
