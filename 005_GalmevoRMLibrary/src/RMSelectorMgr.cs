@@ -52,14 +52,16 @@ namespace Galmevo.RMLibrary
         }
 
         /// <summary>
-        /// The selector of the product id; with create, a new one when there is none yet. Null
-        /// for an id the resources do not know.
+        /// The selector of the product id, or of a consumption item's key ("IS,&lt;grid&gt;" of one
+        /// of its lengths); with create, a new one when there is none yet. Null for an id the
+        /// resources do not know.
         /// </summary>
         public RMISSelector GetSelector(string xrid, bool create)
         {
             if (string.IsNullOrEmpty(xrid))
                 return null;
-            RMISSelector sel = _Selectors.FirstOrDefault(x => x.XRID == xrid);
+            RMISSelector sel = _Selectors.FirstOrDefault(x => x.XRID == xrid)
+                ?? _Selectors.FirstOrDefault(x => x.Resources.Any(r => RMConsumption.KeyOf(r) == xrid));
             if (sel != null || !create)
                 return sel;
             sel = new RMISSelector(this, xrid);

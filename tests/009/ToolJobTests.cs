@@ -13,6 +13,7 @@ using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.Tools;
+using Galmevo.SPUground.ViewObjects;
 using Xunit;
 
 namespace Tests009
@@ -413,6 +414,28 @@ namespace Tests009
                 Assert.True(Drawn(new T3DVector(24, 5, 0)), "surface triangle edge");
                 Assert.False(Drawn(new T3DVector(10, 5, 0)), "empty ground");
             }
+        }
+
+        [Fact]
+        public void TieLegendListsTheSurfaceTiesOfTheBlast()
+        {
+            var resources = (RMSelectorMgr)Blast.Resources;
+            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 17ms").GetRID(), 0);
+            resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 1);
+            SPTie.AddTie(Holes[0], Holes[1], resources.Selectors[0], 0);
+            SPTie.AddTie(Holes[1], Holes[2], resources.Selectors[1], 0);
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            // The top right corner, where the legend goes, as the main window draws it after the scene.
+            int Drawn()
+            {
+                using (Bitmap picture = View.GetScreenBitmap())
+                    return Enumerable.Range(View.Width - 140, 140).Sum(x => Enumerable.Range(0, 90).Count(y => picture.GetPixel(x, y).ToArgb() != picture.GetPixel(2, 2).ToArgb()));
+            }
+            int without = Drawn();
+            View.AfterRender = view => SPTieLegend.DrawTieLegend(Blast, view);
+            Shot("tielegend");
+            Assert.True(Drawn() > without + 100, "legend drawn");
         }
 
         [Fact]
