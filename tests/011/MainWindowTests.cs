@@ -12,6 +12,7 @@ using Galmevo.SHOTPlusUG;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Cosmos;
 using Galmevo.SPUground.Cosmos.XApi;
+using Galmevo.SPUground.Forms;
 using QuateLio;
 using Tests.WinForms;
 using Xunit;
@@ -76,21 +77,27 @@ namespace Tests011
             Assert.Equal(Verify.NoLicence, CosmosLicenceMgr.VerifyLicence().VerificationResult);
         }
 
-        [Fact]
-        public void TheMainWindowOpensASavedProjectAndSavesItsEditsThroughTheFileMenu()
+        /// <summary>Saves a project of holes with the IDs given and returns its file.</summary>
+        string SaveProject(params string[] holeIDs)
         {
             string file = Path.Combine(_Folder, "fan" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
             var saved = new SPUGBlast();
             saved.DataFileMgr.Filename = file;
             ((RMResourceMgr)saved.Resources).AddTestResources();
-            for (int i = 0; i < 3; i++)
-                saved.CreateHole(new T3DVector(i, 0, 0), new T3DVector(i * 3, 0, 10), new SPUGHoleDesignData { Diameter = 89 });
+            for (int i = 0; i < holeIDs.Length; i++)
+                saved.CreateHole(new T3DVector(i, 0, 0), new T3DVector(i * 3, 0, 10), new SPUGHoleDesignData { Diameter = 89 }).HoleID = holeIDs[i];
             saved.SaveFile();
             AppSettingsMgr.DeRegisterModule(saved.SPDefaultValues);
             AppSettingsMgr.DeRegisterModule(saved.SPDesignData);
             AppSettingsMgr.DeRegisterModule(saved.OldLoadingRules);
             AppSettingsMgr.DeRegisterModule(saved.UserSettings);
+            return file;
+        }
 
+        [Fact]
+        public void TheMainWindowOpensASavedProjectAndSavesItsEditsThroughTheFileMenu()
+        {
+            string file = SaveProject("1", "2", "3");
             int opened = 0;
             bool closed = false;
             WinFormsTestUtil.RunSta(() =>
@@ -120,6 +127,32 @@ namespace Tests011
             AppSettingsMgr.DeRegisterModule(reopened.SPDesignData);
             AppSettingsMgr.DeRegisterModule(reopened.OldLoadingRules);
             AppSettingsMgr.DeRegisterModule(reopened.UserSettings);
+        }
+
+        [Fact]
+        public void FindHoleByIDSelectsTheMatchingHolesOfAnOpenedProject()
+        {
+            string file = SaveProject("A1", "A10", "A11", "A2");
+            string[] selected = null;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    typeof(SPUGMainForm).GetField("_FileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
+                    typeof(SPUGMainForm).GetMethod("OpenFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    Click(form, "Find hole by ID...");
+                    var dialog = Application.OpenForms.OfType<frmFindHoleByIDDlg>().Single();
+                    T Control<T>(string name) => (T)typeof(frmFindHoleByIDDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                    Control<Control>("txtCriteria").Text = "A1*";
+                    Control<DevExpress.XtraEditors.CheckEdit>("chkAllowWildcards").Checked = true;
+                    Control<Button>("btnFindAll").PerformClick();
+                    selected = ((SPUGBlast)Field(form, "_Project")).Selected().OfType<BaseHole>().Select(x => x.HoleID).OrderBy(x => x).ToArray();
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(new[] { "A1", "A10", "A11" }, selected);
         }
 
         [Fact]

@@ -575,6 +575,8 @@ namespace Galmevo.SPUground.Classes
         /// <param name="attach">1 iff on construction</param>
         public void AfterLoading(bool attach)
         {
+            // Entities read from a file go onto their layers, where selection and picking find them.
+            foreach (BaseEntity entity in Entities().ToList()) entity.AddToLayer();
             // Every node, tie and lead-in runs AfterLoad before the repair passes below, so their
             // links are resolved by the time those passes test them.
             foreach (BaseNode hole in _Nodes)
