@@ -3,6 +3,7 @@
 // Windows it is the control's HWND. The context is made when the handle is and dropped with it.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using OpenTK.Graphics;
@@ -21,6 +22,7 @@ namespace OpenTK
         IWindowInfo _WindowInfo;
         IGraphicsContext _Context;
         bool _VSync = true;
+        Size _SwappedSize;
 
         public GLControl() : this(GraphicsMode.Default)
         {
@@ -64,6 +66,13 @@ namespace OpenTK
             if (_Context == null)
                 throw new GraphicsContextMissingException();
             _Context.SwapBuffers();
+            // Mesa's software driver learns a window's new size only at a buffer swap, so the first picture
+            // after a resize lands in a buffer of the old size: paint once more at the size now known.
+            if (_SwappedSize != ClientSize)
+            {
+                _SwappedSize = ClientSize;
+                Invalidate();
+            }
         }
 
         protected override void OnHandleCreated(EventArgs e)
