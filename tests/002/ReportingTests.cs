@@ -72,8 +72,7 @@ namespace Tests.Reporting
         }
 
 
-        // Print: the user picks the printer and the pages go to it. Where no printer is installed
-        // the printer's refusal is shown (the printing system only prints a document with pages).
+        // Print: the user picks the printer and the pages go to it (the default printer writes them into a PDF).
         [Fact]
         public void PrintReports_SendsThePagesToTheChosenPrinter()
         {
@@ -82,7 +81,7 @@ namespace Tests.Reporting
                 t.Write("Holes.en", HoleReport);
                 string shown = null;
                 bool asked = false;
-                WinFormsTestUtil.RunSta(() =>
+                int pages = WinFormsTestUtil.PrintedPdfPages(() => WinFormsTestUtil.RunSta(() =>
                 {
                     WinFormsTestUtil.Answer<Form>(dialog =>
                     {
@@ -91,13 +90,11 @@ namespace Tests.Reporting
                         dialog.DialogResult = DialogResult.OK;
                     });
                     Reports.Instance.PrintReports(Data(2), new List<string> { t.Prefix + "Holes.en" });
-                });
+                }));
 
                 Assert.True(asked);
-                if (PrinterSettings.InstalledPrinters.Count == 0)
-                    Assert.Contains("printer", shown);
-                else
-                    Assert.Null(shown);
+                Assert.Null(shown);
+                Assert.Equal(1, pages);
             }
         }
 

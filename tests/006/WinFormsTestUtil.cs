@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -43,6 +46,28 @@ namespace Tests.WinForms
                         open.Close();
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Runs print and returns the page count of the PDF that the default printer (CUPS-PDF) writes for it into ~/PDF,
+        /// which it does after the job is handed over: waits for the file up to 60 s, then deletes it.
+        /// </summary>
+        public static int PrintedPdfPages(Action print)
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            Directory.CreateDirectory(folder);
+            string[] before = Directory.GetFiles(folder);
+            print();
+            for (DateTime deadline = DateTime.Now.AddSeconds(60); DateTime.Now < deadline; Thread.Sleep(200))
+                foreach (string file in Directory.GetFiles(folder).Except(before))
+                {
+                    string pdf = File.ReadAllText(file, Encoding.GetEncoding("ISO-8859-1"));
+                    if (!pdf.TrimEnd().EndsWith("%%EOF"))
+                        continue;
+                    File.Delete(file);
+                    return Regex.Matches(pdf, @"/Type\s*/Page\b").Count;
+                }
+            throw new TimeoutException("No PDF was printed into " + folder);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -107,19 +106,29 @@ namespace Tests009
         [Fact]
         public void LayoutViewPrintsThroughTheScalePrintingDialogToPdf()
         {
-            // Mono gives no page settings without an installed printer, so the dialog cannot open on such a machine.
-            if (PrinterSettings.InstalledPrinters.Count == 0)
-                return;
             LoadedRings();
             frmLayoutViewWindow window = OpenLayout();
             string pdf = Path.Combine(Path.GetTempPath(), "layout009-" + Guid.NewGuid().ToString("N") + ".pdf");
-            WinFormsTestUtil.Answer<frmScalePrintingNewDlg>(dialog =>
+            int printed = WinFormsTestUtil.PrintedPdfPages(() =>
             {
-                dialog.ExportDocument(pdf);
-                dialog.DialogResult = DialogResult.Cancel;
+                WinFormsTestUtil.Answer<frmScalePrintingNewDlg>(dialog =>
+                {
+                    dialog.ExportDocument(pdf);
+                    // A paper size, then Preview > Print... > OK: the page goes to the default printer.
+                    Field<DevExpress.XtraEditors.ComboBoxEdit>(dialog, "comboPaperSize").SelectedIndex = 0;
+                    WinFormsTestUtil.Answer<PrintPreviewFormEx>(preview =>
+                    {
+                        WinFormsTestUtil.Answer<Form>(print => print.DialogResult = DialogResult.OK, print => print.Text == "Print");
+                        preview.PrintControl.ExecCommand(PrintingSystemCommand.Print);
+                        preview.Close();
+                    });
+                    Field<DevExpress.XtraEditors.SimpleButton>(dialog, "btnPreview").PerformClick();
+                    dialog.DialogResult = DialogResult.Cancel;
+                });
+                Click(window, "mnuMainPrint_ItemClick");
             });
-            Click(window, "mnuMainPrint_ItemClick");
 
+            Assert.Equal(1, printed);
             Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
             File.Delete(pdf);
         }
