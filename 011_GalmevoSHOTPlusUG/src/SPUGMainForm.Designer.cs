@@ -57,6 +57,8 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewRingViewControls = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewPalette = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewEBSToolBar = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewLoggerAssignment = new DevExpress.XtraBars.BarButtonItem();
+            this.mnuViewTimingDependency = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewLayout = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewTiming = new DevExpress.XtraBars.BarButtonItem();
             this.mnuViewSingleHole = new DevExpress.XtraBars.BarButtonItem();
@@ -120,6 +122,12 @@ namespace Galmevo.SHOTPlusUG
             this.dockEBSToolBar = new DevExpress.XtraBars.Docking.DockPanel();
             this.dockEBSToolBar_Container = new DevExpress.XtraBars.Docking.ControlContainer();
             this.ucEBSToolBar1 = new Galmevo.SPUground.Forms.ucEBSToolBar();
+            this.dockLoggerAssignment = new DevExpress.XtraBars.Docking.DockPanel();
+            this.dockLoggerAssignment_Container = new DevExpress.XtraBars.Docking.ControlContainer();
+            this.ucLoggerAssignment1 = new Galmevo.SPUground.Forms.ucLoggerAssignment();
+            this.dockTimingDependency = new DevExpress.XtraBars.Docking.DockPanel();
+            this.dockTimingDependency_Container = new DevExpress.XtraBars.Docking.ControlContainer();
+            this.ucTimingDependency1 = new Galmevo.SPUground.Forms.ucTimingDependency();
             this.dockFilterAndSearch = new DevExpress.XtraBars.Docking.DockPanel();
             this.dockFilterAndSearch_Container = new DevExpress.XtraBars.Docking.ControlContainer();
             this.ucFilterAndSearch1 = new Galmevo.SPUground.Forms.ucFilterAndSearch();
@@ -183,6 +191,8 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewRingViewControls,
             this.mnuViewPalette,
             this.mnuViewEBSToolBar,
+            this.mnuViewLoggerAssignment,
+            this.mnuViewTimingDependency,
             this.mnuViewLayout,
             this.mnuViewTiming,
             this.mnuViewSingleHole,
@@ -520,6 +530,8 @@ namespace Galmevo.SHOTPlusUG
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewRingViewControls),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewPalette),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewEBSToolBar),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewLoggerAssignment),
+            new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewTimingDependency),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewLayout),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewTiming),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuViewSingleHole),
@@ -569,6 +581,18 @@ namespace Galmevo.SHOTPlusUG
             this.mnuViewEBSToolBar.Caption = "&EBS tool bar";
             this.mnuViewEBSToolBar.Name = "mnuViewEBSToolBar";
             this.mnuViewEBSToolBar.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewEBSToolBar_ItemClick);
+            // 
+            // mnuViewLoggerAssignment
+            // 
+            this.mnuViewLoggerAssignment.Caption = "&Logger assignment";
+            this.mnuViewLoggerAssignment.Name = "mnuViewLoggerAssignment";
+            this.mnuViewLoggerAssignment.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewLoggerAssignment_ItemClick);
+            // 
+            // mnuViewTimingDependency
+            // 
+            this.mnuViewTimingDependency.Caption = "Timing &dependency";
+            this.mnuViewTimingDependency.Name = "mnuViewTimingDependency";
+            this.mnuViewTimingDependency.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuViewTimingDependency_ItemClick);
             // 
             // mnuViewLayout
             // 
@@ -935,6 +959,8 @@ namespace Galmevo.SHOTPlusUG
             this.dockRingViewControls,
             this.dockPalette,
             this.dockEBSToolBar,
+            this.dockLoggerAssignment,
+            this.dockTimingDependency,
             this.dockFilterAndSearch});
             this.dockManager1.TopZIndexControls.AddRange(new string[] {
             "DevExpress.XtraBars.BarDockControl"});
@@ -962,10 +988,10 @@ namespace Galmevo.SHOTPlusUG
             // dockPalette
             // 
             this.dockPalette.Controls.Add(this.dockPalette_Container);
-            this.dockPalette.Dock = DevExpress.XtraBars.Docking.DockingStyle.Left;
+            this.dockPalette.Dock = DevExpress.XtraBars.Docking.DockingStyle.Top;
             this.dockPalette.Name = "dockPalette";
-            this.dockPalette.OriginalSize = new System.Drawing.Size(230, 300);
-            this.dockPalette.Size = new System.Drawing.Size(230, 300);
+            this.dockPalette.OriginalSize = new System.Drawing.Size(700, 90);
+            this.dockPalette.Size = new System.Drawing.Size(700, 90);
             this.dockPalette.Text = "Initiation palette";
             this.dockPalette.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             this.dockPalette_Container.Controls.Add(this.ucISPalette1);
@@ -976,16 +1002,44 @@ namespace Galmevo.SHOTPlusUG
             // dockEBSToolBar
             // 
             this.dockEBSToolBar.Controls.Add(this.dockEBSToolBar_Container);
-            this.dockEBSToolBar.Dock = DevExpress.XtraBars.Docking.DockingStyle.Top;
+            this.dockEBSToolBar.Dock = DevExpress.XtraBars.Docking.DockingStyle.Left;
             this.dockEBSToolBar.Name = "dockEBSToolBar";
-            this.dockEBSToolBar.OriginalSize = new System.Drawing.Size(600, 98);
-            this.dockEBSToolBar.Size = new System.Drawing.Size(600, 98);
+            this.dockEBSToolBar.OriginalSize = new System.Drawing.Size(200, 410);
+            this.dockEBSToolBar.Size = new System.Drawing.Size(200, 410);
             this.dockEBSToolBar.Text = "EBS tool bar";
             this.dockEBSToolBar.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             this.dockEBSToolBar_Container.Controls.Add(this.ucEBSToolBar1);
             this.dockEBSToolBar_Container.Name = "dockEBSToolBar_Container";
             this.ucEBSToolBar1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ucEBSToolBar1.Name = "ucEBSToolBar1";
+            // 
+            // dockLoggerAssignment
+            // 
+            this.dockLoggerAssignment.Controls.Add(this.dockLoggerAssignment_Container);
+            this.dockLoggerAssignment.Dock = DevExpress.XtraBars.Docking.DockingStyle.Right;
+            this.dockLoggerAssignment.Name = "dockLoggerAssignment";
+            this.dockLoggerAssignment.OriginalSize = new System.Drawing.Size(260, 420);
+            this.dockLoggerAssignment.Size = new System.Drawing.Size(260, 420);
+            this.dockLoggerAssignment.Text = "Logger assignment";
+            this.dockLoggerAssignment.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            this.dockLoggerAssignment_Container.Controls.Add(this.ucLoggerAssignment1);
+            this.dockLoggerAssignment_Container.Name = "dockLoggerAssignment_Container";
+            this.ucLoggerAssignment1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ucLoggerAssignment1.Name = "ucLoggerAssignment1";
+            // 
+            // dockTimingDependency
+            // 
+            this.dockTimingDependency.Controls.Add(this.dockTimingDependency_Container);
+            this.dockTimingDependency.Dock = DevExpress.XtraBars.Docking.DockingStyle.Right;
+            this.dockTimingDependency.Name = "dockTimingDependency";
+            this.dockTimingDependency.OriginalSize = new System.Drawing.Size(320, 440);
+            this.dockTimingDependency.Size = new System.Drawing.Size(320, 440);
+            this.dockTimingDependency.Text = "Timing dependency";
+            this.dockTimingDependency.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+            this.dockTimingDependency_Container.Controls.Add(this.ucTimingDependency1);
+            this.dockTimingDependency_Container.Name = "dockTimingDependency_Container";
+            this.ucTimingDependency1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ucTimingDependency1.Name = "ucTimingDependency1";
             // 
             // dockFilterAndSearch
             // 
@@ -1083,6 +1137,8 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarButtonItem mnuViewRingViewControls;
         private DevExpress.XtraBars.BarButtonItem mnuViewPalette;
         private DevExpress.XtraBars.BarButtonItem mnuViewEBSToolBar;
+        private DevExpress.XtraBars.BarButtonItem mnuViewLoggerAssignment;
+        private DevExpress.XtraBars.BarButtonItem mnuViewTimingDependency;
         private DevExpress.XtraBars.BarButtonItem mnuViewLayout;
         private DevExpress.XtraBars.BarButtonItem mnuViewTiming;
         private DevExpress.XtraBars.BarButtonItem mnuViewSingleHole;
@@ -1146,6 +1202,12 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.Docking.DockPanel dockEBSToolBar;
         private DevExpress.XtraBars.Docking.ControlContainer dockEBSToolBar_Container;
         private Galmevo.SPUground.Forms.ucEBSToolBar ucEBSToolBar1;
+        private DevExpress.XtraBars.Docking.DockPanel dockLoggerAssignment;
+        private DevExpress.XtraBars.Docking.ControlContainer dockLoggerAssignment_Container;
+        private Galmevo.SPUground.Forms.ucLoggerAssignment ucLoggerAssignment1;
+        private DevExpress.XtraBars.Docking.DockPanel dockTimingDependency;
+        private DevExpress.XtraBars.Docking.ControlContainer dockTimingDependency_Container;
+        private Galmevo.SPUground.Forms.ucTimingDependency ucTimingDependency1;
         private DevExpress.XtraBars.Docking.DockPanel dockFilterAndSearch;
         private DevExpress.XtraBars.Docking.ControlContainer dockFilterAndSearch_Container;
         private Galmevo.SPUground.Forms.ucFilterAndSearch ucFilterAndSearch1;

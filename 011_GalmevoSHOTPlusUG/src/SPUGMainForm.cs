@@ -123,6 +123,9 @@ namespace Galmevo.SHOTPlusUG
             NotificationMgr.RegisterObserver(_Project);
             NotificationMgr.RegisterObserver(_ToolManager);
             ucRingViewControls1.Project = _Project;
+            _Project.AttachView(ucLoggerAssignment1);
+            _Project.AttachView(ucTimingDependency1);
+            ucLoggerAssignment1.Project = ucTimingDependency1.Project = _Project;
             ucFilterAndSearch1.Initialise(_Project, _ToolManager);
             ucISPalette1.Initialize(_Project.Resources, _Project.PickLists);
             _ToolManager.CurrentTool = _ToolManager.DefaultTool;
@@ -203,6 +206,7 @@ namespace Galmevo.SHOTPlusUG
                 _Project.ReleaseAll();
                 _ToolManager.EntityOwner = null;
                 ucRingViewControls1.Project = null;
+                ucLoggerAssignment1.Project = ucTimingDependency1.Project = null;
                 _Project = null;
                 glControl1.RefreshViewImmediate();
             }
@@ -498,6 +502,10 @@ namespace Galmevo.SHOTPlusUG
         private void mnuViewPalette_ItemClick(object sender, ItemClickEventArgs e) => dockPalette.Visibility = DockVisibility.Visible;
 
         private void mnuViewEBSToolBar_ItemClick(object sender, ItemClickEventArgs e) => dockEBSToolBar.Visibility = DockVisibility.Visible;
+
+        private void mnuViewLoggerAssignment_ItemClick(object sender, ItemClickEventArgs e) => dockLoggerAssignment.Visibility = DockVisibility.Visible;
+
+        private void mnuViewTimingDependency_ItemClick(object sender, ItemClickEventArgs e) => dockTimingDependency.Visibility = DockVisibility.Visible;
 
         /// <summary>Shows a window of the project's data, made on first use and kept until the project closes.</summary>
         private Form ShowDataWindow(Form window, Func<Form> create, Func<Form, IDataView> view)

@@ -135,43 +135,6 @@ namespace Tests009
             Assert.All(rows, r => Assert.Equal("100", r[4]));
         }
 
-        /// <summary>A lead-in taken off its logger from the logger panel's menu.</summary>
-        [Fact]
-        public void ALeadinIsUnassignedFromItsLogger()
-        {
-            SPUGHole[] holes = _Dlg.LoggedHoles(3);
-            var panel = new ucLoggerAssignment();
-            Show(panel, panel, () =>
-            {
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(panel, "LoggerTreeList");
-                IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> all(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes) =>
-                    nodes.SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
-                tree.Selection.Add(all(tree.Nodes).Single(n => n.Tag == holes[0].Leadin));
-                typeof(ucLoggerAssignment).GetMethod("PopupUnassignLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(panel, new object[] { null, EventArgs.Empty });
-            });
-            Assert.Null(((SPUGIkonLeadin)holes[0].Leadin).Logger);
-            Assert.Empty(Blast.Loggers[0].Leadins);
-        }
-
-        /// <summary>A ring given a fixed start time from the timing dependency panel's menu.</summary>
-        [Fact]
-        public void ARingIsGivenAFixedStartTime()
-        {
-            SPUGHole[] holes = _Dlg.EbsHoles(3);
-            SPUGBasePlane ring = _Dlg.Job.MakeRing(holes);
-            var panel = new ucTimingDependency { Project = Blast };
-            List<string[]> rows = Show(panel, panel, () =>
-            {
-                Field<GridView>(panel, "TimingDependencyGridView").SelectRow(0);
-                Answer<frmEnterDoubleValue>(f => { Field<SpinEdit>(f, "spinEdit1").Value = 250; Press(f, true); });
-                typeof(ucTimingDependency).GetMethod("PopupAssignFixedTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(panel, new object[] { null, EventArgs.Empty });
-            });
-            Assert.Contains(rows, r => r.Contains(ring.ID));
-            Assert.Equal(250, Blast.TimeSequenceMgr.Items().Single().StartTime);
-        }
-
         [Fact]
         public void FilterHidesTheHoleTypesUnchecked()
         {

@@ -10,12 +10,14 @@ using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.SHOTPlusUG;
 using Galmevo.SPUground.Classes;
+using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Cosmos;
 using Galmevo.SPUground.Cosmos.XApi;
 using Galmevo.SPUground.Forms;
 using QuateLio;
 using Tests.WinForms;
 using Xunit;
+using Dlg = Tests009.DialogJobTests;
 using Verify = Galmevo.SPUground.Cosmos.CosmosLicenceResult.CosmosLicenceVerifyResult;
 
 namespace Tests011
@@ -153,6 +155,100 @@ namespace Tests011
             });
 
             Assert.Equal(new[] { "A1", "A10", "A11" }, selected);
+        }
+
+        /// <summary>Saves the project a 009 job makes and returns its file.</summary>
+        string SaveJob(Action<Dlg> make)
+        {
+            string file = Path.Combine(_Folder, "ebs" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
+            using (var job = new Dlg())
+            {
+                make(job);
+                job.Blast.DataFileMgr.Filename = file;
+                job.Blast.SaveFile();
+            }
+            return file;
+        }
+
+        /// <summary>
+        /// View > Logger assignment shows the loggers with their lead-ins; a lead-in taken off its logger from the
+        /// panel's menu leaves it, and the EBS firing summary no longer offers that logger.
+        /// </summary>
+        [Fact]
+        public void TheLoggerPanelTakesALeadinOffItsLogger()
+        {
+            string file = SaveJob(job => job.Job.MakeRing(job.LoggedHoles(3)));
+            string[] shown = null;
+            int offered = 0, offeredAfter = -1;
+            SPUGLogger logger = null;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    typeof(SPUGMainForm).GetField("_FileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
+                    typeof(SPUGMainForm).GetMethod("OpenFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    Click(form, "Logger assignment");
+                    Click(form, "EBS firing summary");
+                    Application.DoEvents();
+                    var loggers = Dlg.Field<DevExpress.XtraEditors.ComboBoxEdit>(((frmEBSFiringSummary)Application.OpenForms.OfType<frmEBSFiringSummary>().Single()).Viewer, "cb_Loggers");
+                    offered = loggers.Properties.Items.Count;
+
+                    var panel = (ucLoggerAssignment)Field(form, "ucLoggerAssignment1");
+                    var tree = Dlg.Field<DevExpress.XtraTreeList.TreeList>(panel, "LoggerTreeList");
+                    IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> All(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes) =>
+                        nodes.SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+                    shown = All(tree.Nodes).Select(n => n.GetDisplayText(0)).ToArray();
+                    var leadin = All(tree.Nodes).Single(n => n.Tag is SPUGIkonLeadin);
+                    logger = ((SPUGIkonLeadin)leadin.Tag).Logger;
+                    tree.Selection.Add(leadin);
+                    typeof(ucLoggerAssignment).GetMethod("PopupUnassignLogger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+                    offeredAfter = loggers.Properties.Items.Count;
+                    ((SPUGBlast)Field(form, "_Project")).IsDirty = false;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(new[] { "Logger L1", "1(A1)", "Logger L2" }, shown.Skip(1).Take(3));
+            Assert.Equal(1, offered);
+            Assert.Empty(logger.Leadins);
+            Assert.Equal(0, offeredAfter);
+        }
+
+        /// <summary>View > Timing dependency lists the rings; one given a fixed start from the panel's menu starts then, and so do its holes.</summary>
+        [Fact]
+        public void TheTimingDependencyPanelGivesARingAFixedStart()
+        {
+            string file = SaveJob(job => job.Job.MakeRing(job.EbsHoles(3)));
+            List<double> times = null;
+            int listed = 0;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    typeof(SPUGMainForm).GetField("_FileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, file);
+                    typeof(SPUGMainForm).GetMethod("OpenFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    Click(form, "Timing dependency");
+                    var panel = (ucTimingDependency)Field(form, "ucTimingDependency1");
+                    var grid = Dlg.Field<DevExpress.XtraGrid.Views.Grid.GridView>(panel, "TimingDependencyGridView");
+                    listed = grid.RowCount;
+                    grid.SelectRow(0);
+                    Dlg.Answer<frmEnterDoubleValue>(f =>
+                    {
+                        Dlg.Field<DevExpress.XtraEditors.SpinEdit>(f, "spinEdit1").Value = 250;
+                        Dlg.Press(f, true);
+                    });
+                    typeof(ucTimingDependency).GetMethod("PopupAssignFixedTime", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+                    var project = (SPUGBlast)Field(form, "_Project");
+                    times = project.Rings.Single().Holes.Select(h => h.Loading.InitPoints[0].ProgramTime).Prepend(project.Rings.Single().StartTime).ToList();
+                    project.IsDirty = false;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(1, listed);
+            Assert.Equal(new double[] { 250, 250, 250, 250 }, times);
         }
 
         [Fact]

@@ -24,6 +24,7 @@ namespace Galmevo.SPUground.Forms
         public ucLoggerAssignment()
         {
             InitializeComponent();
+            _TreeListViewState = new TreeListViewState(LoggerTreeList);
         }
 
         private SPUGBlast _Project;
@@ -72,9 +73,7 @@ namespace Galmevo.SPUground.Forms
 
         private void UcLoggerAssignment_Load(object sender, EventArgs e)
         {
-            // The view state and popup menu are created here, so they exist only after the control
-            // has loaded.
-            _TreeListViewState = new TreeListViewState(LoggerTreeList);
+            // The popup menu is created here, so it exists only after the control has loaded.
             _PopupMenu = new DXPopupMenu();
             _PopupMenu.BeforePopup += PopupMenu_BeforePopup;
             MakePopupMenu();
@@ -219,6 +218,7 @@ namespace Galmevo.SPUground.Forms
                 _Project.UndoManager.CommitTransaction();
 
                 _Project.Invalidate(SPInvalidationSet.INVLD_LAYERS);
+                _Project.Invalidate(SPInvalidationSet.INVLD_TIMING);
                 _Project.RefreshViews();
                 NotificationMgr.PostNotification(new NotificationUndoStateChanged());
             }
