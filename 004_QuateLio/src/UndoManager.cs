@@ -7,10 +7,10 @@ namespace QuateLio
     /// Records changes to IUndoDataObjects in named transactions and undoes and redoes them a
     /// transaction at a time. Changes are marked between BeginTransaction and CommitTransaction:
     /// an add after the object was added, a delete or an edit before the change is made.
-    /// Transactions may nest; the outermost commit records them as one. Abort drops what was
-    /// marked without changing the objects back. The owner's state is kept with each transaction
-    /// and restored on undo and redo. When the recorded objects' UndoSize total passes
-    /// MaxUndoSize the oldest transactions are dropped.
+    /// Transactions may nest; the outermost commit records them as one. Abort undoes what was
+    /// marked since its BeginTransaction, last first, and drops it. The owner's state is kept
+    /// with each transaction and restored on undo and redo. When the recorded objects' UndoSize
+    /// total passes MaxUndoSize the oldest transactions are dropped.
     /// </summary>
     public class UndoManager : IUndoManager
     {
@@ -82,13 +82,16 @@ namespace QuateLio
         }
 
         /// <summary>
-        /// Drops the operations marked since the innermost BeginTransaction.
+        /// Undoes the operations marked since the innermost BeginTransaction, last first, and
+        /// drops them.
         /// </summary>
         public void AbortTransaction()
         {
             if (_OpenMarks.Count == 0)
                 return;
             int mark = _OpenMarks.Pop();
+            for (int i = _Current.Operations.Count - 1; i >= mark; i--)
+                _Current.Operations[i].Undo();
             _Current.Operations.RemoveRange(mark, _Current.Operations.Count - mark);
             if (_OpenMarks.Count == 0)
                 _Current = null;

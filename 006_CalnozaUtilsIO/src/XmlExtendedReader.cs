@@ -20,6 +20,10 @@ namespace Calnoza.Utils.IO {
         private bool _Found;
         private string _Description;
         private Stack<string> _WrapStack = new Stack<string> ();
+        // For each element, keyed by where its start tag stands, the names of its parent's
+        // children and its place among them, so a search knows beforehand whether the element it
+        // looks for follows
+        private Dictionary<long, KeyValuePair<List<string>, int>> _Siblings = new Dictionary<long, KeyValuePair<List<string>, int>> ();
 
         private XSerialClassTable _ClassTable;
         private OnCheckAssemblyDelegate _CheckAssemblyForLoad;
@@ -33,9 +37,44 @@ namespace Calnoza.Utils.IO {
 
         public XmlExtendedReader (string filename) : base (filename) {
             _ClassTable = new XSerialClassTable ();
+            using (XmlTextReader r = new XmlTextReader (filename))
+                ListSiblings (r);
         }
 
-        public XmlExtendedReader (Stream input) : base (input) => _ClassTable = new XSerialClassTable ();
+        public XmlExtendedReader (Stream input) : this (Copy (input)) {
+        }
+
+        private XmlExtendedReader (MemoryStream input) : base (input) {
+            _ClassTable = new XSerialClassTable ();
+            using (XmlTextReader r = new XmlTextReader (new MemoryStream (input.GetBuffer (), 0, (int)input.Length, false)))
+                ListSiblings (r);
+        }
+
+        private static MemoryStream Copy (Stream input) {
+            MemoryStream copy = new MemoryStream ();
+            input.CopyTo (copy);
+            copy.Position = 0;
+            return copy;
+        }
+
+        private static long Key (IXmlLineInfo at) => ((long)at.LineNumber << 32) | (uint)at.LinePosition;
+
+        // A document that does not parse is listed as far as it goes; the reading reports it
+        private void ListSiblings (XmlTextReader r) {
+            Stack<List<string>> open = new Stack<List<string>> ();
+            open.Push (new List<string> ());
+            try {
+                while (r.Read ())
+                    if (r.NodeType == XmlNodeType.Element) {
+                        _Siblings[Key (r)] = new KeyValuePair<List<string>, int> (open.Peek (), open.Peek ().Count);
+                        open.Peek ().Add (r.LocalName);
+                        if (!r.IsEmptyElement)
+                            open.Push (new List<string> ());
+                    } else if (r.NodeType == XmlNodeType.EndElement)
+                        open.Pop ();
+            } catch (XmlException) {
+            }
+        }
 
         public void BeginDoc () {
 
@@ -51,8 +90,7 @@ namespace Calnoza.Utils.IO {
                     _Description = Value;
             }
 
-            FindNextElement (_XmlRootName);
-            if (EOF)
+            if (!FindNextElement (_XmlRootName))
                 throw new DocRootNotFoundException (string.Format ("Specified document root node ({0}) not found. File description {1}", _XmlRootName, _Description));
 
             // Steps inside the root element so the next read sees its first child.
@@ -749,8 +787,10 @@ namespace Calnoza.Utils.IO {
         private bool FindElement (string aname) {
             int StartDepth = Depth;
 
-            // Scans siblings at the starting depth and stops at the enclosing end tag or the end
-            // of file, so an element is found only after the current position, never before it.
+            // Scans siblings at the starting depth, so an element is found only after the current
+            // position, never before it; one that does not follow leaves the reader where it was.
+            if (IsStartElement () && _Siblings.TryGetValue (Key (this), out var at) && at.Key.IndexOf (aname, at.Value) < 0)
+                return false;
             while (!(IsStartElement () && (LocalName == aname) && (Depth == StartDepth)) && ((Depth >= StartDepth) && !EOF)) {
                 Read ();
                 MoveToContent ();

@@ -84,16 +84,22 @@ namespace Tests004
         }
 
         [Fact]
-        public void AbortRecordsNothingAndNestedTransactionsUndoAsOne()
+        public void AbortRollsBackAndRecordsNothingAndNestedTransactionsUndoAsOne()
         {
             UndoManager undo = new UndoManager();
-            Item item = new Item { Value = 1 };
+            List<Item> items = new List<Item>();
+            Item item = new Item { Owner = items, Value = 1 };
+            items.Add(item);
 
             undo.BeginTransaction("Aborted");
             undo.MarkForEditUndo(item);
             item.Value = 2;
+            Item added = new Item { Owner = items };
+            items.Add(added);
+            undo.MarkForAddUndo(added);
             undo.AbortTransaction();
-            Assert.Equal(2, item.Value);
+            Assert.Equal(1, item.Value);
+            Assert.Equal(new[] { item }, items);
             Assert.False(undo.CanUndo());
 
             undo.BeginTransaction("Outer");
@@ -109,7 +115,7 @@ namespace Tests004
 
             Assert.Equal(new[] { "Outer" }, undo.AllUndoDescriptions());
             undo.Undo();
-            Assert.Equal(2, item.Value);
+            Assert.Equal(1, item.Value);
         }
     }
 }

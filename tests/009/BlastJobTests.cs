@@ -5,6 +5,7 @@ using System.Linq;
 using Calnoza.Utils;
 using Galmevo.CommonDesign;
 using Galmevo.EVLibrary;
+using Galmevo.EVLibrary.Entities;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
 using Galmevo.SPUground;
@@ -245,6 +246,25 @@ namespace Tests009
             Assert.Equal(ring.ID, Assert.Single(opened.Rings.OfType<SPUGRingClass>()).ID);
             Assert.All(openedHoles, x => Assert.Equal(ring.ID, x.RingID));
             Assert.Equal(3, opened.Ties.Count);
+        }
+
+        [Fact]
+        public void PolylinesWithAndWithoutDisplayTextOpenWithTheirPoints()
+        {
+            var named = new PolylineClass(PolylineClassType.Polygon, Blast.LayerManager.DefaultLayer) { DisplayText = "Stope" };
+            var plain = new PolylineClass(PolylineClassType.Polyline, Blast.LayerManager.DefaultLayer);
+            named.CoordsList.AddRange(new[] { new T3DVector(0, 0, 0), new T3DVector(5, 0, 0), new T3DVector(5, 5, 0) });
+            plain.CoordsList.AddRange(new[] { new T3DVector(1, 1, 0), new T3DVector(9, 1, 0) });
+            Blast.AddEntity(named, false);
+            Blast.AddEntity(plain, false);
+            string file = Path.Combine(_Folder, "lines" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
+            Blast.DataFileMgr.Filename = file;
+            Blast.SaveFile();
+
+            var lines = Open(new SPUGBlast(file)).Entities().OfType<PolylineClass>().ToArray();
+            Assert.Equal(new[] { "Stope", null }, lines.Select(x => x.DisplayText));
+            Assert.Equal(new[] { 3, 2 }, lines.Select(x => x.CoordsList.Count));
+            Assert.Equal(9, lines[1].CoordsList[1].X);
         }
 
         [Fact]

@@ -390,14 +390,12 @@ namespace Galmevo.EVLibrary
 		}
 
 		/// <summary>
-		/// Takes the entity off its layer and out of the selection (undo of an add, redo of a
-		/// delete).
+		/// Takes the entity off its layer (undo of an add, redo of a delete; with Link, a move to
+		/// another ring or group).
 		/// </summary>
 		public virtual void Unlink()
 		{
 			_Linked = false;
-			if (_Owner != null && _Owner.IsSelected(this))
-				_Owner.PerformSelectEntity(this, false);
 			(_Layer as BaseLayer)?.RemoveEntity(this);
 		}
 
@@ -410,6 +408,9 @@ namespace Galmevo.EVLibrary
 
 		public virtual void Invalidate(UndoOperation.UndoOperationType uType)
 		{
+			// An entity that undo or redo took out of the project leaves the selection
+			if (uType == UndoOperation.UndoOperationType.Delete && !_Linked && _Owner != null && _Owner.IsSelected(this))
+				_Owner.PerformSelectEntity(this, false);
 			InvalidateCalculations();
 			InvalidateDisplay();
 		}
