@@ -11,6 +11,7 @@ using Galmevo.SPUground;
 using QuateLio;
 using Calnoza.WinForms;
 using Galmevo.SPUground.Classes;
+using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Forms;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
@@ -191,6 +192,7 @@ namespace Galmevo.SHOTPlusUG
         {
             if (_Project != null)
             {
+                Notification(new NotificationExitMode("RingView"));
                 _ToolManager.CurrentTool = null;
                 FloatingWindowManager.CloseAllForms();
                 _Layout = _Timing = _SingleHole = _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
@@ -363,8 +365,65 @@ namespace Galmevo.SHOTPlusUG
                 case NotificationProjectChanged _:
                     UpdateEnableState();
                     break;
+                case NotificationEnterMode enter when enter._Target is IRingViewable ring && _Project != null:
+                    EnterRingView(ring);
+                    break;
+                case NotificationExitMode _ when ucRingViewControls1.SelectedRing != null:
+                    _Project.FocussedRing = null;
+                    _Project.FocussedPlan = null;
+                    _Project.UIDefaults.InRingView = false;
+                    ucRingViewControls1.SelectedRing = null;
+                    glControl1.FocussedObject = null;
+                    SetView(_ViewBeforeRingView);
+                    break;
+                case NotificationReverseView reverse when ucRingViewControls1.SelectedRing != null:
+                    var reversed = (EVOpenGLControlState)glControl1.Viewport.Clone();
+                    ucRingViewControls1.SelectedRing.ToggleViewDirection(reversed);
+                    if (reverse._Reverse)
+                        _Project.ReverseRingViews(ucRingViewControls1.SelectedRing);
+                    SetView(reversed);
+                    break;
+                case NotificationSaveView save:
+                    (ucRingViewControls1.SelectedRing as SPUGBasePlane)?.SaveRingView(glControl1.Viewport, int.Parse(save._Name));
+                    break;
+                case NotificationRestoreView restore when ucRingViewControls1.SelectedRing != null:
+                    SetView(ucRingViewControls1.SelectedRing.GetRingView(glControl1.Size, int.Parse(restore._Name)));
+                    break;
+                case NotificationRingViewOnlyCurrent _ when _Project != null:
+                    _Project.ShowCurrentRingOnly = ucRingViewControls1.ShowCurrentOnly;
+                    _Project.RefreshViews();
+                    break;
             }
         }
+
+        #region Ring view
+
+        /// <summary>The view from before the ring view, given back when it is left.</summary>
+        EVOpenGLControlState _ViewBeforeRingView;
+
+        /// <summary>Focuses the ring (or plan) and shows it face on; the ring's memory views ("1", "2") and last view ("0") are its own.</summary>
+        private void EnterRingView(IRingViewable ring)
+        {
+            if (ucRingViewControls1.SelectedRing == null)
+                _ViewBeforeRingView = (EVOpenGLControlState)glControl1.Viewport.Clone();
+            _Project.FocussedRing = ring as SPUGBasePlane;
+            _Project.FocussedPlan = ring as SPUGPlanClass;
+            _Project.UIDefaults.InRingView = true;
+            _Project.UIDefaults.RingViewId = (ring as SPUGBasePlane)?.GlobalId ?? Guid.Empty;
+            ucRingViewControls1.SelectedRing = ring;
+            glControl1.FocussedObject = ring;
+            SetView(ring.GetRingView(glControl1.Size));
+        }
+
+        private void SetView(EVOpenGLControlState view)
+        {
+            if (view == null) return;
+            glControl1.SetViewState(view);
+            ucRingViewControls1.SetRingViewDirection(T3DVector.FromVector3(view.EyeLine));
+            _Project.RefreshViews();
+        }
+
+        #endregion
 
         #region Menu items
 

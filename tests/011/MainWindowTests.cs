@@ -12,6 +12,7 @@ using Galmevo.SHOTPlusUG;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Cosmos;
 using Galmevo.SPUground.Cosmos.XApi;
+using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Forms;
 using QuateLio;
 using Tests.WinForms;
@@ -43,8 +44,8 @@ namespace Tests011
             Directory.Delete(_Folder, true);
         }
 
-        static object Field(Form form, string name) =>
-            typeof(SPUGMainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        static object Field(object owner, string name) =>
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         /// <summary>Clicks the menu entry with the text among the window's bars, as the user does.</summary>
         static void Click(Control form, string text)
@@ -153,6 +154,90 @@ namespace Tests011
             });
 
             Assert.Equal(new[] { "A1", "A10", "A11" }, selected);
+        }
+
+        /// <summary>A click of the button at the point of the 3D view; the tool manager hands it on after the double-click time.</summary>
+        static void ClickView(Control view, System.Drawing.Point p, MouseButtons button = MouseButtons.Left)
+        {
+            foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new MouseEventArgs(button, 1, p.X, p.Y, 0) });
+            for (DateTime until = DateTime.Now.AddMilliseconds(SystemInformation.DoubleClickTime + 200); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void EnterRingModeShowsTheRingFaceOnAndTheRingViewPanelStepsToTheNextRing()
+        {
+            string label = null;
+            bool second = false;
+            double centreY = 0, eyeAlongY = 0;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    Click(form, "New");
+                    var project = (SPUGBlast)Field(form, "_Project");
+                    for (int ring = 0; ring < 2; ring++)
+                    {
+                        project.SelectRange(Enumerable.Range(0, 3).Select(i => project.CreateHole(new T3DVector(i * 2, ring * 3, 0), new T3DVector(i * 4 - 4, ring * 3, 10), new SPUGHoleDesignData { Diameter = 89 })).ToList());
+                        project.MakeRingFromSelected(out _, false);
+                    }
+                    var view = (EVOpenGLControl)Field(form, "glControl1");
+                    project.SelectRange(new IEntity[] { project.Rings[0] });
+                    ClickView(view, view.WorldToScreen(new T3DVector(2, 0, 0)), MouseButtons.Right);
+                    var menu = (ContextMenuStrip)Field(Field(form, "popupMenuTools"), "menu");
+                    menu.Close();
+                    menu.Items.Cast<ToolStripItem>().Single(i => i.Text == Galmevo.SPUground.Properties.strResources.stEnterRingMode).PerformClick();
+                    Application.DoEvents();
+                    var panel = (ucRingViewControls)Field(form, "ucRingViewControls1");
+                    ((Button)Field(panel, "btnMoveDown")).PerformClick();
+                    Application.DoEvents();
+                    second = project.FocussedRing == project.Rings[1] && panel.SelectedRing == project.Rings[1];
+                    label = ((Control)Field(panel, "labelRingID")).Text;
+                    centreY = view.Viewport.WorldCentre.Y;
+                    eyeAlongY = Math.Abs(view.Viewport.EyeLine.Y) / view.Viewport.EyeDistance;
+                    project.IsDirty = false;
+                    form.Close();
+                }
+            });
+
+            Assert.True(second);
+            Assert.Equal("2", label);
+            Assert.Equal(3, centreY, 3);
+            Assert.Equal(1, eyeAlongY, 3);
+        }
+
+        [Fact]
+        public void TheSectionToolAddsASectionToThePlanInView()
+        {
+            int sections = -1;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                using (var form = new SPUGMainForm())
+                {
+                    form.Show();
+                    Click(form, "New");
+                    var project = (SPUGBlast)Field(form, "_Project");
+                    var plan = new SPUGPlanClass(project.LayerManager.LayerByID(72), 0, "P1");
+                    plan.Extents.Include(new T3DVector(0, 0, 0));
+                    plan.Extents.Include(new T3DVector(20, 10, 0));
+                    plan.SetExtentsElevation();
+                    project.AddEntity(plan);
+                    // As a ring manager puts a plan in view
+                    NotificationMgr.PostNotification(new NotificationEnterMode("RingView", plan));
+                    Application.DoEvents();
+                    Click(form, "Section");
+                    var view = (EVOpenGLControl)Field(form, "glControl1");
+                    ClickView(view, view.WorldToScreen(new T3DVector(2, 5, 0)));
+                    ClickView(view, view.WorldToScreen(new T3DVector(18, 5, 0)));
+                    sections = plan.Sections.Count;
+                    project.IsDirty = false;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(1, sections);
         }
 
         [Fact]

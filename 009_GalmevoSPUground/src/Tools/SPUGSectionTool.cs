@@ -213,8 +213,8 @@ namespace Galmevo.SPUground.Tools
       {
       double length = EVGeometricAlgor.Distance3D(_CurrentCoords, _StartCoords);
       // Lines shorter than 0.01 in world units are dropped, so a double click on one spot adds
-      // nothing.
-      if (length < 0.01)
+      // nothing; without a plan in view (the blast's FocussedPlan) nothing is added either.
+      if (length < 0.01 || _Plan == null)
         {
         return;
         }
