@@ -42,7 +42,6 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEditDisplayUnitsImperial = new DevExpress.XtraBars.BarCheckItem();
             this.mnuDisplayUnitsImperialFeetAndInches = new DevExpress.XtraBars.BarCheckItem();
             this.mnuEditSettings = new DevExpress.XtraBars.BarButtonItem();
-            this.mnuEditDefaultHoleProps = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEditLoadingRules = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEditApplyRules = new DevExpress.XtraBars.BarButtonItem();
             this.mnuEditCostSchema = new DevExpress.XtraBars.BarButtonItem();
@@ -168,7 +167,6 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEditDisplayUnitsImperial,
             this.mnuDisplayUnitsImperialFeetAndInches,
             this.mnuEditSettings,
-            this.mnuEditDefaultHoleProps,
             this.mnuEditLoadingRules,
             this.mnuEditApplyRules,
             this.mnuEditCostSchema,
@@ -421,7 +419,6 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEdit.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditDisplayUnits),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditSettings),
-            new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditDefaultHoleProps),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditLoadingRules),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditApplyRules),
             new DevExpress.XtraBars.LinkPersistInfo(this.mnuEditCostSchema),
@@ -461,12 +458,6 @@ namespace Galmevo.SHOTPlusUG
             this.mnuEditSettings.Caption = "&Settings...";
             this.mnuEditSettings.Name = "mnuEditSettings";
             this.mnuEditSettings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuEditSettings_ItemClick);
-            // 
-            // mnuEditDefaultHoleProps
-            // 
-            this.mnuEditDefaultHoleProps.Caption = "Default hole properties...";
-            this.mnuEditDefaultHoleProps.Name = "mnuEditDefaultHoleProps";
-            this.mnuEditDefaultHoleProps.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.mnuEditDefaultHoleProps_ItemClick);
             // 
             // mnuEditLoadingRules
             // 
@@ -1068,7 +1059,6 @@ namespace Galmevo.SHOTPlusUG
         private DevExpress.XtraBars.BarCheckItem mnuEditDisplayUnitsImperial;
         private DevExpress.XtraBars.BarCheckItem mnuDisplayUnitsImperialFeetAndInches;
         private DevExpress.XtraBars.BarButtonItem mnuEditSettings;
-        private DevExpress.XtraBars.BarButtonItem mnuEditDefaultHoleProps;
         private DevExpress.XtraBars.BarButtonItem mnuEditLoadingRules;
         private DevExpress.XtraBars.BarButtonItem mnuEditApplyRules;
         private DevExpress.XtraBars.BarButtonItem mnuEditCostSchema;

@@ -61,7 +61,7 @@ namespace Galmevo.SHOTPlusUG
             _ToolManager.AddTool(new EVPanTool(mnuPanTool));
             _ToolManager.AddTool(new EVZoomTool(mnuZoomTool));
             _ToolManager.AddTool(new EVZoomAllTool(mnuZoomAllTool));
-            _ToolManager.AddTool(new EVRotateViewsTool(mnuRotateTool));
+            _ToolManager.AddTool(new EVRotate3DTool(mnuRotateTool));
             _ToolManager.AddTool(new RotateCardinalViewsTool(mnuCardinalViewsTool));
             _ToolManager.AddTool(new SPTieTool(mnuTieTool, ucISPalette1));
             _ToolManager.AddTool(new SPUGPlanTool(mnuPlanTool));
@@ -432,9 +432,9 @@ namespace Galmevo.SHOTPlusUG
             using (var dlg = new OpenFileDialog { Title = strResources.stDXFImportCaption, Filter = strResources.stDXFExportDXFFiles + " (*.dxf)|*.dxf" })
             {
                 if (dlg.ShowDialog(this) != DialogResult.OK) return;
-                SPnetDxfReader.ReadDXF(dlg.FileName, _Project, false, false, SPDxfReader.DxfPointFilter.None, out int entities, out _, out _, out string missing);
+                SPnetDxfReader.ReadDXF(dlg.FileName, _Project, false, false, SPDxfReader.DxfPointFilter.None, out int entities, out int points, out _, out string missing);
                 AfterImport(true);
-                XtraMessageBox.Show(this, string.Format(strResources.stDXFImportResult, entities) + (string.IsNullOrEmpty(missing) ? "" : Environment.NewLine + missing),
+                XtraMessageBox.Show(this, string.Format(strResources.stDXFImportResult, entities + points) + (string.IsNullOrEmpty(missing) ? "" : Environment.NewLine + missing),
                                     strResources.stDXFImportCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
@@ -476,8 +476,6 @@ namespace Galmevo.SHOTPlusUG
                 _Project.RefreshViews();
             }
         }
-
-        private void mnuEditDefaultHoleProps_ItemClick(object sender, ItemClickEventArgs e) => frmDefaultSPUGHoleProps.Execute(this, out _);
 
         private void mnuEditLoadingRules_ItemClick(object sender, ItemClickEventArgs e) => _Project.EditRules();
 
@@ -558,9 +556,9 @@ namespace Galmevo.SHOTPlusUG
 
         private void mnuEBSAdjustIntervals_ItemClick(object sender, ItemClickEventArgs e) => new SPEBSUtils(_Project).AdjustIntervals(this);
 
-        private void mnuBlastIQGetResources_ItemClick(object sender, ItemClickEventArgs e)
+        private async void mnuBlastIQGetResources_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (frmGetAvailableResourcesFromCosmos.Execute(this, _Project, frmGetAvailableResourcesFromCosmos.DownloadOptions.Both, out _))
+            if ((await frmGetAvailableResourcesFromCosmos.ExecuteAsync(this, _Project, frmGetAvailableResourcesFromCosmos.DownloadOptions.Both)).Item1)
                 _Project.IsDirty = true;
         }
 

@@ -351,6 +351,19 @@ namespace Tests009
             Assert.Equal(RingTimingMode.OffsetFromStart, Blast.UserSettings.RingOffsetMode);
         }
 
+        /// <summary>Settings opened from the main window and closed with OK, the Underground page untouched.</summary>
+        [Fact]
+        public void SettingsKeepTheProjectsRingOffsetDelay()
+        {
+            Blast.UserSettings.RingOffsetDelay = 50;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmAppSettings>(f => Press(f, true));
+                AppSettingsMgr.EditSettings(null, true, null);
+            });
+            Assert.Equal(50, Blast.UserSettings.RingOffsetDelay);
+        }
+
         [Fact]
         public void AngleSettingsPageApplies()
         {

@@ -170,6 +170,33 @@ namespace Tests009
             Assert.Equal(holes[1].Length / 0.3048, double.Parse(feet.Single(x => x[0] == holes[1].HoleID)[5]), 1);
         }
 
+        /// <summary>Fields double-clicked in the export dialog's tree, a group among them landing at the end: the header keeps the order picked.</summary>
+        [Fact]
+        public void TextExportHeaderFollowsTheOrderTheFieldsWerePicked()
+        {
+            HolesAndTemplate(",", out _);
+            string preview = null;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmTextExportDialog>(dlg =>
+                {
+                    var tree = Find<DevExpress.XtraTreeList.TreeList>(dlg, "treeviewFields");
+                    foreach (string field in new[] { "Length", "Coordinates", "Hole type" })
+                    {
+                        int y = Enumerable.Range(0, tree.Height).First(i => tree.CalcHitInfo(new System.Drawing.Point(60, i)).Node?.GetDisplayText(0) == field);
+                        typeof(frmTextExportDialog).GetMethod("treeviewFields_MouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(dlg, new object[] { tree, new MouseEventArgs(MouseButtons.Left, 2, 60, y, 0) });
+                    }
+                    Find<CheckEdit>(dlg, "checkIncludeHeadings").Checked = true;
+                    WinFormsTestUtil.Answer<frmMemoOutput>(memo => { preview = memo.Content; memo.Close(); });
+                    Find<SimpleButton>(dlg, "btnPreview").PerformClick();
+                    dlg.Close();
+                });
+                frmTextExportDialog.Execute(null, Blast);
+            });
+            Assert.Equal("Length,X,Y,Z,Hole type", preview.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)[0]);
+        }
+
         [Fact]
         public void SelectedHolesAreExportedToASurpacStringFile()
         {

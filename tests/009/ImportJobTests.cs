@@ -113,6 +113,45 @@ namespace Tests009
             Assert.Equal(5.5, hole.Loading.Decks[1].Length, 6);
         }
 
+        /// <summary>The import dialog's explosives lookup lists the Explosive column's names; the holes come in charged.</summary>
+        [Fact]
+        public void TextImportDialogLooksUpTheExplosiveColumn()
+        {
+            string file = Write("charged.csv", "Ring,Hole,X,Y,Z,TX,TY,TZ,Expl,Charge", "R1,1,0,10,0,5,10,8,Emul,6");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ",", ".", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ, F.Explosive, F.ChargeLength });
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmTextImportDialog>(dlg =>
+                {
+                    // The file as its file name button opens it, then the template's fields
+                    System.Reflection.FieldInfo hidden(string name) => typeof(frmTextImportDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    using (Stream stream = File.OpenRead(file))
+                        hidden("_Importer").SetValue(dlg, new SPTextImporter(Blast, stream, (ExplosivesLookupMgr)hidden("_ExplosivesLookupMgr").GetValue(dlg)));
+                    Call(dlg, "ShowFormat", format);
+                    Call(dlg, "ShowData");
+                    WinFormsTestUtil.Answer<ExplosivesLookupDlg>(lookup =>
+                    {
+                        var combo = Find<DevExpress.XtraEditors.ComboBoxEdit>(lookup, "comboExplosive");
+                        combo.SelectedIndex = combo.Properties.Items.Cast<object>().ToList().FindIndex(x => x.ToString().Contains("Emulsion"));
+                        Click(lookup, "btnSelectExplosive");
+                        Click(lookup, "btnOK");
+                    });
+                    Find<Control>(dlg, "editFilename").Text = file;
+                    Call(dlg, "UpdateEnableState");
+                    Click(dlg, "btnExplosivesLookup");
+                    WinFormsTestUtil.Answer<frmDefaultSPUGHoleProps>(props =>
+                    {
+                        WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box => box.Close()); // the count of holes imported
+                        Click(props, "btnOK");
+                    });
+                    Click(dlg, "btnImport");
+                });
+                frmTextImportDialog.Execute(null, Blast);
+            });
+            Assert.Equal("Emulsion", Blast.FindHoleByID("R1/1").Loading.Decks[1].Explosive.Name);
+        }
+
         static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         static void Click(Control form, string name) => All(form).OfType<Button>().First(c => c.Name == name).PerformClick();

@@ -297,6 +297,24 @@ namespace Tests009
             Assert.EndsWith("/" + Holes[2].HoleID, combo.Text);
         }
 
+        /// <summary>Load all in the loading tool's workbox, on holes the rules have loaded: all are visited, none loaded again.</summary>
+        [Fact]
+        public void LoadingToolsLoadAllReportsTheHolesVisitedAndLoaded()
+        {
+            LoadWithElectronicDetonators();
+            Use(new SPUGLoadingTool());
+            var workbox = Application.OpenForms.OfType<frmLoadingTool>().Single();
+            string shown = null;
+            System.Collections.Generic.IEnumerable<Control> all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+            Tests.WinForms.WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box =>
+            {
+                shown = string.Join(" ", all(box).OfType<Label>().Select(l => l.Text));
+                box.Close();
+            });
+            ((Button)workbox.Controls.Find("btnLoadAll", true).Single()).PerformClick();
+            Assert.Contains("5 holes visited, 0 loaded by the rules", shown);
+        }
+
         [Fact]
         public void CardinalViewsToolTurnsTheViewOnItsClick()
         {

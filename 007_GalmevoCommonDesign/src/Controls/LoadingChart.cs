@@ -355,9 +355,8 @@ namespace Galmevo.CommonDesign.Controls
                 if (ISDataPosition == LoadDiaShowPosition.NoShow || ExplDataPosition == LoadDiaShowPosition.NoShow)
                 {
                     // If either label set is hidden, one side can take the whole remaining width.
-                    // Max is used here, so the side is at least MAX_SCALE_WIDTH even when the rect
-                    // is narrower than that.
-                    scaletxtpx = Math.Max(MAX_SCALE_WIDTH, rect.Width - HOLE_WIDTH * 4 - DEPTH_WIDTH * 2);
+                    // It is capped at MAX_SCALE_WIDTH, as the shared width above is.
+                    scaletxtpx = Math.Min(MAX_SCALE_WIDTH, rect.Width - HOLE_WIDTH * 4 - DEPTH_WIDTH * 2);
                 }
                 if (ISDataPosition == LoadDiaShowPosition.ShowOnLeft || ExplDataPosition == LoadDiaShowPosition.ShowOnLeft)
                 {

@@ -352,7 +352,7 @@ namespace Galmevo.SPUground.Forms
                 MessageBoxEnh.Show(this, string.Format(Properties.strResources.stApplyRulesResultWithUnprogrammedEBSInitiators, nSuccess, nTotal, nNotProgED), Properties.strResources.stResults, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             else
-                MessageBoxEnh.Show(this, string.Format(Properties.strResources.stApplyRulesResult, nSuccess, nTotal ), Properties.strResources.stResults, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBoxEnh.Show(this, string.Format(Properties.strResources.stApplyRulesResult, nTotal, nSuccess ), Properties.strResources.stResults, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
             _Blast.VerifyLoading();
         }

@@ -1071,7 +1071,7 @@ namespace Galmevo.SPUground.Imports
 		}
 
 		private string[] GetExplosives() {
-			return _Importer?.GetExplosives() ?? new string[0];
+			return _Importer == null ? new string[0] : _Importer.GetExplosives().Union( _Importer.ImportExplosives() ).ToArray();
 		}
 		/// <summary>
 		/// Handles the ButtonClick event of the btnExplosivesLookup control.

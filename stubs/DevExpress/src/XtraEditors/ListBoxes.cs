@@ -33,6 +33,8 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public int ItemCount => Items.Count;
+        /// <summary>An index past the last item selects the last one.</summary>
+        public override int SelectedIndex { get => base.SelectedIndex; set => base.SelectedIndex = Math.Min(value, ItemCount - 1); }
         public void BeginInit() { }
         public void EndInit() { }
 

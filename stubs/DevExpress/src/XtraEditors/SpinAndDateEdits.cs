@@ -11,7 +11,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>
-    /// A number editor: Value (decimal) is kept to Properties.MinValue..MaxValue (no limit when both are 0);
+    /// A number editor: a Value (decimal) typed or spun is kept to Properties.MinValue..MaxValue (no limit when both are 0; one set in code is kept);
     /// the spin buttons, the Up/Down keys and the mouse wheel step it by Increment after raising Spin.
     /// </summary>
     public partial class SpinEdit : ButtonEdit
@@ -49,7 +49,7 @@ namespace DevExpress.XtraEditors
         public override object EditValue
         {
             get => base.EditValue;
-            set => base.EditValue = IsNull(value) ? value : Properties.Clamp(Convert.ToDecimal(value, CultureInfo.CurrentCulture));
+            set => base.EditValue = IsNull(value) ? value : Convert.ToDecimal(value, CultureInfo.CurrentCulture);
         }
 
         protected override object ParseText(string text)
