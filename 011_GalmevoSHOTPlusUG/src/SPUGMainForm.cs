@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using System.Drawing;
@@ -47,7 +48,7 @@ namespace Galmevo.SHOTPlusUG
         DateTime _LastLicenceRevocationCheck = DateTime.Now;
         Tuple<FindHoleMode, string, bool> lastFindHoleCriteria;
         readonly ToolManager _ToolManager = new ToolManager();
-        Form _Layout, _Timing, _SingleHole, _HoleTable, _Quantities, _ProjectCosts, _TimingOverlap, _EBSFieldReport, _EBSFiringSummary;
+        Form _Layout, _Timing, _SingleHole, _PowderFactor, _HoleTable, _Quantities, _ProjectCosts, _TimingOverlap, _EBSFieldReport, _EBSFiringSummary;
 
         public SPUGMainForm()
         {
@@ -198,7 +199,7 @@ namespace Galmevo.SHOTPlusUG
                 Notification(new NotificationExitMode("RingView"));
                 _ToolManager.CurrentTool = null;
                 FloatingWindowManager.CloseAllForms();
-                _Layout = _Timing = _SingleHole = _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
+                _Layout = _Timing = _SingleHole = _PowderFactor = _HoleTable = _Quantities = _ProjectCosts = _TimingOverlap = _EBSFieldReport = _EBSFiringSummary = null;
                 NotificationMgr.UnRegisterObserver(_Project);
                 NotificationMgr.UnRegisterObserver(_ToolManager);
                 AppSettingsMgr.DeRegisterModule(_Project.SPDefaultValues);
@@ -378,7 +379,7 @@ namespace Galmevo.SHOTPlusUG
                     _Project.UIDefaults.InRingView = false;
                     ucRingViewControls1.SelectedRing = null;
                     glControl1.FocussedObject = null;
-                    SetView(_ViewBeforeRingView);
+                    SetView(_SavedViews["0"]);
                     break;
                 case NotificationReverseView reverse when ucRingViewControls1.SelectedRing != null:
                     var reversed = (EVOpenGLControlState)glControl1.Viewport.Clone();
@@ -388,10 +389,10 @@ namespace Galmevo.SHOTPlusUG
                     SetView(reversed);
                     break;
                 case NotificationSaveView save:
-                    (ucRingViewControls1.SelectedRing as SPUGBasePlane)?.SaveRingView(glControl1.Viewport, int.Parse(save._Name));
+                    _SavedViews[save._Name] = (EVOpenGLControlState)glControl1.Viewport.Clone();
                     break;
-                case NotificationRestoreView restore when ucRingViewControls1.SelectedRing != null:
-                    SetView(ucRingViewControls1.SelectedRing.GetRingView(glControl1.Size, int.Parse(restore._Name)));
+                case NotificationRestoreView restore when _SavedViews.TryGetValue(restore._Name, out var saved):
+                    SetView(saved);
                     break;
                 case NotificationRingViewOnlyCurrent _ when _Project != null:
                     _Project.ShowCurrentRingOnly = ucRingViewControls1.ShowCurrentOnly;
@@ -402,14 +403,14 @@ namespace Galmevo.SHOTPlusUG
 
         #region Ring view
 
-        /// <summary>The view from before the ring view, given back when it is left.</summary>
-        EVOpenGLControlState _ViewBeforeRingView;
+        /// <summary>The views saved by name ("1", "2"); "0" is the view from before the ring view, given back when it is left.</summary>
+        readonly Dictionary<string, EVOpenGLControlState> _SavedViews = new Dictionary<string, EVOpenGLControlState>();
 
-        /// <summary>Focuses the ring (or plan) and shows it face on; the ring's memory views ("1", "2") and last view ("0") are its own.</summary>
+        /// <summary>Focuses the ring (or plan) and shows it face on.</summary>
         private void EnterRingView(IRingViewable ring)
         {
             if (ucRingViewControls1.SelectedRing == null)
-                _ViewBeforeRingView = (EVOpenGLControlState)glControl1.Viewport.Clone();
+                _SavedViews["0"] = (EVOpenGLControlState)glControl1.Viewport.Clone();
             _Project.FocussedRing = ring as SPUGBasePlane;
             _Project.FocussedPlan = ring as SPUGPlanClass;
             _Project.UIDefaults.InRingView = true;
@@ -595,7 +596,10 @@ namespace Galmevo.SHOTPlusUG
         private void mnuViewSingleHole_ItemClick(object sender, ItemClickEventArgs e) =>
             _SingleHole = ShowDataWindow(_SingleHole, () => new frmSingleHoleView(), f => (IDataView)f);
 
-        private void mnuViewPowderFactor_ItemClick(object sender, ItemClickEventArgs e) => frmPowderFactorView.Execute(this, _Project);
+        // A floating window like the other views, as a user close only hides it: shown with Execute (ShowDialog) that hide ends
+        // the modal loop without the FormClosed in which Mono enables the main window again, and the disposed form stays an observer.
+        private void mnuViewPowderFactor_ItemClick(object sender, ItemClickEventArgs e) =>
+            _PowderFactor = ShowDataWindow(_PowderFactor, () => new frmPowderFactorView(), f => (IDataView)f);
 
         private void mnuViewHoleTable_ItemClick(object sender, ItemClickEventArgs e) =>
             _HoleTable = ShowDataWindow(_HoleTable, () => new frmHoleTableView(), f => (IDataView)f);

@@ -261,11 +261,11 @@ namespace Tests011
         }
 
         [Fact]
-        public void EnterRingModeShowsTheRingFaceOnAndTheRingViewPanelStepsToTheNextRing()
+        public void EnterRingModeShowsTheRingFaceOnAndTheRingViewPanelStepsToTheNextRingAndGivesBackASavedView()
         {
             string label = null;
             bool second = false;
-            double centreY = 0, eyeAlongY = 0;
+            double centreY = 0, eyeAlongY = 0, restoredY = -1;
             WinFormsTestUtil.RunSta(() =>
             {
                 using (var form = new SPUGMainForm())
@@ -286,12 +286,16 @@ namespace Tests011
                     menu.Items.Cast<ToolStripItem>().Single(i => i.Text == Galmevo.SPUground.Properties.strResources.stEnterRingMode).PerformClick();
                     Application.DoEvents();
                     var panel = (ucRingViewControls)Field(form, "ucRingViewControls1");
+                    ((Button)Field(panel, "btnMemory1")).PerformClick();
                     ((Button)Field(panel, "btnMoveDown")).PerformClick();
                     Application.DoEvents();
                     second = project.FocussedRing == project.Rings[1] && panel.SelectedRing == project.Rings[1];
                     label = ((Control)Field(panel, "labelRingID")).Text;
                     centreY = view.Viewport.WorldCentre.Y;
                     eyeAlongY = Math.Abs(view.Viewport.EyeLine.Y) / view.Viewport.EyeDistance;
+                    ((Button)Field(panel, "btnView1")).PerformClick();
+                    Application.DoEvents();
+                    restoredY = view.Viewport.WorldCentre.Y;
                     project.IsDirty = false;
                     form.Close();
                 }
@@ -301,6 +305,7 @@ namespace Tests011
             Assert.Equal("2", label);
             Assert.Equal(3, centreY, 3);
             Assert.Equal(1, eyeAlongY, 3);
+            Assert.Equal(0, restoredY, 3);
         }
 
         [Fact]

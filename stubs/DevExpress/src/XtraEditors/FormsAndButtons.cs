@@ -87,6 +87,8 @@ namespace DevExpress.XtraEditors
         }
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        /// <summary>The label's font is its appearance's font: setting one sets the other (the appearance puts its font on the label).</summary>
+        public override Font Font { get => base.Font; set { if (value == null || Equals(Appearance.Font, value)) base.Font = value; else Appearance.Font = value; } }
         public new BorderStyles BorderStyle { get => _borderStyle; set { _borderStyle = value; base.BorderStyle = value == BorderStyles.Default || value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
     }
 
