@@ -91,14 +91,14 @@ namespace QuateLio
                 UnitType.holeDiameter, UnitType.utDiameter, UnitType.SmallDistance, UnitType.RHOLEDIA, UnitType.Millimeter);
             Map(Kind.Mass, UnitType.DeckWeight, UnitType.ProductWeight, UnitType.BulkWeight, UnitType.StringWeight,
                 UnitType.Weight, UnitType.Mass, UnitType.WEIGHT, UnitType.WtLong, UnitType.SmallMass, UnitType.MediumWeight,
-                UnitType.MassPerDistance, UnitType.EDIT_WEIGHT, UnitType.WtShort, UnitType.LoadingDensity, UnitType.Cylinder,
+                UnitType.MassPerDistance, UnitType.EDIT_WEIGHT, UnitType.WtShort, UnitType.LoadingDensity,
                 UnitType.utWEIGHT, UnitType.ProductMass, UnitType.BulkProductWeight);
             Map(Kind.Temperature, UnitType.Temperature, UnitType.utTemperature);
             Map(Kind.Angle, UnitType.Angle, UnitType.ANGLE, UnitType.utInclinationAngle, UnitType.Areal);
             Map(Kind.HoleAngle, UnitType.DrillAngle, UnitType.HoleAngle);
             Map(Kind.Bearing, UnitType.Bearing, UnitType.Azimuth);
             Map(Kind.Area, UnitType.Area, UnitType.utArea, UnitType.LeaderArea, UnitType.DistanceSqrd);
-            Map(Kind.Volume, UnitType.Volume, UnitType.BlastVolume, UnitType.VOLUME);
+            Map(Kind.Volume, UnitType.Volume, UnitType.BlastVolume, UnitType.VOLUME, UnitType.Cylinder);
             Map(Kind.PowderFactor, UnitType.PF, UnitType.PowderFactor, UnitType.UT_POWDERFACTOR);
             Map(Kind.PowderFactorMass, UnitType.PowderFactorPerTonne, UnitType.UT_POWDERFACTOR_MASS);
             Map(Kind.Density, UnitType.Density, UnitType.BulkDensity, UnitType.UT_DENSITY, UnitType.DENSITY);

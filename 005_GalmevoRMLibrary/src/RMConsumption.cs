@@ -96,12 +96,15 @@ namespace Galmevo.RMLibrary
             AddItem(resource, quantity, type, error, payload);
         }
 
-        /// <summary>Adds a quantity of a packed product, with the pack weight it was counted with</summary>
+        /// <summary>
+        /// Adds a number of packs of a product: a deck hands on its items with their weight, a primer its count
+        /// (as a Weight) with the weight of one pack. Both are counted as items of that pack weight.
+        /// </summary>
         public void Add(BaseResource resource, double quantity, RMConsumptionType type, bool error, double packWeight, object payload = null)
         {
-            ConsumptionItem item = AddItem(resource, quantity, type, error, payload);
-            if (item != null)
-                item.PackWeight = packWeight;
+            ConsumptionItem item = AddItem(resource, quantity, RMConsumptionType.Items, error, payload);
+            if (item != null && quantity > 0)
+                item.PackWeight = type == RMConsumptionType.Items ? packWeight / quantity : packWeight;
         }
 
         private ConsumptionItem AddItem(BaseResource resource, double quantity, RMConsumptionType type, bool error, object payload)

@@ -509,6 +509,12 @@ namespace Galmevo.SHOTPlusUG
                 FloatingWindowManager.AddWindow((IFloatingWindow)window);
             }
             FloatingWindowManager.ShowWindow(window);
+            // The window fills itself from the project as it stands; later edits reach it through the project
+            if (view(window) is IDataView data)
+            {
+                data.Update(SPInvalidationSet.INVLD_ALL);
+                data.RefreshView();
+            }
             return window;
         }
 

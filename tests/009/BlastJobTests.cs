@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Calnoza.Utils;
@@ -7,6 +8,7 @@ using Galmevo.CommonDesign;
 using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Galmevo.SPReporting;
+using Galmevo.SPReporting.Classes;
 using Galmevo.SPUground;
 using Galmevo.SPUground.Calculations;
 using Galmevo.SPUground.Classes;
@@ -78,16 +80,17 @@ namespace Tests009
             return Blast.MakeRingFromSelected(out _, false);
         }
 
-        /// <summary>One rule for every hole: 2 m of stemming over emulsion primed with an in-hole detonator.</summary>
+        /// <summary>One rule for every hole: 2 m of stemming over emulsion primed with an in-hole detonator and a 400 g booster.</summary>
         internal void AddRule()
         {
             HoleLoadingRule rule = Blast.OldLoadingRules.AddRule();
             rule.Description = "All holes";
             var loading = new HoleLoading { Diameter = 89, Length = 12 };
             loading.AddDeck(0, HoleDeckType.Standard);
+            loading.Decks[0].Explosive = Product("Stemming");
             loading.Decks[1].Explosive = Product("Emulsion");
             loading.SetDeckLength(loading.Decks[0], 2);
-            loading.AddInitPt(new InitiationPoint(Selector("In-hole detonator 500ms 12m"), 9.0), 1);
+            loading.AddInitPt(new InitiationPoint(Selector("In-hole detonator 500ms 12m"), 9.0) { Primer = Product("Booster 400g") }, 1);
             rule.Loading.AssignData(loading);
         }
 
@@ -125,6 +128,30 @@ namespace Tests009
             Assert.True(kg > 0);
             Assert.Equal(kg, emulsion.Quantity, 6);
         }
+
+        /// <summary>The quantities the view and the export read: emulsion in kg, boosters by the item, stemming in m³.</summary>
+        [Fact]
+        public void QuantitiesCountEachProductInTheUnitItIsUsedIn()
+        {
+            SPUGHole[] holes = AddFan(0, 4);
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.RefreshViews();
+
+            double area = Math.PI / 4 * 0.089 * 0.089, kg = 1150 * area * Length(holes, "Emulsion");
+            ConsumptionItem item(string name) => Blast.Consumption.Consumption.Values.Single(x => x.Resource == Product(name));
+            Assert.Equal(kg, item("Emulsion").Quantity, 6);
+            Assert.Equal((4.0, 1.6), (item("Booster 400g").Quantity, Math.Round(item("Booster 400g").PackWeight * 4, 6)));
+            Assert.Equal((Math.Round(area * Length(holes, "Stemming"), 6), "m³"), (Math.Round(item("Stemming").Quantity, 6), item("Stemming").RawUnits));
+            List<string> csv = Blast.ExportQuantitiesList(Blast.Consumption);
+            Assert.Contains(csv, l => l.Contains("\"Emulsion\"") && l.EndsWith(kg.ToString("F1", CultureInfo.InvariantCulture) + ",\"kg\""));
+            Assert.Contains(csv, l => l.Contains("\"Booster 400g\"") && l.EndsWith("\"4\",\"Items\""));
+            Assert.Contains(csv, l => l.Contains("\"Stemming\"") && l.EndsWith(",\"m³\""));
+        }
+
+        double Length(IEnumerable<SPUGHole> holes, string product) =>
+            holes.Sum(h => h.Loading.Decks.Where(d => d.Explosive == Product(product)).Sum(d => d.Length));
 
         /// <summary>A programmed electronic tie from a connection point to the first hole, then surface connectors.</summary>
         internal (SPTie start, SPUGHole[] holes) TieChain()
@@ -299,6 +326,24 @@ namespace Tests009
             Blast.EndReportingSession();
             Assert.Contains(data, x => x.Name == "RPTConsumption" && ((System.Collections.IList)x.Data).Count > 0);
             Assert.Contains(data, x => x.Name == "RPTDeckLoading" && ((System.Collections.IList)x.Data).Count == 6);
+        }
+
+        /// <summary>The blast summary gives the stemming's weight, as its template says (kg).</summary>
+        [Fact]
+        public void TheBlastSummaryWeighsTheStemming()
+        {
+            SPUGHole[] holes = AddFan(0, 4);
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.RefreshViews();
+
+            var data = new List<ReportDataCollection>();
+            Blast.BeginReportingSession();
+            Blast.GetReportDataSources("RPTSPUGBlastSummary", data, ReportSelection.All, null, false);
+            Blast.EndReportingSession();
+            var summary = ((List<RPTSPUGBlastSummary>)data.Single().Data).Single();
+            Assert.Equal(2500 * Math.PI / 4 * 0.089 * 0.089 * Length(holes, "Stemming"), summary.TotalStemming, 6);
         }
 
         [Fact]

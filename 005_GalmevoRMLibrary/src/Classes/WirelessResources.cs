@@ -452,11 +452,11 @@ namespace Galmevo.RMLibrary
             Upline = 9,
             RID_FACTORY = 10,
             // The quantities workbook's names: detonators by the item, cord by length, products by
-            // the item, by weight and by length
+            // the item, by weight, by length and by volume (stemming)
             KElectric = ISItems,
             KNonElectric = ISLength,
             Bulk = ExplWeight,
-            BottomCharge = 14,
+            BottomCharge = ExplVolume,
             Decking = ExplLength,
             Primer = Items,
             // The costs list's names for the kinds decks and ties count

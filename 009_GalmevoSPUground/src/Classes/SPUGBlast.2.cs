@@ -489,7 +489,7 @@ namespace Galmevo.SPUground.Classes
                         {
                             string str = String.Format("{0:d},{1:d},\"{2}\",", itemCount, (int)item.Type, res.PackName);
                             str += String.Format("\"{0} g/cc\",", res.Density.ToString("f2", invariant));
-                            str += String.Format("{0},\"{1}\"", UnitsMgr.Convert(item.Quantity, UnitType.Weight).ToString("f1", invariant), UnitsMgr.UnitStr(UnitType.Weight));
+                            str += String.Format("{0},\"{1}\"", UnitsMgr.Convert(item.Quantity, UnitType.Volume).ToString("f1", invariant), UnitsMgr.UnitStr(UnitType.Volume));
                             strList.Add(str);
                             itemCount++;
                         }

@@ -588,7 +588,7 @@ namespace Galmevo.SPUground.Classes
                 PFBlasted = pfBlasted[0],
                 TotalExplandPrimers = totalExplandPrimers,
                 TotalExplosives = totalexplosives,
-                TotalStemming = totalStemming,
+                TotalStemming = totalStemmingWeight,
                 TotalBoosterCount = totalBoosterCount,
                 TotalDetonatorCount = totalDetonatorCount
             };
