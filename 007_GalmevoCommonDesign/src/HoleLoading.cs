@@ -925,7 +925,9 @@ namespace Galmevo.CommonDesign
                 GetSegmentFromIndex(spDeckInx, out top, out bottom, out varInx);
 
                 deckReciever = Decks[varInx];
-                while (bottom > top)
+                // A None loading (decks built one by one, as the text import does) takes no
+                // length from the variable deck, so none is deleted for it.
+                while (bottom > top && LoadingType != HoleLoadingType.None)
                 {
                     // Keeps deleting the variable deck while it cannot supply dl. When the deck
                     // being set becomes the variable deck, the role is passed to another deck of
@@ -1317,6 +1319,7 @@ namespace Galmevo.CommonDesign
                     Decks[0].Strata = 0;
                     Decks[0].PFAdjusted = false;
                     Decks[0]._Length = _Length;
+                    Decks[0]._Variable = true; // as a new deck is: DeleteDeck hands the role on in design loadings only
                     if (LoadingType == HoleLoadingType.Actual)
                     {
                         _Decks[0]._Variable = false;

@@ -152,6 +152,37 @@ namespace Tests009
             Assert.Equal("Emulsion", Blast.FindHoleByID("R1/1").Loading.Decks[1].Explosive.Name);
         }
 
+        /// <summary>
+        /// Design-deck columns load each hole with its decks, the file's first at the toe and what they leave of the hole
+        /// at the collar, though a deck be longer than that rest; importing again updates the holes alike (the dialog's
+        /// "Update existing holes" is checked at first); the quantities hold the decks' volumes.
+        /// </summary>
+        [Fact]
+        public void TextHolesLoadedWithTheirDesignDecks()
+        {
+            string file = Write("decks.csv", "Ring,Hole,X,Y,Z,TX,TY,TZ,Deck1,Len1,Deck2,Len2",
+                "R1,1,0,10,0,0,10,12,Backfill,3,Stemming,2", "R1,2,0,10,0,0,10,15.5,Backfill,4,Stemming,10");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ",", ".", "", 1, new[] { F.RingID, F.ID, F.X, F.Y, F.Z,
+                F.ToeX, F.ToeY, F.ToeZ, F.DesignDeckProduct1, F.DesignDeckLength1, F.DesignDeckProduct2, F.DesignDeckLength2 });
+            var lookup = new ExplosivesLookupMgr();
+            lookup.AddLookup("Backfill", ExplResource.GRID_BACKFILL);
+            lookup.AddLookup("Stemming", ExplResource.GRID_STEMMING);
+            foreach (bool update in new[] { false, true })
+            {
+                SPTextImporter importer = Importer(Blast, file, format, lookup);
+                importer.AllowUpdate = update;
+                Assert.True(importer.Import(Blast, true, out string status), status);
+            }
+            string decks(string id) => string.Join(" | ", Blast.FindHoleByID(id).Loading.Decks.Select(d => d.Explosive.Name + " " + d.Length));
+            Assert.Equal(new[] { "Air 7 | Stemming 2 | Backfill 3", "Air 1.5 | Stemming 10 | Backfill 4" }, new[] { decks("R1/1"), decks("R1/2") });
+            Blast.Invalidate(SPInvalidationSet.INVLD_QUANTITIES);
+            Blast.RefreshViews();
+            double volume(string name) => Blast.Consumption.Consumption.Values.Single(x => x.Resource.Name == name && x.RawUnits == "m³").Quantity;
+            double area = Math.PI / 4 * 0.089 * 0.089;
+            Assert.Equal(area * 12, volume("Stemming"), 6);
+            Assert.Equal(area * 7, volume("Backfill"), 6);
+        }
+
         static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         static void Click(Control form, string name) => All(form).OfType<Button>().First(c => c.Name == name).PerformClick();
