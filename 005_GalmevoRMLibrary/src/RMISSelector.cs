@@ -50,7 +50,7 @@ namespace Galmevo.RMLibrary
         public ISResource DeviceResource { get { return _Resources.Count > 0 ? _Resources[0] : null; } }
         /// <summary>The cord of a cord or cord tie selector</summary>
         public ISResource CordResource { get { return _CordResource; } }
-        /// <summary>The delay of a cord tie selector</summary>
+        /// <summary>The delay of a cord tie selector; a harness wire's own product, which the palette shows</summary>
         public ISResource CordDelayResource { get { return _CordDelayResource; } }
 
         public SelectorType ItemType
@@ -62,7 +62,7 @@ namespace Galmevo.RMLibrary
                     return SelectorType.ISPAL_OTHER;
                 if (dev.GetGRID() == ISResource.GRID_CORDPRIMED)
                     return SelectorType.ISPAL_CORDINIT;
-                if (_CordDelayResource != null)
+                if (_CordDelayResource != null && _CordResource != null)
                     return SelectorType.ISPAL_CORDDEL;
                 switch (dev.TieType)
                 {
@@ -136,6 +136,8 @@ namespace Galmevo.RMLibrary
             _Resources.Add(dev);
             if (dev.TieType == ISShockTube.TieTypeDetCord)
                 _CordResource = dev;
+            if (dev.TieType == ISShockTube.TieTypeMultiple)
+                _CordDelayResource = dev;
             if (dev.SoldInLengths())
             {
                 // The other lengths of the same product and delay

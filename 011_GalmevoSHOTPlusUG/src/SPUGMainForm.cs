@@ -124,6 +124,7 @@ namespace Galmevo.SHOTPlusUG
             _ToolManager.EntityOwner = _Project;
             NotificationMgr.RegisterObserver(_Project);
             NotificationMgr.RegisterObserver(_ToolManager);
+            NotificationMgr.SendNotification(new NotificationProjectChanged());
             ucRingViewControls1.Project = _Project;
             _Project.AttachView(ucLoggerAssignment1);
             _Project.AttachView(ucTimingDependency1);
@@ -396,6 +397,7 @@ namespace Galmevo.SHOTPlusUG
                     break;
                 case NotificationRingViewOnlyCurrent _ when _Project != null:
                     _Project.ShowCurrentRingOnly = ucRingViewControls1.ShowCurrentOnly;
+                    _Project.Invalidate(SPInvalidationSet.INVLD_LAYERS);
                     _Project.RefreshViews();
                     break;
             }

@@ -111,7 +111,7 @@ namespace Tests.EVLibrary
 		{
 			// A folder of its own, gone afterwards: Mono's file dialogs open next time where this one
 			// was picked, and hang when closed while making the pictures of a folder's images.
-			string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageToolTest")).FullName;
+			string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageToolTest" + Guid.NewGuid().ToString("N"))).FullName;
 			string file = System.IO.Path.Combine(folder, "picture.png");
 			using (Bitmap picture = new Bitmap(8, 6))
 				picture.Save(file);

@@ -102,20 +102,7 @@ namespace Tests009
             return tool;
         }
 
-        void Shot(string name)
-        {
-            Pump(5);
-            System.Diagnostics.Process.Start("import", "-window root /tmp/shot-" + name + ".png").WaitForExit();
-            if (_Docked != null)
-                using (Bitmap bitmap = new Bitmap(Math.Max(_Docked.Width, 10), Math.Max(_Docked.Height, 10)))
-                {
-                    _Docked.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
-                    bitmap.Save("/tmp/dock-" + name + ".png");
-                }
-        }
-
         /// <summary>The control placed in a dock panel, as the main window holds its tool bars and palettes.</summary>
-        Control _Docked;
         T Docked<T>(T control) where T : Control
         {
             var container = new DevExpress.XtraBars.Docking.ControlContainer();
@@ -124,7 +111,6 @@ namespace Tests009
             var dock = new DevExpress.XtraBars.Docking.DockPanel { Width = 220 };
             dock.Controls.Add(container);
             new DevExpress.XtraBars.Docking.DockManager { Form = Form }.AddPanel(DevExpress.XtraBars.Docking.DockingStyle.Left, dock);
-            _Docked = control;
             return control;
         }
 
@@ -161,7 +147,6 @@ namespace Tests009
             second.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(second, new object[] { EventArgs.Empty });
             Click(Holes[0].Coords);
             Click(Holes[1].Coords);
-            Shot("tie");
             SPTie tie = Assert.IsType<SPTie>(Holes[0].ForwardTies.Single());
             Assert.Same(Holes[1], tie.Node2);
             Assert.Equal("Surface connector 42ms", tie.Selector.DeviceResource.PackName);
@@ -179,7 +164,6 @@ namespace Tests009
             toolbar.SetTime(100);
             Click(Holes[2].Coords);
             Click(Holes[3].Coords);
-            Shot("ebs");
             Assert.Equal(100, Holes[2].ProgramTime);
             Assert.True(Holes[3].ProgramTime > 100);
         }
@@ -203,7 +187,6 @@ namespace Tests009
             SPEbsDeckAddSubTool tool = Use(new SPEbsDeckAddSubTool());
             var workbox = Application.OpenForms.OfType<EbsDeckSetToolWorkbox>().Single();
             Click(Holes[1].GetPositionDownHole(6));
-            Shot("decktime");
             var group = (DevExpress.XtraEditors.RadioGroup)typeof(EbsDeckSetToolWorkbox).GetField("rgActionType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
             var time = (DevExpress.XtraEditors.SpinEdit)typeof(EbsDeckSetToolWorkbox).GetField("editTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
             group.SelectedIndex = 1;
@@ -219,7 +202,6 @@ namespace Tests009
             var workbox = Application.OpenForms.OfType<HoleLabelWorkboxForm>().Single();
             workbox.HoleID = "R7";
             Click(Holes[3].Coords);
-            Shot("label");
             Assert.Equal("R7", Holes[3].HoleID);
             Assert.Equal("R8", workbox.HoleID);
         }
@@ -281,7 +263,6 @@ namespace Tests009
         {
             Use(new SPUGEbsLeadinTool());
             Click(Holes[4].Coords);
-            Shot("leadin");
             Assert.NotNull(Holes[4].Leadin);
         }
 
@@ -292,7 +273,6 @@ namespace Tests009
             Use(new SPUGLoadingTool());
             var workbox = Application.OpenForms.OfType<frmLoadingTool>().Single();
             Click(Holes[2].Coords);
-            Shot("loading");
             var combo = (DevExpress.XtraEditors.ComboBoxEdit)typeof(frmLoadingTool).GetField("cbxHoleID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workbox);
             Assert.EndsWith("/" + Holes[2].HoleID, combo.Text);
         }
@@ -344,7 +324,6 @@ namespace Tests009
             Field<DevExpress.XtraEditors.CheckEdit>(dialog, "checkPolygon").Checked = true;
             Click(new T3DVector(10, 8, 0));
             Click(new T3DVector(19, 5, 0));
-            Shot("clip");
             Field<Button>(dialog, "btnApply").PerformClick();
             PolylineClass clipped = Blast.Entities().OfType<PolylineClass>().Single(x => x.PolylineType == PolylineClassType.Polyline);
             Assert.Equal(new[] { -1.0, 17.0 }, clipped.CoordsList.Select(x => Math.Round(x.X, 1)).OrderBy(x => x));
@@ -384,7 +363,7 @@ namespace Tests009
             try
             {
                 Field<Button>(controls, "btnMoveDown").PerformClick();
-                Shot("ringview");
+                Pump();
             }
             finally
             {
@@ -452,7 +431,6 @@ namespace Tests009
             }
             int without = Drawn();
             View.AfterRender = view => SPTieLegend.DrawTieLegend(Blast, view);
-            Shot("tielegend");
             Assert.True(Drawn() > without + 100, "legend drawn");
         }
 
@@ -499,7 +477,6 @@ namespace Tests009
             Pump(5);
             var dialog = Application.OpenForms.OfType<frmRelabelDuplsDlg>().Single();
             Field<Button>(dialog, "simpleButton1").PerformClick();
-            Shot("relabel");
             Field<Button>(dialog, "btnOK").PerformClick();
             Pump();
             Assert.Equal(5, Holes.Select(x => x.HoleID).Distinct().Count());

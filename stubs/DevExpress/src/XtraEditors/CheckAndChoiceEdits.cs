@@ -99,6 +99,7 @@ namespace DevExpress.XtraEditors
     {
         private readonly List<RadioButton> _buttons = new List<RadioButton>();
         private int _lastIndex = -1;
+        private int _index = -1; // The item chosen by position (items may share a value)
 
         public RadioGroup()
         {
@@ -115,10 +116,17 @@ namespace DevExpress.XtraEditors
         {
             get
             {
+                if (_index >= 0 && _index < Properties.Items.Count && Equals(Properties.Items[_index].Value, EditValue)) return _index;
                 for (int i = 0; i < Properties.Items.Count; i++) if (Equals(Properties.Items[i].Value, EditValue)) return i;
                 return -1;
             }
-            set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+            set
+            {
+                _index = value;
+                EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+                RefreshDisplay(); // The value may be unchanged where items share it
+                OnIndexChanged();
+            }
         }
 
         protected override void ApplyProperties()
@@ -170,6 +178,11 @@ namespace DevExpress.XtraEditors
         protected override void OnEditValueChanged()
         {
             base.OnEditValueChanged();
+            OnIndexChanged();
+        }
+
+        private void OnIndexChanged()
+        {
             int index = SelectedIndex;
             if (index == _lastIndex) return;
             _lastIndex = index;
