@@ -905,15 +905,6 @@ namespace Galmevo.CommonDesign
                     }
                 }
             }
-            else if (LoadingType == HoleLoadingType.Design)
-            {
-                // A non-variable design deck takes the unclamped value alen. The difference goes
-                // to the variable deck through UpdatePositions and the deck layout.
-                deck._Length = alen;
-                deck.UpdateDeckWeightNitems();
-                UpdatePositions();
-                deck.PFAdjusted = false;
-            }
             else
             {
                 spDeckInx = deck.DeckInx;

@@ -1961,7 +1961,7 @@ namespace Galmevo.SPUground.Entities
         public void SetSimpleLoading(ExplResource explosive, double chargeLength)
         {
             // Add a deck to this hole that aligns with the charge column
-            Loading.AddDeck(1, HoleDeckType.Explosive);
+            HoleLoadingDeck charge = Loading.AddDeck(1, HoleDeckType.Explosive);
 
             // Set the explosive type
             Loading.Decks[1].Explosive = explosive;
@@ -1969,7 +1969,7 @@ namespace Galmevo.SPUground.Entities
             // Set the charge length
             Loading.Decks[1].Length = chargeLength;
 
-            Loading.SetVariableDeck(Loading.Decks[1]);
+            Loading.SetVariableDeck(charge); // the only deck left when the charge fills the hole
         }
 
         internal void CalcVolume(out double holeBlastedVolume, out double holeExcavatedVolume)
