@@ -583,6 +583,8 @@ namespace Galmevo.EVLibrary
         SelectNone();
 
         _UndoManager.BeginTransaction(Properties.strResources.stPasteSelection);
+        try
+        {
 
         MemoryStream stream = (MemoryStream)Clipboard.GetData("EntityStream") ;
         XmlExtendedReader reader = new XmlExtendedReader(stream);
@@ -620,6 +622,12 @@ namespace Galmevo.EVLibrary
 
 
         reader.EndDoc();
+        }
+        catch
+        {
+          _UndoManager.AbortTransaction();
+          throw;
+        }
         _UndoManager.CommitTransaction();
       }
     }
