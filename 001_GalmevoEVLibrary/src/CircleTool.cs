@@ -202,6 +202,7 @@ namespace Galmevo.EVLibrary
       private void mnuCancelEntry_Click(object sender, EventArgs e)
       {
          _Active = false;
+         _CurrentCoords.AssignData(_StartCoords);
          SetProgressStatus(0, "");
          _Manager.EditView.RefreshViewImmediate();
       }
@@ -254,6 +255,7 @@ namespace Galmevo.EVLibrary
          if (_Active)
          {
             _Active = false;
+            _CurrentCoords.AssignData(_StartCoords);
             SetProgressStatus(0, "");
             _Manager.EditView.RefreshViewImmediate();
             SetProgressStatus(0, "");
