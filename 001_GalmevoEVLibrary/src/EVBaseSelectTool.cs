@@ -339,6 +339,7 @@ namespace Galmevo.EVLibrary
             if ( _InfoBox != null ) {
 
                 _InfoBox.Hide();
+                _InfoBox.Dispose();
                 _InfoBox = null;
             }
 
@@ -385,6 +386,7 @@ namespace Galmevo.EVLibrary
             if ( _InfoBox != null ) {
 
                 _InfoBox.Hide();
+                _InfoBox.Dispose();
                 _InfoBox = null;
             }
 
@@ -614,7 +616,7 @@ namespace Galmevo.EVLibrary
                     // A hit is discarded when it is not an EVBaseViewObject, when TypeFilter is
                     // set and the entity's exact type differs (subclasses do not match), or when
                     // SubSelectOnly is set and no sub-part was hit.
-                    if ( hit == null || ( _TypeFilter != null && _TypeFilter != _SelectedObject.Entity.GetType() ) || ( _SubSelectOnly && subHit == null ) ) {
+                    if ( _SelectedObject == null || ( _TypeFilter != null && _TypeFilter != _SelectedObject.Entity.GetType() ) || ( _SubSelectOnly && subHit == null ) ) {
 
                         _SelectedObject = null;
                         _Subselected = null;
