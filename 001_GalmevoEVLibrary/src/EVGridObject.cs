@@ -354,8 +354,8 @@ namespace Galmevo.EVLibrary
                         {
                             delta += gridSpacing;
 
-                            DrawString(gr, outrect, viewport, fontBrush, glControl.TextPrintFont, ((zloc - delta) * multiplier).ToString(format), xloc, yloc, zloc - delta);
-                            DrawString(gr, outrect, viewport, fontBrush, glControl.TextPrintFont, ((zloc + delta) * multiplier).ToString(format), xloc, yloc, zloc + delta);
+                            DrawString(gr, outrect, viewport, fontBrush, glControl.TextPrintFont, ((zloc - delta) * multiplier * UnitsMgr.ZDirection).ToString(format), xloc, yloc, zloc - delta);
+                            DrawString(gr, outrect, viewport, fontBrush, glControl.TextPrintFont, ((zloc + delta) * multiplier * UnitsMgr.ZDirection).ToString(format), xloc, yloc, zloc + delta);
                         }
                         break;
 
@@ -730,12 +730,10 @@ namespace Galmevo.EVLibrary
                     // When the world origin is on screen the labels are anchored at zero;
                     // otherwise the positions and the area go back to world coordinates before
                     // labelling.
-                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt))
+                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt) &&
+                        pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
                     {
-                        if (pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
-                        {
-                            xloc = yloc = zloc = 0.0;
-                        }
+                        xloc = yloc = zloc = 0.0;
                     }
                     else
                     {
@@ -826,12 +824,10 @@ namespace Galmevo.EVLibrary
 
                     GL.End();
 
-                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt))
+                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt) &&
+                        pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
                     {
-                        if (pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
-                        {
-                            xloc = yloc = zloc = 0.0;
-                        }
+                        xloc = yloc = zloc = 0.0;
                     }
                     else
                     {
@@ -922,12 +918,10 @@ namespace Galmevo.EVLibrary
 
                     GL.End();
 
-                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt))
+                    if (glControl.WorldToScreen(0.0, 0.0, 0.0, out pt) &&
+                        pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
                     {
-                        if (pt.X > 0 && pt.X < glControl.Width && pt.Y > 0 && pt.Y < glControl.Height)
-                        {
-                            xloc = yloc = zloc = 0.0;
-                        }
+                        xloc = yloc = zloc = 0.0;
                     }
                     else
                     {
