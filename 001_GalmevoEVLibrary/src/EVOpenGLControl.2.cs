@@ -330,17 +330,19 @@ namespace Galmevo.EVLibrary
         // Set the stipple to the correct mask
         public void SetStipple(double opacity)
         {
-            // Stippling is left enabled on return; the caller must disable it after drawing.
+            // Below 80 stippling is left enabled on return; the caller must disable it after drawing.
             GL.Enable(EnableCap.PolygonStipple);
             // Opacity is taken on a 0 to 100 scale: below 40 gives 25% fill, 40 to 59 gives 50%,
-            // 60 to 79 gives 75%. At 80 or more no pattern is loaded but stippling is still
-            // enabled, so whatever pattern was last set stays in use.
+            // 60 to 79 gives 75%. At 80 or more stippling is turned off and polygons are drawn
+            // solid.
             if (opacity < 40)
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple25);   // 25%
             else if (opacity < 60)
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);   // 50%
             else if (opacity < 80)
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple75);   // 75%
+            else
+                GL.Disable(EnableCap.PolygonStipple);
         }
 
         // draw a filled polygon with the given optional stipple
