@@ -510,6 +510,8 @@ namespace Galmevo.EVLibrary
             axisToProject = Vector3.Cross(_Viewport.EyeLine, _Viewport.EyeUpVector);
             axisToProject.Normalize();
             T3DVector[] extents = GetProjectedExtents();
+            if (extents[0] == null)
+                return;
             double result;
             result = CalculateNewEyePoint(extents[0], axisToProject);
             result = Math.Max(result, CalculateNewEyePoint(extents[1], axisToProject));
