@@ -423,6 +423,7 @@ namespace Galmevo.EVLibrary
             Vector3 c = WorldToVector3(centre);
             if (startAng < 0) startAng += Math.PI * 2;
             if (endAng < 0) endAng += Math.PI * 2;
+            if (endAng < startAng) endAng += Math.PI * 2;
             double ang = startAng;
             
             for (int i = 0; i < steps + 1; i++)
@@ -449,6 +450,7 @@ namespace Galmevo.EVLibrary
             Vector3 c = WorldToVector3(centre);
             if (startAng < 0) startAng += Math.PI * 2;
             if (endAng < 0) endAng += Math.PI * 2;
+            if (endAng < startAng) endAng += Math.PI * 2;
             double ang = startAng;
 
             for (int i = 0; i < steps + 1; i++)
