@@ -380,6 +380,7 @@ namespace Galmevo.EVLibrary
             GL.Disable(EnableCap.Blend);
 
             GL.Disable(EnableCap.Texture2D);
+            GL.DeleteTexture(texture);
 
             // Scales back from the padded power-of-two texture to the measured text. The caller
             // gets the height of the drawn text only, not of the empty padding.
