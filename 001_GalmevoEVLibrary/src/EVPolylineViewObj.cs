@@ -553,8 +553,8 @@ namespace Galmevo.EVLibrary
         /// <summary>
         /// Snaps to a coordinate. A grip index of 0 or more returns that vertex exactly. Otherwise
         /// it finds the segment nearest the mouse in screen space and maps the parameter t back
-        /// onto the world segment. It returns false only when there are fewer than two coordinates
-        /// and no grip is given.
+        /// onto the world segment. It returns false when no grip is given and the entity is a point
+        /// set or has fewer than two coordinates.
         /// </summary>
         public override bool Join(int mouseX, int mouseY, int targetGrip, ref T3DVector coords)
         {
@@ -566,7 +566,7 @@ namespace Galmevo.EVLibrary
             else
             {
                 //Can only join for Polygon / Polyline
-                if (_Polyline.CoordsList.Count > 1)
+                if (_Polyline.PolylineType != PolylineClassType.Points && _Polyline.CoordsList.Count > 1)
                 {
                     T3DVector inScreenCoords = new T3DVector(mouseX, mouseY, 0);
                     T3DVector sc0 = new T3DVector(0, 0, 0), sc1 = new T3DVector(0, 0, 0), shortest_pnt = new T3DVector(0, 0, 0);
@@ -625,14 +625,17 @@ namespace Galmevo.EVLibrary
         }
 
         /// <summary>
-        /// Deletes only the lists that were compiled. The fields keep their old ids afterwards.
+        /// Deletes only the lists that were compiled, and resets their ids so that they are
+        /// compiled again when next drawn.
         /// </summary>
         public override void FreeGlResources()
         {
             if (_DisplayList != -1)
                 GL.DeleteLists(_DisplayList, 1);
+            _DisplayList = -1;
             if (_SelectDisplayList != -1)
                 GL.DeleteLists(_SelectDisplayList, 1);
+            _SelectDisplayList = -1;
         }
 
         #endregion
