@@ -477,7 +477,7 @@ namespace Galmevo.EVLibrary
             //Calculates Normal
             T3DVector vector2 = CROSSPROD(vector1, vector);
             //normal 
-            vector1 = CROSSPROD(vector, vector2);
+            vector1 = CROSSPROD(vector1, vector2);
             // Just turns it into a unit vector
             Normalise(vector1);
             // Normalise changes the T3DVector passed in, so vector1 and vector2 become unit length
