@@ -230,6 +230,7 @@ namespace Galmevo.EVLibrary
 			if (_TargetObject != _InfoObject || _TargetGrip != _InfoGrip) {
 				if (_InfoBox != null) {
 					_InfoBox.Hide();
+					_InfoBox.Dispose();
 					_InfoBox = null;
 				}
 				_InfoObject = _TargetObject;
@@ -249,6 +250,7 @@ namespace Galmevo.EVLibrary
 			if (_InfoObject != null) {
 				if (_InfoBox != null) {
 					_InfoBox.Hide();
+					_InfoBox.Dispose();
 					_InfoBox = null;
 				}
 
@@ -290,6 +292,7 @@ namespace Galmevo.EVLibrary
 
 			if (_InfoBox != null) {
 				_InfoBox.Hide();
+				_InfoBox.Dispose();
 				_InfoBox = null;
 			}
 
@@ -1112,6 +1115,7 @@ namespace Galmevo.EVLibrary
 				case ToolState.DrawPoly:
 				case ToolState.Dragging:
 				case ToolState.Stretching:
+				case ToolState.StretchingOnTarget:
 					ClearPolygon();
 					_DragStart.X = -1;
 					_ToolState = ToolState.Empty;
