@@ -332,6 +332,7 @@ namespace Galmevo.EVLibrary.ViewObjects
             }
             catch
             {}
+            _DisplayList = -1;
 
             try
             {
@@ -340,6 +341,7 @@ namespace Galmevo.EVLibrary.ViewObjects
             }
             catch
             {}
+            _SelectDisplayList = -1;
 
             try
             {
@@ -348,6 +350,7 @@ namespace Galmevo.EVLibrary.ViewObjects
             }
             catch
             {}
+            _TextureDisplayList = -1;
 
             try
             {
