@@ -368,6 +368,9 @@ namespace Galmevo.SPReporting.Forms
             // reset and the next preview or print fetches again.
             _AllDataFetched = false;
             _DataFetched.Clear();
+            foreach (ReportDataCollection data in _DataObjects)
+                data.Dispose();
+            _DataObjects.Clear();
         }
     }
 }
