@@ -415,6 +415,7 @@ namespace Galmevo.RMLibrary
             _Group = resource._Group;
             _CosmosID = resource._CosmosID;
             _CosmosVariantID = resource._CosmosVariantID;
+            _IsCosmosProduct = resource._IsCosmosProduct;
             _Disabled = resource._Disabled;
             _SiteName = resource._SiteName;
             _SiteGuid = resource._SiteGuid;
