@@ -826,9 +826,9 @@ namespace Calnoza.Utils.IO {
         public void ReadWrapper () {
             MoveToContent ();
             if (IsStartElement ()) {
-                // A null entry is pushed when no wrapper element is present so that each
-                // EndWrapper pops exactly one entry.
-                _WrapStack.Push (LocalName);
+                // A null entry is pushed when no wrapper element is present, or it is empty,
+                // so that each EndWrapper pops exactly one entry.
+                _WrapStack.Push (IsEmptyElement ? null : LocalName);
                 Read ();
             } else
                 _WrapStack.Push (null);
