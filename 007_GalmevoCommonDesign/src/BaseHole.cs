@@ -1508,6 +1508,7 @@ namespace Galmevo.CommonDesign
                         }
                         if (si >= 0 && lash != _SaveInitHorizons[si])
                         {
+                            minTime = MAX_FIRING_TIME;
                             for (int i2 = si; i2 >= 0; i2--)
                             {
                                 if (_SaveInitHorizons[i2] == pt.Horizon)
@@ -1781,7 +1782,7 @@ namespace Galmevo.CommonDesign
                                 if (t != pdata1 && pdata1.InitPt.Selector.ItemType == SelectorType.Cord &&
                                     pdata1.InitPt.DeckInx == i)
                                 {
-                                    if (pdata1.MeanTime == ISResource.EBS_UNDEF_TIME || pdata1.MeanTime > t.MeanTime)
+                                    if (pdata1.MeanTime == ISResource.EBS_UNDEF_TIME || pdata1.MeanTime > time)
                                     {
                                         pdata1.NomTime = t.NomTime;
                                         pdata1.MeanTime = time;
@@ -3015,7 +3016,7 @@ namespace Galmevo.CommonDesign
         {
             // The material history stores the type plus one.
             _MaterialHistory.AddMeasurement(Guid.NewGuid(), dateOfMeasurement, "SP5USR", value + 1);
-            _MaterialType = _MaterialHistory.GetLatestMeasure(value);
+            _MaterialType = _MaterialHistory.GetLatestMeasure(value + 1) - 1;
         }
 
         public void SetMaterialTypeWithHistory(Int32 value)
@@ -4099,9 +4100,9 @@ namespace Galmevo.CommonDesign
             foreach (var aDeck in actualLoading.Decks)
             {
                 if (!aDeck.IsNonExplosive)
-                    return false;
+                    return true;
             }
-            return true;
+            return false;
         }
 
         public override bool IsPartiallyLoaded()
