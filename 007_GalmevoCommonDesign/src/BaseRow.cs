@@ -24,7 +24,7 @@ namespace Galmevo.CommonDesign
         /// <summary>
         /// <see cref="GlobalId">GlobalId</see>.
         /// </summary>
-        private string _GlobalId = new Guid().ToString();
+        private string _GlobalId = Guid.NewGuid().ToString();
 
         internal BaseBaseline _Baseline;
 
