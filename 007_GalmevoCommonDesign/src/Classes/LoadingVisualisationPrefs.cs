@@ -164,13 +164,13 @@ namespace Galmevo.CommonDesign.Classes
             _CustomColours.Clear();
             foreach (var record in saved)
             {
-                var expl = (ExplResource)BlastContext.Context.Resources.GetResourceByRID(record.RID);
+                var expl = BlastContext.Context.Resources.GetResourceByRID(record.RID) as ExplResource;
                 if (expl != null)
                 {
-                    // The resolved GRID is stored in RID and used as the new key; the record's
-                    // GRID property is left as read.
-                    record.RID = expl.GetGRID();
-                    _CustomColours.Add(record.RID, record);
+                    // The resolved GRID is stored in the record's GRID property and used as the
+                    // new key; the RID is left as read.
+                    record.GRID = expl.GetGRID();
+                    _CustomColours.Add(record.GRID, record);
                 }
             }
         }
