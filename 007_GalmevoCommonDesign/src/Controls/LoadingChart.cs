@@ -887,8 +887,8 @@ namespace Galmevo.CommonDesign.Controls
                                 }
                             }
 
-                            // ip.Selector is dereferenced here without the null check used above.
-                            if (ip.Selector.ItemType == SelectorType.EBS)
+                            // ip.Selector is checked for null here as it is above.
+                            if (ip.Selector != null && ip.Selector.ItemType == SelectorType.EBS)
                             {
                                 if ((_Loading?.CordTracing != null) && !_Loading.Decks[ip.DeckInx].Upline && (ip.GetNearestUpline() > 0))
                                 {
@@ -908,7 +908,11 @@ namespace Galmevo.CommonDesign.Controls
                                 {
                                     x2 = _HoleRight + 20;
                                 }
-                                if (ip.Selector.IsEBS())
+                                if (ip.Selector == null)
+                                {
+                                    deckTxt = string.Empty;
+                                }
+                                else if (ip.Selector.IsEBS())
                                 {
                                     if (ip.ProgramTime != ISResource.EBS_UNDEF_TIME)
                                     {
@@ -931,7 +935,7 @@ namespace Galmevo.CommonDesign.Controls
                                 {
                                     deckTxt = String.Format("{0}", ip.Selector.DeviceResource.Abbrev);
                                 }
-                                if (ip.Selector.SoldInLengths())
+                                if (ip.Selector != null && ip.Selector.SoldInLengths())
                                 {
                                     deckTxt += String.Format(" {0:" + delayTimeFormat + "}{1}", UnitsMgr.Convert(ip.Selector.GetLengthUsed(ip.ISLengthInx), UnitType.Dimension), UnitsMgr.UnitStr(UnitType.Dimension));
                                 }
@@ -1101,14 +1105,16 @@ namespace Galmevo.CommonDesign.Controls
                     var ipHdc = gr.GetHdc();
                     // The metafile takes its resolution from this hdc, which is released straight
                     // after.
-                    var metafile = new Metafile(stream, ipHdc);
-                    gr.ReleaseHdc();
-                    using (Graphics metagr = Graphics.FromImage(metafile))
+                    using (var metafile = new Metafile(stream, ipHdc))
                     {
-                        chart.Draw(metagr, new Rectangle(0, 0, width, height));
+                        gr.ReleaseHdc();
+                        using (Graphics metagr = Graphics.FromImage(metafile))
+                        {
+                            chart.Draw(metagr, new Rectangle(0, 0, width, height));
+                        }
                     }
                 }
-                // The metafile Graphics is disposed before this point, so the recording is
+                // The metafile and its Graphics are disposed before this point, so the recording is
                 // complete when the stream is read.
                 array = stream.ToArray();
             }
