@@ -1137,8 +1137,11 @@ namespace Galmevo.CommonDesign
                 this._UseColorTies = dv._UseColorTies;
                 this._AutoConnectDist = dv._AutoConnectDist;
                 this._EBSUseNotionalCoords = dv._EBSUseNotionalCoords;
-                // Marker IDs and HoleLogDataSource are not copied, so a clone or undo restore
-                // keeps the target's own values for them.
+                // Marker IDs and HoleLogDataSource are copied as well, so a clone or undo restore
+                // takes the source's values for them.
+                this._LeftMarkerID = dv._LeftMarkerID;
+                this._RightMarkerID = dv._RightMarkerID;
+                this._HoleLogDataSource = dv._HoleLogDataSource;
                 this._DefaultCollarRL = dv._DefaultCollarRL;
                 this._UseLayerColor = dv.UseLayerColor;
                 this._HolesAreVertical = dv.HolesAreVertical;
