@@ -262,7 +262,7 @@ namespace Galmevo.CommonDesign.Forms
                 if (cbxHoleTypeValue.Properties.Items.Count == 0)
                 {
                     // Re-entering an existing dialog with a modified hole type list. Just accept a number.
-                    if (!double.TryParse(editValue.Text, out val) && (val > 8 || val < 1))
+                    if (!double.TryParse(editValue.Text, out val) || (val > 8 || val < 1))
                     {
                         MessageBoxEnh.Show(String.Format(StrResources.stValueNotValid, editValue.Text, StrResources.stInvalidData, MessageBoxButtons.OK, MessageBoxIcon.Warning));
                         cbxHoleTypeValue.Focus();
@@ -286,7 +286,7 @@ namespace Galmevo.CommonDesign.Forms
                 if (cbxMaterialTypeValue.Properties.Items.Count == 0)
                 {
                     // Re-entering an existing dialog with a modified material type list. Just accept a number.
-                    if (!double.TryParse(editValue.Text, out val) && (val > 8 || val < 1))
+                    if (!double.TryParse(editValue.Text, out val) || (val > 8 || val < 1))
                     {
                         MessageBoxEnh.Show(String.Format(StrResources.stValueNotValid, editValue.Text, StrResources.stInvalidData, MessageBoxButtons.OK, MessageBoxIcon.Warning));
                         cbxMaterialTypeValue.Focus();
@@ -453,7 +453,7 @@ namespace Galmevo.CommonDesign.Forms
                 {
                     string mwdType = StrResources.stHoleLogData;
                     int logDataSource;
-                    if (BlastContext.Context != null)
+                    if (BlastContext.Context != null && BlastContext.Context.SPDefaultValues != null)
                     {
                         logDataSource = BlastContext.Context.SPDefaultValues.HoleLogDataSource;
                         // The log data source is one-based. Zero or a value beyond the name list
@@ -479,6 +479,7 @@ namespace Galmevo.CommonDesign.Forms
             if (cbxParameter.SelectedIndex == -1)
             {
                 cbxParameter.SelectedIndex = 0;
+                _Param = (RuleDataValue)(cbxParameter.SelectedItem as ListItemHelper<int>).Payload;
                 MessageBoxEnh.Show(StrResources.stParamReset);
             }
 
@@ -548,6 +549,10 @@ namespace Galmevo.CommonDesign.Forms
                     cbxCondition.Properties.Items.Add(StrResources.stInclindedMore);
                     // The angle list uses the same index-to-enum order as the default case. Only
                     // the labels differ, to describe inclination.
+                    if (_Condition == RuleCondition.rcMatches)
+                        _Condition = RuleCondition.rcEqual;
+                    else if (_Condition == RuleCondition.rcIncludes)
+                        _Condition = RuleCondition.rcLessThan;
                     cbxCondition.SelectedIndex = (int)_Condition;
                     if (cbxCondition.SelectedIndex < 0)
                         cbxCondition.SelectedIndex = 0;
