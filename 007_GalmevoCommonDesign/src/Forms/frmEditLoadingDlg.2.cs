@@ -469,7 +469,7 @@ namespace Galmevo.CommonDesign.Forms
 			// On Cancel the loading is put back from the saved copy. Objects already touched by
 			// Apply are invalidated and their views refreshed, so they do not keep the applied
 			// state.
-			if (DialogResult == DialogResult.Cancel)
+			if (DialogResult == DialogResult.Cancel && _Loading != null)
 			{
 				_Loading.AssignData(_SaveLoading);
 				if (_UpdateObjs != null && _UpdateObjs.Count > 0 && _Applied)
