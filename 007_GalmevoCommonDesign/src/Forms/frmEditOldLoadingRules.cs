@@ -182,12 +182,13 @@ namespace Galmevo.CommonDesign.Forms
 				}
 
 				//Abort the transaction
-				if( !readOnly && undoMgr != null )
+				if( !readOnly )
 				{
 					// The abort runs first, and only then is the clone assigned back by reference.
 					// After this the caller's object matches its state from before the dialog, and
 					// any later edit marks that state for undo rather than the abandoned one.
-					undoMgr.AbortTransaction();
+					if( undoMgr != null )
+						undoMgr.AbortTransaction();
                     //Set back to cloned hole loading as we have restored.  Then if the user makes further changes the correct version will be copied to the undo manager.
                     loadingRules.AssignData(origRules, AssignDataType.ByReference);
                 }
@@ -249,6 +250,8 @@ namespace Galmevo.CommonDesign.Forms
 
                 btnOptions.Visible	= false;
                 btnLoad.Enabled		= false;
+				btnClear.Enabled	= false;
+				btnSwap.Enabled		= false;
 				// Init rule.
 				chkUseInitRules.Enabled		= false;
 				btnInitClear.Enabled		= false;
