@@ -419,6 +419,7 @@ namespace Galmevo.CommonDesign.Forms
             }
 
             // Rebuilding the tabs always reselects the first table.
+            tabTable.SelectedTabPage = CollarAPage;
             SelectTable(0);
         }
 
