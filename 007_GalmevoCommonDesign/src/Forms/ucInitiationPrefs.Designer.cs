@@ -120,7 +120,7 @@ namespace Galmevo.CommonDesign.Forms
 			checkFirstInholeTimeOnly.Checked = PreferenceMgr.UserData.asBool("SPDesignData/ShowFirstTimeOnly", false);
 			checkDisplayInholeTimesAtCollar.Checked =
 				PreferenceMgr.UserData.asBool("SPDesignData/ShowInholeTimesAtCollar", false);
-			SetControlValues();
+			UpdateEnableState();
 		}
 
 		#region IucTranslationCheck Members
