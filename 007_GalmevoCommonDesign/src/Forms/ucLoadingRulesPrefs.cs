@@ -283,6 +283,7 @@ namespace Galmevo.CommonDesign.Forms
 
 			chkCoalBackfill.Checked = PreferenceMgr.UserData.asBool(OldHoleLoadingRules.PREF_NODENAME + "/" + OldHoleLoadingRules.PREF_USEALTBACKFILL, false);
 			chkMergeDry.Checked = PreferenceMgr.UserData.asBool(OldHoleLoadingRules.PREF_NODENAME + "/" + OldHoleLoadingRules.PREF_MERGELOADING, false);
+			chkMergeLikeDecks.Checked = PreferenceMgr.UserData.asBool(OldHoleLoadingRules.PREF_NODENAME + "/" + OldHoleLoadingRules.PREF_MERGELIKEDECKS, true);
 
 			editWaterBuffer.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble(OldHoleLoadingRules.PREF_NODENAME + "/" + OldHoleLoadingRules.PREF_DRYBUFFER, 2.0));
 			editTolerance.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble(RMResourceMgr.PREF_NODENAME + "/" + RMSelectorMgr.PREF_DECKTOLERANCE, 0.1));
