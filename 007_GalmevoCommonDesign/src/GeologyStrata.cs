@@ -193,8 +193,8 @@ namespace Galmevo.CommonDesign
     }
 
     /// <summary>
-    /// After the negative clamp, UpdateThicknesses runs and recomputes Depth from Position and the
-    /// dip. The value just set is overwritten by that recomputation.
+    /// After the negative clamp, UpdateThicknesses runs and derives the thicknesses from the depths,
+    /// then recomputes Depth from Position and the dip.
     /// </summary>
     private void SetDepth(double value)
     {
@@ -448,7 +448,7 @@ namespace Galmevo.CommonDesign
     private void SetDipAngle(double dipAngle)
     {
       this._DipAngle = dipAngle;
-      this.UpdateThicknesses();
+      this.UpdateDepths();
     }
 
     private void SetStartingDepth(double start)
@@ -458,8 +458,9 @@ namespace Galmevo.CommonDesign
     }
 
     /// <summary>
-    /// This matches UpdateDepths: numbers and positions are rebuilt from the vertical thicknesses.
-    /// When the dip is near vertical, the along-dip depth is undefined and is set to null.
+    /// Vertical thicknesses are derived from the along-dip depths, clamped at 0, and then numbers and
+    /// positions are rebuilt. A layer without a depth keeps its thickness, as do all layers when the
+    /// dip is near vertical: there the along-dip depth is undefined and is set to null.
     /// </summary>
     internal void UpdateThicknesses() 
     {
@@ -471,6 +472,8 @@ namespace Galmevo.CommonDesign
       foreach (GeologyLayer layer in this._Layers)
       {
         //Thickness is always the vertical thickness
+        if (layer._Depth != null && Math.Cos(this._DipAngle) >= 0.001)
+          layer._Thickness = Math.Max((double)layer._Depth * Math.Cos(this._DipAngle) - previousDepth, 0);
         previousDepth = previousDepth + layer.Thickness;
         layer._Position = previousDepth;
         if (Math.Cos(this._DipAngle) < 0.001)
