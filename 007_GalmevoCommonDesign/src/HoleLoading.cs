@@ -639,7 +639,7 @@ namespace Galmevo.CommonDesign
                     Decks[0].Strata = 0;
                 }
             }
-            else if (_LoadingType == HoleLoadingType.Design)
+            else if (_LoadingType != HoleLoadingType.Actual)
             {
                 // Simplified logic here, without any Varying jiggerypoky business
                 if (deck.Strata != 0)
@@ -3084,9 +3084,9 @@ namespace Galmevo.CommonDesign
             {
                 // A short first run is absorbed by the next run and the scan restarts. A short
                 // last run is absorbed by the one above. A short middle run is split at its
-                // midpoint between its neighbours. A single remaining run that is short would
-                // index sections[1] and fail.
-                if (sections[i].endpos - sections[i].startpos < deck.TriggerDist && sections.Count > 0)
+                // midpoint between its neighbours. A single remaining run is kept even when it
+                // is short.
+                if (sections[i].endpos - sections[i].startpos < deck.TriggerDist && sections.Count > 1)
                 {
                     if (i == 0)
                     {
@@ -4700,7 +4700,7 @@ namespace Galmevo.CommonDesign
             _ManualEdit = aobj._ManualEdit;
             DesignID = aobj.DesignID;
 
-            if (aobj._DesignVersionLastUpdated > aobj.DesignTime)
+            if (aobj.DesignTime > aobj._DesignVersionLastUpdated)
             {
                 DesignTime = aobj._DesignVersionLastUpdated;
                 _Version = aobj._Version + 1;
