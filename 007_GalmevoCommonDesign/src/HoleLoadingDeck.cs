@@ -667,9 +667,8 @@ namespace Galmevo.CommonDesign
             _Explosive = (ExplResource)mgr.GetResource(_Explosive);
             foreach (ProfileAlternate rule in _AlternateRuleLoadings)
             {
-                // Every alternate rule is given the deck's own remapped explosive, not its
-                // previous one.
-                rule.Explosive = (ExplResource)mgr.GetResource(_Explosive);
+                // Every alternate rule keeps its own explosive, remapped to the new manager.
+                rule.Explosive = (ExplResource)mgr.GetResource(rule.Explosive);
             }
         }
 
