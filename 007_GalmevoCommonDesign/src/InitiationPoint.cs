@@ -770,10 +770,9 @@ namespace Galmevo.CommonDesign
                 return 0;
             if (_Selector.SoldInLengths())
                 return _Selector.ExplWieght();
-            // Cord weight per unit is divided by 1000 and then scaled by the in-hole waste
-            // percentage over the depth. Note that this scales by the percentage itself, not by
-            // one plus it.
-            return _Selector.CordResource.Cordwt / 1000 * BlastContext.Context.BaseDesignData.InholeWastePC / 100 * _Depth;
+            // Cord weight per unit is divided by 1000 and then scaled by one plus the in-hole
+            // waste percentage over the depth.
+            return _Selector.CordResource.Cordwt / 1000 * (1 + BlastContext.Context.BaseDesignData.InholeWastePC / 100) * _Depth;
         }
 
         public double CordCost()
@@ -900,19 +899,21 @@ namespace Galmevo.CommonDesign
                         else
                         {
                             // only the deepest point sharing this selector carries the cord
-                            double deepest = 0;
-                            int deepestIndex = depthIndex;
+                            double deepest = _Depth;
+                            int deepestIndex = -1;
                             for (int i = 0; i < _Loading.NumInitPoints; i++)
                             {
-                                if (i != depthIndex
-                                    && _Loading.InitPoints[i].Selector == _Loading.InitPoints[depthIndex].Selector
-                                    && _Loading.InitPoints[i].Depth > deepest)
+                                var other = _Loading.InitPoints[i];
+                                if (other != this
+                                    && other.Selector == _Selector
+                                    && (other.Depth > deepest
+                                        || (other.Depth == deepest && _Loading.InitPointsByDepthIndexOf(other) < depthIndex)))
                                 {
-                                    deepest = _Loading.InitPoints[i].Depth;
+                                    deepest = other.Depth;
                                     deepestIndex = i;
                                 }
                             }
-                            if (depthIndex == deepestIndex)
+                            if (deepestIndex == -1)
                             {
                                 consumption.Add(_Selector.CordResource,
                                     _Depth * (1 + design.InholeWastePC / 100) + design.SurfaceTail,
