@@ -429,9 +429,9 @@ namespace Galmevo.CommonDesign {
 
         // wildcard matching allowing for * and ?
         private bool WildCardMatch(string a, string b) {
-            // The pattern is anchored only at the end, and Regex.IsMatch looks for a match
-            // anywhere. So "A*" matches "XAB" too.
-            string pattern = System.Text.RegularExpressions.Regex.Escape(b).Replace("\\?", ".").Replace("\\*", ".*") + "$";
+            // The pattern is anchored at both ends, so the whole ID must match. So "A*" does
+            // not match "XAB".
+            string pattern = "^" + System.Text.RegularExpressions.Regex.Escape(b).Replace("\\?", ".").Replace("\\*", ".*") + "$";
             System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(pattern);
             return reg.IsMatch(a);
         }
@@ -460,7 +460,7 @@ namespace Galmevo.CommonDesign {
 
         public void LoadFromFile(string fileName, RMSelectorMgr mgr) {
             try {
-                using (Stream s = new FileStream(fileName, FileMode.Open)) {
+                using (Stream s = new FileStream(fileName, FileMode.Open, FileAccess.Read)) {
                     LoadFromStream(s, mgr);
                     s.Close();
                 }
