@@ -845,9 +845,11 @@ namespace Galmevo.CommonDesign
         #region ICloneable Members
         public object Clone()
         {
-            // A memberwise clone shares the _DeckLengths array with the original, so a change to
-            // one copy's decks shows in the other. AssignData, by contrast, clones the array.
-            return (this.MemberwiseClone());
+            // The _DeckLengths array is cloned as well, so the copy's decks are independent of
+            // the original, as with AssignData.
+            HoleLoadingTableItem cloned = (HoleLoadingTableItem)this.MemberwiseClone();
+            cloned._DeckLengths = (double[])_DeckLengths.Clone();
+            return (cloned);
         }
         #endregion
         #region IXmlSerializable Members
