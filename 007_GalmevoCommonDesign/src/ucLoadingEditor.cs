@@ -1394,7 +1394,9 @@ namespace Galmevo.CommonDesign
         {
             if (_InfoBox != null)
             {
+                _InfoHideTimer.Stop();
                 _InfoBox.Hide();
+                _InfoBox.Close();
                 _InfoBox = null;
             }
         }
@@ -2503,7 +2505,7 @@ namespace Galmevo.CommonDesign
             // deck and the old one is cleared.
             if (currDeck != null && inx < currLoading.Decks.Count - 1 && currLoading.Decks[inx + 1].Strata != 0)
             {
-                int tmp = currDeck.Strata;
+                int tmp = currLoading.Decks[inx + 1].Strata;
                 currLoading.Decks[inx + 1].Strata = 0;
                 newDeck.Strata = tmp;
             }
@@ -2612,7 +2614,6 @@ namespace Galmevo.CommonDesign
                 BlastContext.Context.UndoManager.BeginTransaction(StrResources.stEditDeck);
                 BlastContext.Context.UndoManager.MarkForEditUndo(currLoading);
 
-                BlastContext.Context.UndoManager.CommitTransaction();
                 if (frmEditExplDeckDlg.Execute(this, deck, this) == true)
                 {
                     // The hole keeps its length: its variable deck takes up the edited deck's change.
