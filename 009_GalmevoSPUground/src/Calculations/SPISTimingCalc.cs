@@ -200,8 +200,8 @@ namespace Galmevo.SPUground.Calculations
                     }
                 }
 
-                // Unlike TraverseTies, this loop runs forwards while Flip may change BackwardTies.
-                for (int i = 0; i < pParent.BackwardTies.Count; i++)
+                // As in TraverseTies, this loop runs backwards because Flip may change BackwardTies.
+                for (int i = pParent.BackwardTies.Count - 1; i >= 0; i--)
                 {
                     pFromTie = pParent.BackwardTies[i] as SPTie;
                     if (pFromTie.Selector.ItemType == SelectorType.DigitalDetM1 || pFromTie.Selector.ItemType == SelectorType.EBSPointM)
