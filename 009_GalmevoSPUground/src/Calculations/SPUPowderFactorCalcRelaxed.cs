@@ -280,9 +280,9 @@ namespace Galmevo.SPUground.Calculations
                 }
             }
 
-            // The result is divided by the cell area again, on top of the division already done in
-            // ValueFunction.
-            var num4 = _xStep * _yStep;
+            // ValueFunction has already divided by the cell area, so the values are not scaled
+            // by the area again here.
+            var num4 = 1.0;
             for (var i = 0; i < _Cells.GetLength(0); i++)
             {
                 for (var j = 0; j < _Cells.GetLength(1); j++)
