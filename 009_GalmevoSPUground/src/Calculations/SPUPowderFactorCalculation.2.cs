@@ -192,6 +192,7 @@ namespace Galmevo.SPUground.Calculations
                 return;
             }
 
+            CreateCells(GRID_DIMENSION);
             AllocateCharges();
             _ScreenRefresh?.Invoke(this, new EventArgs());
 
@@ -406,7 +407,7 @@ namespace Galmevo.SPUground.Calculations
             {
                 CreateCells(GRID_DIMENSION);
             }
-            else if (_CalculationMode == CalculationStyle.Fixed)
+            else
             {
                 CreateFixed(GRID_DIMENSION);
             }
@@ -429,8 +430,8 @@ namespace Galmevo.SPUground.Calculations
         private double ValueFunction(double weight)
         {
             // This divides by the cell size, so SetRing must set _xStep and _yStep through
-            // CreateCells or CreateFixed before building the charges. In adaptive mode the steps
-            // are still zero at this point.
+            // CreateCells or CreateFixed before building the charges. Adaptive mode uses the steps
+            // set by CreateFixed.
             return weight / (_xStep * _yStep * _Ring.RingBurden);
         }
 
