@@ -345,7 +345,7 @@ namespace Galmevo.SPUground.Calculations
                 SPUGBasePlane child = ring.ChildTiming;
                 // A manual start whose child is also manual has no chain below it here, and the
                 // gray flag is not toggled for it.
-                if (child == null || child.AutoTiming)
+                if (child == null || child.AutoTiming || ring.AutoTiming)
                 {
                     SPUGBasePlane parent = ring;
                     TimeSequenceItem parentItem = item;
@@ -353,6 +353,8 @@ namespace Galmevo.SPUground.Calculations
                     parent.UpdateInterval();
                     item.StartTime = ring.StartTime;
                     item.TimeSpan = ring.TimeSpan;
+                    if (child != null && !child.AutoTiming)
+                        child = null;
                     while (child != null)
                     {
                         // Offset from start adds to the parent's start; offset from last also adds
