@@ -69,8 +69,8 @@ namespace Galmevo.SPUground.Classes
                 case WebGenTestResultType.Fusehead: return "faulty fusehead test";
                 case WebGenTestResultType.CommWarning: return "Communication warning";
             }
-            // Only reached for values outside the enum; they are reported as OK.
-            return "detonator tested ok – no error";
+            // Only reached for values outside the enum; they are reported as undefined errors.
+            return "undefined error";
         }
 
         /// <summary>
