@@ -858,7 +858,7 @@ namespace Galmevo.SPUground.Classes
       xmlWriter.WriteValue("WgExceptionComment", _WgExceptionComment);
       xmlWriter.WriteValue("WgExceptionReason", _WgExceptionReason);
       xmlWriter.WriteValue("WgExceptionType", _WgExceptionType);
-      xmlWriter.WriteValue("WgTestResult ", _WgTestResult);
+      xmlWriter.WriteValue("WgTestResult", _WgTestResult);
       xmlWriter.WriteValue("DeckNum", _DeckNum);
     }
     #endregion
