@@ -408,7 +408,8 @@ namespace Galmevo.SPUground.Classes
             PreferenceMgr.UserData.SetDouble("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefLength", _Length);
             PreferenceMgr.UserData.SetDouble("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefAngle", _Angle);
             PreferenceMgr.UserData.SetDouble("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefTargetPF", _TargetPF);
-            PreferenceMgr.UserData.SetValue("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefDrill", _Diameter);
+            PreferenceMgr.UserData.SetDouble("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefStemming", _Stemming);
+            PreferenceMgr.UserData.SetDouble("SPDesignData/HoleTypeDefs" + (_HoleType + 1).ToString() + "/DefDiameter", _Diameter);
         }
 
         #endregion
