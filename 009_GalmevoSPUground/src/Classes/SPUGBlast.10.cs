@@ -481,7 +481,7 @@ namespace Galmevo.SPUground.Classes
                                 {
                                     if (explosive.HasIdexRecords() || explosive.HasCpexRecords())
                                     {
-                                        explosive.InterpolateCpexData(50, 200, 0);
+                                        effectiveEnergy = explosive.InterpolateCpexData(50, 200, 0).Eg;
                                     }
                                 }
 
