@@ -169,7 +169,18 @@ namespace Galmevo.SPUground.Classes
                     for (; i > 0 && detLast == null; i--)
                         detLast = lastHole.Loading.GetIkonDetByNum(i);
                     if (detLast == null)
-                        initPt = new InitiationPoint(detLast.Selector, lastHole.Length - 0.01);
+                    {
+                        RMISSelector ebsSel = null;
+                        foreach (RMISSelector sel in Resources.Selectors)
+                            if (sel.IsEBS())
+                            {
+                                ebsSel = sel;
+                                break;
+                            }
+                        if (ebsSel == null)
+                            return null;
+                        initPt = new InitiationPoint(ebsSel, lastHole.Length - 0.01);
+                    }
                     else
                         initPt = new InitiationPoint(detLast.Selector, detLast.Depth - 0.01);
 
@@ -180,7 +191,7 @@ namespace Galmevo.SPUground.Classes
                     else
                     {
 
-                        initPt.Depth = detLast .Depth - 0.01;
+                        initPt.Depth = (detLast != null ? detLast.Depth : lastHole.Length) - 0.01;
                         
                     }
                 }
@@ -206,6 +217,10 @@ namespace Galmevo.SPUground.Classes
                                 // hole.
                                 newHigh = new SPUGHole(lowHole.Coords.Add(new T3DVector(0, 2.5, 0)), NewHoleType);
                                 newHigh.HoleID = newId;
+                                newHigh.Layer = LayerManager.LayerByID(2);
+                                newHigh.DrillHole();
+                                AddEntity(newHigh);
+                                newHigh.Invalidate(UndoOperation.UndoOperationType.EntityOnly);
                             }
                             else
                             {
