@@ -152,9 +152,9 @@ namespace Galmevo.SPUground.Classes
 
             // get a default setting
             SPUGHoleDesignData holeDesignData;
-            // The dialog's return value is ignored, so the conversion goes ahead with whatever
-            // hole data it outputs, even if it is cancelled.
-            frmDefaultSPUGHoleProps.Execute(AppUtils.MainForm, out holeDesignData);
+            // Nothing is converted if the dialog is cancelled.
+            if (!frmDefaultSPUGHoleProps.Execute(AppUtils.MainForm, out holeDesignData))
+                return 0;
 
             // convert the dummy points
             UndoManager.BeginTransaction(strResources.stConvertDummyHoles);
