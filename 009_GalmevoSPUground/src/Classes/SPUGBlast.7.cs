@@ -339,7 +339,10 @@ namespace Galmevo.SPUground.Classes
             {
                 newLine.CoordsList.Add(new T3DVector((next as ICoordinateList).CoordsList[j]));
             }
-            next.Delete();
+            if (next != joinedPoints)
+            {
+                next.Delete();
+            }
             linesToBeFormed.RemoveAt(0);
 
             // Each pass appends the unused piece whose nearest endpoint is closest to either end
