@@ -283,6 +283,7 @@ namespace Galmevo.SPUground.Classes {
 			// Fewer than three points cannot form a polygon, so the polygon's points are left as
 			// they were.
 			if(newPoints.Count < 3) {
+				UndoManager.AbortTransaction();
 				return;
 			}
 
