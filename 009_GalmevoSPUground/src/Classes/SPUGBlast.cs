@@ -72,16 +72,16 @@ namespace Galmevo.SPUground.Classes
     
     /// <summary>
     /// Returns null when the header entry is absent or anything fails, since every exception is
-    /// swallowed. OpenOrCreate with Update mode means a missing path leaves an empty file behind,
-    /// and a non-zip file fails and returns null.
+    /// swallowed. The file is opened read-only, so a missing path or a non-zip file fails and
+    /// returns null.
     /// </summary>
     public static FileHeader ReadFileHeader(string filename)
     {
       try
       {
-        using (FileStream f = new FileStream(filename, FileMode.OpenOrCreate))
+        using (FileStream f = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
-          using (ZipArchive archive = new ZipArchive(f, ZipArchiveMode.Update))
+          using (ZipArchive archive = new ZipArchive(f, ZipArchiveMode.Read))
           {
             ZipArchiveEntry fileHeaderEntry = archive.GetEntry("FileHeader.Xml");
             if (fileHeaderEntry == null)
@@ -116,9 +116,9 @@ namespace Galmevo.SPUground.Classes
     {
       try
       {
-        using (FileStream f = new FileStream(filename, FileMode.OpenOrCreate))
+        using (FileStream f = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
-          using (ZipArchive archive = new ZipArchive(f, ZipArchiveMode.Update))
+          using (ZipArchive archive = new ZipArchive(f, ZipArchiveMode.Read))
           {
             ZipArchiveEntry blastHeaderEntry = archive.GetEntry("BlastHeader.Xml");
             if (blastHeaderEntry == null)
