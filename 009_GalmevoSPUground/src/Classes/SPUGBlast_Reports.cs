@@ -226,6 +226,7 @@ namespace Galmevo.SPUground.Classes
                     }
                 }
                 rptConsumption.AmountActual = 0;
+                if (_BlastOutcomes.Resources != null)
                 foreach (ResourceUsage usage in _BlastOutcomes.Resources)
                 {
                     // When the outcomes list holds this resource, its recorded design and actual
@@ -390,8 +391,8 @@ namespace Galmevo.SPUground.Classes
                 pfBlasted[i] = volumeBlasted[i] == 0.0 ? 0.0 : explWeight[i] / volumeBlasted[i];
                 blastholeLength[i] = UnitsMgr.Convert(blastholeLength[i], UnitType.LENGTH);
                 drillingMeters[i] = UnitsMgr.Convert(drillingMeters[i], UnitType.LENGTH);
-                // The volume sum is converted with the length unit type, not volume.
-                blastHoleVolume[i] = UnitsMgr.Convert(blastHoleVolume[i], UnitType.LENGTH);
+                // The volume sum is converted with the volume unit type.
+                blastHoleVolume[i] = UnitsMgr.Convert(blastHoleVolume[i], UnitType.VOLUME);
                 pfBlasted[i] = UnitsMgr.Convert(pfBlasted[i], UnitType.DENSITY);
             }
             // Slot 0 is skipped and only hole types that have holes get a summary row. The type
@@ -501,8 +502,8 @@ namespace Galmevo.SPUground.Classes
                 blastholeLength[i] = UnitsMgr.Convert(blastholeLength[i], UnitType.LENGTH);
                 holeLength[i] = UnitsMgr.Convert(holeLength[i], UnitType.LENGTH);
                 drillingMeters[i] = UnitsMgr.Convert(drillingMeters[i], UnitType.LENGTH);
-                drilledHoleVolume[i] = UnitsMgr.Convert(drilledHoleVolume[i], UnitType.LENGTH);
-                blastHoleVolume[i] = UnitsMgr.Convert(blastHoleVolume[i], UnitType.LENGTH);
+                drilledHoleVolume[i] = UnitsMgr.Convert(drilledHoleVolume[i], UnitType.VOLUME);
+                blastHoleVolume[i] = UnitsMgr.Convert(blastHoleVolume[i], UnitType.VOLUME);
                 benchHeight[i] = UnitsMgr.Convert(benchHeight[i], UnitType.LENGTH);
                 pfBlasted[i] = UnitsMgr.Convert(pfBlasted[i], UnitType.DENSITY);
                 pfDrilled[i] = UnitsMgr.Convert(pfDrilled[i], UnitType.DENSITY);
