@@ -742,11 +742,16 @@ namespace Galmevo.SPUground.Classes
             {
                 stack.Push(leadIn.Node);
             }
-            // The 2000 limit stops the walk if the harness ties loop back on themselves. A harness
-            // with that many pending nodes is cut short without any error.
+            // Nodes already visited are skipped, so harness ties that loop back end the walk. A
+            // harness with 2000 pending nodes is cut short without any error.
+            var visited = new System.Collections.Generic.HashSet<BaseNode>();
             while (stack.Count != 0 && stack.Count < 2000)
             {
                 BaseNode node = stack.Pop();
+                if (!visited.Add(node))
+                {
+                    continue;
+                }
                 foreach (BaseTie tie in node.ForwardTies)
                 {
                     // Only ties whose selector is HarnessOut are followed. Nodes reached by other
