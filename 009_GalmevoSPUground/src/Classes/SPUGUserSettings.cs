@@ -309,6 +309,7 @@ namespace Galmevo.SPUground.Classes
             // summary
             SummaryBlockPosition = xr.ReadInt("SummaryBlockPosition", DEF_SummaryBlockPosition);
             ChargeWeightDecimalPlaces = xr.ReadInt("ChargeWeightDecimalPlaces", DEF_ChargeWeightDecimalPlaces);
+            DimensionsDecimalPlaces = xr.ReadInt("DimensionsDecimalPlaces", DEF_DimensionsDecimalPlaces);
 
             // timing
             RingOffsetDelay = xr.ReadDouble("RingOffsetDelay", DEF_RingOffsetDelay);
@@ -346,6 +347,7 @@ namespace Galmevo.SPUground.Classes
             // summary
             xw.WriteValue("SummaryBlockPosition", SummaryBlockPosition);
             xw.WriteValue("ChargeWeightDecimalPlaces", ChargeWeightDecimalPlaces);
+            xw.WriteValue("DimensionsDecimalPlaces", DimensionsDecimalPlaces);
 
             // timing
             xw.WriteValue("RingOffsetDelay", RingOffsetDelay);
