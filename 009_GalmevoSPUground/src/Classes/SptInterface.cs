@@ -37,7 +37,7 @@ namespace Galmevo.SPUground.Classes
         /// </summary>
         public static void ImportSPTHoles(string filename, SPUGBlast blast)
         {
-            using (FileStream fs = new FileStream(filename,FileMode.Open))
+            using (FileStream fs = new FileStream(filename,FileMode.Open,FileAccess.Read))
             {
                 XmlExtendedReader r = new XmlExtendedReader(fs);
                 // Limits which assemblies the reader uses to resolve default classes.
