@@ -46,7 +46,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
             // The main library entry is only refreshed when it already exists under the same GRID.
             // This method never adds to the main library. New products go only into the site
             // library.
-            if (mgr.ContainsGRID(product.Id.ToString()))
+            if (mgr.ContainsGRID(product.Id.ToString()) && mgr.GetResource(product.Id.ToString()) is ExplResource)
             {
                 Expl = mgr.GetResource(product.Id.ToString()) as ExplResource;
                 UpdateExpl(Expl, product, siteName, siteGuid);
@@ -198,7 +198,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdatePackaged(Expl, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ExplResource)
                     {
                         Expl = mgr.GetResource(gridCode) as ExplResource;
                         UpdatePackaged(Expl, product, variant, siteName, siteGuid);
@@ -303,7 +303,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateBooster(Expl, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ExplResource)
                     {
                         Expl = mgr.GetResource(gridCode) as ExplResource;
                         UpdateBooster(Expl, product, variant, siteName, siteGuid);
@@ -370,7 +370,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateComboDet(Init, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
                     {
                         Init = mgr.GetResource(gridCode) as ISResource;
                         UpdateComboDet(Init, product, variant, siteName, siteGuid);
@@ -444,7 +444,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateDetCord(Init, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
                     {
                         Init = mgr.GetResource(gridCode) as ISResource;
                         UpdateDetCord(Init, product, variant, siteName, siteGuid);
@@ -640,7 +640,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateHarness(Init, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
                     {
                         Init = mgr.GetResource(gridCode) as ISResource;
                         UpdateHarness(Init, product, variant, siteName, siteGuid);
@@ -701,7 +701,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateMsc(Init, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
                     {
                         Init = mgr.GetResource(gridCode) as ISResource;
                         UpdateMsc(Init, product, variant, siteName, siteGuid);
@@ -764,7 +764,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
                     UpdateSurface(Init, product, variant, siteName, siteGuid);
 
-                    if (mgr.ContainsGRID(gridCode))
+                    if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
                     {
                         Init = mgr.GetResource(gridCode) as ISResource;
                         UpdateSurface(Init, product, variant, siteName, siteGuid);
@@ -827,7 +827,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
             UpdateWireless(Init, product, siteName, siteGuid);
 
-            if (mgr.ContainsGRID(gridCode))
+            if (mgr.ContainsGRID(gridCode) && mgr.GetResource(gridCode) is ISResource)
             {
                 Init = mgr.GetResource(gridCode) as ISResource;
                 UpdateWireless(Init, product, siteName, siteGuid);
@@ -872,7 +872,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
             UpdateAir(Expl, product, siteName, siteGuid);
 
-            if (mgr.ContainsGRID(product.Id.ToString()))
+            if (mgr.ContainsGRID(product.Id.ToString()) && mgr.GetResource(product.Id.ToString()) is ExplResource)
             {
                 Expl = mgr.GetResource(product.Id.ToString()) as ExplResource;
                 UpdateAir(Expl, product, siteName, siteGuid);
@@ -922,7 +922,7 @@ namespace Galmevo.SPUground.Cosmos.XApi
 
             UpdateStemming(Expl, product, siteName, siteGuid);
 
-            if (mgr.ContainsGRID(product.Id.ToString()))
+            if (mgr.ContainsGRID(product.Id.ToString()) && mgr.GetResource(product.Id.ToString()) is ExplResource)
             {
                 Expl = mgr.GetResource(product.Id.ToString()) as ExplResource;
                 UpdateStemming(Expl, product, siteName, siteGuid);
