@@ -65,8 +65,8 @@ namespace Galmevo.SPUground.Cosmos.XApi
                 frm._Blast = blast;
                 frm._SelectedSiteID = blast.BlastHeader.CosmosSettings?.SiteID;
                 // Without saved site settings the blast's own country flag decides the mode; with
-                // a saved site the dialog still opens in country mode.
-                frm._UseCountry = blast.BlastHeader.CosmosSettings?.SiteID == null ? blast.Resources.UseCountryResources : true;
+                // a saved site the dialog opens in site mode.
+                frm._UseCountry = blast.BlastHeader.CosmosSettings?.SiteID == null ? blast.Resources.UseCountryResources : false;
                 frm._SelectedCountryCode = CountrySupport.CountryCode;
 
                 if (frm.ShowDialog(parent) == DialogResult.OK)
@@ -122,15 +122,18 @@ namespace Galmevo.SPUground.Cosmos.XApi
             catch (Exception ex)
             {
                 CosmosHandleException.HandleException(ex, true, ExceptionSource, this);
-                // Rethrowing from an async void method sends the exception to the UI thread's
-                // synchronization context rather than back to the caller.
-                throw;
+                // The exception has been handled and shown, so the wait form is closed and the
+                // dialog cancelled.
+                splashScreenManager.CloseWaitForm();
+                DialogResult = DialogResult.Cancel;
+                Close();
+                return;
             }
 
-            // A fresh login that is not served from cache is treated like a failure here too; only
-            // LOGIN_SUCCESS_USING_CACHE continues. Close() does not stop this method, so the lists
-            // are still filled afterwards.
-            if (loginResult.Status != LoginResultStatus.LOGIN_SUCCESS_USING_CACHE)
+            // A login that neither succeeds nor is served from cache is treated as a failure.
+            // Close() does not stop this method, so the lists are still filled afterwards.
+            if (loginResult.Status != LoginResultStatus.Success &&
+                loginResult.Status != LoginResultStatus.LOGIN_SUCCESS_USING_CACHE)
             {
                 if (loginResult.Status != LoginResultStatus.LOGIN_FAILED_USER_CANCELLED)
                     XtraMessageBox.Show(loginResult.Error, strResources.stError, MessageBoxButtons.OK, MessageBoxIcon.Error);
