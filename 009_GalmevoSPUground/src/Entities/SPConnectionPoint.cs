@@ -222,12 +222,11 @@ namespace Galmevo.SPUground.Entities
                     gr.FillEllipse(brush, new RectangleF(pt.X - 2, pt.Y - 2, 5.0f, 5.0f));
 
                     // do text
-                    if (_Layer.ShowLabels)
+                    if (_Layer.ShowLabels && Owner is SPUGBlast)
                     {
                         // name
                         TextBlock leftBlock = TextBlock.CreateLeftBlock();
-                        // Assumes the owner is an SPUGBlast; any other owner fails at the next
-                        // line.
+                        // Labels are printed only when the owner is an SPUGBlast.
                         SPUGBlast blast = Owner as SPUGBlast;
                         if (blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.SurfaceNominal))
                         {
