@@ -630,9 +630,11 @@ namespace Galmevo.SPUground.Entities
 
             // The triangulation is read by the base class and is not rebuilt from the mesh here.
             _ObjectMesh = aReader.ReadObjectValue(@"Mesh") as EVObjectMesh;
-            // If ManualTranslate is missing from the file, this field becomes null. The
+            // If ManualTranslate is missing from the file, an empty vector is used instead. The
             // ManualTranslate setter and AssignData both dereference it.
             _ManualTranslate = aReader.ReadObjectValue(@"ManualTranslate") as T3DVector;
+            if (_ManualTranslate == null)
+                _ManualTranslate = new T3DVector();
             _ManualAngle = aReader.ReadDouble(@"ManualAngle");
         }
 
