@@ -955,17 +955,19 @@ namespace Galmevo.SPUground.Entities
 
             using (var mem = new MemoryStream())
             {
-                var bmp = new Bitmap(destSize.Width, destSize.Height);
                 var rect = new Rectangle(0, 0, destSize.Width, destSize.Height);
+                using (var bmp = new Bitmap(destSize.Width, destSize.Height))
                 using (var gf = Graphics.FromImage(bmp))
                 {
                     var h = gf.GetHdc();
-                    var mf = new Metafile(mem, h);
-                    gf.ReleaseHdc();
-
-                    using (var gr = Graphics.FromImage(mf))
+                    using (var mf = new Metafile(mem, h))
                     {
-                        renderer.PrintRender(gr, rect, printVp, 1f);
+                        gf.ReleaseHdc();
+
+                        using (var gr = Graphics.FromImage(mf))
+                        {
+                            renderer.PrintRender(gr, rect, printVp, 1f);
+                        }
                     }
                 }
 
