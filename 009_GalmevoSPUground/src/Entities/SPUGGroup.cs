@@ -341,11 +341,13 @@ namespace Galmevo.SPUground.Entities
                 Owner.UndoManager.MarkForAddUndo(item);
             }
 
-            // _Index is set on this group, not on the item. The item's own Link only sees this
-            // value when the item is this same group. Any other item keeps whatever _Index it
-            // already held, so a child SPUGGroup with _Index -1 is appended.
-            _Index = index;
+            // The item's own Link places it first; a valid index then moves it to that slot.
             item.ElementGroup = this;
+            if (index >= 0 && index < _Children.Count && _Children.IndexOf(item) != index)
+            {
+                _Children.Remove(item);
+                _Children.Insert(index, item);
+            }
 
             if (provideUndo)
             {
