@@ -2549,6 +2549,7 @@ namespace Galmevo.SPUground.Entities
 						{
 							SPTie.AddTie(node, this, inholeDet, SPTie.BendType.AntiClockwise);
 							foundInhole = true;
+							break;
 						}
 					}
 				}
