@@ -261,11 +261,13 @@ namespace Galmevo.SPUground.Entities
 			var n = Node;
 			Stack<BaseNode> startNodes = new Stack<BaseNode>();
 			startNodes.Push(n);
+			var visited = new HashSet<BaseNode>();
 			// Depth-first walk along harness ties from this leadin's node. The 2000 cap on pending
-			// nodes ends the walk if the ties form a loop or fan out too far. A node reached by
-			// two paths is yielded twice.
+			// nodes ends the walk if the ties fan out too far. A node already visited is skipped,
+			// so each node is yielded once even if the ties form a loop.
 			while(startNodes.Count != 0 && startNodes.Count < 2000) {
 				n = startNodes.Pop();
+				if(!visited.Add(n)) continue;
 				foreach(var tie in n.ForwardTies.OfType<SPTie>()) {
 					if(tie.Selector.ItemType == RMLibrary.SelectorType.Harness) {
 						startNodes.Push(tie.Node2);
