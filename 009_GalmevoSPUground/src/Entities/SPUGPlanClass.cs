@@ -375,6 +375,9 @@ namespace Galmevo.SPUground.Entities
 			_Elevation = plan._Elevation;
 			_Extents.AssignData(plan._Extents);
 			_Sections = new List<SectionClass>(plan._Sections.Select(x => (SectionClass)x.Clone()));
+			foreach(var section in _Sections) {
+				section.SetOwner(this);
+			}
 		}
 
 		#endregion
