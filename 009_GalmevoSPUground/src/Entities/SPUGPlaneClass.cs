@@ -27,10 +27,10 @@ namespace Galmevo.SPUground.Entities
 		}
 		public SPUGPlaneClass(SPUGBasePlane copyFrom)
 		{
-			// Keeps the current hole list and gives each hole this plane as its ring. The
-			// AssignData call is made on copyFrom with itself as the source.
-			var holes = new List<SPUGHole>(_Holes);
-			_Holes.Clear();
+			// Moves the source plane's holes to this plane and gives each hole this plane as its ring.
+			// The AssignData call is made on copyFrom with itself as the source.
+			var holes = new List<SPUGHole>(copyFrom.Holes);
+			copyFrom.Holes.Clear();
 			copyFrom.AssignData(copyFrom, AssignDataType.AssignTypeCopy);
 			foreach(SPUGHole hole in holes) {
 				_Holes.Add(hole);
