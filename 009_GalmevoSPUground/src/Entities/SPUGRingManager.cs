@@ -66,10 +66,14 @@ namespace Galmevo.SPUground.Entities
             set
             {
                 _RootGroup = value;
-                // A replacement group gets a new unassigned ring appended. Any unassigned ring the
-                // new group already holds is not removed, so it may end up holding two.
-                _UnassignedRing = new UnassignedRing(Blast);
-                _RootGroup.AddItem(_UnassignedRing, false);
+                // A replacement group keeps any unassigned ring it already holds. Only a group
+                // without one gets a new unassigned ring appended.
+                _UnassignedRing = FindUnassignedRing();
+                if (_UnassignedRing is null)
+                {
+                    _UnassignedRing = new UnassignedRing(Blast);
+                    _RootGroup.AddItem(_UnassignedRing, false);
+                }
 
             }
         }
@@ -79,6 +83,7 @@ namespace Galmevo.SPUground.Entities
             get => _RootGroup.Owner;
             set 
             { 
+                _Owner = value;
                 _RootGroup.Owner = value;
                 // The unassigned ring keeps its own blast reference, and it must follow the owner
                 // or its hole queries go to the old blast.
@@ -373,7 +378,7 @@ namespace Galmevo.SPUground.Entities
 
         /// <summary>Test if some item in the group is selected</summary>
         /// <returns>true or false</returns>
-        public bool HasSelected() => Blast.Holes().Where(x => x.Selected).Any();
+        public bool HasSelected() => OrderedHoles(ReportSelection.All).Where(x => x.Selected).Any();
 
         #region IPrintingRings Implementation
 
