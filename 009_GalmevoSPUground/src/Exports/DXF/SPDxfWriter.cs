@@ -84,9 +84,9 @@ namespace Galmevo.SPUground.Exports.DXF
             foreach (BaseEntity be in list)
             {
                 // A layer is added once no matter how many entities use it, because the layer
-                // table must not repeat a name; unlike WriteDxfCollection, a null layer is not
+                // table must not repeat a name; as in WriteDxfCollection, a null layer is
                 // filtered out here.
-                if (!layers.Contains(be.Layer))
+                if (be.Layer != null && !layers.Contains(be.Layer))
                     layers.Add(be.Layer);
             }
 
