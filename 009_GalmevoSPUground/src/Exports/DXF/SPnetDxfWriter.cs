@@ -228,9 +228,9 @@ namespace Galmevo.SPUground.Exports.DXF
                     solid.Vertexes.AddRange(polyline.CoordsList.Select(x => new PolylineVertex(ToVector3(x))));
                     return new EntityObject[] { solid };
                 case PolylineClassType.Dots:
-                    // Lazy sequence: the points are created while the caller enumerates, and are
-                    // created again on each enumeration, including once per loop in WriteDXF.
-                    return polyline.CoordsList.Select(x => new netDxf.Entities.Point() { Position = ToVector3(x) });
+                    // The points are created once here, so every loop in WriteDXF sees the same
+                    // objects.
+                    return polyline.CoordsList.Select(x => new netDxf.Entities.Point() { Position = ToVector3(x) }).ToArray();
             }
             return null;
         }
@@ -353,7 +353,7 @@ namespace Galmevo.SPUground.Exports.DXF
 
         private static IEnumerable<netDxf.Entities.EntityObject> SurfaceClassToNetDxf(SPSurfaceClass surface)
         {
-            if (_SurfaceExportMode == SPExport.SurfaceExportMode.PolyfaceMesh)
+            if (_SurfaceExportMode == SPExport.SurfaceExportMode.PolyfaceMesh && surface.Delaunay.WorldPoints().Count() <= short.MaxValue)
             {
                 return new EntityObject[]
                 {
@@ -363,8 +363,8 @@ namespace Galmevo.SPUground.Exports.DXF
                 };
             }
 
-            // Without PolyfaceMesh mode each valid triangle becomes a separate Face3d with its own
-            // copied corners.
+            // Without PolyfaceMesh mode, or with more points than 16-bit face indices can address,
+            // each valid triangle becomes a separate Face3d with its own copied corners.
             return surface.Delaunay.Triangles.Where(x => x.IsValid()).Select(x => new netDxf.Entities.Face3d(
                         ToVector3(surface.Delaunay.GetWorldPoint(x.GetV(1))),
                         ToVector3(surface.Delaunay.GetWorldPoint(x.GetV(2))),
@@ -375,7 +375,7 @@ namespace Galmevo.SPUground.Exports.DXF
 
         private static IEnumerable<netDxf.Entities.EntityObject> ConnectedMeshToNetDxf(EVConnectedMesh mesh)
         {
-            if (_SurfaceExportMode == SPExport.SurfaceExportMode.PolyfaceMesh)
+            if (_SurfaceExportMode == SPExport.SurfaceExportMode.PolyfaceMesh && mesh.CoordsList.Count() <= short.MaxValue)
             {
                 return new EntityObject[]
                 {
