@@ -368,10 +368,10 @@ namespace Galmevo.SPUground.Exports.Text
                 return loading.Decks[loading.Decks.Count - deckIndex - 1].Length;
             }
 
-            double deckQty(HoleLoading loading, int deckIndex)
+            string deckQty(HoleLoading loading, int deckIndex)
             {
-                if (deckIndex >= loading.NumDecks) return 0d;
-                return loading.Decks[loading.Decks.Count - deckIndex - 1].NItems;
+                if (deckIndex >= loading.NumDecks) return 0d.ToString();
+                return loading.Decks[loading.Decks.Count - deckIndex - 1].NItems.ToString();
             }
 
             double validDeckWeight(HoleLoading loading, int deckIndex)
@@ -584,13 +584,12 @@ namespace Galmevo.SPUground.Exports.Text
                 var deck = hole.Loading.Decks[i2];
                 deckLength.Add(UnitsMgr.Convert(deck.Length, UnitType.Distance).ToString(stringFormatDistance));
                 deckWeight.Add(UnitsMgr.Convert(deck.Weight, UnitType.Weight).ToString(stringFormatDistance));
-                // This reads deck.Explosive.Name directly, with no null check, unlike
-                // explosiveName above.
-                deckMaterial.Add(deck.Explosive.Name);
+                // A deck with no explosive gives an empty name, as in explosiveName above.
+                deckMaterial.Add(deck.Explosive?.Name ?? "");
                 deckData.Add(UnitsMgr.Convert(deck.Length, UnitType.Distance).ToString(stringFormatDistance));
                 deckData.Add(UnitsMgr.Convert(deck.Weight, UnitType.Weight).ToString(decimalWeight));
                 deckData.Add(UnitsMgr.Convert(deck.DeckStart, UnitType.Distance).ToString(stringFormatDistance));
-                deckData.Add(deck.Explosive.Name);
+                deckData.Add(deck.Explosive?.Name ?? "");
             }
             fieldMap.Add(Properties.strResources.stExportDeckLength, setArrayLength(deckLength, _MaxDecks, String.Empty));
             fieldMap.Add(Properties.strResources.stExportDeckWeight, setArrayLength(deckWeight, _MaxDecks, String.Empty));
