@@ -24,12 +24,11 @@ namespace Galmevo.SPUground.Exports.Text
         /// <returns>XML counterpart.</returns>
         public SPTextExporterFieldType ToField(string display)
         {
-            if (display == null)
+            if (display == null || !_displayToFieldType.ContainsKey(display))
                 return SPTextExporterFieldType.None;
 
-            // An unknown caption finds no entry in the Hashtable, which returns null, and unboxing
-            // that null into the enum throws a NullReferenceException. Only a null caption is
-            // mapped to None without a lookup.
+            // An unknown caption finds no entry in the Hashtable, so it is mapped to None before
+            // the lookup, as is a null caption.
             return (SPTextExporterFieldType)_displayToFieldType[display];
         }
 
