@@ -587,6 +587,8 @@ namespace Galmevo.SPUground.Exports.Text
             this.DialogResult = DialogResult.None;
           }
         }
+        else
+          this.DialogResult = DialogResult.None;
       }
     }
 
