@@ -153,8 +153,9 @@ namespace Galmevo.SPUground.Forms
 
         public override void RemoveEntity(IEntity entity, bool massive)
         {
-            // Only the survey list is changed here; the entity is neither unlinked nor passed to
-            // the base class, and massive is ignored.
+            // BaseEntity.Delete has already unlinked the entity; the base class drops it from the
+            // selection and posts the delete notification.
+            base.RemoveEntity(entity, massive);
             SurveyEntities.Remove(entity);
         }
 
