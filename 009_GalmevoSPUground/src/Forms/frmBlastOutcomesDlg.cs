@@ -233,7 +233,7 @@ namespace Galmevo.SPUground.Forms
 			this.spinEditStemming.Value = Convert.ToDecimal( des.Stemming.Convert( UnitType.Length ) );
 			this.spinEditMIC.Value = Convert.ToDecimal( _Project.CalculateMIC( 8.0 ) );
 			this.spinEditPowderFactor.Value = 0.0M ;			
-			this.spinEditBlastVolume.Value = Convert.ToDecimal( blastVolume );
+			this.spinEditBlastVolume.Value = Convert.ToDecimal( blastVolume.Convert( UnitType.BlastVolume ) );
 			this.spinEditDrillMetres.Value = Convert.ToDecimal( _Project.DrilledLength().Convert( UnitType.Length ) );
 
 			this.spinEditBlastholesAct.Value = Convert.ToDecimal( _Project.HoleCount );
@@ -242,7 +242,7 @@ namespace Galmevo.SPUground.Forms
 			// start with the same value.
 			this.spinEditMICAct.Value = this.spinEditMIC.Value;
 			this.spinEditPowderFactorAct.Value = 0.0M;			
-			this.spinEditBlastVolumeAct.Value = Convert.ToDecimal( blastVolume );
+			this.spinEditBlastVolumeAct.Value = Convert.ToDecimal( blastVolume.Convert( UnitType.BlastVolume ) );
 			this.spinEditDrillMetresAct.Value = Convert.ToDecimal( _Project.DrilledLength().Convert( UnitType.Length ) );
 		}
 		
