@@ -88,7 +88,7 @@ namespace Galmevo.SPUground.Forms
     /// </summary>
     private void frmDrillHolesBetweenLines_VisibleChanged(object sender, EventArgs e)
     {
-      if (Visible)
+      if (Visible && !_TransCheck)
       {
         SetInitialControls();
       }
@@ -108,6 +108,7 @@ namespace Galmevo.SPUground.Forms
       if (e.CloseReason == CloseReason.UserClosing)
       {
         ClearSettings();
+        UpdateEnableState();
         _UIPrefs.Save();
         e.Cancel = true;
         Hide();
