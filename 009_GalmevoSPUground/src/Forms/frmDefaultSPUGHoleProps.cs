@@ -79,6 +79,7 @@ namespace Galmevo.SPUground.Forms
 
         if (dlg.ShowDialog(owner) == DialogResult.OK)
         {
+          dlg.GetControls();
           if (holeData == null)
           {
             holeData = new Classes.SPUGHoleDesignData();
