@@ -172,7 +172,7 @@ namespace Galmevo.SPUground.Forms
 				// Depth to water is capped at the shortest hole in the group, so one value can be
 				// applied to every hole. For example, lengths 12.0 and 9.5 give a maximum of 9.5,
 				// converted to display units.
-				editDepthToWater.spinEdit.Properties.MaxValue = (decimal)UnitsMgr.Convert(_Entities.OfType<SPUGHole>().Min(x => x.Length), UnitType.Density);
+				editDepthToWater.spinEdit.Properties.MaxValue = (decimal)UnitsMgr.Convert(_Entities.OfType<SPUGHole>().Min(x => x.Length), UnitType.Depth);
 				// Every other hole is compared with the first, which supplied the displayed
 				// values. Any field that differs is marked Mixed, and GetControls then leaves that
 				// field unchanged for each hole.
@@ -300,11 +300,12 @@ namespace Galmevo.SPUground.Forms
 					hole.Diameter = UnitsMgr.ConvertExternal(editDiameter.DirectValue, UnitType.Depth);
 
 				// Wet state is written only while no depth to water is set; depth to water is
-				// written only while one is set. These two fields exclude each other.
+				// written while one is set, or to clear the hole's own. These two fields exclude
+				// each other.
+				if (!editDepthToWater.Mixed && (!checkIsWet.Enabled || hole.DepthToWater != null))
+					hole.DepthToWater = editDepthToWater.IsNull ? null : (double?)editDepthToWater.Value;
 				if (!checkIsWet.Mixed && checkIsWet.Enabled)
 					hole.WetState = checkIsWet.Value ? WetStateType.WET : WetStateType.DRY;
-				if (!editDepthToWater.Mixed && !checkIsWet.Enabled)
-					hole.DepthToWater = editDepthToWater.IsNull ? null : (double?)editDepthToWater.Value;
 
 				//
 				// Assign loading
