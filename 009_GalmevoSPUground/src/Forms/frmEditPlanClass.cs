@@ -88,7 +88,7 @@ namespace Galmevo.SPUground.Forms
                         labelControl3.Enabled = false;
                         ucColorEdit1.Enabled = false;
                     }
-                    else ucColorEdit1.Value = plan.DrawingColor;
+                    ucColorEdit1.Value = plan.DrawingColor;
 
 
                     // Each plan is compared against the first. Any difference marks the editor as
