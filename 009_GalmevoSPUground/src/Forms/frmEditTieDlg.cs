@@ -109,9 +109,9 @@ namespace Galmevo.SPUground.Forms
 				this.editDelay.Enabled = hasEgbs;
 				this.labelControl1.Enabled = hasEgbs;
 				this.labelUnProgrammed.Enabled = hasEgbs;
-                // The label's final visibility depends only on whether any tie is EBS. This
-                // overwrites the settings made inside the loop.
-                this.labelUnProgrammed.Visible = !hasEgbs;
+                // The label stays visible when no tie is EBS, or when the shared delay is
+                // unprogrammed.
+                this.labelUnProgrammed.Visible = !hasEgbs || (sPTie.ProgramDelay == ISResource.EBS_UNDEF_TIME && !this.editDelay.Mixed);
             }
 		}
 	
@@ -182,7 +182,7 @@ namespace Galmevo.SPUground.Forms
 				if (sPTie != null)
 				{
 					// Fields left mixed are not written, so each tie keeps its own value.
-					if (!this.cbxSelector.Mixed)
+					if (!this.cbxSelector.Mixed && this.cbxSelector.comboBoxEdit.SelectedItem != null)
 					{
 						sPTie.Selector = ((ListItemHelper<RMISSelector>)(this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>)).Payload;
 						if (sPTie.InitiationPt != null)
