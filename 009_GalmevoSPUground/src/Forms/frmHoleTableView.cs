@@ -501,6 +501,7 @@ namespace Galmevo.SPUground.Forms
             data.Delay5 = data.Hole.Loading.NumInitPoints >= 5 ? data.Hole.Loading.InitPoints[4].ProgramTime : (double?)null;
 
             data.Hole.CalcPowderFactor(out var mass, out var pf);
+            data.PF = pf;
             // 9999 is treated as an out-of-range powder factor and shown as 0.
             if (data.PF == 9999)
                 data.PF = 0;
