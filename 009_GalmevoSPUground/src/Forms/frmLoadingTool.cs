@@ -234,7 +234,10 @@ namespace Galmevo.SPUground.Forms
             // When the editor shows actual loading, the dialog edits the actual loading instead of
             // the planned loading.
             if( ucLoadingEditor1.DisplayingActual )
+            {
                 frmEditLoadingDlg.Execute(this, _Hole.ActualLoading, options , links, null, null);
+                BlastContext.Context.UndoManager.AbortTransaction();
+            }
             else if (frmEditLoadingDlg.Execute(this, _Hole.Loading, options, links, null, null))
             {
                 // Restoring the initiator times saved on entry keeps them after a committed edit.
