@@ -55,19 +55,19 @@ public partial class frmPrimerDevicesDlg : XtraForm, IFormTranslationCheck
             {
                 if (selectDet)
                 {
-                    // Safe to cast only because FormClosing refused OK while a required combo had
-                    // no selection; unrequested outputs stay "".
-                    ebsRID = (f.comboDetonator.SelectedItem as PickListItem).XRID;
+                    // FormClosing refuses OK while a required combo has no selection, except without
+                    // a blast context, where the output stays ""; unrequested outputs stay "".
+                    ebsRID = (f.comboDetonator.SelectedItem as PickListItem)?.XRID ?? "";
                 }
 
                 if (selectBooster)
                 {
-                    primerRid = (f.comboBooster.SelectedItem as PickListItem).XRID;
+                    primerRid = (f.comboBooster.SelectedItem as PickListItem)?.XRID ?? "";
                 }
 
                 if (selectDrx)
                 {
-                    drxRid = (f.comboDrx.SelectedItem as PickListItem).XRID;
+                    drxRid = (f.comboDrx.SelectedItem as PickListItem)?.XRID ?? "";
                 }
 
                 return true;
