@@ -1181,9 +1181,10 @@ namespace Galmevo.SPUground.Forms
             if (_Setup)
                 return;
 
-            // The orientation goes into _PageSettings, which preview, print and the print area all
-            // read.
+            // The orientation goes into _PageSettings, which preview and print read, and into the
+            // print document, whose bounds give the print area.
             _PageSettings.Landscape = rgpLandscape.SelectedIndex == 0;
+            _PrintDocument.DefaultPageSettings.Landscape = _PageSettings.Landscape;
             UpdatePrintArea();
         }
 
