@@ -205,6 +205,7 @@ namespace Galmevo.SPUground.Forms
                 new GridColumnSortInfo(gridViewIndicators.Columns[0], DevExpress.Data.ColumnSortOrder.Ascending),
                 new GridColumnSortInfo(gridViewIndicators.Columns[2], DevExpress.Data.ColumnSortOrder.Ascending) });
 
+            gridViewIndicators.CustomColumnSort -= new CustomColumnSortEventHandler(gridViewQuantities_CustomColumnSort);
             gridViewIndicators.CustomColumnSort += new CustomColumnSortEventHandler(gridViewQuantities_CustomColumnSort);
 
         }
