@@ -245,6 +245,7 @@ namespace Galmevo.SPUground.Forms
 
             });
 
+            gridViewQuantities.CustomColumnSort -= gridViewQuantities_CustomColumnSort;
             gridViewQuantities.CustomColumnSort += gridViewQuantities_CustomColumnSort;
         }
 
@@ -373,7 +374,10 @@ namespace Galmevo.SPUground.Forms
                 cbText += line1 + "\r\n";
                 cbText += line2 + "\r\n";
             }
-            Clipboard.SetText(cbText);
+            if (cbText.Length > 0)
+            {
+                Clipboard.SetText(cbText);
+            }
         }
 
         /// <summary>
@@ -892,6 +896,7 @@ namespace Galmevo.SPUground.Forms
                 new GridColumnSortInfo(gridViewSummary.Columns[2], DevExpress.Data.ColumnSortOrder.Ascending),
             });
 
+            gridViewSummary.CustomColumnSort -= gridViewSummary_CustomColumnSort;
             gridViewSummary.CustomColumnSort += gridViewSummary_CustomColumnSort;
         }
 
