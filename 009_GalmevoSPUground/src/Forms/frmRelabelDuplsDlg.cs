@@ -323,6 +323,11 @@ namespace Galmevo.SPUground.Forms
             if ((id + holeID_Num).Length > 8)
             {
                int numCount = 8 - id.Length;
+               if (numCount <= 0)
+               {
+                  NewId = "MAX FOUND";
+                  return;
+               }
                holeID_Num = Convert.ToUInt32(holeID_Num.ToString().Substring(0, numCount));
             }
 
