@@ -217,7 +217,7 @@ namespace Galmevo.SPUground.Forms
             else if (anObject is NotifyPreferencesUpdated)
             {
                 // Applies the changed chart preferences and repaints right away.
-                loadingChart1.SetOptions(_ViewDataOwner.SPDefaultValues.LoadingChartPrefs);
+                RefreshChart();
                 loadingChart1.Invalidate();
             }
         }
@@ -364,10 +364,15 @@ namespace Galmevo.SPUground.Forms
             // non-negative, so index 0 goes to the last hole (count 5: 0 becomes (0-1+5)%5 = 4).
             // If the hole is not in the list, IndexOf gives -1 and this lands on count-2.
             indx = (indx - 1 + list.Count) % list.Count;
-            // The old hole is deselected before the new one is selected, so exactly one hole ends
-            // up selected and GetFirstSelectedHole returns the new one.
+            // Every selected hole is deselected before the new one is selected, so exactly one hole
+            // ends up selected and GetFirstSelectedHole returns the new one.
             _SelectedHole.Selected = false;
             _SelectedHole.InvalidateDisplay();
+            foreach (SPUGHole hole in list.Where(h => h.Selected))
+            {
+                hole.Selected = false;
+                hole.InvalidateDisplay();
+            }
             list[indx].Selected = true;
             list[indx].InvalidateDisplay();
             _ViewDataOwner.RefreshViews();
@@ -390,6 +395,11 @@ namespace Galmevo.SPUground.Forms
             indx = (indx + 1) % list.Count;
             _SelectedHole.Selected = false;
             _SelectedHole.InvalidateDisplay();
+            foreach (SPUGHole hole in list.Where(h => h.Selected))
+            {
+                hole.Selected = false;
+                hole.InvalidateDisplay();
+            }
             list[indx].Selected = true;
             list[indx].InvalidateDisplay();
             _ViewDataOwner.RefreshViews();
