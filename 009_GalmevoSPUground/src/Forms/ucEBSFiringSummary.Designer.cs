@@ -465,7 +465,7 @@ namespace Galmevo.SPUground.Forms
             // colTimestamp
             // 
             resources.ApplyResources(this.colTimestamp, "colTimestamp");
-            this.colTimestamp.DisplayFormat.FormatString = "dd/MM/yyyy hh:mm:ss";
+            this.colTimestamp.DisplayFormat.FormatString = "dd/MM/yyyy HH:mm:ss";
             this.colTimestamp.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.colTimestamp.FieldName = "Timestamp";
             this.colTimestamp.MinWidth = 13;
