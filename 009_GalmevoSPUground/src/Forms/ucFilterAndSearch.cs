@@ -369,7 +369,16 @@ namespace Galmevo.SPUground.Forms
             }
             checkListHoleTypes.MultiColumn = true;
 
-            SetHoleTypeCheckAll();
+            bool wasUpdating = _Updating;
+            _Updating = true;
+            try
+            {
+                SetHoleTypeCheckAll();
+            }
+            finally
+            {
+                _Updating = wasUpdating;
+            }
         }
 
         #endregion
