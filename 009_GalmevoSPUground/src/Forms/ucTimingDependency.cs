@@ -162,6 +162,7 @@ namespace Galmevo.SPUground.Forms
                 {
                     TimingDependencyGridView.ClearSelection();
                     TimingDependencyGridView.SelectRow(TimingDependencyGridView.GetRowHandle(_Selected));
+                    _Selected = -1;
                 }
             }
             finally
@@ -427,7 +428,9 @@ namespace Galmevo.SPUground.Forms
             // mapped to data source indices before the items are looked up.
             TimeSequenceMgr.SetRingParent(TimeSequenceMgr.ItemAtIndex(view.GetDataSourceRowIndex(sourceHandle)), TimeSequenceMgr.ItemAtIndex(view.GetDataSourceRowIndex(overHandle)), true);
             _Project.UndoManager.CommitTransaction();
-            // Unlike the other edits, no invalidation flags are raised here before RefreshViews.
+            // As with the other edits, the invalidation flags are raised before RefreshViews.
+            _Project.Invalidate(SPInvalidationSet.INVLD_TIMESEQUENCE);
+            _Project.Invalidate(SPInvalidationSet.INVLD_TIMING);
             _Project.RefreshViews();
         }
 
