@@ -374,7 +374,7 @@ namespace Galmevo.SPUground.Imports.DXF
         {
             TextClass entity = new TextClass(FromVector3(text.Position), SetLayer(text.Layer.Name));
             entity.Text = text.Value;
-            entity.TextSize = text.Height;
+            entity.TextSize = UnitsMgr.Convert(text.Height * _ScaleFactor);
             // Text always lies flat in the XY plane; the rotation in the file only turns the up
             // vector within that plane.
             entity.Normal = new T3DVector(0, 0, 1);
@@ -393,7 +393,7 @@ namespace Galmevo.SPUground.Imports.DXF
         {
             CircleClass entity = new CircleClass(FromVector3(circle.Center),
                                                  FromVector3(circle.Normal),
-                                                 circle.Radius,
+                                                 UnitsMgr.Convert(circle.Radius * _ScaleFactor),
                                                  SetLayer(circle.Layer.Name));
 
             _Owner.AddEntity(entity, true);
