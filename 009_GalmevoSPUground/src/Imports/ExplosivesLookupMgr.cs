@@ -65,9 +65,9 @@ namespace Galmevo.SPUground.Imports
 			if (s == "") return;
 
 			char[] sep = {'|'};
-			// Empty items are dropped before pairing, so an empty key or value shifts the pairing:
-			// "A||B|C|" gives A mapped to B, and C is left unpaired.
-			string[] items = s.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+			// Empty items are kept, so an empty key or value stays in its pair:
+			// "A||B|C|" gives A mapped to an empty value and B mapped to C.
+			string[] items = s.Split(sep, StringSplitOptions.None);
 
 			for(int i = 0; i < items.Length; i++)
 			{
