@@ -179,9 +179,8 @@ namespace Galmevo.SPUground.Imports
             }
 
             // The end-of-file record is an all-zero point with "END" in the fifth field. The fifth
-            // field is only indexed when the coordinates are all zero, so a short zero line throws
-            // here.
-            eof = (lineID == 0 && x == 0 && y == 0 && z == 0 && split[4].Trim().ToUpper() == "END");
+            // field is only indexed when the coordinates are all zero and the field is present.
+            eof = (lineID == 0 && x == 0 && y == 0 && z == 0 && split.Length >= 5 && split[4].Trim().ToUpper() == "END");
 
             // String ID 0 marks a separator. Keeping the last non-zero ID lets the separator that
             // follows a string still find that string's layer and hole type.
