@@ -179,7 +179,7 @@ namespace Galmevo.SPUground.Imports
 					// string; later records add coordinates only.
 					if ((_Template.Diam != -1) && (strSplit.Length > _Template.Diam)) // Get the hole diameter
 					{
-						if (double.TryParse(strSplit[_Template.Diam], out double diameter))
+						if (double.TryParse(strSplit[_Template.Diam], NumberStyles.Float, ci, out double diameter))
 						{
 							// The file's diameter is multiplied by 1000 before SmallDistance
 							// conversion, so 0.102 becomes 102 in that unit.
