@@ -180,6 +180,10 @@ namespace Galmevo.SPUground.Imports
                     gridViewData.Columns.Add(col);
                 }
             }
+            while (gridViewData.Columns.Count > numCols)
+            {
+                gridViewData.Columns.RemoveAt(numCols);
+            }
             gridViewData.EndUpdate();
         }
 
@@ -497,9 +501,9 @@ namespace Galmevo.SPUground.Imports
 
             // The name check runs first, so a clashing name is reported before any column-mapping
             // error.
-            if (_Importer.ValidateSurpac(out errorMsg) == false)
+            if (_Importer == null || _Importer.ValidateSurpac(out errorMsg) == false)
             {
-                MessageBoxEnh.Show(errorMsg);
+                MessageBoxEnh.Show(_Importer == null ? Properties.strResources.stFileAccessError : errorMsg);
                 DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
