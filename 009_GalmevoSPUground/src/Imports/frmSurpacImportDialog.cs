@@ -341,6 +341,10 @@ namespace Galmevo.SPUground.Imports
       // Indexes below _SystemTemplates.Count are the built-in templates, which the list always
       // shows first; higher indexes are user templates, reloaded from their .SRT file on every
       // call.
+      if (listboxTemplates.SelectedIndex < 0)
+      {
+        return _SystemTemplates[0];
+      }
       if (listboxTemplates.SelectedIndex < _SystemTemplates.Count)
       {
         return _SystemTemplates[listboxTemplates.SelectedIndex];
