@@ -296,7 +296,7 @@ namespace Galmevo.SPUground.Imports
 			gridViewData.BeginUpdate();
 			for( int i = 0; i < numCols; i++ ) {
 				// Existing grid columns are reused and only missing ones added; when the new count
-				// is smaller, the extra columns are left in the view.
+				// is smaller, the extra columns are removed below.
 				if( i < gridViewData.Columns.Count ) {
 					UpdateColumnDetails( gridViewData.Columns[i], i );
 				}
@@ -306,6 +306,9 @@ namespace Galmevo.SPUground.Imports
 					col.Width = 55;
 					gridViewData.Columns.Add( col );
 				}
+			}
+			while( gridViewData.Columns.Count > numCols ) {
+				gridViewData.Columns.RemoveAt( gridViewData.Columns.Count - 1 );
 			}
 			gridViewData.EndUpdate();
 		}
