@@ -138,12 +138,14 @@ namespace Galmevo.SPUground.Printing
             set { _UserOptions = value; }
         }
         /// <summary>
-        /// Setting this copies the paper kind into _PaperKind, which later page links read only
-        /// through the printing system's page settings.
+        /// Setting this passes the paper kind to the link and to the printing system's page settings,
+        /// which later page links read.
         /// </summary>
         public override PaperSize PaperSize { get { return _PaperSize; } set{
                 _PaperSize = value;
                 _PaperKind = _PaperSize.Kind;
+                _ComponentLink.PaperKind = _PaperKind;
+                _PrintingSystem.PageSettings.PaperKind = _PaperKind;
                 var printerSettings = new PrinterSettingsUsing { UsePaperKind = true };
             } }
 
@@ -229,6 +231,7 @@ namespace Galmevo.SPUground.Printing
 
             // Images are stored as JPEG at highest quality to keep the file small while keeping
             // the ring drawings readable.
+            CreateDocument();
             _ComponentLink.CreateDocument();
             _PrintingSystem.ExportToPdf(filename);
         }
