@@ -36,11 +36,11 @@ namespace Galmevo.SPUground.Printing
         public override void SetPrintScale(double printScale, Size paperSize)
         {
             // Picks the scale that fits the limiting side. For example, paper 1000×500 (ratio 2)
-            // with a draw rect of 800×600 (ratio 1.33) gives 1000/800 = 1.25. The printScale
+            // with a draw rect of 800×600 (ratio 1.33) gives 500/600 = 0.83. The printScale
             // argument is ignored.
             var printRatio = (double)paperSize.Width / paperSize.Height;
             var drawRatio = (double)_DrawRect.Width / _DrawRect.Height;
-            _PrintScale = (printRatio > drawRatio) ? (double)paperSize.Width / _DrawRect.Width : (double)paperSize.Height / _DrawRect.Height;
+            _PrintScale = (printRatio > drawRatio) ? (double)paperSize.Height / _DrawRect.Height : (double)paperSize.Width / _DrawRect.Width;
         }
         public override double NearClip
         {
