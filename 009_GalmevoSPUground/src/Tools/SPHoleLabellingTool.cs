@@ -27,7 +27,9 @@ namespace Galmevo.SPUground.Tools
 
         private void mnuShowWorkbox_Click( object sender, EventArgs e )
         {
-            if ( !_Workbox.Visible )
+            if ( _Workbox == null )
+                OnClick();
+            else if ( !_Workbox.Visible )
                 _Workbox.Show( AppUtils.MainForm );
         }
 
@@ -461,6 +463,7 @@ namespace Galmevo.SPUground.Tools
                 }
                 hole.InvalidateDisplay();
             }
+            _Manager.EntityOwner.Invalidate( SPInvalidationSet.INVLD_TIMING );
             owner.UndoManager.CommitTransaction();
         }
 
