@@ -351,7 +351,7 @@ namespace Galmevo.SPUground.Tools
 			(_Palette.Parent.Parent as DockPanel).Visibility = DockVisibility.Hidden;
 			_Manager.EditView.ViewMode.Remove(ViewObjectMode.SPNonDefaultLayers);
 
-			if (BlastContext.Context != null)
+			if (BlastContext.Context != null && _ShowPalette)
 			{
 				BlastContext.Context.SPDefaultValues.AllowMultiTieConnect = _MultiTie;
 				BlastContext.Context.SPDefaultValues.AutoTieConnect = _AutoTie;
