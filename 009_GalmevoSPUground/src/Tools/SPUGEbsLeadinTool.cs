@@ -189,13 +189,13 @@ public class SPUGEbsLeadinTool : BaseTool
                   }
                 // check line, use mouse
                 float px = 0, py = 0;
-                // The distance to the collar-to-toe segment is tested without the box check, so a
-                // click anywhere along a drawn hole can pick it. It is compared directly against
-                // the squared point distances held in best.
+                // The distance to the collar-to-toe segment must lie within the pick box size, so a
+                // click near any part of a drawn hole can pick it. It is squared before being
+                // compared against the squared point distances held in best.
                 double distToLine = EVGeometricAlgor.FindClosestApproachSegment(x, y, createX, createY, toeX, toeY, ref px, ref py);
-                if (distToLine < best)
+                if ((distToLine < HOLE_SELECT_BOXSIZE) && (distToLine * distToLine < best))
                   {
-                  best = distToLine;
+                  best = distToLine * distToLine;
                   nearest = entity;
                   }
                 }
