@@ -73,7 +73,7 @@ namespace Galmevo.SPUground.Tools
       _biCreateRingFromHoles.Enabled = (_Manager.EntityOwner != null) && (_Manager.EntityOwner.SelectionCount > 0);
 
       SPUGBasePlane plane = null;
-      if (Blast.SelectionCount == 1)
+      if (Blast != null && Blast.SelectionCount == 1)
         plane = Blast.GetFirstSelected() as SPUGBasePlane;
 
       // Ring mode is offered only when exactly one plane is selected.
@@ -83,6 +83,7 @@ namespace Galmevo.SPUground.Tools
       bool onlyHoles = false;
       // Despite its name, onlyHoles is set when any selected object is a hole; other object types
       // may be selected as well.
+      if (Blast != null)
       foreach(var obj in Blast.Selected())
         {
         if (obj is SPUGHole)
