@@ -502,6 +502,11 @@ namespace Galmevo.SPUground.ViewObjects
     internal void PrintRender(Graphics gr, Rectangle rect,
       IScalePrintViewport viewport, float screenPrint)
     {
+      if (Coords() == null)
+      {
+        return;
+      }
+
       // Air stemming prints short dashes (2 on, 4 off); other stemming prints long dashes (4 on, 2
       // off).
       float[] patternStemming = new float[2];
