@@ -136,9 +136,9 @@ namespace Galmevo.SPUground.ViewObjects
                             GL.Vertex3(glControl.WorldToVector3(SPHole.GetPointDownHole(d, true)));
                         }
                         // The loop stops before EndDepth, so the end point is added here unless
-                        // the last sample is within 0.1 of it. In the 2.0 to 3.2 example, d leaves
-                        // the loop at 3.5, which is 0.3 away, so a vertex at 3.2 is added.
-                        if (Math.Abs(d - SPHole.Charges[i].EndDepth) > 0.1)
+                        // the last sample is within 0.1 of it. In the 2.0 to 3.2 example, the last
+                        // sample is 3.0, which is 0.2 away, so a vertex at 3.2 is added.
+                        if (Math.Abs((d - 0.5) - SPHole.Charges[i].EndDepth) > 0.1)
                         {
                             GL.Vertex3(glControl.WorldToVector3(SPHole.GetPointDownHole(SPHole.Charges[i].EndDepth, true)));
                         }
