@@ -215,7 +215,7 @@ namespace Galmevo.SPUground.ViewObjects
                 // below the top of the rectangle.
                 var viewport = DefaultReportViewport.MMToDocument(1f);
                 var yStart = Convert.ToInt32(rect.Top + 5 * viewport);
-                var xStart = yStart;
+                var xStart = Convert.ToInt32(5 * viewport);
                 // The tie sample is 20 mm long plus the start offset, measured in from the right
                 // edge.
                 var xLength = 20 * viewport + xStart;
