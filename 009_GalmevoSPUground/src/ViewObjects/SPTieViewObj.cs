@@ -108,7 +108,7 @@ namespace Galmevo.SPUground.ViewObjects
             Point pt1, pt2;
             bool bPtsOk;
 
-            if (!_Tie.Layer.Frozen)
+            if (_Tie.Layer == null || !_Tie.Layer.Frozen)
             {
                 int segments = BEND_SEGMENTS;
                 pt2 = Point.Empty;
