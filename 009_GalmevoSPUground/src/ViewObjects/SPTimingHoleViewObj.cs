@@ -83,11 +83,11 @@ namespace Galmevo.SPUground.ViewObjects
             // The design track can be picked when either this view's own options or the blast-wide
             // visibility manager turn it on.
             if (_VisibilityOptions.Contains(SPHoleVisibilityType.HoleDesignTrack) ||
-                Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.HoleDesignTrack))
+                (Blast != null && Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.HoleDesignTrack)))
             {
                 GL.Begin(PrimitiveType.LineStrip);
-                glControl.WorldToVector3(_Hole.DesignCoords);
-                glControl.WorldToVector3(_Hole.DesignToe());
+                GL.Vertex3(glControl.WorldToVector3(_Hole.DesignCoords));
+                GL.Vertex3(glControl.WorldToVector3(_Hole.DesignToe()));
                 GL.End();
             }
         }
