@@ -180,6 +180,7 @@ namespace Galmevo.SPUground.ViewObjects
 
 		public override void GetExtents(T3DRectPrism rect)
 		{
+			if (_Leadin.Node == null) return;
 			if (_CoordsTransformDelegate == null)
 			{
 				rect.Include(_Leadin.Node.Coords);
@@ -264,8 +265,8 @@ namespace Galmevo.SPUground.ViewObjects
 		public override void DrawForPicking()
 		{
 			// Picking uses the same visibility conditions as Draw, so hidden rings cannot be
-			// selected. Blast is not null-checked here, unlike Draw.
-			if (!_Plane.Layer.Frozen && _Plane.Visible && _Plane.BoundingPolygon.Count > 0 && Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.RingExtents))
+			// selected. Blast is null-checked here, as in Draw.
+			if (Blast != null && !_Plane.Layer.Frozen && _Plane.Visible && _Plane.BoundingPolygon.Count > 0 && Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.RingExtents))
 			{
 				GL.LineWidth(1.0f);
 				glControl.AddSelectName(this, null);
@@ -609,7 +610,7 @@ namespace Galmevo.SPUground.ViewObjects
 		/// </summary>
 		public override void DrawForPicking()
 		{
-			if (!_Ring.Layer.Frozen && _Ring.Visible && _Ring.BoundingPolygon.Count > 0 && Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.RingExtents))
+			if (Blast != null && !_Ring.Layer.Frozen && _Ring.Visible && _Ring.BoundingPolygon.Count > 0 && Blast.HoleVisibilityMgr.IsVisible(SPHoleVisibilityType.RingExtents))
 			{
 				glControl.AddSelectName(this, null);
 				GL.Begin(PrimitiveType.LineLoop);
