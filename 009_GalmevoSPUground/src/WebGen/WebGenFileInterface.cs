@@ -16,7 +16,7 @@ namespace Galmevo.SPUground.WebGen
 
         public static WirelessDto ReadFile(string outerFile, out bool encrypted, out bool goodFingerprint)
         {
-            using (var stream = new FileStream(outerFile, FileMode.Open))
+            using (var stream = new FileStream(outerFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return ReadStream(stream, out encrypted, out goodFingerprint);
             }
@@ -79,7 +79,7 @@ namespace Galmevo.SPUground.WebGen
 
         public static string ReadFullJson(string outerFile)
         {
-            using (var stream = new FileStream(outerFile, FileMode.Open))
+            using (var stream = new FileStream(outerFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 using (var archive = new ZipArchive(stream, ZipArchiveMode.Read, true))
                 {
@@ -111,7 +111,7 @@ namespace Galmevo.SPUground.WebGen
         /// <summary>Extract the pattern json string from the input file </summary>
         public static string ReadPatternString(string filename)
         {
-            using (var stream = new FileStream(filename, FileMode.Open))
+            using (var stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return ReadPatternString(stream);
             }
