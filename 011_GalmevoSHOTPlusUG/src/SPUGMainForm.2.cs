@@ -286,9 +286,9 @@ namespace Galmevo.SHOTPlusUG
             }
             catch (Exception ex)
             {
-                // This uses _Project.BlastHeader.CosmosSettings without a null check, unlike the
+                // This uses _Project.BlastHeader.CosmosSettings with a null check, like the
                 // site path below.
-                CosmosHandleException.HandleException(ex, true, "RefreshProucts", this, null, _Project.BlastHeader.CosmosSettings.SiteName, null, _Project.BlastHeader.CosmosSettings.PlanName);
+                CosmosHandleException.HandleException(ex, true, "RefreshProucts", this, null, _Project.BlastHeader.CosmosSettings?.SiteName, null, _Project.BlastHeader.CosmosSettings?.PlanName);
                 XtraMessageBox.Show(this, strResources.stUnableToLogin, strResources.stBlastIQUpdateProducts, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
@@ -377,11 +377,11 @@ namespace Galmevo.SHOTPlusUG
                     
                     if (errorMessage.Count == 0)
                     {
-                        XtraMessageBox.Show(this, string.Format(strResources.stCosmosProductImported2, count, errorMessage.Count, _Project.BlastHeader.CosmosSettings.SiteName), strResources.stCosmosProducts, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        XtraMessageBox.Show(this, string.Format(strResources.stCosmosProductImported2, count, errorMessage.Count, siteName), strResources.stCosmosProducts, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                     else
                     {
-                        XtraMessageBox.Show(this, string.Format(strResources.stCosmosProductImported, count, errorMessage.Count, _Project.BlastHeader.CosmosSettings.SiteName), strResources.stCosmosProducts, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        XtraMessageBox.Show(this, string.Format(strResources.stCosmosProductImported, count, errorMessage.Count, siteName), strResources.stCosmosProducts, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
 
