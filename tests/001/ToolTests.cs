@@ -165,6 +165,35 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void EscapeWhileStretchingOntoATargetCancelsTheStretch()
+		{
+			using (Bench bench = new Bench())
+			{
+				SimpleLineClass line = new SimpleLineClass(new T3DVector(20, 20, 0), new T3DVector(60, 40, 0), bench.Owner.LayerManager.DefaultLayer);
+				bench.Owner.AddEntity(line);
+				bench.Owner.SelectNone();
+				bench.Owner.Invalidate(SPInvalidationSet.INVLD_ALL);
+				bench.Owner.RefreshViews();
+				SelectTool tool = new SelectTool();
+				bench.Tools.AddTool(tool);
+				bench.Tools.CurrentTool = tool;
+				bench.Click(new T3DVector(40, 30, 0));
+
+				// The end grip is pulled over the point at (100, 80), the mouse rests there, and
+				// Escape is pressed before the button is released.
+				Point grip = bench.View.WorldToScreen(line.EndCoords), target = bench.View.WorldToScreen(new T3DVector(100, 80, 0));
+				tool.MouseDown(new MouseEventArgs(MouseButtons.Left, 1, grip.X, grip.Y, 0));
+				tool.MouseMove(new MouseEventArgs(MouseButtons.Left, 0, target.X, target.Y, 0));
+				tool.MouseStill(new MouseEventArgs(MouseButtons.None, 0, target.X, target.Y, 0));
+				bench.Key(Keys.Escape);
+				tool.MouseUp(new MouseEventArgs(MouseButtons.Left, 1, target.X, target.Y, 0));
+
+				Assert.Equal(60, line.EndCoords.X, 3);
+				Assert.Equal(40, line.EndCoords.Y, 3);
+			}
+		}
+
+		[Fact]
 		public void PanToolKeepsTheDraggedPointUnderTheMouseAndRotateToolTurnsTheView()
 		{
 			using (Bench bench = new Bench())

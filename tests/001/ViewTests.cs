@@ -85,5 +85,23 @@ namespace Tests.EVLibrary
 				Assert.Equal(2040, back.Y, 0);
 			}
 		}
+
+		[Fact]
+		public void ZoomAllInPerspectiveOnAnEmptyViewKeepsThePerspectiveView()
+		{
+			BaseEntityOwner owner = new BaseEntityOwner();
+			using (Form form = new Form { ClientSize = new Size(400, 300) })
+			{
+				EVOpenGLControl view = new EVOpenGLControl { Dock = DockStyle.Fill };
+				form.Controls.Add(view);
+				owner.AttachView(view);
+				form.Show();
+				Pump();
+				view.Perspective = true;
+				view.ZoomAll();
+				Pump();
+				Assert.True(view.Perspective);
+			}
+		}
 	}
 }
