@@ -25,7 +25,7 @@ namespace Tests007
         public double GetIntercept(int intercept) => 0;
         public int GetFirstInterceptBelowCollar() => 0;
         public double HorizonArea(double depth) => HoleArea;
-        public string HoleID => "H1";
+        public string HoleID { get; set; } = "H1";
         public double Temperature => 20;
         public double? SpecificEnergy => null;
         public HoleDesignData GetDesignData() => null;
@@ -87,6 +87,19 @@ namespace Tests007
             Assert.Equal(bottomProduct, loading.Decks[loading.NumDecks - 1].Explosive.Name);
             Assert.Equal(bottomLength, loading.Decks[loading.NumDecks - 1].Length, 6);
             Assert.Equal(length, loading.Length, 6);
+        }
+
+        [Fact]
+        public void HoleIDMatchesRuleTakesOnlyWholeIDs()
+        {
+            var rules = new OldHoleLoadingRules();
+            HoleLoadingRule aHoles = rules.AddRule();
+            aHoles.Description = "A holes";
+            aHoles.AddCondition(RuleDataValue.HoleID, RuleCondition.rcMatches, "A*");
+            aHoles.Loading.AssignData(LoadingTests.Loading());
+
+            Assert.True(rules.ApplyRules(new HoleLoading { Diameter = 89, Length = 12 }, new RuleHole { HoleID = "A12" }));
+            Assert.False(rules.ApplyRules(new HoleLoading { Diameter = 89, Length = 12 }, new RuleHole { HoleID = "XA12" }));
         }
 
         [Fact]
