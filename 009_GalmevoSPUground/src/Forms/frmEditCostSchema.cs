@@ -183,7 +183,7 @@ namespace Galmevo.SPUground.Forms
 			// A null resolver stops the loader from fetching external entities or DTDs that the
 			// file refers to.
 			doc.XmlResolver = null;
-			using (FileStream stream = new FileStream(filename, FileMode.Open))
+			using (FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read))
 			{
 				doc.Load(stream);
 				stream.Close();
