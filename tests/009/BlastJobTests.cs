@@ -229,6 +229,22 @@ namespace Tests009
         }
 
         [Fact]
+        public void ARingsPowderFactorCellsHoldItsChargeWeightPerCellArea()
+        {
+            var ring = (SPUGRingClass)MakeRing(AddFan(0, 5));
+            AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+
+            T3DRectPrism extents = null;
+            double[,] grid = null;
+            new SPUPowderFactorThread(ring, SPUPowderFactorCalculation.GRID_DIMENSION, x => extents = x, x => grid = x).DoWork();
+            double cellArea = extents.XExtent / grid.GetLength(0) * extents.YExtent / grid.GetLength(1);
+            double weight = ring.Holes.SelectMany(x => x.Charges).Sum(x => x.ExplWeight);
+            Assert.True(weight > 0);
+            Assert.Equal(weight, grid.Cast<double>().Sum() * cellArea, 1);
+        }
+
+        [Fact]
         public void HolesAreFoundByIDWithWildcardsAndOneAfterAnother()
         {
             SPUGHole[] holes = AddFan(0, 4);
