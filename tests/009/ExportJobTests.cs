@@ -197,6 +197,39 @@ namespace Tests009
             Assert.Equal("Length,X,Y,Z,Hole type", preview.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)[0]);
         }
 
+        /// <summary>A hole charged with 20 cartridges under its stemming: the deck quantity columns, bottom deck first, read 20 and 0.</summary>
+        [Fact]
+        public void DeckQuantitiesAreExportedToText()
+        {
+            SPUGHole hole = _Job.AddFan(0, 1)[0];
+            _Job.AddRule();
+            Blast.ApplyRules(true, out _, out _, out _, false);
+            HoleLoadingDeck charge = hole.Loading.Decks[1];
+            charge.Explosive = _Job.Product("Packaged emulsion");
+            charge.NItems = 20;
+            string template = Path.Combine(_Folder, "decks.spx");
+            var fields = new[] { SPTextExporterFieldType.ID, SPTextExporterFieldType.DesignDeckQty1, SPTextExporterFieldType.DesignDeckQty2 };
+            using (var stream = File.Create(template))
+                new SPTextExporterFormat("", fields, ",", SPTextExporterEuroFormat.None).Save(stream);
+            string preview = null;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmTextExportDialog>(dlg =>
+                {
+                    AnswerFileDialog(template);
+                    Find<SimpleButton>(dlg, "btnLoadTemplate").PerformClick();
+                    Find<CheckEdit>(dlg, "checkIncludeHeadings").Checked = false;
+                    Find<CheckEdit>(dlg, "checkSelectedOnly").Checked = false;
+                    WinFormsTestUtil.Answer<frmMemoOutput>(memo => { preview = memo.Content; memo.Close(); });
+                    Find<SimpleButton>(dlg, "btnPreview").PerformClick();
+                    dlg.Close();
+                });
+                frmTextExportDialog.Execute(null, Blast);
+            });
+
+            Assert.Equal(hole.HoleID + ",20,0", preview.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Single());
+        }
+
         [Fact]
         public void SelectedHolesAreExportedToASurpacStringFile()
         {
