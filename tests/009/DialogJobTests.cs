@@ -124,6 +124,26 @@ namespace Tests009
         }
 
         [Fact]
+        public void AHolesDepthToWaterIsClearedThroughItsDialog()
+        {
+            SPUGHole[] holes = EbsHoles(1);
+            holes[0].DepthToWater = 5;
+            Blast.SelectNone();
+            Blast.SelectRange(new[] { holes[0] });
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmEditHoleDlg>(f =>
+                {
+                    Field<ucGroupSpinEdit>(f, "editDepthToWater").spinEdit.EditValue = null;
+                    Press(f, true);
+                });
+                Blast.Edit(null, null, 0);
+            });
+            Assert.Null(holes[0].DepthToWater);
+            Assert.Equal(0, holes[0].AmtWater);
+        }
+
+        [Fact]
         public void SelectedTiesTakeTheProductAndBendChosen()
         {
             SPUGHole[] holes = Job.AddFan(0, 3);

@@ -295,6 +295,20 @@ namespace Tests009
             Assert.Contains("5 holes visited, 0 loaded by the rules", shown);
         }
 
+        /// <summary>The actual loading opened from the workbox and closed leaves no undo step open.</summary>
+        [Fact]
+        public void LoadingToolsActualLoadingLeavesNoUndoStepOpen()
+        {
+            LoadWithElectronicDetonators();
+            Use(new SPUGLoadingTool());
+            var workbox = Application.OpenForms.OfType<frmLoadingTool>().Single();
+            Click(Holes[2].Coords);
+            Field<ucLoadingEditor>(workbox, "ucLoadingEditor1").DisplayingActual = true;
+            Tests.WinForms.WinFormsTestUtil.Answer<Galmevo.CommonDesign.Forms.frmEditLoadingDlg>(f => f.Close());
+            ((Button)workbox.Controls.Find("btnEditLoading", true).Single()).PerformClick();
+            Assert.False(Blast.UndoManager.InTransaction());
+        }
+
         [Fact]
         public void CardinalViewsToolTurnsTheViewOnItsClick()
         {
