@@ -266,6 +266,27 @@ namespace Tests009
             Assert.NotNull(Holes[4].Leadin);
         }
 
+        /// <summary>With toes checked, a click between two holes, well away from both, picks no hole.</summary>
+        [Fact]
+        public void LeadinToolClickAwayFromTheHolesAddsNoLeadin()
+        {
+            Use(new SPUGEbsLeadinTool { CheckToesFromVisibility = CheckToesSelection.Always });
+            Click(new T3DVector(2, 5, 0));
+            Assert.All(Holes, hole => Assert.Null(hole.Leadin));
+        }
+
+        /// <summary>Opening and closing the tie tool keeps the multi and auto tie preferences the user set.</summary>
+        [Fact]
+        public void TieToolKeepsTheTiePreferencesWhenClosed()
+        {
+            Blast.SPDefaultValues.AllowMultiTieConnect = true;
+            Blast.SPDefaultValues.AutoTieConnect = true;
+            Use(new SPTieTool(new DevExpress.XtraBars.BarButtonItem(), Docked(new ucISPalette())));
+            Tools.CurrentTool = Tools.DefaultTool;
+            Assert.True(Blast.SPDefaultValues.AllowMultiTieConnect);
+            Assert.True(Blast.SPDefaultValues.AutoTieConnect);
+        }
+
         [Fact]
         public void LoadingToolShowsTheLoadingOfTheHolePicked()
         {
