@@ -673,7 +673,7 @@ namespace Galmevo.SPUground.ViewObjects
 
         /// <summary>
         /// Each release is wrapped separately so one failure does not stop the others from being
-        /// freed.
+        /// freed. The ids are then reset, so that a later draw makes them again.
         /// </summary>
         public override void FreeGlResources()
         {
@@ -717,6 +717,9 @@ namespace Galmevo.SPUground.ViewObjects
                 if (this._SelectDisplayList != -1) { GL.DeleteLists(this._SelectDisplayList, 1); }
             }
             catch { }
+            _VerticesBufferId = _TrianglesBufferId = _MeshVerticesBufferId = _MeshTrianglesBufferId = _MeshQuadsBufferId = 0;
+            _ImageTextureId = null;
+            _DisplayList = _SelectDisplayList = -1;
         }
     }
 }
