@@ -319,17 +319,17 @@ namespace Galmevo.EVLibrary
                 case BaseLayer.LayerLineStyle.Dashed:
                     // With a repeat factor of 1, each bit of the pattern covers one pixel along
                     // the line.
-                    GL.LineStipple(1, unchecked((ushort)0xCCCC)); //0xCCCC = 0b1100110011001100
+                    GL.LineStipple(1, STIPPLE_DASH); //0xCCCC = 0b1100110011001100
                     GL.Enable(EnableCap.LineStipple);
                     break;
 
                 case BaseLayer.LayerLineStyle.Dotted:
-                    GL.LineStipple(1, unchecked((ushort)0xAAAA)); //0xAAAA = 0b1010101010101010
+                    GL.LineStipple(1, STIPPLE_DOT); //0xAAAA = 0b1010101010101010
                     GL.Enable(EnableCap.LineStipple);
                     break;
 
                 case BaseLayer.LayerLineStyle.DotDash:
-                    GL.LineStipple(1, unchecked((ushort)0x4F4F)); //0x4F4F = 0b0100111101001111
+                    GL.LineStipple(1, STIPPLE_DOT_DASH); //0x4F4F = 0b0100111101001111
                     GL.Enable(EnableCap.LineStipple);
                     break;
 
