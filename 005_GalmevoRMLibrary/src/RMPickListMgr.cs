@@ -719,7 +719,7 @@ namespace Galmevo.RMLibrary
 			// ISResource Qualifiers
 			if (((Contains(qual, GetSigDets)) && ((res.TieType == ISShockTube.TieTypeSignalTube)
 			                                      || (res.TieType == ISShockTube.TieTypeSonicGold)
-			                                      || (res.TieType == 1))) ||
+			                                      || (res.TieType == ISResource.TIE1))) ||
 			    ((Contains(qual, GetElectrics)) && (res.TieType == ISShockTube.TieTypeLegWires)) ||
 			    ((Contains(qual, GetDetCords)) && (res.TieType == ISShockTube.TieTypeDetCord)) ||
 			    ((Contains(qual, GetWires)) && (res.TieType == ISShockTube.TieTypeMultiple)) ||
