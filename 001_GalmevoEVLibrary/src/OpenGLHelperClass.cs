@@ -275,8 +275,8 @@ namespace Galmevo.EVLibrary
         public static void CreateTruncatedCone(int texture, T3DVector p1, T3DVector p2, double r1, double r2, int m, double theta1, double theta2, bool stipple = false, bool cap = false)
         {
 
-            double num;
-            double num2;
+            double fraction;
+            double angle;
             // A zero-length axis cannot define a plane, so a cross marker is drawn at p1 instead.
             if ((p2 - p1).Magnitude() < SimplePlane.MinMagnitude)
             {
@@ -298,27 +298,27 @@ namespace Galmevo.EVLibrary
                 GL.Enable(EnableCap.PolygonStipple);
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
             }
-            double num5 = Convert.ToDouble(m);
+            double segments = Convert.ToDouble(m);
             GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.QuadStrip);
             // The loop runs from 0 to m inclusive, giving m + 1 vertex pairs for m quads. For
             // example, m = 12 over 0..2π places a vertex every 30 degrees.
             for (int i = 0; i <= m; i++)
             {
-                num = ((double)i) / num5;
+                fraction = ((double)i) / segments;
                 // theta1 and theta2 allow a partial sweep. The defaults are 0 and 2π, which draw a
                 // full surface.
-                num2 = theta1 + (num * (theta2 - theta1));
-                T3DVector vector3 = Math.Cos(num2) * vector + Math.Sin(num2) * vector2;
+                angle = theta1 + (fraction * (theta2 - theta1));
+                T3DVector vector3 = Math.Cos(angle) * vector + Math.Sin(angle) * vector2;
                 vector3.Normalize();
                 // Radius r2 is at p2 (texture v = 1) and radius r1 is at p1 (v = 0). The normal is
                 // radial only and ignores the taper.
                 T3DVector vector4 = p2 + (r2 * vector3);
                 GL.Normal3(vector3.X, vector3.Y, vector3.Z);
-                GL.TexCoord2(num, 1.0);
+                GL.TexCoord2(fraction, 1.0);
                 GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
                 vector4 = p1 + (r1 * vector3);
                 GL.Normal3(vector3.X, vector3.Y, vector3.Z);
-                GL.TexCoord2(num, 0.0);
+                GL.TexCoord2(fraction, 0.0);
                 GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
             }
             GL.End();
@@ -331,17 +331,17 @@ namespace Galmevo.EVLibrary
                 T3DVector vector5 = (p1 - p2).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
-                    num = ((double)j) / num5;
-                    num2 = theta1 + (num * (theta2 - theta1));
-                    double num7 = Math.Cos(num2);
-                    double num8 = Math.Sin(num2);
-                    T3DVector vector6 = num7 * vector + num8 * vector2;
+                    fraction = ((double)j) / segments;
+                    angle = theta1 + (fraction * (theta2 - theta1));
+                    double cosAngle = Math.Cos(angle);
+                    double sinAngle = Math.Sin(angle);
+                    T3DVector vector6 = cosAngle * vector + sinAngle * vector2;
                     // Maps the circle onto the 0..1 texture square, centered at (0.5, 0.5).
-                    double num9 = (num7 * 0.5) + 0.5;
-                    double num10 = (num8 * 0.5) + 0.5;
+                    double texU = (cosAngle * 0.5) + 0.5;
+                    double texV = (sinAngle * 0.5) + 0.5;
                     T3DVector vector7 = p1 + (r1 * vector6);
                     GL.Normal3(vector5.X, vector5.Y, vector5.Z);
-                    GL.TexCoord2(num9, num10);
+                    GL.TexCoord2(texU, texV);
                     GL.Vertex3(vector7.X, vector7.Y, vector7.Z);
                 }
                 GL.End();
@@ -349,16 +349,16 @@ namespace Galmevo.EVLibrary
                 vector5 = (p2 - p1).Normalized();
                 for (int k = 0; k <= m; k++)
                 {
-                    num = ((double)k) / num5;
-                    num2 = theta1 + (num * (theta2 - theta1));
-                    double num11 = Math.Cos(num2);
-                    double num12 = Math.Sin(num2);
-                    T3DVector vector8 = num11 * vector + num12 * vector2;
-                    double num13 = (num11 * 0.5) + 0.5;
-                    double num14 = (num12 * 0.5) + 0.5;
+                    fraction = ((double)k) / segments;
+                    angle = theta1 + (fraction * (theta2 - theta1));
+                    double cosAngle = Math.Cos(angle);
+                    double sinAngle = Math.Sin(angle);
+                    T3DVector vector8 = cosAngle * vector + sinAngle * vector2;
+                    double texU = (cosAngle * 0.5) + 0.5;
+                    double texV = (sinAngle * 0.5) + 0.5;
                     T3DVector vector9 = p2 + (r2 * vector8);
                     GL.Normal3(vector5.X, vector5.Y, vector5.Z);
-                    GL.TexCoord2(num13, num14);
+                    GL.TexCoord2(texU, texV);
                     GL.Vertex3(vector9.X, vector9.Y, vector9.Z);
                 }
                 GL.End();
@@ -387,8 +387,8 @@ namespace Galmevo.EVLibrary
         }
         public static void CreateCone(int texture, T3DVector p1, T3DVector p2, double r2, int m, double theta1, double theta2, bool stipple = false, bool cap = false)
         {
-            double num;
-            double num2;
+            double fraction;
+            double angle;
             if ((p2 - p1).Magnitude() < SimplePlane.MinMagnitude)
             {
                 CreateNullImage(texture, p1, r2, stipple);
@@ -407,7 +407,7 @@ namespace Galmevo.EVLibrary
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
             }
             T3DVector vector3 = (p2 - p1).Normalized();
-            double num5 = Convert.ToDouble(m);
+            double segments = Convert.ToDouble(m);
             // A fan from the apex at p1 to the rim of radius r2 around p2.
             GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.TriangleFan);
             GL.Normal3(vector3.X, vector3.Y, vector3.Z);
@@ -415,13 +415,13 @@ namespace Galmevo.EVLibrary
             GL.Vertex3(p1.X, p1.Y, p1.Z);
             for (int i = 0; i <= m; i++)
             {
-                num = ((double)i) / num5;
-                num2 = theta1 + (num * (theta2 - theta1));
-                vector3 = (Math.Cos(num2) * vector) + (Math.Sin(num2) * vector2);
+                fraction = ((double)i) / segments;
+                angle = theta1 + (fraction * (theta2 - theta1));
+                vector3 = (Math.Cos(angle) * vector) + (Math.Sin(angle) * vector2);
                 vector3.Normalize();
                 T3DVector vector4 = p2 + (r2 * vector3);
                 GL.Normal3(vector3.X, vector3.Y, vector3.Z);
-                GL.TexCoord2(num, 1.0);
+                GL.TexCoord2(fraction, 1.0);
                 GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
             }
             GL.End();
@@ -432,16 +432,16 @@ namespace Galmevo.EVLibrary
                 T3DVector vector5 = (p2 - p1).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
-                    num = ((double)j) / num5;
-                    num2 = theta1 + (num * (theta2 - theta1));
-                    double num7 = Math.Cos(num2);
-                    double num8 = Math.Sin(num2);
-                    vector3 = (num7 * vector) + (num8 * vector2);
-                    double num9 = (num7 * 0.5) + 0.5;
-                    double num10 = (num8 * 0.5) + 0.5;
+                    fraction = ((double)j) / segments;
+                    angle = theta1 + (fraction * (theta2 - theta1));
+                    double cosAngle = Math.Cos(angle);
+                    double sinAngle = Math.Sin(angle);
+                    vector3 = (cosAngle * vector) + (sinAngle * vector2);
+                    double texU = (cosAngle * 0.5) + 0.5;
+                    double texV = (sinAngle * 0.5) + 0.5;
                     T3DVector vector6 = p2 + (r2 * vector3);
                     GL.Normal3(vector5.X, vector5.Y, vector5.Z);
-                    GL.TexCoord2(num9, num10);
+                    GL.TexCoord2(texU, texV);
                     GL.Vertex3(vector6.X, vector6.Y, vector6.Z);
                 }
                 GL.End();
