@@ -304,7 +304,7 @@ namespace Galmevo.EVLibrary
             // example, m = 12 over 0..2π places a vertex every 30 degrees.
             for (int i = 0; i <= m; i++)
             {
-                fraction = ((double)i) / segments;
+                fraction = i / segments;
                 // theta1 and theta2 allow a partial sweep. The defaults are 0 and 2π, which draw a
                 // full surface.
                 angle = theta1 + (fraction * (theta2 - theta1));
@@ -331,7 +331,7 @@ namespace Galmevo.EVLibrary
                 T3DVector vector5 = (p1 - p2).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
-                    fraction = ((double)j) / segments;
+                    fraction = j / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
@@ -349,7 +349,7 @@ namespace Galmevo.EVLibrary
                 vector5 = (p2 - p1).Normalized();
                 for (int k = 0; k <= m; k++)
                 {
-                    fraction = ((double)k) / segments;
+                    fraction = k / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
@@ -415,7 +415,7 @@ namespace Galmevo.EVLibrary
             GL.Vertex3(p1.X, p1.Y, p1.Z);
             for (int i = 0; i <= m; i++)
             {
-                fraction = ((double)i) / segments;
+                fraction = i / segments;
                 angle = theta1 + (fraction * (theta2 - theta1));
                 vector3 = (Math.Cos(angle) * vector) + (Math.Sin(angle) * vector2);
                 vector3.Normalize();
@@ -432,7 +432,7 @@ namespace Galmevo.EVLibrary
                 T3DVector vector5 = (p2 - p1).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
-                    fraction = ((double)j) / segments;
+                    fraction = j / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
@@ -461,7 +461,7 @@ namespace Galmevo.EVLibrary
         {
             //theata 1: 0 , 2: 2* Math.PI
             double a = Convert.ToDouble(m);
-            T3DVector vector = new T3DVector(Convert.ToDouble(p1.X - p2.X), Convert.ToDouble(p1.Y - p2.Y), Convert.ToDouble(p1.Z - p2.Z));
+            T3DVector vector = new T3DVector(p1.X - p2.X, p1.Y - p2.Y, p1.Z - p2.Z);
             T3DVector vector1 = new T3DVector(vector);
             // A helper vector is offset from the axis so the cross product is not zero. An axis
             // along Y is nudged in X, and any other axis is nudged in Y.
