@@ -126,8 +126,8 @@ namespace Galmevo.EVLibrary
                         GL.PointSize(2.0f);
 
                         GL.Begin(PrimitiveType.Points);
-                        foreach (T3DVector pup in _Polyline.CoordsList)
-                            GL.Vertex3(glControl.WorldToVector3(pup));
+                        foreach (T3DVector point in _Polyline.CoordsList)
+                            GL.Vertex3(glControl.WorldToVector3(point));
                         GL.End();
                     }
                     else
@@ -136,16 +136,16 @@ namespace Galmevo.EVLibrary
                         switch (Layer.PointStyle)
                         {
                             case BaseLayer.LayerPointStyle.Cross:
-                                foreach (T3DVector pup in _Polyline.CoordsList)
-                                    glControl.DrawStandardCrossRaw(pup);
+                                foreach (T3DVector point in _Polyline.CoordsList)
+                                    glControl.DrawStandardCrossRaw(point);
                                 break;
                             case BaseLayer.LayerPointStyle.Square:
-                                foreach (T3DVector pup in _Polyline.CoordsList)
-                                    glControl.DrawStandardSquareRaw(pup);
+                                foreach (T3DVector point in _Polyline.CoordsList)
+                                    glControl.DrawStandardSquareRaw(point);
                                 break;
                             case BaseLayer.LayerPointStyle.Triangle:
-                                foreach (T3DVector pup in _Polyline.CoordsList)
-                                    glControl.DrawStandardTriangleRaw(pup);
+                                foreach (T3DVector point in _Polyline.CoordsList)
+                                    glControl.DrawStandardTriangleRaw(point);
                                 break;
                         }
 
@@ -156,12 +156,12 @@ namespace Galmevo.EVLibrary
                 case PolylineClassType.Polygon:
                     if (Layer.InFillPolygons && _TessellationState != TessellationState.InvalidTessellation)
                     {
-                        double ol = (_Polyline.Layer as BaseLayer).Opacity;
+                        double opacity = (_Polyline.Layer as BaseLayer).Opacity;
                         // Opacity is read as a percentage. From 20 to under 80 a stipple is added
                         // over the fill, and below 20 only the outline mode is used. For example,
                         // 50 gives a stippled fill, 90 gives a solid fill, and 10 gives lines.
-                        bool stipp = ol >= 20 && ol < 80;
-                        bool stippInFill = ol >= 20;
+                        bool stipp = opacity >= 20 && opacity < 80;
+                        bool stippInFill = opacity >= 20;
                         Color col = glControl.GetColor(Entity.GetColor(glControl.BlackAndWhite, glControl.UseLayerColor));
 
                         if (USE_BLENDING)
@@ -183,7 +183,7 @@ namespace Galmevo.EVLibrary
                                 GL.PolygonMode(MaterialFace.FrontAndBack, PolygonMode.Line);
                             }
 
-                            if (stipp) { glControl.SetStipple(ol); }
+                            if (stipp) { glControl.SetStipple(opacity); }
                         }
                         // A convex polygon is drawn directly with GL_POLYGON. This sets Fill again
                         // and so overrides the line mode chosen above.
@@ -203,16 +203,16 @@ namespace Galmevo.EVLibrary
                                 T3DVector normal = tr.Normal;
                                 GL.Normal3(normal.X, normal.Y, normal.Z);
                                 GL.Begin(PrimitiveType.Triangles);
-                                foreach (T3DVector pup in _Polyline.CoordsList)
-                                    GL.Vertex3(glControl.WorldToVector3(pup));
+                                foreach (T3DVector point in _Polyline.CoordsList)
+                                    GL.Vertex3(glControl.WorldToVector3(point));
                                 GL.End();
                                 glControl.DisableLighting();
                             }
                             else
                             {
                                 GL.Begin(PrimitiveType.Polygon);
-                                foreach (T3DVector pup in _Polyline.CoordsList)
-                                    GL.Vertex3(glControl.WorldToVector3(pup));
+                                foreach (T3DVector point in _Polyline.CoordsList)
+                                    GL.Vertex3(glControl.WorldToVector3(point));
                                 GL.End();
                             }
 
@@ -249,8 +249,8 @@ namespace Galmevo.EVLibrary
                         GL.LineWidth(Layer.LineWeight);
                         GL.Color3(glControl.GetColor(Entity.GetColor(glControl.BlackAndWhite, glControl.UseLayerColor)));
                         GL.Begin(PrimitiveType.Polygon);
-                        foreach (T3DVector pup in _Polyline.CoordsList)
-                            GL.Vertex3(glControl.WorldToVector3(pup));
+                        foreach (T3DVector point in _Polyline.CoordsList)
+                            GL.Vertex3(glControl.WorldToVector3(point));
                         GL.End();
 
                         GL.Disable(EnableCap.PolygonOffsetLine);
@@ -397,9 +397,9 @@ namespace Galmevo.EVLibrary
         public override void ShowSelection()
         {
             //Draw grips
-            foreach (T3DVector tg in _Polyline.CoordsList)
+            foreach (T3DVector point in _Polyline.CoordsList)
             {
-                glControl.DrawGrip(tg, Layer.Locked);
+                glControl.DrawGrip(point, Layer.Locked);
             }
 
             T3DVector dp;
