@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using QuateLio;
 using Xunit;
 
-namespace Tests004
+namespace Tests.QuateLio
 {
     public class UndoManagerTests
     {

@@ -3,7 +3,7 @@ using Calnoza.Utils.IO;
 using QuateLio;
 using Xunit;
 
-namespace Tests004
+namespace Tests.QuateLio
 {
     public class UnitsMgrTests : IDisposable
     {

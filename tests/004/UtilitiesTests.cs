@@ -1,7 +1,7 @@
 using QuateLio;
 using Xunit;
 
-namespace Tests004
+namespace Tests.QuateLio
 {
     public class UtilitiesTests
     {

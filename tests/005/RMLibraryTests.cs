@@ -7,7 +7,7 @@ using Galmevo.RMLibrary;
 using Galmevo.RMLibrary.Classes;
 using Xunit;
 
-namespace Tests005
+namespace Tests.RMLibrary
 {
     /// <summary>The site a blast is designed for, offering the products its catalogue holds.</summary>
     internal class Site : IBaseBlastContext

@@ -2,7 +2,7 @@ using System.IO;
 using Calnoza.Utils.IO;
 using Xunit;
 
-namespace Tests006
+namespace Tests.UtilsIO
 {
     public class PreferenceMgrTests
     {

@@ -3,7 +3,7 @@ using Calnoza.Utils;
 using Calnoza.Utils.IO;
 using Xunit;
 
-namespace Tests006
+namespace Tests.UtilsIO
 {
     public class UtilsTests
     {

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using Calnoza.Utils.IO;
 using Xunit;
 
-namespace Tests006
+namespace Tests.UtilsIO
 {
     [XSerializable]
     public class Node : IXmlSerializable

@@ -10,7 +10,7 @@ using Galmevo.EVLibrary;
 using Galmevo.RMLibrary;
 using Xunit;
 
-namespace Tests007
+namespace Tests.CommonDesign
 {
     /// <summary>A hole of a blast with nothing drawn: what the program's holes add to BaseHole.</summary>
     [XSerializable]
@@ -82,7 +82,7 @@ namespace Tests007
             var design = new HoleDesignData { Name = "Ring hole", HoleType = 2, Burden = 2.2 };
             design.Loading.AssignData(LoadingTests.Loading());
             var defaults = new HoleDesignDefaults();
-            defaults[2].AssignData(design, QuateLio.UndoManager.AssignDataType.Clone);
+            defaults[2].AssignData(design, global::QuateLio.UndoManager.AssignDataType.Clone);
 
             var read = RoundTrip(defaults);
 

@@ -6,7 +6,7 @@ using Galmevo.CommonDesign.Classes;
 using Galmevo.RMLibrary;
 using Xunit;
 
-namespace Tests007
+namespace Tests.CommonDesign
 {
     /// <summary>
     /// A hole's loading: deck lengths and weights from the products' densities and the hole's

@@ -2,7 +2,7 @@ using System;
 using Galmevo.CommonDesign;
 using Xunit;
 
-namespace Tests007
+namespace Tests.CommonDesign
 {
     /// <summary>The hole data a loading rule tests: a hole of a given length, 89 mm, dry.</summary>
     internal class RuleHole : ILoadingRulesHoleData

@@ -12,7 +12,7 @@ using Galmevo.CommonDesign.Forms;
 using Tests.WinForms;
 using Xunit;
 
-namespace Tests007
+namespace Tests.CommonDesign
 {
     /// <summary>A hole for the loading editor: its loading, 12 m of it, with 3 m of water.</summary>
     internal class EditorHole : IBlastHoleData
@@ -260,7 +260,7 @@ namespace Tests007
             // The other pages, as the program shows them: a project's settings modules in the
             // settings dialog, with the features that list the strata, material, logging and
             // rules pages. Each page gets one change and the dialog is closed with OK.
-            QuateLio.SPFeatures.CosmosFeatures = "UseHorizons|UseMaterialType|UseMWD|AdvLoadingRules";
+            global::QuateLio.SPFeatures.CosmosFeatures = "UseHorizons|UseMaterialType|UseMWD|AdvLoadingRules";
             var blast = new Galmevo.SPUground.Classes.SPUGBlast();
             AppSettingsMgr.DeRegisterModule(blast.UserSettings);
             bool autoFlip = blast.SPDefaultValues.AutoFlipTies, ok = false;
@@ -295,7 +295,7 @@ namespace Tests007
             }
             finally
             {
-                QuateLio.SPFeatures.CosmosFeatures = "";
+                global::QuateLio.SPFeatures.CosmosFeatures = "";
                 AppSettingsMgr.DeRegisterModule(blast.SPDefaultValues);
                 AppSettingsMgr.DeRegisterModule(blast.SPDesignData);
                 AppSettingsMgr.DeRegisterModule(blast.OldLoadingRules);

@@ -16,7 +16,7 @@ using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The jobs of an underground blast project, through SPUGBlast as the program uses it: a new project with holes in

@@ -7,7 +7,7 @@ using Galmevo.RMLibrary;
 using Galmevo.SPUground.Entities;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>The rules the blast's jobs rest on: a ring's plane, a deck's consumption, the ID wildcards.</summary>
     [Collection("BaseBlastContext")]

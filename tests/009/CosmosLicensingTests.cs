@@ -12,7 +12,7 @@ using Tests.WinForms;
 using Xunit;
 using Verify = Galmevo.SPUground.Cosmos.CosmosLicenceResult.CosmosLicenceVerifyResult;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The licence check: a licence file is verified by its signature and by this machine,

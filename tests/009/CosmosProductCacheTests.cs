@@ -16,7 +16,7 @@ using Newtonsoft.Json;
 using Tests.WinForms;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The project's products from the cloud service: picked online (the service cannot be reached

@@ -6,7 +6,7 @@ using Galmevo.RMLibrary;
 using Galmevo.SPUground.Cosmos.XApi;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>The cloud service's products mapped onto a blast's resources (the site catalogue).</summary>
     public class CosmosProductMapperTests

@@ -13,9 +13,9 @@ using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Forms;
 using Tests.WinForms;
 using Xunit;
-using static Tests009.DialogJobTests;
+using static Tests.SPUground.DialogJobTests;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The views of a project's data as the main window opens them (attached to the project as its views), read from

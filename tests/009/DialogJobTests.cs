@@ -17,7 +17,7 @@ using Galmevo.WinForms;
 using Tests.WinForms;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The dialogs and settings pages of a project as the program opens them: each is answered through its own controls,
@@ -398,8 +398,8 @@ namespace Tests009
                 AppSettingsMgr.EditSettings(null, false, SPUGUserSettings.OPTION_PAGE_UGANGLESETTINGS);
             });
             // The page hands the convention on to the units shown at once; the next test's are the usual ones again.
-            bool upShown = QuateLio.UnitsMgr.IsZup;
-            QuateLio.UnitsMgr.SetZDirection(true);
+            bool upShown = global::QuateLio.UnitsMgr.IsZup;
+            global::QuateLio.UnitsMgr.SetZDirection(true);
             Assert.False(upShown);
             Assert.Equal(SPUGUserSettings.ZDirectionConventionType.PositiveDown, Blast.UserSettings.ZDirectionConvention);
             Assert.Equal(DipDumpConverter.DipDirectionConventionType.ZeroRight, Blast.UserSettings.DipDirectionConvention);

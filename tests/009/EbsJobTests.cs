@@ -15,9 +15,9 @@ using Galmevo.SPUground.Forms;
 using Tests.WinForms;
 using Xunit;
 using static Galmevo.CommonDesign.CDDefinitions;
-using static Tests009.DialogJobTests;
+using static Tests.SPUground.DialogJobTests;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The blast-wide EBS commands as the main window calls them (SPEBSUtils), and the logger files they lead to.

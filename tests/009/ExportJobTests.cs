@@ -19,7 +19,7 @@ using QuateLio;
 using Tests.WinForms;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The exports of a project as the program starts them: hole fields to text through the export dialog and its

@@ -19,7 +19,7 @@ using Tests.WinForms;
 using Xunit;
 using F = Galmevo.SPUground.Imports.Text.SPTextImporterFieldType;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The import jobs: holes, points and polylines from text, Surpac strings and DXF entities, each added to a project
@@ -36,8 +36,8 @@ namespace Tests009
             Blast = new SPUGBlast();
             ((RMResourceMgr)Blast.Resources).AddTestResources();
             Directory.CreateDirectory(_Folder);
-            QuateLio.UnitsMgr.SetUnits(true); // the files are in metres, Z up
-            QuateLio.UnitsMgr.SetZDirection(true);
+            global::QuateLio.UnitsMgr.SetUnits(true); // the files are in metres, Z up
+            global::QuateLio.UnitsMgr.SetZDirection(true);
         }
 
         public void Dispose()
@@ -226,7 +226,7 @@ namespace Tests009
             string file = Write("feet.txt", "Ring;Hole;X;Y;Z;TX;TY;TZ", "R1;1;1.000,5;10;0;1.005,5;10;8", "R1;2;x;10;0;0;10;8", "R1;3;0;10;0;-5;10;8");
             var fields = new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ };
             var shown = new List<string>();
-            QuateLio.UnitsMgr.SetUnits(false);
+            global::QuateLio.UnitsMgr.SetUnits(false);
             try
             {
                 WinFormsTestUtil.RunSta(() =>
@@ -248,7 +248,7 @@ namespace Tests009
                     Assert.Equal(2, points.ImportPoints(false).Count);
                 });
             }
-            finally { QuateLio.UnitsMgr.SetUnits(true); }
+            finally { global::QuateLio.UnitsMgr.SetUnits(true); }
             Assert.Equal(2, Blast.HoleCount);
             Assert.Equal(1000.5 * 0.3048, Blast.FindHoleByID("R1/1").Coords.X, 6);
             Assert.Equal(1005.5 * 0.3048, Blast.FindHoleByID("R1/1").ToePt.X, 6);

@@ -16,7 +16,7 @@ using Galmevo.SPUground.Tools;
 using Galmevo.SPUground.ViewObjects;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// 009's mouse tools in the 3D view of a project, driven by the view's own mouse events

@@ -17,7 +17,7 @@ using Galmevo.WinForms;
 using Tests.WinForms;
 using Xunit;
 
-namespace Tests009
+namespace Tests.SPUground
 {
     /// <summary>
     /// The view windows of a project as the main window opens them: the 2D layout of chosen rings (its tools and its

@@ -17,10 +17,10 @@ using Galmevo.SPUground.Forms;
 using QuateLio;
 using Tests.WinForms;
 using Xunit;
-using Dlg = Tests009.DialogJobTests;
+using Dlg = Tests.SPUground.DialogJobTests;
 using Verify = Galmevo.SPUground.Cosmos.CosmosLicenceResult.CosmosLicenceVerifyResult;
 
-namespace Tests011
+namespace Tests.SHOTPlusUG
 {
     /// <summary>
     /// The program's start and its main window: the start stops at the licence check without a licence; behind the
