@@ -529,7 +529,7 @@ namespace Galmevo.CommonDesign
                     return MAX_UNITRONIC_DETPERHOLE;
 		        }
 
-			return 9;
+			return MAX_IKON_DETPERHOLE;
 			}
 
         /// <summary>

@@ -185,7 +185,7 @@ namespace Galmevo.CommonDesign.Forms
         cbxLogger.SelectedIndex = 0;
 
         // blaster mode
-        int blasterTypeValue = PreferenceMgr.UserData.asInteger("DefaultValues/EBSModel", 0);
+        int blasterTypeValue = PreferenceMgr.UserData.asInteger("DefaultValues/EBSModel", DefaultValues.DEF_EBS_BLASTER);
         switch (blasterTypeValue)
         {
           case (int)CDDefinitions.EBSBlasterType.BLASTER_400:
@@ -201,7 +201,7 @@ namespace Galmevo.CommonDesign.Forms
             cbxBlaster.SelectedIndex = 3;
             // The stored logger value is used directly as the combo index. It must be 0 or 1,
             // because cbxLogger holds exactly two items.
-            cbxLogger.SelectedIndex = PreferenceMgr.UserData.asInteger("DefaultValues/EBSLoggerModel", 0);
+            cbxLogger.SelectedIndex = PreferenceMgr.UserData.asInteger("DefaultValues/EBSLoggerModel", DefaultValues.DEF_EBS_LOGGER);
             break;
           case (int)CDDefinitions.EBSBlasterType.WEBGEN_100:
             cbxBlaster.SelectedIndex = ListItemHelperBase<string, CDDefinitions.EBSBlasterType>.FindInList(cbxBlaster.Properties.Items, CDDefinitions.EBSBlasterType.WEBGEN_100);
@@ -215,16 +215,16 @@ namespace Galmevo.CommonDesign.Forms
         }
 
         // times
-        editMaxTime.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSMaxFiringTime", (double)(15 * 1000)));
-        editInterDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInterDeckDelay1", (double)(0)));
-        editIntraDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSIntraDeckDelay1", (double)(0)));
-        editDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc1", (double)(25)));
-        editDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc2", (double)(50)));
-        editDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc3", (double)(150)));
+        editMaxTime.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSMaxFiringTime", DesignData.DEF_EBS_MAX_TIME));
+        editInterDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInterDeckDelay1", DesignData.DEF_EBS_DECK_DELAY));
+        editIntraDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSIntraDeckDelay1", DesignData.DEF_EBS_DECK_DELAY));
+        editDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc1", DesignData.DEF_EBS_INC_1));
+        editDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc2", DesignData.DEF_EBS_INC_2));
+        editDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc3", DesignData.DEF_EBS_INC_3));
 
-        editSubMSDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc1", (double)(0.1)));
-        editSubMSDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc2", (double)(0.2)));
-        editSubMSDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc3", (double)(0.5)));
+        editSubMSDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc1", DesignData.DEF_EBS_SUBMS_INC_1));
+        editSubMSDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc2", DesignData.DEF_EBS_SUBMS_INC_2));
+        editSubMSDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSSubMSInc3", DesignData.DEF_EBS_SUBMS_INC_3));
 
         // other
         chkUseOffsets.Checked = PreferenceMgr.UserData.asBool("SPDesignData/EBSUseOffsets", false);
@@ -563,16 +563,16 @@ namespace Galmevo.CommonDesign.Forms
     {
       // FindInList gives -1 when the saved model is a WebGen that its feature flag left out of the
       // list. That leaves no blaster selected, which AcceptChanges rejects.
-      cbxBlaster.SelectedIndex = ListItemHelperBase<string, CDDefinitions.EBSBlasterType>.FindInList(cbxBlaster.Properties.Items, (CDDefinitions.EBSBlasterType)PreferenceMgr.UserData.asInteger("DefaultValues/EBSModel", 0));
+      cbxBlaster.SelectedIndex = ListItemHelperBase<string, CDDefinitions.EBSBlasterType>.FindInList(cbxBlaster.Properties.Items, (CDDefinitions.EBSBlasterType)PreferenceMgr.UserData.asInteger("DefaultValues/EBSModel", DefaultValues.DEF_EBS_BLASTER));
       // Same direct index use as in SetControlValues. The stored logger value must be 0 or 1.
-      cbxLogger.SelectedIndex = PreferenceMgr.UserData.asInteger("DefaultValues/EBSLoggerModel", 0);
+      cbxLogger.SelectedIndex = PreferenceMgr.UserData.asInteger("DefaultValues/EBSLoggerModel", DefaultValues.DEF_EBS_LOGGER);
       // time
-      editMaxTime.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSMaxFiringTime", (double)(15 * 1000)));
-      editInterDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInterDeckDelay1", (double)(0)));
-      editIntraDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSIntraDeckDelay1", (double)(0)));
-      editDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc1", (double)(25)));
-      editDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc2", (double)(50)));
-      editDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc3", (double)(150)));
+      editMaxTime.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSMaxFiringTime", DesignData.DEF_EBS_MAX_TIME));
+      editInterDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInterDeckDelay1", DesignData.DEF_EBS_DECK_DELAY));
+      editIntraDeck.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSIntraDeckDelay1", DesignData.DEF_EBS_DECK_DELAY));
+      editDelayInc1.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc1", DesignData.DEF_EBS_INC_1));
+      editDelayInc2.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc2", DesignData.DEF_EBS_INC_2));
+      editDelayInc3.Value = Convert.ToDecimal(PreferenceMgr.UserData.asDouble("SPDesignData/EBSInc3", DesignData.DEF_EBS_INC_3));
       // NOTE: When doing CopyFromProgramSettings the SubMS time values and look are not loaded or changed
       chkUseOffsets.Checked = PreferenceMgr.UserData.asBool("SPDesignData/EBSUseOffsets", false);
       chkUseNotional.Checked = PreferenceMgr.UserData.asBool("DefaultValues/EBSUseNotionalCoords", false);
