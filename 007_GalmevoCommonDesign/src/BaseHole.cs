@@ -3452,8 +3452,8 @@ namespace Galmevo.CommonDesign
                         xyz.DataItem.PropertyName == "detonatorRID" ||
                         xyz.DataItem.PropertyName == "boosterRID")
                     {
-                        if (((RMResourceMgr)BlastContext.Context.Resources).CheckResource(xyz.DataItem.PropertyValue))
-                            BaseResource.AddRef(((RMResourceMgr)BlastContext.Context.Resources).GetResource(xyz.DataItem.PropertyValue));
+                        if (BlastContext.Context.Resources.CheckResource(xyz.DataItem.PropertyValue))
+                            BaseResource.AddRef(BlastContext.Context.Resources.GetResource(xyz.DataItem.PropertyValue));
                     }
                 }
             }
@@ -3463,7 +3463,7 @@ namespace Galmevo.CommonDesign
             // Missing design coordinates fall back to a copy of the collar.
             _DesignCoords = (T3DVector)xreader.ReadObjectValue("DesignCoords");
             if (_DesignCoords == null)
-                _DesignCoords = (T3DVector)_Coords.Clone();
+                _DesignCoords = _Coords.Clone();
             _BMLCreatedBy = xreader.ReadString("BMLCreatedBy");
             _HoleState = (HoleStateType)xreader.ReadEnum("HoleState", typeof(HoleStateType));
             _DesignMode = xreader.ReadBool("DesignMode", _DesignMode);

@@ -31,7 +31,7 @@ namespace Galmevo.CommonDesign
             // This replaces the shared context with a test context that has test resources loaded.
             // It does not update CheckForSiteResources.
             _Context = new TestBlastContext();
-            ((RMResourceMgr)_Context.Resources).AddTestResources();
+            _Context.Resources.AddTestResources();
             BaseBlastContext.Context = _Context;
 
             return _Context;

@@ -591,17 +591,17 @@ namespace Galmevo.CommonDesign
         /// </summary>
         public void AfterLoad()
         {
-            if (((RMResourceMgr)BlastContext.Context.Resources).CheckResource(BackfillRID) == true)
+            if (BlastContext.Context.Resources.CheckResource(BackfillRID) == true)
             {
-                BaseResource m = ((RMResourceMgr)BlastContext.Context.Resources).GetResource(BackfillRID);
+                BaseResource m = BlastContext.Context.Resources.GetResource(BackfillRID);
                 m.AddRef();
             }
             else
                 BackfillRID = "";
 
-            if (((RMResourceMgr)BlastContext.Context.Resources).CheckResource(AltBackfillRID) == true)
+            if (BlastContext.Context.Resources.CheckResource(AltBackfillRID) == true)
             {
-                BaseResource m = ((RMResourceMgr)BlastContext.Context.Resources).GetResource(AltBackfillRID);
+                BaseResource m = BlastContext.Context.Resources.GetResource(AltBackfillRID);
                 m.AddRef();
             }
             else

@@ -369,7 +369,7 @@ namespace Galmevo.CommonDesign
 
     public GeologyLayer this[int i]
     {
-      get { return _Layers[i] as GeologyLayer; }
+      get { return _Layers[i]; }
     }
     #endregion
 

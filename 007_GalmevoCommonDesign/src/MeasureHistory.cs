@@ -122,7 +122,7 @@ namespace Galmevo.CommonDesign
                 w.WriteValue("Id", m.MeasurementGuid);
                 w.WriteValue("Time", m.Timestamp);
                 w.WriteValue("By", m.SetBy ?? "");
-                w.WriteValue("Value", (object)m.DataItem);
+                w.WriteValue("Value", m.DataItem);
                 w.EndWrapper();
             }
             if (_IgnoreBefore != null)

@@ -523,14 +523,14 @@ namespace Galmevo.CommonDesign {
                     double dCmp;
                     // The angle is stored in radians and compared in degrees. For example, π/4
                     // becomes 45.
-                    if (condition.DataValueType == RuleDataValue.HoleAngle) numValue = ((double?)numValue ?? 0) / Math.PI * 180;
+                    if (condition.DataValueType == RuleDataValue.HoleAngle) numValue = (numValue ?? 0) / Math.PI * 180;
                     // When parsing fails, TryParse leaves dCmp at 0, so the condition compares
                     // against 0.
                     CalnozaUtils.TryParseDoubleAU(condition.Value, out dCmp);
                     // Negative profile statistics mean there is no profile, so the condition
                     // fails.
                     if (condition.DataValueType == RuleDataValue.AverageProfile || condition.DataValueType == RuleDataValue.MinProfile || condition.DataValueType == RuleDataValue.MaxProfile) {
-                        if ((double?)numValue < 0)
+                        if (numValue < 0)
                             return false;
                     }
                     if (condition.ConditionType == RuleCondition.rcEqual) {
@@ -539,10 +539,10 @@ namespace Galmevo.CommonDesign {
                     } else if (condition.ConditionType == RuleCondition.rcLessThan) {
                         // Less-than also includes values up to 0.001 above the limit. For example,
                         // 5.0005 < 5 is true.
-                        b = ((double?)numValue < dCmp + 0.001);
+                        b = (numValue < dCmp + 0.001);
                     } else // actually rcGreaterThan
                     {
-                        b = ((double?)numValue > dCmp);
+                        b = (numValue > dCmp);
                     }
                 }
             }

@@ -719,7 +719,7 @@ namespace Galmevo.CommonDesign
         {
             XmlExtendedWriter xw = writer as XmlExtendedWriter;
             xw.WriteValue("NDecks", _NDecks);
-            xw.WriteList("Records", (IList)_Records);
+            xw.WriteList("Records", _Records);
         }
         #endregion
     }

@@ -526,7 +526,7 @@ namespace Galmevo.CommonDesign
             _Diameter = currLoading.Diameter;
             _HoleAngle = hole.Angle;
             _CollarRL = hole.CollarRL;
-            _HasActual = ((IHoleLoading)hole).HasActualChargingData();
+            _HasActual = hole.HasActualChargingData();
             if (_HoleLength != 0)
             {
                 _Water = hole.AmtWater / _HoleLength;
@@ -821,7 +821,7 @@ namespace Galmevo.CommonDesign
                     {
                         // Screen Y to hole fraction. Example: outline height 400, scale 2, pan
                         // 0.25, click 100 px below the top gives 100 / 400 / 2 + 0.25 = 0.375.
-                        InsertPt(((double)(e.Y - _HoleOutline.Top) / _Scale / (double)_HoleOutline.Height) + _PanPos);
+                        InsertPt(((e.Y - _HoleOutline.Top) / _Scale / _HoleOutline.Height) + _PanPos);
                     }
                     Cursor = Cursors.Default;
                     _MouseState = HotspotMouseStates.Default;
@@ -834,7 +834,7 @@ namespace Galmevo.CommonDesign
                     {
                         if (_HoleOutline.Height != 0)
                         {
-                            InsertDeck(((double)(e.Y - _HoleOutline.Top) / _Scale / (double)_HoleOutline.Height) + _PanPos);
+                            InsertDeck(((e.Y - _HoleOutline.Top) / _Scale / _HoleOutline.Height) + _PanPos);
                         }
 
                     }
@@ -1039,7 +1039,7 @@ namespace Galmevo.CommonDesign
                         && _HoleOutline.Bottom >= e.Location.Y && !_Readonly)
                     {
                         MoveTarget(_ActiveHotSpot.Target,
-                                ((double)(e.Y - _HoleOutline.Top) / _Scale / (double)_HoleOutline.Height) + _PanPos);
+                                ((e.Y - _HoleOutline.Top) / _Scale / _HoleOutline.Height) + _PanPos);
                     }
                     Invalidate();
                     break;

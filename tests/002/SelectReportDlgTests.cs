@@ -23,7 +23,7 @@ namespace Tests.Reporting
         public void ChosenReport_IsPreviewedOnTheProjectsData()
         {
             var blast = new SPUGBlast();
-            ((RMResourceMgr)blast.Resources).AddTestResources();
+            blast.Resources.AddTestResources();
             var holes = Enumerable.Range(-1, 3).Select(i => blast.CreateHole(new T3DVector(Math.Sin(i * 0.8) * 0.5, 0, Math.Cos(i * 0.8) * 0.5),
                 new T3DVector(Math.Sin(i * 0.8) * 10, 0, Math.Cos(i * 0.8) * 10), new SPUGHoleDesignData { Diameter = 89 })).ToList();
             blast.SelectRange(holes);

@@ -50,7 +50,7 @@ namespace Tests.UtilsIO
         public T Item;
 
         public XmlSchema GetSchema() => null;
-        public void WriteXml(XmlWriter writer) => ((XmlExtendedWriter)writer).WriteValue("Item", (object)Item);
+        public void WriteXml(XmlWriter writer) => ((XmlExtendedWriter)writer).WriteValue("Item", Item);
         public void ReadXml(XmlReader reader) => Item = ((XmlExtendedReader)reader).ReadValue<T>("Item");
     }
 

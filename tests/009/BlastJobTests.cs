@@ -31,7 +31,7 @@ namespace Tests.SPUground
         public BlastJobTests()
         {
             Blast = new SPUGBlast();
-            ((RMResourceMgr)Blast.Resources).AddTestResources();
+            Blast.Resources.AddTestResources();
             Directory.CreateDirectory(_Folder);
         }
 

@@ -34,7 +34,7 @@ namespace Tests.SPUground
         public ImportJobTests()
         {
             Blast = new SPUGBlast();
-            ((RMResourceMgr)Blast.Resources).AddTestResources();
+            Blast.Resources.AddTestResources();
             Directory.CreateDirectory(_Folder);
             global::QuateLio.UnitsMgr.SetUnits(true); // the files are in metres, Z up
             global::QuateLio.UnitsMgr.SetZDirection(true);

@@ -33,7 +33,7 @@ namespace Tests.SPUground
 
         public ToolJobTests()
         {
-            ((RMResourceMgr)Blast.Resources).AddTestResources();
+            Blast.Resources.AddTestResources();
             Form.Controls.Add(View);
             View.Paint += (s, e) => View.DoPaint();
             View.Load += (s, e) => View.SetupViewport();
@@ -137,7 +137,7 @@ namespace Tests.SPUground
         public void TieToolTiesTheHolesClickedOneAfterTheOtherWithThePaletteProduct()
         {
             var palette = Docked(new ucISPalette());
-            var resources = (RMSelectorMgr)Blast.Resources;
+            var resources = Blast.Resources;
             resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 17ms").GetRID(), 0);
             resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 1);
             palette.Initialize(resources, Blast.PickLists);
@@ -451,7 +451,7 @@ namespace Tests.SPUground
         [Fact]
         public void TieLegendListsTheSurfaceTiesOfTheBlast()
         {
-            var resources = (RMSelectorMgr)Blast.Resources;
+            var resources = Blast.Resources;
             resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 17ms").GetRID(), 0);
             resources.SelectAt(Blast.Resources.OfType<ISResource>().First(x => x.PackName == "Surface connector 42ms").GetRID(), 1);
             SPTie.AddTie(Holes[0], Holes[1], resources.Selectors[0], 0);

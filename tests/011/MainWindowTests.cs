@@ -85,7 +85,7 @@ namespace Tests.SHOTPlusUG
             string file = Path.Combine(_Folder, "fan" + SPUGBlast.DEFAULT_EXTENSION_WITHDOT);
             var saved = new SPUGBlast();
             saved.DataFileMgr.Filename = file;
-            ((RMResourceMgr)saved.Resources).AddTestResources();
+            saved.Resources.AddTestResources();
             for (int i = 0; i < holeIDs.Length; i++)
                 saved.CreateHole(new T3DVector(i, 0, 0), new T3DVector(i * 3, 0, 10), new SPUGHoleDesignData { Diameter = 89 }).HoleID = holeIDs[i];
             saved.SaveFile();
@@ -191,7 +191,7 @@ namespace Tests.SHOTPlusUG
                     Click(form, "Logger assignment");
                     Click(form, "EBS firing summary");
                     Application.DoEvents();
-                    var loggers = Dlg.Field<DevExpress.XtraEditors.ComboBoxEdit>(((frmEBSFiringSummary)Application.OpenForms.OfType<frmEBSFiringSummary>().Single()).Viewer, "cb_Loggers");
+                    var loggers = Dlg.Field<DevExpress.XtraEditors.ComboBoxEdit>(Application.OpenForms.OfType<frmEBSFiringSummary>().Single().Viewer, "cb_Loggers");
                     offered = loggers.Properties.Items.Count;
 
                     var panel = (ucLoggerAssignment)Field(form, "ucLoggerAssignment1");

@@ -448,7 +448,7 @@ namespace Galmevo.CommonDesign.Forms
             {
                 return (float)AppUtils.UserData.asDouble(LoadingChartPrefs.PREF_NODENAME + "/" +
                     LoadingChartPrefs.PREF_FONTSIZE,
-                    (double)LoadingChartPrefs.DEF_FONTSIZE);
+                    LoadingChartPrefs.DEF_FONTSIZE);
             }
         }
 

@@ -95,7 +95,7 @@ namespace netDxf.IO
             foreach (Layer layer in layers)
             {
                 Entry("LAYER", table, "AcDbLayerTableRecord", layer.Name);
-                Pair(62, (int)layer.Color.Index).Pair(6, layer.Linetype.Name).Pair(370, -3);
+                Pair(62, layer.Color.Index).Pair(6, layer.Linetype.Name).Pair(370, -3);
             }
             Pair(0, "ENDTAB");
 
@@ -157,7 +157,7 @@ namespace netDxf.IO
             string handle = Start(type, owner);
             Pair(100, "AcDbEntity").Pair(8, entity.Layer.Name);
             if (entity.Color.Index != AciColor.ByLayerIndex)
-                Pair(62, (int)entity.Color.Index);
+                Pair(62, entity.Color.Index);
             if (entity.Lineweight != Lineweight.ByLayer)
                 Pair(370, (int)entity.Lineweight);
             return handle;
@@ -226,7 +226,7 @@ namespace netDxf.IO
                         EntityStart("VERTEX", mesh, handle);
                         Pair(100, "AcDbFaceRecord").Point(10, new Vector3(0, 0, 0)).Pair(70, 128);
                         for (int k = 0; k < f.VertexIndexes.Length && k < 4; k++)
-                            Pair(71 + k, (int)f.VertexIndexes[k]);
+                            Pair(71 + k, f.VertexIndexes[k]);
                     }
                     EntityStart("SEQEND", mesh, handle);
                     break;
