@@ -258,8 +258,7 @@ namespace Galmevo.CommonDesign
     /// </summary>
     public object Clone()
     {
-      GeologyLayer result = (GeologyLayer)this.MemberwiseClone();
-      return result;
+      return this.MemberwiseClone();
     }
 
     #endregion

@@ -734,8 +734,7 @@ namespace Galmevo.CommonDesign
         {
             // This is a shallow copy: the clone shares the loading, the explosive and the
             // alternate rule list.
-            var ret = (HoleLoadingDeck)MemberwiseClone();
-            return ret;
+            return MemberwiseClone();
         }
 
         #endregion
