@@ -864,56 +864,56 @@ namespace Galmevo.SPUground.Entities
 				if (i < holeLoad.NumDecks)
 				{
 					// Loop index i counts from the end of the Decks list, so i 0 is the last deck.
-					HoleLoadingDeck dayKay = holeLoad.Decks[(holeLoad.NumDecks - i) - 1];
+					HoleLoadingDeck deck = holeLoad.Decks[(holeLoad.NumDecks - i) - 1];
 
 					//	if the hole (including gas) is shorter than 8 decks, we still display the top sections filled with air
 
 					//	SO - We must first examine whether the Top deck is not empty.  If not we continue on as below.  If it is empty
 					//	we simply skip this entire block - doesn't matter - they will all be empty
 
-					if (i == holeLoad.NumDecks - 1 && dayKay.IsStemming && dayKay.DeckType != HoleDeckType.Water && !dayKay.IsEmpty)
+					if (i == holeLoad.NumDecks - 1 && deck.IsStemming && deck.DeckType != HoleDeckType.Water && !deck.IsEmpty)
 					{
-						item.Stemming = UnitsMgr.Convert(dayKay.Length, UnitType.Distance);
+						item.Stemming = UnitsMgr.Convert(deck.Length, UnitType.Distance);
 						// The continue also skips c++, so skipped decks do not shift later decks
 						// into the Deck1 or Deck2 fields.
 						continue;
 					}
-					else if ((i == holeLoad.NumDecks - 1) && (dayKay.IsEmpty))
+					else if ((i == holeLoad.NumDecks - 1) && (deck.IsEmpty))
 					{
 						continue;
 					}
 
 
-					deckName = (dayKay.Explosive.Packaged) ? dayKay.Explosive.PackName : dayKay.Explosive.Abbrev;
-					abbrev = dayKay.Explosive.Abbrev;
+					deckName = (deck.Explosive.Packaged) ? deck.Explosive.PackName : deck.Explosive.Abbrev;
+					abbrev = deck.Explosive.Abbrev;
 
-					if (dayKay.Explosive.Stemming)
+					if (deck.Explosive.Stemming)
 					{
 						amountStr = UnitsMgr.UnitStr(UnitType.Length);
-						amount = UnitsMgr.Convert(dayKay.Length, UnitType.Length);
-						altAmount = UnitsMgr.Convert(dayKay.Weight, UnitType.Weight);
+						amount = UnitsMgr.Convert(deck.Length, UnitType.Length);
+						altAmount = UnitsMgr.Convert(deck.Weight, UnitType.Weight);
 						deckDesc = UnitsMgr.UnitStr(UnitType.Weight);
 					}
-					else if (dayKay.Explosive.Packaged)
+					else if (deck.Explosive.Packaged)
 					{
 						amountStr = UnitsMgr.UnitStr(UnitType.ItemCount);
-						amount = dayKay.NItems;
+						amount = deck.NItems;
 						deckDesc = UnitsMgr.UnitStr(UnitType.Weight);
-						altAmount = UnitsMgr.Convert(dayKay.Weight, UnitType.Weight);
+						altAmount = UnitsMgr.Convert(deck.Weight, UnitType.Weight);
 					}
 					else
 					{
 						amountStr = UnitsMgr.UnitStr(UnitType.Weight);
-						amount = UnitsMgr.Convert(dayKay.Weight, UnitType.Weight);
+						amount = UnitsMgr.Convert(deck.Weight, UnitType.Weight);
 						deckDesc = UnitsMgr.UnitStr(UnitType.Weight);
-						altAmount = UnitsMgr.Convert(dayKay.Weight, UnitType.Weight);
+						altAmount = UnitsMgr.Convert(deck.Weight, UnitType.Weight);
 					}
 
-					deckLen = UnitsMgr.Convert(dayKay.Length, UnitType.Length);				//	FIRST deck length is to collar as per issue #2022
-					length = UnitsMgr.Convert(dayKay.DeckStart, UnitType.Length);
-					isPillow = dayKay.IsPillow;
-					isPackaged = dayKay.Explosive.Packaged;
-					isStemming = dayKay.Explosive.Stemming;
+					deckLen = UnitsMgr.Convert(deck.Length, UnitType.Length);				//	FIRST deck length is to collar as per issue #2022
+					length = UnitsMgr.Convert(deck.DeckStart, UnitType.Length);
+					isPillow = deck.IsPillow;
+					isPackaged = deck.Explosive.Packaged;
+					isStemming = deck.Explosive.Stemming;
 
 				}
 				//	now branch to create the report data
