@@ -1213,26 +1213,26 @@ namespace Galmevo.SPUground.Forms
         #region IScalePrint
         public void PrintRender(Graphics gr, Rectangle marginBounds, IScalePrintViewport viewport, IEntityOwner entityOwner, float pixelPerM)
         {
-            foreach (EVBaseViewObject bob in GetViewObjects(glControl))
+            foreach (EVBaseViewObject viewObj in GetViewObjects(glControl))
             {
-                SPLayoutViewHoleViewObj bobHole = bob as SPLayoutViewHoleViewObj;
-                if (bobHole != null)
+                SPLayoutViewHoleViewObj holeViewObj = viewObj as SPLayoutViewHoleViewObj;
+                if (holeViewObj != null)
                 {
-                    bobHole.PrintRender(gr, marginBounds, viewport, pixelPerM);
+                    holeViewObj.PrintRender(gr, marginBounds, viewport, pixelPerM);
                     continue;
                 }
 
-                SPUGIkonLeadinViewObj bobLeadin = bob as SPUGIkonLeadinViewObj;
-                if (bobLeadin != null)
+                SPUGIkonLeadinViewObj leadinViewObj = viewObj as SPUGIkonLeadinViewObj;
+                if (leadinViewObj != null)
                 {
-                    bobLeadin.PrintRender(gr, marginBounds, viewport, pixelPerM);
+                    leadinViewObj.PrintRender(gr, marginBounds, viewport, pixelPerM);
                     continue;
                 }
 
-                SPTieViewObj bobTie = bob as SPTieViewObj;
-                if (bobTie != null)
+                SPTieViewObj tieViewObj = viewObj as SPTieViewObj;
+                if (tieViewObj != null)
                 {
-                    bobTie.PrintRender(gr, marginBounds, viewport, pixelPerM);
+                    tieViewObj.PrintRender(gr, marginBounds, viewport, pixelPerM);
                     continue;
                 }
             }
@@ -1240,26 +1240,26 @@ namespace Galmevo.SPUground.Forms
 
         public void PrintRender(Graphics gr, Rectangle rect, IScalePrintViewport viewport, float screenPrint)
         {
-            foreach (EVBaseViewObject bob in GetViewObjects(glControl))
+            foreach (EVBaseViewObject viewObj in GetViewObjects(glControl))
             {
-                SPLayoutViewHoleViewObj bobHole = bob as SPLayoutViewHoleViewObj;
-                if (bobHole != null)
+                SPLayoutViewHoleViewObj holeViewObj = viewObj as SPLayoutViewHoleViewObj;
+                if (holeViewObj != null)
                 {
-                    bobHole.PrintRender(gr, rect, viewport, screenPrint);
+                    holeViewObj.PrintRender(gr, rect, viewport, screenPrint);
                     continue;
                 }
 
-                SPUGIkonLeadinViewObj bobLeadin = bob as SPUGIkonLeadinViewObj;
-                if (bobLeadin != null)
+                SPUGIkonLeadinViewObj leadinViewObj = viewObj as SPUGIkonLeadinViewObj;
+                if (leadinViewObj != null)
                 {
-                    bobLeadin.PrintRender(gr, rect, viewport, screenPrint);
+                    leadinViewObj.PrintRender(gr, rect, viewport, screenPrint);
                     continue;
                 }
 
-                SPTieViewObj bobTie = bob as SPTieViewObj;
-                if (bobTie != null)
+                SPTieViewObj tieViewObj = viewObj as SPTieViewObj;
+                if (tieViewObj != null)
                 {
-                    bobTie.PrintRender(gr, rect, viewport, screenPrint);
+                    tieViewObj.PrintRender(gr, rect, viewport, screenPrint);
                     continue;
                 }
             }
