@@ -54,8 +54,8 @@ namespace Galmevo.SPUground.Classes
                 + RMPickListMgr.GetNoPackages + RMPickListMgr.GetInhole, false, false);
             // Looks up an inhole pick-list item whose name contains "i-kon"; RMIS stays null when
             // no such item exists.
-            var itmiko = picklist.Items.FirstOrDefault(x => x.Name.Contains("i-kon"));
-            var RMIS = itmiko == null ? null : BlastContext.Context.Resources.GetSelector(itmiko.XRID, true) as RMISSelector;
+            var ikonItem = picklist.Items.FirstOrDefault(x => x.Name.Contains("i-kon"));
+            var RMIS = ikonItem == null ? null : BlastContext.Context.Resources.GetSelector(ikonItem.XRID, true) as RMISSelector;
 
             var assignments = new Dictionary<String, List<SPUGHole>>();
             foreach (Spu2SptHole hole in Holes)
