@@ -42,7 +42,7 @@ namespace Galmevo.SPUground.Classes
             // ones with no match.
             if (Holes.Any(x => blast.Holes().Any(y => y.FullHoleID == x.HoleID)))
             {
-                overwrite = ((DialogResult)XtraMessageBox.Show(AppUtils.MainForm,
+                overwrite = (XtraMessageBox.Show(AppUtils.MainForm,
                     strResources.stSptInterfaceOverwrite, strResources.stConfirmation,
                     System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning))
                     == DialogResult.Yes;
