@@ -909,7 +909,7 @@ namespace Galmevo.SPUground.Entities
 						altAmount = UnitsMgr.Convert(deck.Weight, UnitType.Weight);
 					}
 
-					deckLen = UnitsMgr.Convert(deck.Length, UnitType.Length);				//	FIRST deck length is to collar as per issue #2022
+					deckLen = UnitsMgr.Convert(deck.Length, UnitType.Length);				//	FIRST deck length is to collar
 					length = UnitsMgr.Convert(deck.DeckStart, UnitType.Length);
 					isPillow = deck.IsPillow;
 					isPackaged = deck.Explosive.Packaged;

@@ -3,9 +3,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 
-// Modifications
-// ISSUE-SPU-1 : add saving and restoring of text print font
-
 namespace Galmevo.SPUground.Forms
 {
 	/// <summary>
@@ -144,7 +141,7 @@ namespace Galmevo.SPUground.Forms
         }
 
 		/// <summary>
-		/// ISSUE-SPU-1 : Saves the current text print font so that it can be restored
+		/// Saves the current text print font so that it can be restored
 		/// </summary>
 		public void SaveTextPrintFont()
 		{
@@ -152,7 +149,7 @@ namespace Galmevo.SPUground.Forms
 		}
 
 		/// <summary>
-		/// ISSUE-SPU-1 : Restores the current text print font from the saved value
+		/// Restores the current text print font from the saved value
 		/// </summary>
 		public void RestoreTextPrintFont()
 		{
