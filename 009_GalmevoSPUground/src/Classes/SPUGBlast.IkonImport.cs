@@ -393,13 +393,13 @@ namespace Galmevo.SPUground.Classes
                 depth = init.Depth - 0.005;
             }
             // The detonator is added at depth 0, and its depth is set afterwards.
-            InitiationPoint newWarmer = new InitiationPoint(init.Selector, 0.0);
-            hole.Loading.AddInitPt(newWarmer, 0);
-            newWarmer.Depth = depth;
+            InitiationPoint newDetonator = new InitiationPoint(init.Selector, 0.0);
+            hole.Loading.AddInitPt(newDetonator, 0);
+            newDetonator.Depth = depth;
             // Marked as an extra detonator so it can be told apart from design detonators.
-            newWarmer.IsExtraDet = true;
+            newDetonator.IsExtraDet = true;
             hole.Invalidate(UndoOperation.UndoOperationType.EntityOnly);
-            return newWarmer;
+            return newDetonator;
         }
 
         /// <summary>
@@ -454,16 +454,16 @@ namespace Galmevo.SPUground.Classes
                             // When this is not the first record for the hole, the detonator is
                             // added to lastHole instead of a new hole.
                             BaseHole extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole,
-                        "", out InitiationPoint newWarmer, !firstInhole,
+                        "", out InitiationPoint newDetonator, !firstInhole,
                        Guid.Empty);
                             if (extraHole == null)
                             {
                                 detData.Notes = strResources.stCantAddExtraHole;
                                 return true;
                             }
-                            if (newWarmer != null)
+                            if (newDetonator != null)
                             {
-                                newWarmer.SetIkonData(
+                                newDetonator.SetIkonData(
                                 detData.DetID, detData.DetStatus, detData.DetStatus2, leadin.Programmed,
                                 leadin.Format, 20, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
                                 detData?.LoggerIIDetFlags, detData?.LoggerIIDetTestResult, detData?.LoggerIIDetExtraHole,
@@ -472,8 +472,8 @@ namespace Galmevo.SPUground.Classes
 
                                 if (copyTimes)
                                 {
-                                    newWarmer.ProgramTime = detData.Delay;
-                                    newWarmer.AutoTime = true;
+                                    newDetonator.ProgramTime = detData.Delay;
+                                    newDetonator.AutoTime = true;
                                 }
                                 else
                                 {
@@ -481,9 +481,9 @@ namespace Galmevo.SPUground.Classes
                                     // Without copied times, the first detonator time at the same
                                     // horizon is taken, but only when it is below the maximum
                                     // firing time.
-                                    if (extraHole.FirstIkonTime(newWarmer.Horizon) < BaseNode.MAX_FIRING_TIME)
-                                    newWarmer.ProgramTime = extraHole.FirstIkonTime(newWarmer.Horizon);
-                                    newWarmer.AutoTime = true;
+                                    if (extraHole.FirstIkonTime(newDetonator.Horizon) < BaseNode.MAX_FIRING_TIME)
+                                    newDetonator.ProgramTime = extraHole.FirstIkonTime(newDetonator.Horizon);
+                                    newDetonator.AutoTime = true;
                                 }
                                 extraHole.CalcInholeTiming();
                             }
@@ -587,16 +587,16 @@ namespace Galmevo.SPUground.Classes
                         if (detAnyHole == null)
                         {
                             BaseHole extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole,
-                        "", out var newWarmer, !firstInhole,
+                        "", out var newDetonator, !firstInhole,
                         Guid.Empty);
                             if (extraHole == null)
                             {
                                 detData.Notes = strResources.stCantAddExtraHole;
                                 return true;
                             }
-                            if (newWarmer != null)
+                            if (newDetonator != null)
                             {
-                                newWarmer.SetIkonData(
+                                newDetonator.SetIkonData(
                                 detData.DetID, detData.DetStatus, detData.DetStatus2, leadin.Programmed,
                                 leadin.Format, 20, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
                                 detData?.LoggerIIDetFlags, detData?.LoggerIIDetTestResult, detData?.LoggerIIDetExtraHole,
@@ -605,15 +605,15 @@ namespace Galmevo.SPUground.Classes
 
                                 if (copyTimes)
                                 {
-                                    newWarmer.ProgramTime = detData.Delay;
-                                    newWarmer.AutoTime = true;
+                                    newDetonator.ProgramTime = detData.Delay;
+                                    newDetonator.AutoTime = true;
                                 }
                                 else
                                 {
                                     extraHole.SetInitPointHorizons();
-                                    if (extraHole.FirstIkonTime(newWarmer.Horizon) < BaseNode.MAX_FIRING_TIME)
-                                        newWarmer.ProgramTime = extraHole.FirstIkonTime(newWarmer.Horizon);
-                                    newWarmer.AutoTime = true;
+                                    if (extraHole.FirstIkonTime(newDetonator.Horizon) < BaseNode.MAX_FIRING_TIME)
+                                        newDetonator.ProgramTime = extraHole.FirstIkonTime(newDetonator.Horizon);
+                                    newDetonator.AutoTime = true;
                                 }
                                 extraHole.CalcInholeTiming();
                             }
@@ -680,16 +680,16 @@ namespace Galmevo.SPUground.Classes
                     {
                         if (DetAnyHole == null)
                         {
-                            BaseHole extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, "", out var newWarmer,
+                            BaseHole extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, "", out var newDetonator,
                             firstInhole == false, Guid.Empty);
                             if (extraHole == null)
                             {
                                 detData.Notes = strResources.stCantAddExtraHole;
                                 return true;
                             }
-                            if (newWarmer != null)
+                            if (newDetonator != null)
                             {
-                                newWarmer.SetIkonData(
+                                newDetonator.SetIkonData(
                                 detData.DetID, detData.DetStatus, detData.DetStatus2, leadin.Programmed,
                                 leadin.Format, 20, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
                                 detData?.LoggerIIDetFlags, detData?.LoggerIIDetTestResult, detData?.LoggerIIDetExtraHole,
@@ -698,15 +698,15 @@ namespace Galmevo.SPUground.Classes
 
                                 if (copyTimes)
                                 {
-                                    newWarmer.ProgramTime = detData.Delay;
-                                    newWarmer.AutoTime = true;
+                                    newDetonator.ProgramTime = detData.Delay;
+                                    newDetonator.AutoTime = true;
                                 }
                                 else
                                 {
                                     extraHole.SetInitPointHorizons();
-                                    if (extraHole.FirstIkonTime(newWarmer.Horizon) < BaseNode.MAX_FIRING_TIME)
-                                        newWarmer.ProgramTime = extraHole.FirstIkonTime(newWarmer.Horizon);
-                                    newWarmer.AutoTime = true;
+                                    if (extraHole.FirstIkonTime(newDetonator.Horizon) < BaseNode.MAX_FIRING_TIME)
+                                        newDetonator.ProgramTime = extraHole.FirstIkonTime(newDetonator.Horizon);
+                                    newDetonator.AutoTime = true;
                                 }
                                 extraHole.CalcInholeTiming();
                             }
