@@ -58,19 +58,19 @@ namespace Galmevo.SPUground
                             // HorizonProgramState.
                             if (BlastContext.Context.ActiveHorizon < 1)
                             {
-                                bool gotischProg = false;
+                                bool gotIkonProg = false;
                                 foreach (HoleProgramState holeProg in hole.HorizonProgramState)
                                 {
                                     if (holeProg == HoleProgramState.Ikon)
                                     {
-                                        gotischProg = true;
+                                        gotIkonProg = true;
                                         break;
                                     }
                                 }
                                 // With all set, every chosen hole is unprogrammed. Otherwise only
                                 // holes with at least one horizon in the Ikon state are
                                 // unprogrammed.
-                                if (all | gotischProg)
+                                if (all | gotIkonProg)
                                 {
                                     hole.UnProgramEBS();
                                 }
@@ -137,16 +137,16 @@ namespace Galmevo.SPUground
                             _Owner.UndoManager.MarkForEditUndo(hole);
                             if (BlastContext.Context.ActiveHorizon < 1)
                             {
-                                bool gotischProg = false;
+                                bool gotIkonProg = false;
                                 foreach (HoleProgramState holeProg in hole.HorizonProgramState)
                                 {
                                     if (holeProg == HoleProgramState.Ikon)
                                     {
-                                        gotischProg = true;
+                                        gotIkonProg = true;
                                         break;
                                     }
                                 }
-                                if (setting == 2 || setting == 3 || (setting == 0 && gotischProg) || (setting == 1 && !gotischProg))
+                                if (setting == 2 || setting == 3 || (setting == 0 && gotIkonProg) || (setting == 1 && !gotIkonProg))
                                 {
                                     hole.UnProgramEBS();
                                 }
