@@ -229,10 +229,10 @@ namespace Galmevo.SPUground.Calculations
             // attached.
             if (System.Diagnostics.Debugger.IsAttached)
             {
-                var bla = _Ring.Owner as Classes.SPUGBlast;
-                if (bla != null && bla.FileName != string.Empty && System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(bla.FileName)))
+                var blast = _Ring.Owner as Classes.SPUGBlast;
+                if (blast != null && blast.FileName != string.Empty && System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(blast.FileName)))
                 {
-                    System.IO.File.WriteAllText(System.IO.Path.ChangeExtension(bla.FileName, "csv"), _Mesh.DumpData());
+                    System.IO.File.WriteAllText(System.IO.Path.ChangeExtension(blast.FileName, "csv"), _Mesh.DumpData());
                 }
             }
         }

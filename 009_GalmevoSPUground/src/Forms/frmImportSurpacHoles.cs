@@ -215,10 +215,10 @@ namespace Galmevo.SPUground.Forms
 			// import instead of adding to it.
 			_Owner = new MinimalOwner();
 
-			var sss = new SPUGImportSurpacSTR(template);
-			sss.ImportLinesAsHoles = false;
+			var importer = new SPUGImportSurpacSTR(template);
+			importer.ImportLinesAsHoles = false;
 			int numPoints, numLines, numUnknown, numBad;
-			sss.ImportSurpacStrFile(_Owner, filename, out numPoints, out numLines, out numUnknown, out numBad);
+			importer.ImportSurpacStrFile(_Owner, filename, out numPoints, out numLines, out numUnknown, out numBad);
 
 			Echo(string.Format(Properties.strResources.stSTRImportResult, numPoints, numLines, numUnknown, numBad));
 			// If the template import produced hole points, those are used as they are. Converting
