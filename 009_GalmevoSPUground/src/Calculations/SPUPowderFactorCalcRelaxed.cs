@@ -195,12 +195,12 @@ namespace Galmevo.SPUground.Calculations
 
         private Cell CreateCell(int ix, int iy, T3DRectPrism _Extents, double xStep, double yStep)
         {
-            var num = _Extents.MinX + ix * xStep;
-            var num2 = _Extents.MinX + (ix + 1) * xStep;
-            var num3 = _Extents.MinY + iy * yStep;
-            var num4 = _Extents.MinY + (iy + 1) * yStep;
-            return new Cell(new RectangleF((float)num, (float)num3, (float)(num2 - num), (float)(num4 - num3)),
-                new T3DVector((num + num2) / 2.0, (num3 + num4) / 2.0, 0.0))
+            var minX = _Extents.MinX + ix * xStep;
+            var maxX = _Extents.MinX + (ix + 1) * xStep;
+            var minY = _Extents.MinY + iy * yStep;
+            var maxY = _Extents.MinY + (iy + 1) * yStep;
+            return new Cell(new RectangleF((float)minX, (float)minY, (float)(maxX - minX), (float)(maxY - minY)),
+                new T3DVector((minX + maxX) / 2.0, (minY + maxY) / 2.0, 0.0))
             {
                 _Value = 0.0,
                 _IsLocked = true
@@ -217,77 +217,77 @@ namespace Galmevo.SPUground.Calculations
             {
                 // Walking starts in the cell that holds the top of the charge and moves one
                 // neighbour at a time toward the bottom.
-                var num = (int)Math.Floor((charge.Top.X - _Extents.MinX) / _xStep);
-                var num2 = (int)Math.Floor((charge.Top.Y - _Extents.MinY) / _yStep);
+                var ix = (int)Math.Floor((charge.Top.X - _Extents.MinX) / _xStep);
+                var iy = (int)Math.Floor((charge.Top.Y - _Extents.MinY) / _yStep);
                 var point = new PointF((float)charge.Top.X, (float)charge.Top.Y);
                 var point2 = new PointF((float)charge.Bottom.X, (float)charge.Bottom.Y);
-                var flag = true;
-                while (flag)
+                var walking = true;
+                while (walking)
                 {
                     // Each step clips the remaining segment to the current cell; out1 gives the
                     // side where it leaves, which picks the next cell to enter.
-                    if (CohenSutherland.CohenSutherlandLineClip(_Cells[num, num2].Rectangle, point, point2, out p,
+                    if (CohenSutherland.CohenSutherlandLineClip(_Cells[ix, iy].Rectangle, point, point2, out p,
                             out p2, out out1))
                     {
-                        double num3;
+                        double clipLength;
                         switch (out1)
                         {
                             // CENTER means the segment ends inside this cell, so its full clipped
                             // length is added and the walk stops.
                             case CohenSutherland.Region.CENTER:
-                                num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
+                                clipLength = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
                                 // Each cell gets a share of the weight in proportion to its part
                                 // of the charge's 2D length.
-                                _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                flag = false;
+                                _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                                walking = false;
                                 break;
                             case CohenSutherland.Region.LEFT:
-                                num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
-                                _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num--;
+                                clipLength = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
+                                _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                                ix--;
                                 break;
                             case CohenSutherland.Region.RIGHT:
-                                num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
-                                _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num++;
+                                clipLength = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
+                                _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                                ix++;
                                 break;
                             case CohenSutherland.Region.BOTTOM:
-                                num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
-                                _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num2++;
+                                clipLength = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
+                                _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                                iy++;
                                 break;
                             case CohenSutherland.Region.TOP:
-                                num3 = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
-                                _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                                num2--;
+                                clipLength = Math.Sqrt(Math.Pow(p.X - p2.X, 2.0) + Math.Pow(p.Y - p2.Y, 2.0));
+                                _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                                iy--;
                                 break;
                         }
 
                         // The exit point becomes the start of the next clip, so no part of the
                         // trace is counted twice.
                         point = p;
-                        if (_Cells[num, num2].Rectangle.Contains(point2))
+                        if (_Cells[ix, iy].Rectangle.Contains(point2))
                         {
-                            num3 = Math.Sqrt(Math.Pow(p2.X - point2.X, 2.0) + Math.Pow(p2.Y - point2.Y, 2.0));
-                            _Cells[num, num2]._Value += charge.ExplWeight * num3 / charge.Length2D;
-                            flag = false;
+                            clipLength = Math.Sqrt(Math.Pow(p2.X - point2.X, 2.0) + Math.Pow(p2.Y - point2.Y, 2.0));
+                            _Cells[ix, iy]._Value += charge.ExplWeight * clipLength / charge.Length2D;
+                            walking = false;
                         }
                     }
                     else
                     {
-                        flag = false;
+                        walking = false;
                     }
                 }
             }
 
             // ValueFunction has already divided by the cell area, so the values are not scaled
             // by the area again here.
-            var num4 = 1.0;
+            var areaDivisor = 1.0;
             for (var i = 0; i < _Cells.GetLength(0); i++)
             {
                 for (var j = 0; j < _Cells.GetLength(1); j++)
                 {
-                    _Cells[i, j]._Value /= num4;
+                    _Cells[i, j]._Value /= areaDivisor;
                 }
             }
         }
@@ -295,11 +295,11 @@ namespace Galmevo.SPUground.Calculations
         private void LockCells()
         {
             var cells = _Cells;
-            var num = cells.GetUpperBound(0);
-            var num2 = cells.GetUpperBound(1);
-            for (var i = cells.GetLowerBound(0); i <= num; i++)
+            var lastI = cells.GetUpperBound(0);
+            var lastJ = cells.GetUpperBound(1);
+            for (var i = cells.GetLowerBound(0); i <= lastI; i++)
             {
-                for (var j = cells.GetLowerBound(1); j <= num2; j++)
+                for (var j = cells.GetLowerBound(1); j <= lastJ; j++)
                 {
                     var cell = cells[i, j];
                     var midPt = cell.MidPt;
@@ -492,21 +492,21 @@ namespace Galmevo.SPUground.Calculations
 
         private static List<ContourLevel> CalculateContours(Cell[,] cells, T3DTransform transform, double defaultZ)
         {
-            var num = double.MaxValue;
-            var num2 = double.MinValue;
+            var minValue = double.MaxValue;
+            var maxValue = double.MinValue;
             for (var i = 0; i < cells.GetLength(0); i++)
             {
                 for (var j = 0; j < cells.GetLength(1); j++)
                 {
-                    num = Math.Min(num, cells[i, j]._Value);
-                    num2 = Math.Max(num2, cells[i, j]._Value);
+                    minValue = Math.Min(minValue, cells[i, j]._Value);
+                    maxValue = Math.Max(maxValue, cells[i, j]._Value);
                 }
             }
 
             // Picks about ten rounded contour levels that cover the range of cell values.
-            Utilities.ScaleData(num, num2, 10, out var num3, out var num4, out var num5, out _);
+            Utilities.ScaleData(minValue, maxValue, 10, out var start, out var step, out var count, out _);
             var contours = GetDelaunay(cells);
-            var list = contours.CalcContours(num3, num3 + num5 * num4, num4, out _);
+            var list = contours.CalcContours(start, start + count * step, step, out _);
             foreach (var item in list)
             {
                 foreach (var line in item._Lines)
