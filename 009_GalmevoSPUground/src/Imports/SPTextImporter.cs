@@ -445,8 +445,8 @@ namespace Galmevo.SPUground.Imports
 				{
 					// An explosive needs a charge length, either given directly or taken as length
 					// minus stemming.
-					bool flag = format.HasField(SPTextImporterFieldType.ChargeLength) || (format.HasField(SPTextImporterFieldType.Length) && format.HasField(SPTextImporterFieldType.Stemming));
-					if (!flag)
+					bool hasChargeLength = format.HasField(SPTextImporterFieldType.ChargeLength) || (format.HasField(SPTextImporterFieldType.Length) && format.HasField(SPTextImporterFieldType.Stemming));
+					if (!hasChargeLength)
 					{
 						error = strResources.stImportChargeNotFullyDefined;
 						return false;
@@ -491,11 +491,11 @@ namespace Galmevo.SPUground.Imports
 		private bool ValidateDeckingData(int lineNumber, string[] row)
 		{
 			bool result = true;
-			int num = GetNumDesignDecks();
+			int numDesignDecks = GetNumDesignDecks();
 			string value = _Parser.Cell(row, SPTextImporterFieldType.ID);
-			if (num > 0)
+			if (numDesignDecks > 0)
 			{
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < numDesignDecks; i++)
 				{
 					if (string.IsNullOrWhiteSpace(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckProduct1, i))))
 					{
@@ -517,8 +517,8 @@ namespace Galmevo.SPUground.Imports
 
 					if (_Parser.Format.HasField(DeckField(SPTextImporterFieldType.DesignDeckLength1, i)))
 					{
-						string text = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, i));
-						if (string.IsNullOrWhiteSpace(text) || UnitsMgr.ConvertExternal(LocalParse(text), UnitType.Length) < 0.1)
+						string deckLength = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, i));
+						if (string.IsNullOrWhiteSpace(deckLength) || UnitsMgr.ConvertExternal(LocalParse(deckLength), UnitType.Length) < 0.1)
 						{
 							_Errors.Add(string.Format(strResources.stValidateDecking3, lineNumber, value, i + 1));
 							result = false;
@@ -527,8 +527,8 @@ namespace Galmevo.SPUground.Imports
 
 					if (_Parser.Format.HasField(DeckField(SPTextImporterFieldType.DesignDeckWeight1, i)))
 					{
-						string text2 = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckWeight1, i));
-						if (string.IsNullOrWhiteSpace(text2) || UnitsMgr.ConvertExternal(LocalParse(text2), UnitType.LoadingDensity) < 0.1)
+						string deckWeight = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckWeight1, i));
+						if (string.IsNullOrWhiteSpace(deckWeight) || UnitsMgr.ConvertExternal(LocalParse(deckWeight), UnitType.LoadingDensity) < 0.1)
 						{
 							_Errors.Add(string.Format(strResources.stValidateDecking4, lineNumber, value, i + 1));
 							result = false;
@@ -537,8 +537,8 @@ namespace Galmevo.SPUground.Imports
 
 					if (_Parser.Format.HasField(DeckField(SPTextImporterFieldType.DesignDeckQty1, i)))
 					{
-						string text3 = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckQty1, i));
-						if (string.IsNullOrWhiteSpace(text3) || LocalParse(text3) < 1.0)
+						string deckQty = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckQty1, i));
+						if (string.IsNullOrWhiteSpace(deckQty) || LocalParse(deckQty) < 1.0)
 						{
 							_Errors.Add(string.Format(strResources.stValidateDecking5, lineNumber, value, i + 1));
 							result = false;
@@ -615,8 +615,8 @@ namespace Galmevo.SPUground.Imports
 			}
 
 			List<T3DVector> list = [];
-			int num = 1;
-			int num2 = 0;
+			int rowNumber = 1;
+			int numImported = 0;
 			foreach (string[] rows in _Parser.Rows)
 			{
 				if (!IsEmpty(rows))
@@ -624,18 +624,18 @@ namespace Galmevo.SPUground.Imports
 					if (ValidateDoubleFields(rows, ALL_COLLAR_FIELDS))
 					{
 						list.Add(CollarPointFromRow(rows));
-						num2++;
+						numImported++;
 					}
-					else if (!HandleError(num))
+					else if (!HandleError(rowNumber))
 					{
 						return null;
 					}
 				}
-				num++;
+				rowNumber++;
 			}
 			if (!silent)
 			{
-				MessageBoxEnh.Show(string.Format(strResources.stImportPointStatus, num2));
+				MessageBoxEnh.Show(string.Format(strResources.stImportPointStatus, numImported));
 			}
 			return list;
 		}
@@ -652,8 +652,8 @@ namespace Galmevo.SPUground.Imports
 			}
 
 			EVPolyline eVPolyline = new EVPolyline();
-			int num = 1;
-			int num2 = 0;
+			int rowNumber = 1;
+			int numImported = 0;
 			foreach (string[] rows in _Parser.Rows)
 			{
 				if (!IsEmpty(rows))
@@ -661,18 +661,18 @@ namespace Galmevo.SPUground.Imports
 					if (ValidateDoubleFields(rows, ALL_COLLAR_FIELDS))
 					{
 						eVPolyline.CoordsList.Add(CollarPointFromRow(rows));
-						num2++;
+						numImported++;
 					}
-					else if (!HandleError(num))
+					else if (!HandleError(rowNumber))
 					{
 						return null;
 					}
 				}
-				num++;
+				rowNumber++;
 			}
 			if (!silent)
 			{
-				MessageBoxEnh.Show(string.Format(strResources.stImportPolylineStatus, num2));
+				MessageBoxEnh.Show(string.Format(strResources.stImportPolylineStatus, numImported));
 			}
 			return eVPolyline;
 		}
@@ -684,10 +684,10 @@ namespace Galmevo.SPUground.Imports
 			{
 				if (!IsEmpty(rows))
 				{
-					string text = _Parser.Cell(rows, SPTextImporterFieldType.Explosive);
-					if (!string.IsNullOrEmpty(text) && !hashtable.ContainsKey(text))
+					string explosiveName = _Parser.Cell(rows, SPTextImporterFieldType.Explosive);
+					if (!string.IsNullOrEmpty(explosiveName) && !hashtable.ContainsKey(explosiveName))
 					{
-						hashtable.Add(text, text);
+						hashtable.Add(explosiveName, explosiveName);
 					}
 				}
 			}
@@ -718,12 +718,12 @@ namespace Galmevo.SPUground.Imports
 
 		private string HoleIDFromRow(string[] row)
 		{
-			string text = _Parser.Cell(row, SPTextImporterFieldType.ID);
-			string text2 = _Parser.Cell(row, SPTextImporterFieldType.RingID);
-			if (!string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(text2))
+			string holeId = _Parser.Cell(row, SPTextImporterFieldType.ID);
+			string ringId = _Parser.Cell(row, SPTextImporterFieldType.RingID);
+			if (!string.IsNullOrEmpty(holeId) && !string.IsNullOrEmpty(ringId))
 			{
 				// Builds the ring/hole key in the same form that FindHoleByID is given.
-				return string.Join('/'.ToString(), text2, text);
+				return string.Join('/'.ToString(), ringId, holeId);
 			}
 			return null;
 		}
@@ -783,8 +783,8 @@ namespace Galmevo.SPUground.Imports
 			{
 				if (_Parser.Format.HasField(sPTextImporterFieldType))
 				{
-					string text = _Parser.Cell(row, sPTextImporterFieldType);
-					if (text == null || text.Trim() == "")
+					string cell = _Parser.Cell(row, sPTextImporterFieldType);
+					if (cell == null || cell.Trim() == "")
 					{
 						if (!FieldCanBeEmpty(sPTextImporterFieldType))
 						{
@@ -798,13 +798,13 @@ namespace Galmevo.SPUground.Imports
 						// '.', so "1.234,5" with '.' grouping and ',' decimal becomes 1234.5.
 						if (_GroupingChar != "")
 						{
-							text = text.Replace(_GroupingChar, "");
+							cell = cell.Replace(_GroupingChar, "");
 						}
 						if (_DecimalPlace != ".")
 						{
-							text = text.Replace(_DecimalPlace, ".");
+							cell = cell.Replace(_DecimalPlace, ".");
 						}
-						if (!double.TryParse(text, NumberStyles.Float, invariantCulture, out var result))
+						if (!double.TryParse(cell, NumberStyles.Float, invariantCulture, out var result))
 						{
 							_Errors.Add(string.Format(strResources.stImportInvalidField, sPTextImporterFieldType));
 							return false;
@@ -962,14 +962,14 @@ namespace Galmevo.SPUground.Imports
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Stemming))
 			{
-				string text = _Parser.Cell(row, SPTextImporterFieldType.Stemming);
-				if (string.IsNullOrEmpty(text))
+				string stemming = _Parser.Cell(row, SPTextImporterFieldType.Stemming);
+				if (string.IsNullOrEmpty(stemming))
 				{
 					hole.UnchargedCollar = null;
 				}
 				else
 				{
-					hole.UnchargedCollar = Math.Max(0.0, UnitsMgr.ConvertExternal(LocalParse(text), UnitType.Length));
+					hole.UnchargedCollar = Math.Max(0.0, UnitsMgr.ConvertExternal(LocalParse(stemming), UnitType.Length));
 				}
 			}
 			// A ToeZ column alone turns off design mode. With collars, the length, bearing and
@@ -1014,8 +1014,8 @@ namespace Galmevo.SPUground.Imports
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Diameter))
 			{
-				double num = LocalParseDiameter(_Parser.Cell(row, SPTextImporterFieldType.Diameter));
-				hole.Diameter = num;
+				double diameter = LocalParseDiameter(_Parser.Cell(row, SPTextImporterFieldType.Diameter));
+				hole.Diameter = diameter;
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Comment))
 			{
@@ -1033,23 +1033,23 @@ namespace Galmevo.SPUground.Imports
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Explosive))
 			{
-				string text2 = _Parser.Cell(row, SPTextImporterFieldType.Explosive);
-				if (text2 != null)
+				string explosiveName = _Parser.Cell(row, SPTextImporterFieldType.Explosive);
+				if (explosiveName != null)
 				{
-					string lookup = _Lookup.GetLookup(text2);
-					double? num2 = null;
+					string lookup = _Lookup.GetLookup(explosiveName);
+					double? chargeLength = null;
 					if (_Parser.Format.HasField(SPTextImporterFieldType.ChargeLength))
 					{
-						num2 = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.ChargeLength));
+						chargeLength = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.ChargeLength));
 					}
 					else if (_Parser.Format.HasField(SPTextImporterFieldType.Length) && _Parser.Format.HasField(SPTextImporterFieldType.Stemming))
 					{
 						// The charge length is hole length minus stemming, taken as the raw
 						// numbers in the file, with no unit conversion. It is null when either
 						// cell is blank or not a number.
-						num2 = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Length)) - GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Stemming));
+						chargeLength = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Length)) - GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Stemming));
 					}
-					if (num2.HasValue && lookup != null)
+					if (chargeLength.HasValue && lookup != null)
 					{
 						// The explosive lookup is tried first as a global resource id, then as a
 						// local one. When neither matches, no loading is set.
@@ -1057,43 +1057,43 @@ namespace Galmevo.SPUground.Imports
 						{
 							if (_Project.Resources.GetResource(lookup) is ExplResource explResource)
 							{
-								hole.SetSimpleLoading(explResource, num2.Value);
+								hole.SetSimpleLoading(explResource, chargeLength.Value);
 							}
 						}
 						else if (_Project.Resources.ContainsRID(lookup) && _Project.Resources.GetResourceFromRID(lookup) is ExplResource explResource2)
 						{
-							hole.SetSimpleLoading(explResource2, num2.Value);
+							hole.SetSimpleLoading(explResource2, chargeLength.Value);
 						}
 					}
 				}
 			}
-			bool flag = false;
+			bool wetStateGiven = false;
 			if (_Parser.Format.HasField(SPTextImporterFieldType.WetDry))
 			{
-				string text3 = _Parser.Cell(row, SPTextImporterFieldType.WetDry);
-				if (text3?.ToUpper() == "WET" || text3?.ToUpper() == "Y")
+				string wetDry = _Parser.Cell(row, SPTextImporterFieldType.WetDry);
+				if (wetDry?.ToUpper() == "WET" || wetDry?.ToUpper() == "Y")
 				{
 					hole.WetState = WetStateType.Wet;
-					flag = true;
+					wetStateGiven = true;
 				}
-				else if (text3?.ToUpper() == "DRY" || text3?.ToUpper() == "N")
+				else if (wetDry?.ToUpper() == "DRY" || wetDry?.ToUpper() == "N")
 				{
 					hole.WetState = WetStateType.Dry;
-					flag = true;
+					wetStateGiven = true;
 				}
 			}
 			// Depth to water is only read when WetDry did not give a recognised value (WET/Y or
 			// DRY/N, any case).
-			if (_Parser.Format.HasField(SPTextImporterFieldType.DepthToWater) && !flag)
+			if (_Parser.Format.HasField(SPTextImporterFieldType.DepthToWater) && !wetStateGiven)
 			{
-				string text4 = _Parser.Cell(row, SPTextImporterFieldType.DepthToWater);
-				if (string.IsNullOrEmpty(text4))
+				string depthToWater = _Parser.Cell(row, SPTextImporterFieldType.DepthToWater);
+				if (string.IsNullOrEmpty(depthToWater))
 				{
 					hole.DepthToWater = null;
 				}
 				else
 				{
-					hole.DepthToWater = Math.Max(0.0, UnitsMgr.ConvertExternal(LocalParse(text4), UnitType.Length));
+					hole.DepthToWater = Math.Max(0.0, UnitsMgr.ConvertExternal(LocalParse(depthToWater), UnitType.Length));
 				}
 			}
 			if (_Parser.Format.HasAnyField(DECK_DESIGN_FIELDS) & designDecksValid)
@@ -1103,50 +1103,50 @@ namespace Galmevo.SPUground.Imports
 				{
 					hole.Loading.EmptyHole();
 					hole.Loading.LoadingType = HoleLoadingType.None;
-					double num3 = 0.0;
+					double deckLengthSum = 0.0;
 					for (int i = 0; i < numDesignDecks; i++)
 					{
-						string text5 = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, i));
-						if (text5 != null)
+						string deckLengthCell = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, i));
+						if (deckLengthCell != null)
 						{
-							num3 += UnitsMgr.ConvertExternal(LocalParse(text5), UnitType.Length);
+							deckLengthSum += UnitsMgr.ConvertExternal(LocalParse(deckLengthCell), UnitType.Length);
 						}
 					}
 					// Decks fill the whole hole when their lengths sum to within 0.1 of the hole
 					// length; otherwise deck 0 keeps the unused remainder as an uncharged collar
 					// and imported decks are inserted after it.
-					bool flag2 = Math.Abs(num3 - hole.Length) < 0.1;
-					double num4 = hole.Length;
+					bool decksFillHole = Math.Abs(deckLengthSum - hole.Length) < 0.1;
+					double remainingLength = hole.Length;
 					for (int j = 0; j < numDesignDecks; j++)
 					{
-						string text6 = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckProduct1, j))?.Trim();
-						if (string.IsNullOrWhiteSpace(text6))
+						string productName = _Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckProduct1, j))?.Trim();
+						if (string.IsNullOrWhiteSpace(productName))
 						{
 							continue;
 						}
 
-						double? num5 = null;
+						double? deckLength = null;
 						if (_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, j)) != null)
 						{
-							num5 = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, j))), UnitType.Length);
+							deckLength = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckLength1, j))), UnitType.Length);
 						}
-						double? num6 = null;
+						double? deckWeight = null;
 						if (_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckWeight1, j)) != null)
 						{
-							num6 = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckWeight1, j))), UnitType.LoadingDensity);
+							deckWeight = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckWeight1, j))), UnitType.LoadingDensity);
 						}
-						double? num7 = null;
+						double? deckHorizon = null;
 						if (_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckHorizon1, j)) != null)
 						{
-							num7 = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckHorizon1, j))), UnitType.Length);
+							deckHorizon = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckHorizon1, j))), UnitType.Length);
 						}
-						double? num8 = null;
+						double? deckQty = null;
 						if (_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckQty1, j)) != null)
 						{
-							num8 = LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckQty1, j)));
+							deckQty = LocalParse(_Parser.Cell(row, DeckField(SPTextImporterFieldType.DesignDeckQty1, j)));
 						}
 						HoleLoadingDeck holeLoadingDeck;
-						if (flag2)
+						if (decksFillHole)
 						{
 							// When the decks fill the hole, the first imported deck reuses the
 							// initial empty deck and later ones are inserted at index 0, so the
@@ -1159,11 +1159,11 @@ namespace Galmevo.SPUground.Imports
 							{
 								// The collar deck length is the hole length minus the summed deck
 								// lengths, for example 20 m minus 15 m of decks leaves 5 m.
-								hole.Loading.Decks[0].Length = hole.Length - num3;
+								hole.Loading.Decks[0].Length = hole.Length - deckLengthSum;
 							}
 							holeLoadingDeck = hole.Loading.AddDeck(1, HoleDeckType.Decking);
 						}
-						string lookup2 = _Lookup.GetLookup(text6);
+						string lookup2 = _Lookup.GetLookup(productName);
 						if (_Project.Resources.ContainsGRID(lookup2))
 						{
 							if (_Project.Resources.GetResource(lookup2) is ExplResource explosive)
@@ -1186,26 +1186,26 @@ namespace Galmevo.SPUground.Imports
 						// Only one sizing value is applied, in the order length, weight, item
 						// count, then horizon. A deck that gives both a length and a weight keeps
 						// the length.
-						if (num5.HasValue)
+						if (deckLength.HasValue)
 						{
-							holeLoadingDeck.Length = num5.Value;
+							holeLoadingDeck.Length = deckLength.Value;
 						}
-						else if (num6.HasValue)
+						else if (deckWeight.HasValue)
 						{
-							holeLoadingDeck.Weight = num6.Value;
+							holeLoadingDeck.Weight = deckWeight.Value;
 						}
-						else if (num8.HasValue)
+						else if (deckQty.HasValue)
 						{
-							holeLoadingDeck.NItems = num8.Value;
+							holeLoadingDeck.NItems = deckQty.Value;
 						}
-						else if (num7.HasValue && num4 > num7.Value)
+						else if (deckHorizon.HasValue && remainingLength > deckHorizon.Value)
 						{
-							holeLoadingDeck.Length = num4 - num7.Value;
+							holeLoadingDeck.Length = remainingLength - deckHorizon.Value;
 						}
 						holeLoadingDeck.UpdateDeckWeightNitems();
 						// The remaining length shrinks after every deck, so later horizons depend
 						// on the order of the decks in the file.
-						num4 -= holeLoadingDeck.Length;
+						remainingLength -= holeLoadingDeck.Length;
 					}
 					// Deck 1 is made the variable deck, so it is the one that absorbs later length
 					// changes.
@@ -1254,10 +1254,10 @@ namespace Galmevo.SPUground.Imports
 				{
 					// The EBS hole time uses the current culture and throws on text that is not a
 					// number. Negative times are ignored.
-					double num9 = Convert.ToDouble(s);
-					if (num9 >= 0.0)
+					double holeTime = Convert.ToDouble(s);
+					if (holeTime >= 0.0)
 					{
-						hole.ProgramTime = num9;
+						hole.ProgramTime = holeTime;
 					}
 				}
 			}
@@ -1267,24 +1267,24 @@ namespace Galmevo.SPUground.Imports
 				{
 					return;
 				}
-				bool flag3 = false;
+				bool hasAnyValue = false;
 				if (_Parser.Format.HasField(primDepthFieldType) && !string.IsNullOrEmpty(_Parser.Cell(row, primDepthFieldType)))
 				{
-					flag3 = true;
+					hasAnyValue = true;
 				}
 				if (_Parser.Format.HasField(detDepthFieldType) && !string.IsNullOrEmpty(_Parser.Cell(row, detDepthFieldType)))
 				{
-					flag3 = true;
+					hasAnyValue = true;
 				}
 				if (_Parser.Format.HasField(delayFieldType) && !string.IsNullOrEmpty(_Parser.Cell(row, delayFieldType)))
 				{
-					flag3 = true;
+					hasAnyValue = true;
 				}
-				if (!flag3)
+				if (!hasAnyValue)
 				{
 					return;
 				}
-				double? num10 = null;
+				double? depth = null;
 				// The primer depth wins over the detonator depth. When the primer column exists
 				// but is empty, the detonator depth is not used as a fallback.
 				if (_Parser.Format.HasField(primDepthFieldType))
@@ -1292,7 +1292,7 @@ namespace Galmevo.SPUground.Imports
 					string s2 = _Parser.Cell(row, primDepthFieldType);
 					if (!string.IsNullOrEmpty(s2))
 					{
-						num10 = UnitsMgr.ConvertExternal(Convert.ToDouble(s2), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(s2), UnitType.Length);
 					}
 				}
 				else if (_Parser.Format.HasField(detDepthFieldType))
@@ -1300,16 +1300,16 @@ namespace Galmevo.SPUground.Imports
 					string s3 = _Parser.Cell(row, detDepthFieldType);
 					if (!string.IsNullOrEmpty(s3))
 					{
-						num10 = UnitsMgr.ConvertExternal(Convert.ToDouble(s3), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(s3), UnitType.Length);
 					}
 				}
-				double? num11 = null;
+				double? delay = null;
 				if (_Parser.Format.HasField(delayFieldType))
 				{
 					string value = _Parser.Cell(row, delayFieldType);
 					if (!string.IsNullOrEmpty(value))
 					{
-						num11 = Convert.ToDouble(value);
+						delay = Convert.ToDouble(value);
 					}
 				}
 				// Detonator numbers are 1-based. An existing initiation point at index detNum-1 is
@@ -1317,29 +1317,29 @@ namespace Galmevo.SPUground.Imports
 				if (hole.Loading.NumInitPoints > detNum - 1)
 				{
 					InitiationPoint initiationPoint = hole.Loading.InitPoints[detNum - 1];
-					if (num11.HasValue)
+					if (delay.HasValue)
 					{
-						initiationPoint.ProgramTime = num11.Value;
+						initiationPoint.ProgramTime = delay.Value;
 					}
 					if (_Parser.Format.HasField(primDepthFieldType))
 					{
 						initiationPoint.Primer = PrimerSelector;
 						initiationPoint.Drx = DrxSelector;
 					}
-					if (num10.HasValue)
+					if (depth.HasValue)
 					{
 						initiationPoint.Position = InitPointPosition.FromBottom;
-						initiationPoint.Depth = num10.Value;
+						initiationPoint.Depth = depth.Value;
 					}
 				}
-				else if (num11.HasValue || Selector.IsEBS())
+				else if (delay.HasValue || Selector.IsEBS())
 				{
-					if (num10.HasValue)
+					if (depth.HasValue)
 					{
 						InitiationPoint initiationPoint2 = new InitiationPoint(hole.Loading, Selector);
-						if (num11.HasValue)
+						if (delay.HasValue)
 						{
-							initiationPoint2.ProgramTime = num11.Value;
+							initiationPoint2.ProgramTime = delay.Value;
 						}
 						if (_Parser.Format.HasField(primDepthFieldType))
 						{
@@ -1347,7 +1347,7 @@ namespace Galmevo.SPUground.Imports
 							initiationPoint2.Drx = DrxSelector;
 						}
 						initiationPoint2.Position = InitPointPosition.FromBottom;
-						initiationPoint2.Depth = num10.Value;
+						initiationPoint2.Depth = depth.Value;
 						hole.Loading.InitPoints.Add(initiationPoint2);
 					}
 					else
@@ -1355,7 +1355,7 @@ namespace Galmevo.SPUground.Imports
 						// Without a depth, the point goes at the centre of the single deck, or of
 						// deck 1 when decks exist.
 						int detIndex = ((hole.Loading.NumDecks == 1) ? 0 : 1);
-						InitiationPoint p = new InitiationPoint(Selector, hole.Loading.Decks[detIndex].DeckCentre, num11.GetValueOrDefault());
+						InitiationPoint p = new InitiationPoint(Selector, hole.Loading.Decks[detIndex].DeckCentre, delay.GetValueOrDefault());
 						if (_Parser.Format.HasField(primDepthFieldType))
 						{
 							p.Primer = PrimerSelector;
@@ -1402,10 +1402,10 @@ namespace Galmevo.SPUground.Imports
 		/// </summary>
 		private ILayer LayerFromRow(string[] row, SPUGBlast project)
 		{
-			string text = _Parser.Cell(row, SPTextImporterFieldType.Layer);
-			if (_Parser.Format.HasField(SPTextImporterFieldType.Layer) && !string.IsNullOrEmpty(text))
+			string layerName = _Parser.Cell(row, SPTextImporterFieldType.Layer);
+			if (_Parser.Format.HasField(SPTextImporterFieldType.Layer) && !string.IsNullOrEmpty(layerName))
 			{
-				string text2 = text;
+				string text2 = layerName;
 				ILayer iLayer = project.LayerManager.LayerByName(text2);
 				if (iLayer == null)
 				{
@@ -1460,8 +1460,8 @@ namespace Galmevo.SPUground.Imports
 				status = strResources.stImportCoordinatesMissing;
 				return false;
 			}
-			int num = 1;
-			int num2 = 0;
+			int rowNumber = 1;
+			int numImported = 0;
 			// Every point goes into a single polyline on the default layer. A failed row either
 			// gets skipped or rolls back the transaction.
 			_Project.UndoManager.BeginTransaction(strResources.stAddPolyLines);
@@ -1476,22 +1476,22 @@ namespace Galmevo.SPUground.Imports
 					if (ValidateDoubleFields(rows, ALL_COLLAR_FIELDS))
 					{
 						polylineClass.CoordsList.Add(CollarPointFromRow(rows));
-						num2++;
+						numImported++;
 					}
-					else if (!HandleError(num))
+					else if (!HandleError(rowNumber))
 					{
 						_Project.UndoManager.AbortTransaction();
 						status = null;
 						return false;
 					}
 				}
-				num++;
+				rowNumber++;
 			}
 			_Project.AddEntity(polylineClass, false);
 			_Project.UndoManager.MarkForAddUndo(polylineClass);
 			_Project.UndoManager.CommitTransaction();
 			_Project.RefreshViews();
-			status = string.Format(strResources.stImportPolylineStatus, num2);
+			status = string.Format(strResources.stImportPolylineStatus, numImported);
 			return true;
 		}
 
@@ -1502,8 +1502,8 @@ namespace Galmevo.SPUground.Imports
 				status = null;
 				return false;
 			}
-			int num = 1;
-			int num2 = 0;
+			int rowNumber = 1;
+			int numImported = 0;
 			// The import group is made sure to exist before the transaction starts, so its
 			// creation cannot be undone.
 			_LayerGroup = _Project.LayerManager.EnsureGroupExists(101, strResources.stImportLayerGroupName, 800);
@@ -1541,9 +1541,9 @@ namespace Galmevo.SPUground.Imports
 							_Project.UndoManager.MarkForAddUndo(pointClass);
 						}
 					}
-					num2++;
+					numImported++;
 				}
-				else if (!HandleError(num))
+				else if (!HandleError(rowNumber))
 				{
 					_Project.UndoManager.AbortTransaction();
 					status = null;
@@ -1551,7 +1551,7 @@ namespace Galmevo.SPUground.Imports
 				}
 				// Unlike the other loops, the row counter skips empty rows, so error row numbers
 				// here count only non-empty rows.
-				num++;
+				rowNumber++;
 			}
 			// Grouped points become one points polyline per layer. They are added after the loop,
 			// so their order follows the first time each layer appeared.
@@ -1570,15 +1570,15 @@ namespace Galmevo.SPUground.Imports
 			}
 			_Project.UndoManager.CommitTransaction();
 			_Project.RefreshViews();
-			status = string.Format(strResources.stImportPointStatus, num2);
+			status = string.Format(strResources.stImportPointStatus, numImported);
 			return true;
 		}
 
 		private bool ImportBlastholes(bool designDecksValid, out string status)
 		{
-			int num = 1;
-			int num2 = 0;
-			int num3 = 0;
+			int rowNumber = 1;
+			int numAdded = 0;
+			int numUpdated = 0;
 			SPUGHoleDesignData propertiesData;
 			if (DefaultHoleData)
 			{
@@ -1623,17 +1623,17 @@ namespace Galmevo.SPUground.Imports
 					{
 						// This only computes the length for the zero-length warning; the length is
 						// in file units when it comes from the Length column.
-						double num4 = 0.0;
+						double holeLength = 0.0;
 						if (_Parser.Format.HasAllFields(ALL_TOE_FIELDS))
 						{
-							num4 = T3DVector.Distance3D(CollarPointFromRow(rows), ToePointFromRow(rows));
+							holeLength = T3DVector.Distance3D(CollarPointFromRow(rows), ToePointFromRow(rows));
 						}
 						else if (_Parser.Format.HasAllFields(HOLE_SPEC_FIELDS))
 						{
-							num4 = LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Length));
+							holeLength = LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Length));
 						}
 						// Near-zero length holes are reported but still created.
-						if (num4 < 0.1)
+						if (holeLength < 0.1)
 						{
 							_Errors.Add(string.Format(strResources.stTextImportZeroLengthHoles, _Parser.Cell(rows, SPTextImporterFieldType.ID)));
 						}
@@ -1641,7 +1641,7 @@ namespace Galmevo.SPUground.Imports
 						{
 							sPUGHole = _Project.CreateHole(CollarPointFromRow(rows), ToePointFromRow(rows), propertiesData);
 							_Project.UndoManager.MarkForAddUndo(sPUGHole);
-							num2++;
+							numAdded++;
 						}
 						else if (_Parser.Format.HasAllFields(HOLE_SPEC_FIELDS))
 						{
@@ -1652,21 +1652,21 @@ namespace Galmevo.SPUground.Imports
 							propertiesData.Length = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Length)), UnitType.Length);
 							sPUGHole = _Project.CreateHole(CollarPointFromRow(rows), propertiesData);
 							_Project.UndoManager.MarkForAddUndo(sPUGHole);
-							num2++;
+							numAdded++;
 						}
 						else
 						{
 							// A row without toe fields or an angle/bearing/length spec is skipped,
 							// and the error is collected.
 							_Errors.Add(string.Format(strResources.stImportCoordinatesMissingOnNewHole, _Parser.Cell(rows, SPTextImporterFieldType.ID)));
-							num++;
+							rowNumber++;
 							continue;
 						}
 					}
 					else
 					{
 						_Project.UndoManager.MarkForEditUndo(sPUGHole);
-						num3++;
+						numUpdated++;
 					}
 					if (!HoleFromRow(sPUGHole, rows, isNew, designDecksValid, out var errorMsg))
 					{
@@ -1675,7 +1675,7 @@ namespace Galmevo.SPUground.Imports
 					sPUGHole.DrillHole();
 					sPUGHole.Invalidate(UndoOperation.UndoOperationType.Edit);
 				}
-				num++;
+				rowNumber++;
 			}
 			// Collected errors are shown at most 20 at a time. On cancel the open transaction is
 			// committed and then undone, so the whole import is rolled back as one step.
@@ -1694,12 +1694,12 @@ namespace Galmevo.SPUground.Imports
 					status = null;
 					return false;
 				}
-				string text2 = strResources.stImportError20 + Environment.NewLine + Environment.NewLine;
+				string errorText = strResources.stImportError20 + Environment.NewLine + Environment.NewLine;
 				for (int k = 0; k < Math.Min(20, _Errors.Count); k++)
 				{
-					text2 = text2 + _Errors[k] + Environment.NewLine;
+					errorText = errorText + _Errors[k] + Environment.NewLine;
 				}
-				if (XtraMessageBox.Show(AppUtils.MainForm, text2, strResources.stTextImporter, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK)
+				if (XtraMessageBox.Show(AppUtils.MainForm, errorText, strResources.stTextImporter, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK)
 				{
 					_Project.UndoManager.CommitTransaction();
 					_Project.UndoManager.Undo();
@@ -1711,7 +1711,7 @@ namespace Galmevo.SPUground.Imports
 			// this rebuild is part of the undo.
 			_Project.UpdateAllRingPolygons();
 			_Project.UndoManager.CommitTransaction();
-			status = string.Format(strResources.stImportHoleStatus, num2, num3);
+			status = string.Format(strResources.stImportHoleStatus, numAdded, numUpdated);
 			return true;
 		}
 
