@@ -688,9 +688,9 @@ namespace Galmevo.SPUground.Classes
 
             QuateLio.UnitsMgr.SetHoleAngleConvention(UserSettings.HoleAngleConvention);
             // Each logger is pointed back at this blast before SetupLoggers runs below.
-            foreach (SPUGLogger sPUGLogger in _Loggers)
+            foreach (SPUGLogger logger in _Loggers)
             {
-                sPUGLogger.Blast = this;
+                logger.Blast = this;
             }
            
             UpdateAllRingPolygons();

@@ -63,17 +63,17 @@ namespace Galmevo.SPUground.Forms
             // skipped both here and when values are written back.
             if (_Entities.Count > 0 && this._Entities[0] is SPTie)
 			{
-				var sPTie = this._Entities[0] as SPTie;
-				this.cbxSelector.comboBoxEdit.SelectedIndex = ListItemHelperBase<string, RMISSelector>.FindInList(this.cbxSelector.comboBoxEdit.Properties.Items, sPTie.Selector);
-				this.editDelay.spinEdit.Value = Convert.ToDecimal(sPTie.ProgramDelay);
+				var tie = this._Entities[0] as SPTie;
+				this.cbxSelector.comboBoxEdit.SelectedIndex = ListItemHelperBase<string, RMISSelector>.FindInList(this.cbxSelector.comboBoxEdit.Properties.Items, tie.Selector);
+				this.editDelay.spinEdit.Value = Convert.ToDecimal(tie.ProgramDelay);
 				// EBS_UNDEF_TIME is shown as 0 with the unprogrammed label rather than as the raw
 				// value.
-				if (sPTie.ProgramDelay == ISResource.EBS_UNDEF_TIME)
+				if (tie.ProgramDelay == ISResource.EBS_UNDEF_TIME)
 				{
 					this.labelUnProgrammed.Visible = true;
 					this.editDelay.spinEdit.Value = 0m;
 				}
-				this.rgpBend.SelectedIndex = (int)sPTie.Bent;
+				this.rgpBend.SelectedIndex = (int)tie.Bent;
 
                 bool hasEgbs = false;
 				for (int i = 0; i < this._Entities.Count; i++)
@@ -82,19 +82,19 @@ namespace Galmevo.SPUground.Forms
 					{
 						// Delays within 0.1 of the first tie count as equal. Any larger gap marks
 						// the field mixed, so an untouched delay is not written back.
-						if (Math.Abs(((this._Entities[i] as SPTie).ProgramDelay - sPTie.ProgramDelay)) > 0.1)
+						if (Math.Abs(((this._Entities[i] as SPTie).ProgramDelay - tie.ProgramDelay)) > 0.1)
 						{
 							this.editDelay.Mixed = true;
 							this.labelUnProgrammed.Visible = false;
 						}
-						if ((this._Entities[i] as SPTie).Bent != sPTie.Bent)
+						if ((this._Entities[i] as SPTie).Bent != tie.Bent)
 						{
 							this.btnBendMixed.Visible = true;
 						}
 
                         // Selectors are compared by reference, so two separate selector objects
                         // count as mixed even if their contents match.
-                        if (!ReferenceEquals((this._Entities[i] as SPTie).Selector, sPTie.Selector))
+                        if (!ReferenceEquals((this._Entities[i] as SPTie).Selector, tie.Selector))
                         {
                             this.cbxSelector.Mixed = true;
                         }
@@ -111,7 +111,7 @@ namespace Galmevo.SPUground.Forms
 				this.labelUnProgrammed.Enabled = hasEgbs;
                 // The label stays visible when no tie is EBS, or when the shared delay is
                 // unprogrammed.
-                this.labelUnProgrammed.Visible = !hasEgbs || (sPTie.ProgramDelay == ISResource.EBS_UNDEF_TIME && !this.editDelay.Mixed);
+                this.labelUnProgrammed.Visible = !hasEgbs || (tie.ProgramDelay == ISResource.EBS_UNDEF_TIME && !this.editDelay.Mixed);
             }
 		}
 	
@@ -178,34 +178,34 @@ namespace Galmevo.SPUground.Forms
 		{
 			foreach (BaseEntity current in this._Entities)
 			{
-				SPTie sPTie = current as SPTie;
-				if (sPTie != null)
+				SPTie tie = current as SPTie;
+				if (tie != null)
 				{
 					// Fields left mixed are not written, so each tie keeps its own value.
 					if (!this.cbxSelector.Mixed && this.cbxSelector.comboBoxEdit.SelectedItem != null)
 					{
-						sPTie.Selector = ((ListItemHelper<RMISSelector>)(this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>)).Payload;
-						if (sPTie.InitiationPt != null)
+						tie.Selector = ((ListItemHelper<RMISSelector>)(this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>)).Payload;
+						if (tie.InitiationPt != null)
 						{
 							// DLineExt is cleared before InitiationPt is dropped, because
 							// afterwards it can no longer be reached from the tie.
-							sPTie.InitiationPt.DLineExt = null;
-							sPTie.InitiationPt = null;
+							tie.InitiationPt.DLineExt = null;
+							tie.InitiationPt = null;
 						}
 					}
 					if (!this.btnBendMixed.Visible)
 					{
-						sPTie.Bent = (BendType)this.rgpBend.SelectedIndex;
+						tie.Bent = (BendType)this.rgpBend.SelectedIndex;
 					}
 					if (!this.editDelay.Mixed)
 					{
-						sPTie.ProgramDelay = Convert.ToDouble(this.editDelay.Value);
+						tie.ProgramDelay = Convert.ToDouble(this.editDelay.Value);
 					}
 
 					// This runs after all fields are set, so the length reflects the new product
 					// and bend.
-					sPTie.UpdateProductLength();
-					sPTie.Invalidate(UndoOperation.UndoOperationType.Data);
+					tie.UpdateProductLength();
+					tie.Invalidate(UndoOperation.UndoOperationType.Data);
 				}
 			}
 		}

@@ -779,16 +779,16 @@ namespace Galmevo.SPUground.Imports
 		private bool ValidateDoubleFields(string[] row, SPTextImporterFieldType[] fields)
 		{
 			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
-			foreach (SPTextImporterFieldType sPTextImporterFieldType in fields)
+			foreach (SPTextImporterFieldType fieldType in fields)
 			{
-				if (_Parser.Format.HasField(sPTextImporterFieldType))
+				if (_Parser.Format.HasField(fieldType))
 				{
-					string cell = _Parser.Cell(row, sPTextImporterFieldType);
+					string cell = _Parser.Cell(row, fieldType);
 					if (cell == null || cell.Trim() == "")
 					{
-						if (!FieldCanBeEmpty(sPTextImporterFieldType))
+						if (!FieldCanBeEmpty(fieldType))
 						{
-							_Errors.Add(string.Format(strResources.stImportInvalidField, sPTextImporterFieldType));
+							_Errors.Add(string.Format(strResources.stImportInvalidField, fieldType));
 							return false;
 						}
 					}
@@ -806,17 +806,17 @@ namespace Galmevo.SPUground.Imports
 						}
 						if (!double.TryParse(cell, NumberStyles.Float, invariantCulture, out var result))
 						{
-							_Errors.Add(string.Format(strResources.stImportInvalidField, sPTextImporterFieldType));
+							_Errors.Add(string.Format(strResources.stImportInvalidField, fieldType));
 							return false;
 						}
-						if (result < 0.0 && FieldMustBePositive(sPTextImporterFieldType))
+						if (result < 0.0 && FieldMustBePositive(fieldType))
 						{
-							_Errors.Add(string.Format(strResources.stImportNegativeField, sPTextImporterFieldType));
+							_Errors.Add(string.Format(strResources.stImportNegativeField, fieldType));
 							return false;
 						}
-						if (result < 1.0 && FieldMustBeGreaterThanOrEqualToOne(sPTextImporterFieldType))
+						if (result < 1.0 && FieldMustBeGreaterThanOrEqualToOne(fieldType))
 						{
-							_Errors.Add(string.Format(strResources.stImportFieldLessThanOne, sPTextImporterFieldType));
+							_Errors.Add(string.Format(strResources.stImportFieldLessThanOne, fieldType));
 							return false;
 						}
 					}
@@ -1617,9 +1617,9 @@ namespace Galmevo.SPUground.Imports
 				{
 					// A hole is matched by "ring/hole" ID. When either part is missing the lookup
 					// gets null and a new hole is created.
-					SPUGHole sPUGHole = AllowUpdate ? _Project.FindHoleByID(HoleIDFromRow(rows)) : null;
-					bool isNew = sPUGHole == null;
-					if (sPUGHole == null)
+					SPUGHole hole = AllowUpdate ? _Project.FindHoleByID(HoleIDFromRow(rows)) : null;
+					bool isNew = hole == null;
+					if (hole == null)
 					{
 						// This only computes the length for the zero-length warning; the length is
 						// in file units when it comes from the Length column.
@@ -1639,8 +1639,8 @@ namespace Galmevo.SPUground.Imports
 						}
 						if (_Parser.Format.HasAllFields(ALL_TOE_FIELDS))
 						{
-							sPUGHole = _Project.CreateHole(CollarPointFromRow(rows), ToePointFromRow(rows), propertiesData);
-							_Project.UndoManager.MarkForAddUndo(sPUGHole);
+							hole = _Project.CreateHole(CollarPointFromRow(rows), ToePointFromRow(rows), propertiesData);
+							_Project.UndoManager.MarkForAddUndo(hole);
 							numAdded++;
 						}
 						else if (_Parser.Format.HasAllFields(HOLE_SPEC_FIELDS))
@@ -1650,8 +1650,8 @@ namespace Galmevo.SPUground.Imports
 							propertiesData.Angle = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Angle)), UnitType.Angle);
 							propertiesData.Bearing = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Bearing)), UnitType.Angle);
 							propertiesData.Length = UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(rows, SPTextImporterFieldType.Length)), UnitType.Length);
-							sPUGHole = _Project.CreateHole(CollarPointFromRow(rows), propertiesData);
-							_Project.UndoManager.MarkForAddUndo(sPUGHole);
+							hole = _Project.CreateHole(CollarPointFromRow(rows), propertiesData);
+							_Project.UndoManager.MarkForAddUndo(hole);
 							numAdded++;
 						}
 						else
@@ -1665,15 +1665,15 @@ namespace Galmevo.SPUground.Imports
 					}
 					else
 					{
-						_Project.UndoManager.MarkForEditUndo(sPUGHole);
+						_Project.UndoManager.MarkForEditUndo(hole);
 						numUpdated++;
 					}
-					if (!HoleFromRow(sPUGHole, rows, isNew, designDecksValid, out var errorMsg))
+					if (!HoleFromRow(hole, rows, isNew, designDecksValid, out var errorMsg))
 					{
 						_Errors.Add(errorMsg);
 					}
-					sPUGHole.DrillHole();
-					sPUGHole.Invalidate(UndoOperation.UndoOperationType.Edit);
+					hole.DrillHole();
+					hole.Invalidate(UndoOperation.UndoOperationType.Edit);
 				}
 				rowNumber++;
 			}
