@@ -184,7 +184,7 @@ namespace Galmevo.SPUground.Forms
 					// Fields left mixed are not written, so each tie keeps its own value.
 					if (!this.cbxSelector.Mixed && this.cbxSelector.comboBoxEdit.SelectedItem != null)
 					{
-						tie.Selector = ((ListItemHelper<RMISSelector>)(this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>)).Payload;
+						tie.Selector = (this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>).Payload;
 						if (tie.InitiationPt != null)
 						{
 							// DLineExt is cleared before InitiationPt is dropped, because
@@ -257,7 +257,7 @@ namespace Galmevo.SPUground.Forms
 		{
 			// Only EBS products take a programmed delay; for other products the delay editor is
 			// disabled.
-			if (this.cbxSelector.comboBoxEdit.SelectedIndex > -1 && ((ListItemHelper<RMISSelector>)(this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>)).Payload.IsEBS())
+			if (this.cbxSelector.comboBoxEdit.SelectedIndex > -1 && (this.cbxSelector.comboBoxEdit.SelectedItem as ListItemHelper<RMISSelector>).Payload.IsEBS())
 			{
 				this.editDelay.Enabled = true;
 				this.labelControl1.Enabled = true;
