@@ -1014,8 +1014,7 @@ namespace Galmevo.SPUground.Imports
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Diameter))
 			{
-				double diameter = LocalParseDiameter(_Parser.Cell(row, SPTextImporterFieldType.Diameter));
-				hole.Diameter = diameter;
+				hole.Diameter = LocalParseDiameter(_Parser.Cell(row, SPTextImporterFieldType.Diameter));
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Comment))
 			{
@@ -1405,12 +1404,11 @@ namespace Galmevo.SPUground.Imports
 			string layerName = _Parser.Cell(row, SPTextImporterFieldType.Layer);
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Layer) && !string.IsNullOrEmpty(layerName))
 			{
-				string text2 = layerName;
-				ILayer iLayer = project.LayerManager.LayerByName(text2);
+				ILayer iLayer = project.LayerManager.LayerByName(layerName);
 				if (iLayer == null)
 				{
 					ILayerGroup iLayerGroup = project.LayerManager.EnsureGroupExists(101, strResources.stImportLayerGroupName, 800);
-					iLayer = iLayerGroup.CreateLayer(0, text2);
+					iLayer = iLayerGroup.CreateLayer(0, layerName);
 					iLayer.ShowLabels = false;
 					iLayer.LineStyle = BaseLayer.LayerLineStyle.Solid;
 					iLayer.LayerColor = Color.Black;
