@@ -282,14 +282,6 @@ namespace Galmevo.SPUground.Calculations
 
             // ValueFunction has already divided by the cell area, so the values are not scaled
             // by the area again here.
-            var areaDivisor = 1.0;
-            for (var i = 0; i < _Cells.GetLength(0); i++)
-            {
-                for (var j = 0; j < _Cells.GetLength(1); j++)
-                {
-                    _Cells[i, j]._Value /= areaDivisor;
-                }
-            }
         }
 
         private void LockCells()
