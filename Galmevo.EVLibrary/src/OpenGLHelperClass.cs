@@ -284,11 +284,11 @@ namespace Galmevo.EVLibrary
                 return;
             }
             SimplePlane plane = new SimplePlane(p1 - p2, p1);
-            T3DVector vector = new T3DVector();
-            T3DVector vector2 = new T3DVector();
-            // vector and vector2 are perpendicular to the axis. The circle at parameter t is
-            // cos(t)·vector + sin(t)·vector2.
-            plane.FindTwoOrthogonalVectors(out vector, out vector2);
+            T3DVector perpU = new T3DVector();
+            T3DVector perpV = new T3DVector();
+            // perpU and perpV are perpendicular to the axis. The circle at parameter t is
+            // cos(t)·perpU + sin(t)·perpV.
+            plane.FindTwoOrthogonalVectors(out perpU, out perpV);
             // Color is white so the texture shows unmodulated.
             GL.Color3(Color.White);
             GL.Enable(EnableCap.Texture2D);
@@ -308,18 +308,18 @@ namespace Galmevo.EVLibrary
                 // theta1 and theta2 allow a partial sweep. The defaults are 0 and 2π, which draw a
                 // full surface.
                 angle = theta1 + (fraction * (theta2 - theta1));
-                T3DVector vector3 = Math.Cos(angle) * vector + Math.Sin(angle) * vector2;
-                vector3.Normalize();
+                T3DVector radial = Math.Cos(angle) * perpU + Math.Sin(angle) * perpV;
+                radial.Normalize();
                 // Radius r2 is at p2 (texture v = 1) and radius r1 is at p1 (v = 0). The normal is
                 // radial only and ignores the taper.
-                T3DVector vector4 = p2 + (r2 * vector3);
-                GL.Normal3(vector3.X, vector3.Y, vector3.Z);
+                T3DVector vertex = p2 + (r2 * radial);
+                GL.Normal3(radial.X, radial.Y, radial.Z);
                 GL.TexCoord2(fraction, 1.0);
-                GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
-                vector4 = p1 + (r1 * vector3);
-                GL.Normal3(vector3.X, vector3.Y, vector3.Z);
+                GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
+                vertex = p1 + (r1 * radial);
+                GL.Normal3(radial.X, radial.Y, radial.Z);
                 GL.TexCoord2(fraction, 0.0);
-                GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
+                GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
             }
             GL.End();
             if (cap)
@@ -328,38 +328,38 @@ namespace Galmevo.EVLibrary
                 GL.PolygonMode(MaterialFace.Front, OpenTK.Graphics.OpenGL.PolygonMode.Fill);
                 GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.Polygon);
                 // The cap normals point outward along the axis, away from the opposite end.
-                T3DVector vector5 = (p1 - p2).Normalized();
+                T3DVector capNormal = (p1 - p2).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
                     fraction = j / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
-                    T3DVector vector6 = cosAngle * vector + sinAngle * vector2;
+                    T3DVector radial = cosAngle * perpU + sinAngle * perpV;
                     // Maps the circle onto the 0..1 texture square, centered at (0.5, 0.5).
                     double texU = (cosAngle * 0.5) + 0.5;
                     double texV = (sinAngle * 0.5) + 0.5;
-                    T3DVector vector7 = p1 + (r1 * vector6);
-                    GL.Normal3(vector5.X, vector5.Y, vector5.Z);
+                    T3DVector vertex = p1 + (r1 * radial);
+                    GL.Normal3(capNormal.X, capNormal.Y, capNormal.Z);
                     GL.TexCoord2(texU, texV);
-                    GL.Vertex3(vector7.X, vector7.Y, vector7.Z);
+                    GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
                 }
                 GL.End();
                 GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.Polygon);
-                vector5 = (p2 - p1).Normalized();
+                capNormal = (p2 - p1).Normalized();
                 for (int k = 0; k <= m; k++)
                 {
                     fraction = k / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
-                    T3DVector vector8 = cosAngle * vector + sinAngle * vector2;
+                    T3DVector radial = cosAngle * perpU + sinAngle * perpV;
                     double texU = (cosAngle * 0.5) + 0.5;
                     double texV = (sinAngle * 0.5) + 0.5;
-                    T3DVector vector9 = p2 + (r2 * vector8);
-                    GL.Normal3(vector5.X, vector5.Y, vector5.Z);
+                    T3DVector vertex = p2 + (r2 * radial);
+                    GL.Normal3(capNormal.X, capNormal.Y, capNormal.Z);
                     GL.TexCoord2(texU, texV);
-                    GL.Vertex3(vector9.X, vector9.Y, vector9.Z);
+                    GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
                 }
                 GL.End();
             }
@@ -395,9 +395,9 @@ namespace Galmevo.EVLibrary
                 return;
             }
             SimplePlane plane = new SimplePlane(p2 - p1, p2);
-            T3DVector vector = new T3DVector();
-            T3DVector vector2 = new T3DVector();
-            plane.FindTwoOrthogonalVectors(out vector, out vector2);
+            T3DVector perpU = new T3DVector();
+            T3DVector perpV = new T3DVector();
+            plane.FindTwoOrthogonalVectors(out perpU, out perpV);
             GL.Color3(Color.White);
             GL.Enable(EnableCap.Texture2D);
             GL.BindTexture(TextureTarget.Texture2D, texture);
@@ -406,43 +406,43 @@ namespace Galmevo.EVLibrary
                 GL.Enable(EnableCap.PolygonStipple);
                 GL.PolygonStipple(OpenGLPolygonStipple.Stipple50);
             }
-            T3DVector vector3 = (p2 - p1).Normalized();
+            T3DVector direction = (p2 - p1).Normalized();
             double segments = Convert.ToDouble(m);
             // A fan from the apex at p1 to the rim of radius r2 around p2.
             GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.TriangleFan);
-            GL.Normal3(vector3.X, vector3.Y, vector3.Z);
+            GL.Normal3(direction.X, direction.Y, direction.Z);
             GL.TexCoord2(0.5, 0.0);
             GL.Vertex3(p1.X, p1.Y, p1.Z);
             for (int i = 0; i <= m; i++)
             {
                 fraction = i / segments;
                 angle = theta1 + (fraction * (theta2 - theta1));
-                vector3 = (Math.Cos(angle) * vector) + (Math.Sin(angle) * vector2);
-                vector3.Normalize();
-                T3DVector vector4 = p2 + (r2 * vector3);
-                GL.Normal3(vector3.X, vector3.Y, vector3.Z);
+                direction = (Math.Cos(angle) * perpU) + (Math.Sin(angle) * perpV);
+                direction.Normalize();
+                T3DVector vertex = p2 + (r2 * direction);
+                GL.Normal3(direction.X, direction.Y, direction.Z);
                 GL.TexCoord2(fraction, 1.0);
-                GL.Vertex3(vector4.X, vector4.Y, vector4.Z);
+                GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
             }
             GL.End();
             if (cap)
             {
                 GL.PolygonMode(MaterialFace.Front, OpenTK.Graphics.OpenGL.PolygonMode.Fill);
                 GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.Polygon);
-                T3DVector vector5 = (p2 - p1).Normalized();
+                T3DVector capNormal = (p2 - p1).Normalized();
                 for (int j = 0; j <= m; j++)
                 {
                     fraction = j / segments;
                     angle = theta1 + (fraction * (theta2 - theta1));
                     double cosAngle = Math.Cos(angle);
                     double sinAngle = Math.Sin(angle);
-                    vector3 = (cosAngle * vector) + (sinAngle * vector2);
+                    direction = (cosAngle * perpU) + (sinAngle * perpV);
                     double texU = (cosAngle * 0.5) + 0.5;
                     double texV = (sinAngle * 0.5) + 0.5;
-                    T3DVector vector6 = p2 + (r2 * vector3);
-                    GL.Normal3(vector5.X, vector5.Y, vector5.Z);
+                    T3DVector vertex = p2 + (r2 * direction);
+                    GL.Normal3(capNormal.X, capNormal.Y, capNormal.Z);
                     GL.TexCoord2(texU, texV);
-                    GL.Vertex3(vector6.X, vector6.Y, vector6.Z);
+                    GL.Vertex3(vertex.X, vertex.Y, vertex.Z);
                 }
                 GL.End();
             }
@@ -461,28 +461,28 @@ namespace Galmevo.EVLibrary
         {
             //theata 1: 0 , 2: 2* Math.PI
             double a = Convert.ToDouble(m);
-            T3DVector vector = new T3DVector(p1.X - p2.X, p1.Y - p2.Y, p1.Z - p2.Z);
-            T3DVector vector1 = new T3DVector(vector);
+            T3DVector direction = new T3DVector(p1.X - p2.X, p1.Y - p2.Y, p1.Z - p2.Z);
+            T3DVector perpU = new T3DVector(direction);
             // A helper vector is offset from the axis so the cross product is not zero. An axis
             // along Y is nudged in X, and any other axis is nudged in Y.
-            if (vector.X == 0.0f && vector.Z == 0.0f)
+            if (direction.X == 0.0f && direction.Z == 0.0f)
             {
-                vector.X = vector.X + 1;
+                direction.X = direction.X + 1;
             }
             else
             {
-                vector.Y = vector.Y + 1;
+                direction.Y = direction.Y + 1;
             }
 
             //Calculates Normal
-            T3DVector vector2 = CROSSPROD(vector1, vector);
+            T3DVector perpV = CROSSPROD(perpU, direction);
             //normal 
-            vector1 = CROSSPROD(vector1, vector2);
+            perpU = CROSSPROD(perpU, perpV);
             // Just turns it into a unit vector
-            Normalise(vector1);
-            // Normalise changes the T3DVector passed in, so vector1 and vector2 become unit length
+            Normalise(perpU);
+            // Normalise changes the T3DVector passed in, so perpU and perpV become unit length
             // in place.
-            Normalise(vector2);
+            Normalise(perpV);
 
             GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.QuadStrip);
             for (int i = 0; i <= m; i++)
@@ -495,24 +495,24 @@ namespace Galmevo.EVLibrary
 
                 // rotate plane vectors by theta
                 // X
-                vector.X = cost * vector1.X + sint * vector2.X;
+                direction.X = cost * perpU.X + sint * perpV.X;
                 // Y
-                vector.Y = cost * vector1.Y + sint * vector2.Y;
+                direction.Y = cost * perpU.Y + sint * perpV.Y;
                 // Z
-                vector.Z = cost * vector1.Z + sint * vector2.Z;
+                direction.Z = cost * perpU.Z + sint * perpV.Z;
 
                 // NORMALISE 
-                Normalise(vector);
+                Normalise(direction);
 
                 T3DVector rData;
 
-                rData = p2 + r2 * vector;
+                rData = p2 + r2 * direction;
 
-                GL.Normal3(vector.X, vector.Y, vector.Z);
+                GL.Normal3(direction.X, direction.Y, direction.Z);
                 GL.TexCoord2(x / a, 1.0f);
                 GL.Vertex3(rData.X, rData.Y, rData.Z);
-                rData = p1 + r1 * vector;
-                GL.Normal3(vector.X, vector.Y, vector.Z);
+                rData = p1 + r1 * direction;
+                GL.Normal3(direction.X, direction.Y, direction.Z);
                 GL.TexCoord2(x / a, 0.0f);
                 GL.Vertex3(rData.X, rData.Y, rData.Z);
             }
@@ -560,12 +560,12 @@ namespace Galmevo.EVLibrary
             else
             {
                 SimplePlane plane = new SimplePlane(p2 - p1, p2);
-                T3DVector vector;
-                T3DVector vector2;
-                plane.FindTwoOrthogonalVectors(out vector, out vector2);
+                T3DVector offsetU;
+                T3DVector offsetV;
+                plane.FindTwoOrthogonalVectors(out offsetU, out offsetV);
                 // The half-width of each quad is r1.
-                vector.Scale(r1);
-                vector2.Scale(r1);
+                offsetU.Scale(r1);
+                offsetV.Scale(r1);
                 GL.Color3(Color.White);
                 GL.Enable(EnableCap.Texture2D);
                 GL.BindTexture(TextureTarget.Texture2D, texture);
@@ -580,48 +580,48 @@ namespace Galmevo.EVLibrary
                 GL.Begin(OpenTK.Graphics.OpenGL.PrimitiveType.Quads);
 
 
-                T3DVector vector3 = (p2 - vector);
+                T3DVector corner = (p2 - offsetU);
                 GL.TexCoord2(0.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p2 + vector);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p2 + offsetU);
                 GL.TexCoord2(1.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p1 + vector);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p1 + offsetU);
                 GL.TexCoord2(1.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p1 - vector);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p1 - offsetU);
                 GL.TexCoord2(0.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
 
 
-                vector3 = (p2 - vector2);
+                corner = (p2 - offsetV);
                 GL.TexCoord2(0.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p2 + vector2);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p2 + offsetV);
                 GL.TexCoord2(1.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p1 + vector2);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p1 + offsetV);
                 GL.TexCoord2(1.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = (p1 - vector2);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = (p1 - offsetV);
                 GL.TexCoord2(0.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
 
-                // The third quad starts at the midpoint plus vector2, then steps by -2·vector2 and
-                // -2·vector, ending on the opposite corners.
-                T3DVector vector4 = T3DVector.FindIntermediate(p1, p2, 0.5f) + vector2;
-                vector3 = vector4 - vector;
+                // The third quad starts at the midpoint plus offsetV, then steps by -2·offsetV and
+                // -2·offsetU, ending on the opposite corners.
+                T3DVector midEdge = T3DVector.FindIntermediate(p1, p2, 0.5f) + offsetV;
+                corner = midEdge - offsetU;
                 GL.TexCoord2(0.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 = vector4 + vector;
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner = midEdge + offsetU;
                 GL.TexCoord2(1.0f, 1.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 -= vector2 + vector2;
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner -= offsetV + offsetV;
                 GL.TexCoord2(1.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
-                vector3 -= vector + vector;
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
+                corner -= offsetU + offsetU;
                 GL.TexCoord2(0.0f, 0.0f);
-                GL.Vertex3(vector3.X, vector3.Y, vector3.Z);
+                GL.Vertex3(corner.X, corner.Y, corner.Z);
 
 
                 GL.End();
