@@ -614,7 +614,7 @@ namespace Galmevo.SPUground.Imports
 				_OnErrorAction = OnErrorAction.ignore;
 			}
 
-			List<T3DVector> list = [];
+			List<T3DVector> points = [];
 			int rowNumber = 1;
 			int numImported = 0;
 			foreach (string[] rows in _Parser.Rows)
@@ -623,7 +623,7 @@ namespace Galmevo.SPUground.Imports
 				{
 					if (ValidateDoubleFields(rows, ALL_COLLAR_FIELDS))
 					{
-						list.Add(CollarPointFromRow(rows));
+						points.Add(CollarPointFromRow(rows));
 						numImported++;
 					}
 					else if (!HandleError(rowNumber))
@@ -637,7 +637,7 @@ namespace Galmevo.SPUground.Imports
 			{
 				MessageBoxEnh.Show(string.Format(strResources.stImportPointStatus, numImported));
 			}
-			return list;
+			return points;
 		}
 
 		public EVPolyline ImportPolyline(bool silent = false)
@@ -651,7 +651,7 @@ namespace Galmevo.SPUground.Imports
 				_OnErrorAction = OnErrorAction.ignore;
 			}
 
-			EVPolyline eVPolyline = new EVPolyline();
+			EVPolyline polyline = new EVPolyline();
 			int rowNumber = 1;
 			int numImported = 0;
 			foreach (string[] rows in _Parser.Rows)
@@ -660,7 +660,7 @@ namespace Galmevo.SPUground.Imports
 				{
 					if (ValidateDoubleFields(rows, ALL_COLLAR_FIELDS))
 					{
-						eVPolyline.CoordsList.Add(CollarPointFromRow(rows));
+						polyline.CoordsList.Add(CollarPointFromRow(rows));
 						numImported++;
 					}
 					else if (!HandleError(rowNumber))
@@ -674,24 +674,24 @@ namespace Galmevo.SPUground.Imports
 			{
 				MessageBoxEnh.Show(string.Format(strResources.stImportPolylineStatus, numImported));
 			}
-			return eVPolyline;
+			return polyline;
 		}
 
 		public string[] ImportExplosives()
 		{
-			Hashtable hashtable = new Hashtable();
+			Hashtable explosiveNames = new Hashtable();
 			foreach (string[] rows in _Parser.Rows)
 			{
 				if (!IsEmpty(rows))
 				{
 					string explosiveName = _Parser.Cell(rows, SPTextImporterFieldType.Explosive);
-					if (!string.IsNullOrEmpty(explosiveName) && !hashtable.ContainsKey(explosiveName))
+					if (!string.IsNullOrEmpty(explosiveName) && !explosiveNames.ContainsKey(explosiveName))
 					{
-						hashtable.Add(explosiveName, explosiveName);
+						explosiveNames.Add(explosiveName, explosiveName);
 					}
 				}
 			}
-			return hashtable.Values.Cast<string>().ToArray();
+			return explosiveNames.Values.Cast<string>().ToArray();
 		}
 
 		/// <summary>
@@ -863,13 +863,13 @@ namespace Galmevo.SPUground.Imports
 			string s = text;
 			// An "mm" suffix is taken as millimetres and an "in" suffix as inches times 25.4, for
 			// example "4in" gives 101.6. A bare number goes through the external diameter unit.
-			if (text.EndsWith("mm") && double.TryParse(text.Substring(0, text.Length - 2).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var result2))
+			if (text.EndsWith("mm") && double.TryParse(text.Substring(0, text.Length - 2).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var millimetres))
 			{
-				return result2;
+				return millimetres;
 			}
-			if (text.EndsWith("in") && double.TryParse(text.Substring(0, text.Length - 2).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var result3))
+			if (text.EndsWith("in") && double.TryParse(text.Substring(0, text.Length - 2).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var inches))
 			{
-				return result3 * 25.4;
+				return inches * 25.4;
 			}
 			if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var result))
 			{
@@ -896,25 +896,25 @@ namespace Galmevo.SPUground.Imports
 		/// </summary>
 		private void CalculateHoleFromToePointFromRow(BaseHole hole, string[] row)
 		{
-			T3DVector t3DVector = new T3DVector(UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeX)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeY)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeZ)) * UnitsMgr.ZDirection, UnitType.Length));
-			T3DVector t3DVector2 = new T3DVector(0.0, 0.0, hole.Length);
-			t3DVector2.Rotate(T3DVector.XUnitVector, hole.Angle);
-			t3DVector2.Rotate(T3DVector.ZUnitVector, 0.0 - hole.Bearing);
-			hole.Coords.AssignData(t3DVector.Add(t3DVector2));
+			T3DVector toe = new T3DVector(UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeX)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeY)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeZ)) * UnitsMgr.ZDirection, UnitType.Length));
+			T3DVector toeToCollar = new T3DVector(0.0, 0.0, hole.Length);
+			toeToCollar.Rotate(T3DVector.XUnitVector, hole.Angle);
+			toeToCollar.Rotate(T3DVector.ZUnitVector, 0.0 - hole.Bearing);
+			hole.Coords.AssignData(toe.Add(toeToCollar));
 		}
 
 		private void CalculateToePointFromRow(BaseHole hole, string[] row)
 		{
-			T3DVector t3DVector = new T3DVector(UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeX)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeY)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeZ)) * UnitsMgr.ZDirection, UnitType.Length));
-			t3DVector.SubVector(hole.Coords);
-			hole.Length = t3DVector.Magnitude();
+			T3DVector collarToToe = new T3DVector(UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeX)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeY)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeZ)) * UnitsMgr.ZDirection, UnitType.Length));
+			collarToToe.SubVector(hole.Coords);
+			hole.Length = collarToToe.Magnitude();
 			// Adding 2π before the modulo keeps the bearing in [0, 2π), for example -0.5 becomes
 			// about 5.78.
-			hole.Bearing = (t3DVector.HorzAngle() + Math.PI * 2.0) % (Math.PI * 2.0);
+			hole.Bearing = (collarToToe.HorzAngle() + Math.PI * 2.0) % (Math.PI * 2.0);
 			hole.SliceDir = hole.Bearing;
 			// The stored angle is measured from the downward vertical, as π minus the vector's
 			// vertical angle.
-			hole.Angle = Math.PI - t3DVector.VertAngle();
+			hole.Angle = Math.PI - collarToToe.VertAngle();
 		}
 
 		private SPUGHoleDesignData DesignDataFromRow(string[] row)
@@ -1035,7 +1035,7 @@ namespace Galmevo.SPUground.Imports
 				string explosiveName = _Parser.Cell(row, SPTextImporterFieldType.Explosive);
 				if (explosiveName != null)
 				{
-					string lookup = _Lookup.GetLookup(explosiveName);
+					string resourceId = _Lookup.GetLookup(explosiveName);
 					double? chargeLength = null;
 					if (_Parser.Format.HasField(SPTextImporterFieldType.ChargeLength))
 					{
@@ -1048,20 +1048,20 @@ namespace Galmevo.SPUground.Imports
 						// cell is blank or not a number.
 						chargeLength = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Length)) - GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Stemming));
 					}
-					if (chargeLength.HasValue && lookup != null)
+					if (chargeLength.HasValue && resourceId != null)
 					{
 						// The explosive lookup is tried first as a global resource id, then as a
 						// local one. When neither matches, no loading is set.
-						if (_Project.Resources.ContainsGRID(lookup))
+						if (_Project.Resources.ContainsGRID(resourceId))
 						{
-							if (_Project.Resources.GetResource(lookup) is ExplResource explResource)
+							if (_Project.Resources.GetResource(resourceId) is ExplResource explosive)
 							{
-								hole.SetSimpleLoading(explResource, chargeLength.Value);
+								hole.SetSimpleLoading(explosive, chargeLength.Value);
 							}
 						}
-						else if (_Project.Resources.ContainsRID(lookup) && _Project.Resources.GetResourceFromRID(lookup) is ExplResource explResource2)
+						else if (_Project.Resources.ContainsRID(resourceId) && _Project.Resources.GetResourceFromRID(resourceId) is ExplResource explosive)
 						{
-							hole.SetSimpleLoading(explResource2, chargeLength.Value);
+							hole.SetSimpleLoading(explosive, chargeLength.Value);
 						}
 					}
 				}
@@ -1162,19 +1162,19 @@ namespace Galmevo.SPUground.Imports
 							}
 							holeLoadingDeck = hole.Loading.AddDeck(1, HoleDeckType.Decking);
 						}
-						string lookup2 = _Lookup.GetLookup(productName);
-						if (_Project.Resources.ContainsGRID(lookup2))
+						string resourceId = _Lookup.GetLookup(productName);
+						if (_Project.Resources.ContainsGRID(resourceId))
 						{
-							if (_Project.Resources.GetResource(lookup2) is ExplResource explosive)
+							if (_Project.Resources.GetResource(resourceId) is ExplResource explosive)
 							{
 								holeLoadingDeck.Explosive = explosive;
 							}
 						}
-						else if (_Project.Resources.ContainsRID(lookup2))
+						else if (_Project.Resources.ContainsRID(resourceId))
 						{
-							if (_Project.Resources.GetResourceFromRID(lookup2) is ExplResource explosive2)
+							if (_Project.Resources.GetResourceFromRID(resourceId) is ExplResource explosive)
 							{
-								holeLoadingDeck.Explosive = explosive2;
+								holeLoadingDeck.Explosive = explosive;
 							}
 						}
 						else
@@ -1248,12 +1248,12 @@ namespace Galmevo.SPUground.Imports
 
 			if (_Parser.Format.HasField(SPTextImporterFieldType.EbsHoleTime))
 			{
-				string s = _Parser.Cell(row, SPTextImporterFieldType.EbsHoleTime);
-				if (!string.IsNullOrEmpty(s))
+				string holeTimeCell = _Parser.Cell(row, SPTextImporterFieldType.EbsHoleTime);
+				if (!string.IsNullOrEmpty(holeTimeCell))
 				{
 					// The EBS hole time uses the current culture and throws on text that is not a
 					// number. Negative times are ignored.
-					double holeTime = Convert.ToDouble(s);
+					double holeTime = Convert.ToDouble(holeTimeCell);
 					if (holeTime >= 0.0)
 					{
 						hole.ProgramTime = holeTime;
@@ -1288,18 +1288,18 @@ namespace Galmevo.SPUground.Imports
 				// but is empty, the detonator depth is not used as a fallback.
 				if (_Parser.Format.HasField(primDepthFieldType))
 				{
-					string s2 = _Parser.Cell(row, primDepthFieldType);
-					if (!string.IsNullOrEmpty(s2))
+					string primerDepthCell = _Parser.Cell(row, primDepthFieldType);
+					if (!string.IsNullOrEmpty(primerDepthCell))
 					{
-						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(s2), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(primerDepthCell), UnitType.Length);
 					}
 				}
 				else if (_Parser.Format.HasField(detDepthFieldType))
 				{
-					string s3 = _Parser.Cell(row, detDepthFieldType);
-					if (!string.IsNullOrEmpty(s3))
+					string detDepthCell = _Parser.Cell(row, detDepthFieldType);
+					if (!string.IsNullOrEmpty(detDepthCell))
 					{
-						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(s3), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(detDepthCell), UnitType.Length);
 					}
 				}
 				double? delay = null;
@@ -1335,19 +1335,19 @@ namespace Galmevo.SPUground.Imports
 				{
 					if (depth.HasValue)
 					{
-						InitiationPoint initiationPoint2 = new InitiationPoint(hole.Loading, Selector);
+						InitiationPoint initiationPoint = new InitiationPoint(hole.Loading, Selector);
 						if (delay.HasValue)
 						{
-							initiationPoint2.ProgramTime = delay.Value;
+							initiationPoint.ProgramTime = delay.Value;
 						}
 						if (_Parser.Format.HasField(primDepthFieldType))
 						{
-							initiationPoint2.Primer = PrimerSelector;
-							initiationPoint2.Drx = DrxSelector;
+							initiationPoint.Primer = PrimerSelector;
+							initiationPoint.Drx = DrxSelector;
 						}
-						initiationPoint2.Position = InitPointPosition.FromBottom;
-						initiationPoint2.Depth = depth.Value;
-						hole.Loading.InitPoints.Add(initiationPoint2);
+						initiationPoint.Position = InitPointPosition.FromBottom;
+						initiationPoint.Depth = depth.Value;
+						hole.Loading.InitPoints.Add(initiationPoint);
 					}
 					else
 					{
@@ -1404,18 +1404,18 @@ namespace Galmevo.SPUground.Imports
 			string layerName = _Parser.Cell(row, SPTextImporterFieldType.Layer);
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Layer) && !string.IsNullOrEmpty(layerName))
 			{
-				ILayer iLayer = project.LayerManager.LayerByName(layerName);
-				if (iLayer == null)
+				ILayer layer = project.LayerManager.LayerByName(layerName);
+				if (layer == null)
 				{
-					ILayerGroup iLayerGroup = project.LayerManager.EnsureGroupExists(101, strResources.stImportLayerGroupName, 800);
-					iLayer = iLayerGroup.CreateLayer(0, layerName);
-					iLayer.ShowLabels = false;
-					iLayer.LineStyle = BaseLayer.LayerLineStyle.Solid;
-					iLayer.LayerColor = Color.Black;
-					iLayer.Visible = true;
-					iLayer.Group.Visible = true;
+					ILayerGroup layerGroup = project.LayerManager.EnsureGroupExists(101, strResources.stImportLayerGroupName, 800);
+					layer = layerGroup.CreateLayer(0, layerName);
+					layer.ShowLabels = false;
+					layer.LineStyle = BaseLayer.LayerLineStyle.Solid;
+					layer.LayerColor = Color.Black;
+					layer.Visible = true;
+					layer.Group.Visible = true;
 				}
-				return iLayer;
+				return layer;
 			}
 			return project.LayerManager.DefaultLayer;
 		}
@@ -1506,7 +1506,7 @@ namespace Galmevo.SPUground.Imports
 			// creation cannot be undone.
 			_LayerGroup = _Project.LayerManager.EnsureGroupExists(101, strResources.stImportLayerGroupName, 800);
 			_Project.UndoManager.BeginTransaction(strResources.stAddPoints);
-			Dictionary<ILayer, List<T3DVector>> dictionary = [];
+			Dictionary<ILayer, List<T3DVector>> pointsByLayer = [];
 			foreach (string[] rows in _Parser.Rows)
 			{
 				if (IsEmpty(rows))
@@ -1518,16 +1518,16 @@ namespace Galmevo.SPUground.Imports
 				{
 					if (groupImportedPoints)
 					{
-						ILayer key = LayerFromRow(rows, _Project);
-						if (!dictionary.TryGetValue(key, out var value))
+						ILayer layer = LayerFromRow(rows, _Project);
+						if (!pointsByLayer.TryGetValue(layer, out var layerPoints))
 						{
-							value = [];
-							dictionary.Add(key, value);
+							layerPoints = [];
+							pointsByLayer.Add(layer, layerPoints);
 						}
-						T3DVector t3DVector = CollarPointFromRow(rows);
-						if (t3DVector != null)
+						T3DVector point = CollarPointFromRow(rows);
+						if (point != null)
 						{
-							value.Add(t3DVector);
+							layerPoints.Add(point);
 						}
 					}
 					else
@@ -1555,13 +1555,13 @@ namespace Galmevo.SPUground.Imports
 			// so their order follows the first time each layer appeared.
 			if (groupImportedPoints)
 			{
-				foreach (ILayer key2 in dictionary.Keys)
+				foreach (ILayer layer in pointsByLayer.Keys)
 				{
 					PolylineClass polylineClass = new PolylineClass(PolylineClassType.Points)
 					{
-						Layer = key2
+						Layer = layer
 					};
-					polylineClass.CoordsList.AddRange(dictionary[key2]);
+					polylineClass.CoordsList.AddRange(pointsByLayer[layer]);
 					_Project.AddEntity(polylineClass, false);
 					_Project.UndoManager.MarkForAddUndo(polylineClass);
 				}
