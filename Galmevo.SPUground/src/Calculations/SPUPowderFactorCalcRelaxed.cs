@@ -286,14 +286,13 @@ namespace Galmevo.SPUground.Calculations
 
         private void LockCells()
         {
-            var cells = _Cells;
-            var lastI = cells.GetUpperBound(0);
-            var lastJ = cells.GetUpperBound(1);
-            for (var i = cells.GetLowerBound(0); i <= lastI; i++)
+            var lastI = _Cells.GetUpperBound(0);
+            var lastJ = _Cells.GetUpperBound(1);
+            for (var i = _Cells.GetLowerBound(0); i <= lastI; i++)
             {
-                for (var j = cells.GetLowerBound(1); j <= lastJ; j++)
+                for (var j = _Cells.GetLowerBound(1); j <= lastJ; j++)
                 {
-                    var cell = cells[i, j];
+                    var cell = _Cells[i, j];
                     var midPt = cell.MidPt;
                     if (_ChargeZonePolygons.Any(x => EVGeometricAlgor.Is2DPtInside(x.CoordsList, midPt)))
                     {
