@@ -148,6 +148,20 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void TriangleEdgeTestsCheckTheEdgeOfThatNumber()
+		{
+			// Edges are numbered p1-p2, p2-p3, p3-p1; (2, -1) lies beyond p1-p2 only.
+			var tri = new Galmevo.EVLibrary.Classes.SimpleTriangle(new T3DVector(0, 0, 0), new T3DVector(4, 0, 0), new T3DVector(0, 4, 0));
+			var p = new T3DVector(2, -1, 0);
+			Assert.False(tri.IsWithin(p, out int edge));
+			Assert.Equal(0, edge);
+			Assert.False(tri.IsWithin(p, 0));
+			Assert.True(tri.IsWithin(p, 1));
+			Assert.True(tri.IsWithin(p, 2));
+			Assert.False(tri.IsWithin(new T3DVector(-1, 2, 0), 2));
+		}
+
+		[Fact]
 		public void PolygonOffsetShrinksOrGrowsWhicheverWayItRuns()
 		{
 			var square = new List<T3DVector> { new T3DVector(0, 0, 0), new T3DVector(4, 0, 0), new T3DVector(4, 4, 0), new T3DVector(0, 4, 0) };

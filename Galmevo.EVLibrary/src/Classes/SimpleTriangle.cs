@@ -173,11 +173,11 @@ namespace Galmevo.EVLibrary.Classes
 			double u, v, w;
 			GetBarycentricCoordinates(p, out u, out v, out w);
 			if (edge == 0)
-				return u >= 0;
-			else if (edge == 1)
-				return v >= 0;
-			else
 				return w >= 0;
+			else if (edge == 1)
+				return u >= 0;
+			else
+				return v >= 0;
 		}
 
 		public bool IsWithin(T3DVector p, out int edge)
