@@ -606,7 +606,7 @@ namespace Galmevo.EVLibrary
             GL.MatrixMode(MatrixMode.Modelview);
             GL.PointSize(2);
 
-            RenderData(new Set<ViewObjectMode>(ViewObjectMode.Selection), selectedOnly, true);
+            RenderDataForPicking(selectedOnly, true);
             GL.Flush();
 
             GL.MatrixMode(MatrixMode.Projection);
@@ -624,13 +624,14 @@ namespace Galmevo.EVLibrary
             for (int i = 0; i < hits; i++)
             {
                 // Each record is read with a stride of 4 ints (name count, min depth, max depth,
-                // one name), so this relies on exactly one name per hit.
-                uint name = (uint)_SelectBuffer[i * 4 + 1];
+                // one name), so this relies on exactly one name per hit. The hit nearest the eye
+                // (smallest min depth) wins.
+                uint depth = (uint)_SelectBuffer[i * 4 + 1];
                 int id = _SelectBuffer[i * 4 + 3];
 
-                if (zMin >= id)
+                if (zMin >= depth)
                 {
-                    zMin = (uint)id;
+                    zMin = depth;
                     selectedId = id;
                 }
             }

@@ -87,6 +87,44 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void SelectModePickingTakesTheNearestOfTheObjectsUnderTheMouse()
+		{
+			BaseEntityOwner owner = new BaseEntityOwner();
+			using (Form form = new Form { ClientSize = new Size(400, 300) })
+			{
+				EVOpenGLControl view = new EVOpenGLControl { Dock = DockStyle.Fill };
+				form.Controls.Add(view);
+				owner.AttachView(view);
+				form.Show();
+				Pump();
+
+				// Two lines cross at (50, 40), one above the other; the plan view looks down on them.
+				SimpleLineClass a = new SimpleLineClass(new T3DVector(10, 40, 60), new T3DVector(90, 40, 60), owner.LayerManager.DefaultLayer);
+				SimpleLineClass b = new SimpleLineClass(new T3DVector(50, 0, 50), new T3DVector(50, 80, 50), owner.LayerManager.DefaultLayer);
+				owner.AddEntity(a);
+				owner.AddEntity(b);
+				owner.SelectNone();
+				owner.Invalidate(SPInvalidationSet.INVLD_ALL);
+				owner.RefreshViews();
+				view.ZoomAll();
+				Pump();
+
+				int idA = view.SelectAtColorPicking(view.WorldToScreen(new T3DVector(20, 40, 60)), false);
+				int idB = view.SelectAtColorPicking(view.WorldToScreen(new T3DVector(50, 70, 50)), false);
+				Assert.NotEqual(idA, idB);
+				Point cross = view.WorldToScreen(new T3DVector(50, 40, 60));
+				Assert.Equal(idA, view.SelectAt(new Rectangle(cross.X, view.Height - cross.Y, 5, 5), false));
+
+				// Lowered below b, a is no longer the one picked.
+				a.Move(new T3DVector(0, 0, -20), -1);
+				owner.Invalidate(SPInvalidationSet.INVLD_ALL);
+				owner.RefreshViews();
+				Pump();
+				Assert.Equal(idB, view.SelectAt(new Rectangle(cross.X, view.Height - cross.Y, 5, 5), false));
+			}
+		}
+
+		[Fact]
 		public void ZoomAllInPerspectiveOnAnEmptyViewKeepsThePerspectiveView()
 		{
 			BaseEntityOwner owner = new BaseEntityOwner();
