@@ -117,10 +117,10 @@ namespace Galmevo.EVLibrary
                Y = _MouseStart.Y;
             }
             _Manager.EditView.ScreenToWorld(X, Y, cur);
-            // The grid snap runs after the target snap, so when grid snapping is on it gets the
-            // last word on the stored point.
-            SnapToTarget(X, Y, cur);
-            _Manager.EditView.SnapPointToGrid(cur);
+            // The grid snap applies only when no target was snapped to, so a click on a joinable
+            // entity keeps the joined point.
+            if (!SnapToTarget(X, Y, cur))
+               _Manager.EditView.SnapPointToGrid(cur);
             if (_Active)
             {
                // The second click fixes the arrow end from the snapped point, not from the

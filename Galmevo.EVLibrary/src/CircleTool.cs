@@ -124,10 +124,10 @@ namespace Galmevo.EVLibrary
                Y = _MouseStart.Y;
             }
             // V and H lock the screen axes to the previous click, as in the arrow tool; grid
-            // snapping runs last and wins.
+            // snapping applies only when no target was snapped to.
             T3DVector cur = _Manager.EditView.ScreenToWorld(new System.Drawing.Point(X, Y));
-            SnapToTarget(X, Y, cur);
-            _Manager.EditView.SnapPointToGrid(cur);
+            if (!SnapToTarget(X, Y, cur))
+               _Manager.EditView.SnapPointToGrid(cur);
             if (_Active)
             {
                // The radius point is taken from the snapped click, not from the unsnapped preview

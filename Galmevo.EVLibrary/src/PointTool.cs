@@ -10,7 +10,7 @@ namespace Galmevo.EVLibrary
 {
     /// <summary>
     /// Design tool that adds a point on the default layer at each left click, snapped to a target
-    /// and then to the grid.
+    /// or else to the grid.
     /// </summary>
     public class PointTool : BaseTool
     {
@@ -68,9 +68,9 @@ namespace Galmevo.EVLibrary
             if (e.Button == MouseButtons.Left)
             {
                 T3DVector coords = new T3DVector();
-                // Target snapping comes first, then grid snapping.
-                SnapToTarget(e.Location, coords);
-                _Manager.EditView.SnapPointToGrid(coords);
+                // Target snapping comes first, then grid snapping when no target was snapped to.
+                if (!SnapToTarget(e.Location, coords))
+                    _Manager.EditView.SnapPointToGrid(coords);
                 MarkPoint(coords);
             }
         }

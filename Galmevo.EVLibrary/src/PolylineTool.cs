@@ -261,11 +261,11 @@ namespace Galmevo.EVLibrary
                     y = _MouseStart.Y;
                 }
 
-                // Order matters: screen to world first, then object snap, then grid snap, so the
-                // grid has the final say on the stored vertex.
+                // Order matters: screen to world first, then object snap, then grid snap only when
+                // no object was snapped to, so a joined vertex stays on its target.
                 _Manager.EditView.ScreenToWorld(x, y, coords);
-                SnapToTarget(x, y, coords);
-                _Manager.EditView.SnapPointToGrid(coords);
+                if (!SnapToTarget(x, y, coords))
+                    _Manager.EditView.SnapPointToGrid(coords);
                 // A new vector is created per click, so each stored vertex is its own object and
                 // later edits to coords elsewhere do not move it.
                 _Coords.Add(coords);

@@ -174,8 +174,8 @@ namespace Galmevo.EVLibrary
                 }
 
                 _Manager.EditView.ScreenToWorld(x, y, coords);
-                SnapToTarget(x, y, coords);
-                _Manager.EditView.SnapPointToGrid(coords);
+                if (!SnapToTarget(x, y, coords))
+                    _Manager.EditView.SnapPointToGrid(coords);
                 
                 // The second click completes the line; the first click only sets the start point.
                 if (_Active)

@@ -71,6 +71,32 @@ namespace Tests.EVLibrary
 		}
 
 		[Fact]
+		public void DrawingToolsJoinThePointTheyAreClickedOnWhileSnappingToTheGrid()
+		{
+			// The free click takes the 3 m grid; the click on the point at (100, 80), off the
+			// grid, lands on it (the circle's centre is its first click, the rest end at their last).
+			T3DVector free = new T3DVector(61.4, 10.4, 0), target = new T3DVector(100, 80, 0);
+			foreach (BaseTool tool in new BaseTool[] { new ArrowTool(), new SimpleLineTool(), new PolylineTool(), new CircleTool(), new PointTool() })
+				using (Bench bench = new Bench())
+				{
+					bench.View.ShowGrid = true;
+					bench.View.GridMode = EVGridMode.Planar;
+					bench.View.SnapToGrid = true;
+					bench.View.SimpleGridSpacing = 3;
+					bench.Tools.AddTool(tool);
+					bench.Tools.CurrentTool = tool;
+					bool circle = tool is CircleTool;
+					bench.Click(circle ? target : free);
+					bench.Click(circle ? free : target);
+					bench.DoubleClick();
+					IEntity added = bench.Owner.Entities().Last();
+					Near(target, added.GetGrip(circle || tool is PointTool ? 0 : 1));
+					if (!circle)
+						Near(new T3DVector(60, 9, 0), bench.Owner.Entities().Reverse().Skip(tool is PointTool ? 1 : 0).First().GetGrip(0));
+				}
+		}
+
+		[Fact]
 		public void CircleToolCentresOnTheFirstClickThroughTheSecond()
 		{
 			using (Bench bench = new Bench())
