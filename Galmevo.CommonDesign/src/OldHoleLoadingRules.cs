@@ -830,11 +830,11 @@ namespace Galmevo.CommonDesign {
                 foreach (HoleLoadingRuleTest test in rule.Conditions) {
                     if (test.DataValueType == RuleDataValue.HoleType) {
                         // Convert.ToInt32 throws on non-numeric text. Values 1 to nDomains are
-                        // mirrored. For example, with 5 domains, 2 becomes 3. Values of 0 or less,
+                        // mirrored. For example, with 5 domains, 2 becomes 4. Values of 0 or less,
                         // or above nDomains, stay unchanged.
                         int val = Convert.ToInt32(test.Value);
                         if (val > 0 && val <= nDomains) {
-                            test.Value = Convert.ToString(nDomains - val);
+                            test.Value = Convert.ToString(nDomains + 1 - val);
                         }
                     }
                 }

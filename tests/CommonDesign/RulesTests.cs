@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Galmevo.CommonDesign;
 using Xunit;
 
@@ -100,6 +101,19 @@ namespace Tests.CommonDesign
 
             Assert.True(rules.ApplyRules(new HoleLoading { Diameter = 89, Length = 12 }, new RuleHole { HoleID = "A12" }));
             Assert.False(rules.ApplyRules(new HoleLoading { Diameter = 89, Length = 12 }, new RuleHole { HoleID = "XA12" }));
+        }
+
+        [Fact]
+        public void DomainsRelabelledAsAMirror()
+        {
+            // With 5 domains, 1 and 5 trade places, 2 becomes 4, and 3 stays.
+            OldHoleLoadingRules rules = Rules();
+            foreach (string domain in new[] { "1", "2", "3", "5" })
+                rules.Rules[0].AddCondition(RuleDataValue.HoleType, RuleCondition.rcEqual, domain);
+
+            rules.RelabelDomains(5);
+
+            Assert.Equal(new[] { "5", "4", "3", "1" }, rules.Rules[0].Conditions.Skip(1).Select(c => c.Value));
         }
 
         [Fact]
