@@ -9,6 +9,7 @@ using Galmevo.CommonDesign;
 using Galmevo.CommonDesign.Classes;
 using Galmevo.CommonDesign.Controls;
 using Galmevo.CommonDesign.Forms;
+using Galmevo.RMLibrary;
 using Tests.WinForms;
 using Xunit;
 
@@ -118,6 +119,36 @@ namespace Tests.CommonDesign
                 Assert.False(frmEditLoadingDlg.Execute(null, loading, 0, null));
             });
             Assert.Equal(2, loading.NumDecks);
+        }
+
+        [Fact]
+        public void IgnoredLoadingWarningKeepsTheEditManual()
+        {
+            // A 200 m gassed emulsion column is past its critical density, so OK warns; the
+            // user ignores the warning and the edited loading leaves its template.
+            ExplResource emulsion = LoadingTests.Product("Emulsion");
+            emulsion.CalculatedDensityData = new CalculatedDensity { TargetCupDensity = 0.9, MaxDensity = 1.3 };
+            emulsion.CalculatedDensityData.CriticalDensities.Add(new CriticalDensity { Density = 1.25 });
+            BlastContext.Context.SPDefaultValues.VariableDensitySettings.EnableVariableDensity = true;
+            HoleLoading loading = LoadingTests.Loading(200);
+            loading.Angle = 90;
+            loading.TemplateName = "Ring template";
+            bool ok = false;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmEditLoadingDlg>(dlg =>
+                {
+                    Click(dlg, "btnAddDeck");
+                    WinFormsTestUtil.Answer<frmMsgBox>(box => All(box).OfType<Button>().Single(b => b.Text == "Ignore").PerformClick());
+                    Click(dlg, "btnOK");
+                });
+                ok = frmEditLoadingDlg.Execute(null, loading, 0, null);
+            });
+
+            Assert.True(ok);
+            Assert.Equal(3, loading.NumDecks);
+            Assert.True(loading.ManuallyEditted);
+            Assert.Equal("Manual loading", loading.TemplateName);
         }
 
         [Fact]

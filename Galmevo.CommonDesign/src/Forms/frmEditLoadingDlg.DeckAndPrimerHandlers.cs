@@ -531,8 +531,8 @@ namespace Galmevo.CommonDesign.Forms
 			if (!ValidateWirelessUnits())
 				e.Cancel = true;
 			string msg;
-			// A failed verification always returns before the template is cleared and the UI
-			// preferences are saved, even when the user picks Ignore and the dialog closes.
+			// A failed verification returns before the template is cleared and the UI preferences
+			// are saved only when the user picks Cancel and the dialog stays open.
 			if (!_Loading.VerifyLoading((_Options & EL_IS_EDIT_RULE) != 0, out msg))
 			{
 				// The custom buttons return 1 for Ignore and 0 for Cancel, and only 0 keeps the
@@ -541,8 +541,10 @@ namespace Galmevo.CommonDesign.Forms
 					MessageBoxIcon.Warning, new MessageBoxEnhButton[]{
 					new MessageBoxEnhButton(StrResources.stIgnore, 1, StrResources.stIgnoreLoadWarnHint, true, false),
 					new MessageBoxEnhButton(StrResources.stCancel, 0, StrResources.stCancelLoadWarnHint, false, true)}) == 0)
-						e.Cancel = true;
-				return;
+				{
+					e.Cancel = true;
+					return;
+				}
 			}
 			// An edited loading is detached from its template and marked manual, so a later
 			// template reapply does not overwrite the user's changes.
