@@ -286,6 +286,24 @@ namespace Tests.CommonDesign
         }
 
         [Fact]
+        public void CancelledConditionIsNotAdded()
+        {
+            OldHoleLoadingRules rules = RulesTests.Rules();
+            WinFormsTestUtil.RunSta(() =>
+            {
+                WinFormsTestUtil.Answer<frmEditOldLoadingRules>(dlg =>
+                {
+                    ((GridView)Find<DevExpress.XtraGrid.GridControl>(dlg, "gridOldRules").MainView).FocusedRowHandle = 1;
+                    WinFormsTestUtil.Answer<frmEditLoadingDecisionDlg>(cond => Click(cond, "btnCancel"));
+                    Click(dlg, "btnNewCondition");
+                    Click(dlg, "btnOK");
+                });
+                frmEditOldLoadingRules.Execute(null, rules, null, false);
+            });
+            Assert.Single(rules.Rules[1].Conditions);
+        }
+
+        [Fact]
         public void BlastSettingsPagesShowAndApplyTheirSettings()
         {
             // The other pages, as the program shows them: a project's settings modules in the

@@ -36,6 +36,7 @@ namespace Galmevo.CommonDesign.Forms
         {
             // The dialog is disposed on leaving this block. All results are copied into the ref
             // parameters before that.
+            bool accepted = false;
             using (var dlg = new frmEditLoadingDecisionDlg())
             {
                 if (showDescription)
@@ -152,6 +153,7 @@ namespace Galmevo.CommonDesign.Forms
 
                 if (dlg.ShowDialog(parent) == DialogResult.OK)
                 {
+                    accepted = true;
                     description = dlg.editDescription.Text;
                     param = dlg._Param;
                     condition = dlg._Condition;
@@ -224,7 +226,7 @@ namespace Galmevo.CommonDesign.Forms
             // material type and the wet flag can then only ever leave with an equality condition.
             if (param == RuleDataValue.HoleType || param == RuleDataValue.MaterialType || param == RuleDataValue.IsWet)
                 condition = RuleCondition.rcEqual;
-            return true;
+            return accepted;
         }
 
         /// <summary>
