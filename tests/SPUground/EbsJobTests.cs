@@ -12,6 +12,7 @@ using Galmevo.SPUground;
 using Galmevo.SPUground.Classes;
 using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Forms;
+using Galmevo.SPUground.Properties;
 using Tests.WinForms;
 using Xunit;
 using static Galmevo.CommonDesign.CDDefinitions;
@@ -157,6 +158,36 @@ namespace Tests.SPUground
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>A logger of the given type uploads these records, and they are imported into the project.</summary>
+        void Import(EBSLoggerType type, params SPIkonDetUpData[] records)
+        {
+            var logger = new SPUGLogger(Blast) { LoggerType = type };
+            foreach (SPIkonDetUpData record in records)
+            {
+                record.LoggerType = type;
+                logger.UploadedData.Add(record);
+            }
+            Blast.ImportIkonData(null, logger, false);
+        }
+
+        /// <summary>
+        /// An extra hole of an earlier upload comes first in an MC3 file (format 2), with the detonator it holds and one more
+        /// after it: the first is updated, the second added to the hole.
+        /// </summary>
+        [Fact]
+        public void AnExtraHoleFirstInAnUploadTakesItsDetonators()
+        {
+            SPUGHole hole = _Dlg.EbsHoles(1)[0];
+            hole.Loading.InitPoints[0].IkonID = 0xC1;
+            hole.LoggingException |= BaseHole.LoggingExceptionErrors.NotScanned;
+            var first = new SPIkonDetUpData { Format = 2, ExtraFlag = 16, HoleString = hole.HoleID, DetNum = 1, DetID = 0xC1 };
+            var second = new SPIkonDetUpData { Format = 2, ExtraFlag = 16, HoleString = hole.HoleID, DetNum = 2, DetID = 0xC2 };
+            Import(EBSLoggerType.Ikon, first, second);
+            Assert.Equal(string.Format(strResources.stAddedExtraHole, hole.FullHoleID), first.Notes);
+            Assert.Equal(string.Format(strResources.stExtraDetAdded, hole.FullHoleID), second.Notes);
+            Assert.Equal(new long[] { 0xC1, 0xC2 }, hole.Loading.InitPoints.Select(p => (long)p.IkonID).OrderBy(id => id));
         }
     }
 }

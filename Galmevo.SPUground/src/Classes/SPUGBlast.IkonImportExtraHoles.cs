@@ -592,10 +592,9 @@ namespace Galmevo.SPUground.Classes
 				}
 
 				extraHole = ExtraHoleExists(leadin.UploadedData, idet);
-				// currentHole is dereferenced here without a null check, so a current hole must
-				// already be set when this handler runs.
-				int id = currentHole.FullHoleID.LastIndexOf("_");
-				string CurrentHoleID = currentHole.FullHoleID;
+				// With no current hole yet, the ID is null and no detonator matches it.
+				int id = currentHole?.FullHoleID.LastIndexOf("_") ?? -1;
+				string CurrentHoleID = currentHole?.FullHoleID;
 				// Only a suffix after a non-leading underscore is stripped. For "R1_H2_3" the
 				// comparison uses "R1_H2"; an ID that starts with "_" is compared whole.
 				if(id>0)
@@ -651,7 +650,7 @@ namespace Galmevo.SPUground.Classes
 					{ if (leadin.LoggerType == CD.EBSLoggerType.LoggerII || leadin.LoggerType == CD.EBSLoggerType.LoggerIII || leadin.LoggerType == CD.EBSLoggerType.LoggerIII_Guardian) { ID = detData.HoleString; } }
 
 					Galmevo.CommonDesign.InitiationPoint newDetonator;
-					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole,detData.HoleGuid.Value,generateHoleGuid:false,logger:leadin);
+					extraHole = AddExtraIkonHole(owner, detData.DetNum, lastHole, ID, out newDetonator, !firstInhole,detData.HoleGuid ?? Guid.Empty,generateHoleGuid:false,logger:leadin);
 					if (extraHole == null)
 					{
 						detData.Notes = strResources.stCantAddExtraHole;
@@ -800,7 +799,7 @@ namespace Galmevo.SPUground.Classes
 					}
 					else
 					{
-						extraHole = AddExtraIkonHole(owner,detData.DetNum, extraHole, "", out newDetonator, true, detData.HoleGuid.Value,generateHoleGuid:false);
+						extraHole = AddExtraIkonHole(owner,detData.DetNum, extraHole, "", out newDetonator, true, detData.HoleGuid ?? Guid.Empty,generateHoleGuid:false);
 						if (extraHole != null)
 						{
 							if (newDetonator != null)
