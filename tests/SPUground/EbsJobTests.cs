@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Calnoza.WinForms;
 using DevExpress.XtraEditors;
@@ -188,6 +189,23 @@ namespace Tests.SPUground
             Assert.Equal(string.Format(strResources.stAddedExtraHole, hole.FullHoleID), first.Notes);
             Assert.Equal(string.Format(strResources.stExtraDetAdded, hole.FullHoleID), second.Notes);
             Assert.Equal(new long[] { 0xC1, 0xC2 }, hole.Loading.InitPoints.Select(p => (long)p.IkonID).OrderBy(id => id));
+        }
+
+        /// <summary>
+        /// An MC3 extra hole named as a version of a hole whose ID ends in a word (H_A): no version of it can be numbered, so
+        /// the record is noted and the import ends.
+        /// </summary>
+        [Fact]
+        public void AnExtraHoleNamedAfterAHoleEndingInAWordIsNoted()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(2);
+            holes[0].HoleID = "H_A";
+            holes[1].Loading.InitPoints[0].IkonID = 0xC1;
+            holes[1].LoggingException |= BaseHole.LoggingExceptionErrors.NotScanned;
+            var extra = new SPIkonDetUpData { Format = 2, ExtraFlag = 16, HoleString = "R1/H_A_2", DetNum = 1, DetID = 0xC1 };
+            Assert.True(Task.Run(() => Import(EBSLoggerType.Ikon, extra)).Wait(30000), "the import hangs");
+            Assert.Equal(strResources.stCantAddExtraHoleBadId, extra.Notes);
+            Assert.Equal("H_A", holes[0].HoleID);
         }
     }
 }

@@ -749,6 +749,13 @@ namespace Galmevo.SPUground.Classes
 									{
 										ID = ID.Substring(0, id + 1) + (Result + 1).ToString();
 									}
+									else
+									{
+										// As for a new hole above, a suffix that is not a number cannot be
+										// incremented. The record is consumed with a note.
+										detData.Notes = strResources.stCantAddExtraHoleBadId;
+										return true;
+									}
 								}
 							}
 							extraHole.HoleID = ID;
