@@ -207,5 +207,21 @@ namespace Tests.SPUground
             Assert.Equal(strResources.stCantAddExtraHoleBadId, extra.Notes);
             Assert.Equal("H_A", holes[0].HoleID);
         }
+
+        /// <summary>
+        /// A Logger II and a Logger III extra detonator for a hole with no electronic detonator, in a project with none to
+        /// add: the record is noted as not added and the import goes on.
+        /// </summary>
+        [Fact]
+        public void AnExtraDetonatorThatCannotBeAddedIsNoted()
+        {
+            SPUGHole hole = _Dlg.Job.AddFan(0, 1)[0];
+            foreach (EBSLoggerType type in new[] { EBSLoggerType.LoggerII, EBSLoggerType.LoggerIII })
+            {
+                var extra = new SPIkonDetUpData { Format = 4, HoleString = hole.HoleID, HoleGuid = hole.Guid, DetNum = 2, DetID = 0xD1, LoggerIIDetExtraHole = true };
+                Import(type, new SPIkonDetUpData { Format = 4, HoleString = hole.HoleID, HoleGuid = hole.Guid, DetNum = 1, DetID = 0xD0 }, extra);
+                Assert.Equal(strResources.stCantAddExtraHole, extra.Notes);
+            }
+        }
     }
 }

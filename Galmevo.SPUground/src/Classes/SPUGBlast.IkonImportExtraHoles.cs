@@ -488,10 +488,14 @@ namespace Galmevo.SPUground.Classes
 							}
 						}
 					}
+					if (extraHole == null)
+					{
+						detData.Notes = strResources.stCantAddExtraHole;
+						return true;
+					}
 					currentHole = extraHole;
-					// Timing is recalculated once more after every path, including when
-					// AddExtraIkonHole returned null. In that case extraHole is null at this
-					// point.
+					// Timing is recalculated once more after every path that found or added a
+					// hole.
 					extraHole.CalcInholeTiming();
 					return true;
 
@@ -858,6 +862,11 @@ namespace Galmevo.SPUground.Classes
 								extraHole.LoggingException |= BaseHole.LoggingExceptionErrors.FlaggedMISF;
 							}
 						}
+					}
+					if (extraHole == null)
+					{
+						detData.Notes = strResources.stCantAddExtraHole;
+						return true;
 					}
 					currentHole = extraHole;
 					extraHole.CalcInholeTiming();
