@@ -223,5 +223,18 @@ namespace Tests.SPUground
                 Assert.Equal(strResources.stCantAddExtraHole, extra.Notes);
             }
         }
+
+        /// <summary>A detonator on the plan that the logger has in no hole and flags not logged is flagged not logged, not deleted.</summary>
+        [Fact]
+        public void ADetonatorNotLoggedIsNotFlaggedDeleted()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(2);
+            holes[1].Loading.InitPoints[0].IkonID = 0xA1;
+            var record = new SPIkonDetUpData { Flag = 255, Format = 3, RowID = "", DetNum = 1, DetID = 0xA1 };
+            Import(EBSLoggerType.Ikon, record);
+            Assert.Equal(255, holes[1].Loading.InitPoints[0].IkonFlag);
+            Assert.Equal(string.Format(strResources.stUpdatedDetStatus, holes[1].FullHoleID), record.Notes);
+            Assert.Equal(0, holes[1].LoggingException & 64);
+        }
     }
 }

@@ -598,7 +598,7 @@ namespace Galmevo.SPUground.Classes
                             {
                                 newDetonator.SetIkonData(
                                 detData.DetID, detData.DetStatus, detData.DetStatus2, leadin.Programmed,
-                                leadin.Format, 20, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
+                                leadin.Format, 255, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
                                 detData?.LoggerIIDetFlags, detData?.LoggerIIDetTestResult, detData?.LoggerIIDetExtraHole,
                                 detData?.LoggerIIDetDeletedHole, detData?.BoosterID, detData?.DrxID,
                                 detData?.WgExceptionComment, detData?.WgExceptionReason, detData?.WgExceptionType);
@@ -629,18 +629,18 @@ namespace Galmevo.SPUground.Classes
                         }
                         else
                         {
-                            // find the detonator with the id and flag it as deleted.
+                            // find the detonator with the id and flag it as not logged.
                             InitiationPoint det = detAnyHole.Loading.GetIkonDetById(detData.DetID);
                             if (det != null)
                             {
                                 det.SetIkonData(
                                 detData.DetID, detData.DetStatus, detData.DetStatus2, leadin.Programmed,
-                                leadin.Format, 20, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
+                                leadin.Format, 255, leadin.LoggerType, detData.IsPartOfExtraHole, detData?.LoggerIIDetStatus,
                                 detData?.LoggerIIDetFlags, detData?.LoggerIIDetTestResult, detData?.LoggerIIDetExtraHole,
                                 detData?.LoggerIIDetDeletedHole, detData?.BoosterID, detData?.DrxID,
                                 detData?.WgExceptionComment, detData?.WgExceptionReason, detData?.WgExceptionType);
-                                detData.Notes = strResources.stFlaggedDeleted;
-                                detAnyHole.LoggingException |= 64;
+                                detData.Notes = string.Format(strResources.stUpdatedDetStatus, detAnyHole.FullHoleID);
+                                detAnyHole.LoggingException |= 32;
                             }
                             detAnyHole.CalcInholeTiming();
                         }
