@@ -4,6 +4,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Calnoza.Utils.IO;
 using Calnoza.WinForms;
 using DevExpress.XtraEditors;
 using Galmevo.CommonDesign;
@@ -235,6 +236,31 @@ namespace Tests.SPUground
             Assert.Equal(255, holes[1].Loading.InitPoints[0].IkonFlag);
             Assert.Equal(string.Format(strResources.stUpdatedDetStatus, holes[1].FullHoleID), record.Notes);
             Assert.Equal(0, holes[1].LoggingException & 64);
+        }
+
+        /// <summary>
+        /// A site south and west of the origin: the MC3 (format 2) file sent to a logger carries the negative latitude and
+        /// longitude, and an MC3 record uploaded reads them back negative.
+        /// </summary>
+        [Fact]
+        public void Mc3RecordsKeepNegativeCoordinates()
+        {
+            _Dlg.LoggedHoles(1);
+            SPUGLogger logger = Blast.Loggers[0];
+            logger.DetData[0].Latitude = -33.8688;
+            logger.DetData[0].Longitude = -70.6483;
+            byte[] file = logger.GetDownLoadByteStream(2);
+            int record = file.Length - 4 - 64; // the one 64-byte record, before the CRC
+            Assert.Equal(new[] { -338688000, -706483000 }, new[] { BitConverter.ToInt32(file, record + 52), BitConverter.ToInt32(file, record + 56) });
+
+            var upload = new byte[76];
+            BitConverter.GetBytes(-338688000).CopyTo(upload, 64);
+            BitConverter.GetBytes(-706483000).CopyTo(upload, 68);
+            var stream = new ByteArrayStream();
+            stream.AppendBytes(upload);
+            var read = new SPIkonDetUpData();
+            read.ReadByteStream(stream, 2, 0);
+            Assert.Equal(new[] { -33.8688, -70.6483 }, new[] { read.Latitude, read.Longitude });
         }
     }
 }

@@ -567,10 +567,9 @@ namespace Galmevo.SPUground.Classes
         _DetStatus = (byte)bs.ReadUInt32();
         _Leakage = Convert.ToDouble(bs.ReadUInt32());
         bs.MoveForward(4); // no longer used.
-        // Latitude and longitude are read as unsigned values, so this format carries no negative
-        // coordinates.
-        _Latitude = (double)bs.ReadUInt32() / 10000000.0;
-        _Longitude = (double)bs.ReadUInt32() / 10000000.0;
+        // Latitude and longitude are signed values, negative south and west of the origin.
+        _Latitude = (double)(int)bs.ReadUInt32() / 10000000.0;
+        _Longitude = (double)(int)bs.ReadUInt32() / 10000000.0;
         bs.MoveForward(4); // no longer used.
       }
       else
@@ -636,10 +635,10 @@ namespace Galmevo.SPUground.Classes
             // OverflowException for negative results.
             bs.WriteUInt32(Convert.ToUInt32(_Leakage * 1000000));
 
-            // A negative latitude or longitude throws OverflowException here, because the field is
-            // unsigned.
-            bs.WriteUInt32(Convert.ToUInt32(_Latitude * 10000000.0));
-            bs.WriteUInt32(Convert.ToUInt32(_Longitude * 10000000.0));
+            // Latitude and longitude are signed 32-bit values, so a site south or west of the
+            // origin is written as a negative number.
+            bs.WriteUInt32((UInt32)Convert.ToInt32(_Latitude * 10000000.0));
+            bs.WriteUInt32((UInt32)Convert.ToInt32(_Longitude * 10000000.0));
             bs.WriteUInt32(0);
             return;
         }
