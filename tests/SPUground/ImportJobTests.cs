@@ -86,6 +86,19 @@ namespace Tests.SPUground
             Assert.Equal(102, Blast.FindHoleByID("R2/1").Diameter, 6);
         }
 
+        /// <summary>A blank hole or material type cell reads as 0, as other blank numbers do: the first type.</summary>
+        [Fact]
+        public void TextHolesWithABlankTypeCellAreImported()
+        {
+            string file = Write("types.csv", "Ring,Hole,X,Y,Z,TX,TY,TZ,Type,Material,Dia",
+                "R1,1,0,10,0,5,10,8,,,89", "R1,2,0,10,0,-5,10,8,3,2,89");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ",", ".", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ, F.HoleType, F.MaterialType, F.Diameter });
+            Assert.True(Importer(Blast, file, format).Import(Blast, false, out string status), status);
+            Assert.Equal((0, 0), (Blast.FindHoleByID("R1/1").HoleType, Blast.FindHoleByID("R1/1").MaterialType));
+            Assert.Equal((2, 2), (Blast.FindHoleByID("R1/2").HoleType, Blast.FindHoleByID("R1/2").MaterialType));
+        }
+
         /// <summary>The file's explosive names are looked up to products in the lookup dialog; each hole is charged with its product.</summary>
         [Fact]
         public void TextHolesChargedThroughTheExplosivesLookup()

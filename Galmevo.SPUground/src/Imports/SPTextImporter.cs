@@ -1023,12 +1023,12 @@ namespace Galmevo.SPUground.Imports
 			if (_Parser.Format.HasField(SPTextImporterFieldType.HoleType))
 			{
 				// The 1-based hole type in the file is clamped to 1..MAX_HOLE_TYPES and stored
-				// 0-based. Convert.ToInt32 throws on text that is not a number.
-				hole.HoleType = Math.Min(Math.Max(1, Convert.ToInt32(_Parser.Cell(row, SPTextImporterFieldType.HoleType))), CDDefinitions.MAX_HOLE_TYPES) - 1;
+				// 0-based. A blank, missing or non-numeric cell reads as 0, so it gives the first type.
+				hole.HoleType = Math.Min(Math.Max(1, (int)LocalParse(_Parser.Cell(row, SPTextImporterFieldType.HoleType) ?? "")), CDDefinitions.MAX_HOLE_TYPES) - 1;
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.MaterialType))
 			{
-				hole.SetMaterialTypeWithHistory(Convert.ToInt32(_Parser.Cell(row, SPTextImporterFieldType.MaterialType)));
+				hole.SetMaterialTypeWithHistory((int)LocalParse(_Parser.Cell(row, SPTextImporterFieldType.MaterialType) ?? ""));
 			}
 			if (_Parser.Format.HasField(SPTextImporterFieldType.Explosive))
 			{
