@@ -99,6 +99,25 @@ namespace Tests.SPUground
             Assert.Equal((2, 2), (Blast.FindHoleByID("R1/2").HoleType, Blast.FindHoleByID("R1/2").MaterialType));
         }
 
+        /// <summary>Updating a hole from a file that moves its collar keeps the file's toe: the hole runs from the new collar.</summary>
+        [Fact]
+        public void TextHolesUpdatedWithAMovedCollarKeepTheirToe()
+        {
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ",", ".", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ });
+            foreach (string row in new[] { "R1,1,0,10,0,5,10,8", "R1,1,1,10,0,5,10,8" })
+            {
+                SPTextImporter importer = Importer(Blast, Write("moved.csv", "Ring,Hole,X,Y,Z,TX,TY,TZ", row), format);
+                importer.AllowUpdate = true;
+                Assert.True(importer.Import(Blast, false, out string status), status);
+            }
+            SPUGHole hole = Blast.FindHoleByID("R1/1");
+            Assert.Equal(1, Blast.HoleCount);
+            Assert.Equal(new T3DVector(1, 10, 0).ToString(), hole.Coords.ToString());
+            Assert.Equal(new T3DVector(5, 10, 8).ToString(), hole.ToePt.ToString());
+            Assert.Equal(Math.Sqrt(80), hole.Length, 6);
+        }
+
         /// <summary>The file's explosive names are looked up to products in the lookup dialog; each hole is charged with its product.</summary>
         [Fact]
         public void TextHolesChargedThroughTheExplosivesLookup()

@@ -906,7 +906,7 @@ namespace Galmevo.SPUground.Imports
 		private void CalculateToePointFromRow(BaseHole hole, string[] row)
 		{
 			T3DVector collarToToe = new T3DVector(UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeX)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeY)), UnitType.Length), UnitsMgr.ConvertExternal(LocalParse(_Parser.Cell(row, SPTextImporterFieldType.ToeZ)) * UnitsMgr.ZDirection, UnitType.Length));
-			collarToToe.SubVector(hole.Coords);
+			collarToToe.SubVector(CollarPointFromRow(row));
 			hole.Length = collarToToe.Magnitude();
 			// Adding 2π before the modulo keeps the bearing in [0, 2π), for example -0.5 becomes
 			// about 5.78.
@@ -973,8 +973,8 @@ namespace Galmevo.SPUground.Imports
 				}
 			}
 			// A ToeZ column alone turns off design mode. With collars, the length, bearing and
-			// angle are worked out from the toe; without them, the collar is placed back along the
-			// current angle and bearing.
+			// angle are worked out from the file's collar to its toe; without them, the collar is
+			// placed back along the current angle and bearing.
 			if (_Parser.Format.HasField(SPTextImporterFieldType.ToeZ))
 			{
 				if (_Parser.Format.HasField(SPTextImporterFieldType.X))
