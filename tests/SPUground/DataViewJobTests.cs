@@ -135,6 +135,37 @@ namespace Tests.SPUground
             Assert.All(rows, r => Assert.Equal("100", r[4]));
         }
 
+        /// <summary>
+        /// On refresh the firing summary checks the boosters against the blast's wireless series: 200-series boosters pass
+        /// on a 200-series blast, 100-series ones are shown as a mismatch.
+        /// </summary>
+        [Fact]
+        public void FiringSummaryChecksTheBoostersSeries()
+        {
+            SPUGHole[] holes = _Dlg.EbsHoles(2);
+            Blast.SPDefaultValues.EBSBlasterModel = CDDefinitions.EBSBlasterType.WEBGEN_200;
+            Blast.SPDefaultValues.EBSLoggerModel = CDDefinitions.EBSLoggerType.eWebGen200Encoder;
+            Blast.Loggers.ForEach(l => l.LoggerType = CDDefinitions.EBSLoggerType.eWebGen200Encoder);
+            var shown = new List<string>();
+            bool Validate(string booster)
+            {
+                foreach (SPUGHole hole in holes)
+                    hole.Loading.InitPoints[0].Primer = new ExplResource { Name = booster };
+                bool valid = false;
+                WinFormsTestUtil.RunSta(() =>
+                {
+                    var summary = new ucEBSFiringSummary { DataOwner = Blast };
+                    WinFormsTestUtil.Answer<Form>(box => { shown.Add(booster); box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
+                    valid = (bool)typeof(ucEBSFiringSummary).GetMethod("ValidateWirelessConnection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(summary, null);
+                    summary.Dispose();
+                });
+                return valid;
+            }
+            Assert.True(Validate("Pentex W small"));
+            Assert.False(Validate("Pentex W 8 - 227"));
+            Assert.Equal(new[] { "Pentex W 8 - 227" }, shown);
+        }
+
         [Fact]
         public void FilterHidesTheHoleTypesUnchecked()
         {

@@ -2230,7 +2230,7 @@ namespace Galmevo.SPUground.Forms
 
             // Booster validation
             if ((_Blast.Holes().SelectMany(x => x.Loading.InitPoints).Where(x => x.Primer != null)
-                .Where(x => (is100 && x.Primer.WirelessBoosterIs200()) || (!is100 && x.Primer.WirelessBoosterIs200()))
+                .Where(x => (is100 && x.Primer.WirelessBoosterIs200()) || (!is100 && x.Primer.WirelessBoosterIs100()))
                 .Any()))
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show(Galmevo.SPUground.Properties.strResources.stWirelessLoggerValidation3);
