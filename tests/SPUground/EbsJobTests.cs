@@ -111,6 +111,21 @@ namespace Tests.SPUground
             Assert.Equal(new[] { holes[2] }, Blast.Selected().ToArray());
         }
 
+        /// <summary>Programmed holes off any lead-in (manual EBS holes) are no misfires, nor are those on a logger's lead-in; an unprogrammed one is.</summary>
+        [Fact]
+        public void OnlyUnprogrammedEbsHolesAreMisfires()
+        {
+            SPUGHole[] manual = _Dlg.EbsHoles(2);
+            manual[1].Loading.InitPoints[0].ProgramTime = ISResource.EBS_UNDEF_TIME;
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            Assert.False(manual[0].ContainsMisfire());
+            Assert.True(manual[1].ContainsMisfire());
+
+            SPUGHole[] logged = _Dlg.LoggedHoles(2);
+            Assert.All(logged, h => Assert.False(h.ContainsMisfire()));
+        }
+
         static System.Collections.Generic.IEnumerable<Control> All(Control c) =>
             c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 

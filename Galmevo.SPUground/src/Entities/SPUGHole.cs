@@ -1442,10 +1442,10 @@ namespace Galmevo.SPUground.Entities
 			{
 				// EBS Holes now have a EBS specific check, since EBS holes can be unprogrammed and/or skipped
 				// If we have no leadin, its a 'manual' EBS hole and we are OK.  Otherwise we need to do the EBS check
-				if (ContainsUnProgrammedEBS() || OriginNode == null || OriginNode.Leadin == null || !(OriginNode.Leadin is SPUGIkonLeadin))
+				if (ContainsUnProgrammedEBS() || (OriginNode != null && OriginNode.Leadin != null && !(OriginNode.Leadin is SPUGIkonLeadin)))
 				{
 					// An EBS hole counts as a misfire when any detonator is unprogrammed, or when
-					// its origin has no lead-in of SPUGIkonLeadin type.
+					// its origin has a lead-in that is not of SPUGIkonLeadin type.
 					return true;
 				}
 			}
