@@ -303,6 +303,29 @@ namespace Tests.SPUground
         }
 
         [Fact]
+        public void ThreeHolesWithOneIDAreAutoSetToDifferentIDs()
+        {
+            SPUGHole[] holes = Job.AddFan(0, 5);
+            holes[3].HoleID = holes[4].HoleID = holes[0].HoleID;
+            string[] suggested = null;
+            bool relabelled = false;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                Answer<frmRelabelDuplsDlg>(f =>
+                {
+                    Field<SimpleButton>(f, "simpleButton1").PerformClick();
+                    suggested = Field<List<DuplicateItem>>(f, "_Duplicates").Select(d => d.NewId).ToArray();
+                    Press(f, suggested.Distinct().Count() == suggested.Length && !suggested.Contains(""));
+                });
+                relabelled = frmRelabelDuplsDlg.Execute(null, Blast);
+            });
+            Assert.Equal(2, suggested.Length);
+            Assert.NotEqual(suggested[0], suggested[1]);
+            Assert.True(relabelled);
+            Assert.Equal(5, holes.Select(h => h.HoleID).Distinct().Count());
+        }
+
+        [Fact]
         public void BlastOutcomesAreRecordedWithTheProductsUsed()
         {
             EbsHoles(3);

@@ -370,15 +370,24 @@ namespace Galmevo.SPUground.Forms
             string holeNoStr;
             BaseHole.SplitHoleID(OldId, out bhid, out holeID, out holeNoStr);
             // A short BHID that has no X gets an X inserted, which separates it from the original.
+            // While that ID is taken, by a hole or by another row, one more X is inserted.
             if (bhid.Length < 4 && !bhid.ToUpper().Contains("X"))
-               NewId = bhid + "X" + holeID + holeNoStr;
+            {
+               string x = "X";
+               while (!IsHoleIdUnique(nodes, bhid + x + holeID + holeNoStr, duplicates))
+                  x += "X";
+               NewId = bhid + x + holeID + holeNoStr;
+            }
             else
             {
                if (maxHoleId > 0)
                {
                   // This rounds up to the next full thousand above the highest numeric ID. For
-                  // example, 2345 gives 3000, which is appended to the old number part.
+                  // example, 2345 gives 3000, which is appended to the old number part; it counts
+                  // on from there while that ID is taken.
                   int id = (int)((maxHoleId / 1000 + 1) * 1000);
+                  while (!IsHoleIdUnique(nodes, bhid + holeID + (holeNoStr + id.ToString()), duplicates))
+                     id++;
                   NewId = bhid + holeID + (holeNoStr + id.ToString());
                }
             }
