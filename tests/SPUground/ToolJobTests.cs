@@ -410,6 +410,23 @@ namespace Tests.SPUground
         }
 
         [Fact]
+        public void RingViewControlsClipToTheDepthsAskedWithinTheHoles()
+        {
+            View.SetViewElevSliceDir(0);
+            Pump();
+            var controls = Docked(new ucRingViewControls { Project = Blast, ToolManager = Tools, GlControl = View });
+            controls.SelectedRing = Blast.Rings.First();
+            controls.GetZExtents(View, Blast.Holes().Where(x => x.IsVisible()), out double near, out double far);
+            double step = (far - near) / 50;
+            Assert.True(far - near > 2);
+
+            // From in front of the holes to their middle: the slider starts at the nearest hole.
+            controls.ResetTrackbarLimits(near - (far - near), (near + far) / 2);
+            Assert.InRange(View.NearClip / EVOpenGLControl.Z_COMPRESSION, near - 0.5 - step, near - 0.5 + step);
+            Assert.InRange(View.FarClip / EVOpenGLControl.Z_COMPRESSION, (near + far) / 2 + 0.5 - step, (near + far) / 2 + 0.5 + step);
+        }
+
+        [Fact]
         public void HolesTiesPlansAndSurfacesDrawInTheView()
         {
             var plan = new SPUGPlanClass(Blast.LayerManager.LayerByID(72), 0, "P1");

@@ -169,10 +169,10 @@ namespace Galmevo.SPUground.Forms
       }
 
       double trackbarZscale = rangeTrackBarControl1.Properties.Maximum - rangeTrackBarControl1.Properties.Minimum;
-      // The requested range is merged into the hole extents so that both computed slider positions
-      // fall inside Minimum..Maximum.
-      minimumZ = Math.Min(minimumZ, minZ);
-      maximumZ = Math.Max(maximumZ, maxZ);
+      // The requested range is kept inside the hole extents, which the slider handler maps
+      // Minimum..Maximum onto, so that both computed slider positions fall inside Minimum..Maximum.
+      minZ = Math.Min(Math.Max(minZ, minimumZ), maximumZ);
+      maxZ = Math.Max(Math.Min(maxZ, maximumZ), minimumZ);
 
       double zRange = maximumZ - minimumZ;
 
