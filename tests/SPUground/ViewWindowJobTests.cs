@@ -3,7 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
+using Calnoza.Utils.IO;
 using DevExpress.XtraBars;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Preview;
@@ -131,6 +133,39 @@ namespace Tests.SPUground
             Assert.Equal(1, printed);
             Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
             File.Delete(pdf);
+        }
+
+        [Fact]
+        public void FloatingWindowsLayoutIsReadBackOntoTheWindows()
+        {
+            LoadedRings();
+            frmLayoutViewWindow window = OpenLayout();
+            FloatingWindowManager.AddWindow(window);
+            Rectangle original = window.Bounds;
+            try
+            {
+                var saved = new Rectangle(40, 50, original.Width - 100, original.Height - 100);
+                window.Bounds = saved;
+                var stream = new MemoryStream();
+                var writer = new XmlExtendedWriter(stream, Encoding.UTF8);
+                writer.WriteRoot(FloatingWindowManager.Instance);
+                writer.Flush();
+                window.Bounds = new Rectangle(200, 220, 300, 250);
+                window.Hide();
+
+                stream.Position = 0;
+                var reader = new XmlExtendedReader(stream);
+                reader.AddAssemblyClasses(typeof(FloatingWindowManager).Assembly);
+                reader.ReadRoot(FloatingWindowManager.Instance);
+                Assert.Equal(saved, window.Bounds);
+                Assert.True(window.Visible);
+            }
+            finally
+            {
+                FloatingWindowManager.Windows.Remove(window);
+                // The window remembers its bounds when it closes.
+                window.Bounds = original;
+            }
         }
 
         [Fact]

@@ -99,9 +99,10 @@ namespace Galmevo.SPUground.Classes
         public void ReadXml(XmlReader reader)
         {
             // Wraps the live windows in a snapshot before reading; the layout read goes into the
-            // snapshot's list, not back onto the forms.
+            // snapshot's list and from there back onto the forms.
             XFloatingWindowManager xFloatingWindowManager = new XFloatingWindowManager(_Windows);
             xFloatingWindowManager.ReadXml(reader);
+            xFloatingWindowManager.Restore(_Windows);
         }
 
         public void WriteXml(XmlWriter writer)
@@ -129,6 +130,8 @@ namespace Galmevo.SPUground.Classes
         public bool _Visible;
 
         #region Constructors
+        public XFloatingWindow() { }
+
         public XFloatingWindow(System.Drawing.Rectangle rect, FormWindowState windowState, bool visible)
         {
             _Rect = rect;
@@ -193,6 +196,25 @@ namespace Galmevo.SPUground.Classes
             }
         }
         #endregion
+
+        /// <summary>
+        /// Puts the layout read back onto the windows that are Forms, in the order the constructor
+        /// takes them; windows past the end of the layout keep their own.
+        /// </summary>
+        public void Restore(List<IFloatingWindow> windows)
+        {
+            int i = 0;
+            foreach (IFloatingWindow iFWin in windows)
+            {
+                Form win = iFWin as Form;
+                if (win == null || i >= _windows.Count)
+                    continue;
+                win.Bounds = _windows[i]._Rect;
+                win.WindowState = _windows[i]._WindowState;
+                win.Visible = _windows[i]._Visible;
+                i++;
+            }
+        }
 
         #region IXmlSerializable Methods
         public XmlSchema GetSchema()
