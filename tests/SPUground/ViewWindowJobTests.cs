@@ -136,6 +136,25 @@ namespace Tests.SPUground
         }
 
         [Fact]
+        public void LayoutViewPrintFitsTheLayoutToThePaper()
+        {
+            LoadedRings();
+            frmLayoutViewWindow window = OpenLayout();
+            var view = (EVOpenGLControl)window.Viewer;
+            // A plan view turned off the four cardinal rotations.
+            view.SetViewPlanSliceDir(0.3);
+            var extents = Field<T3DRectPrism>(window, "_Extents");
+            var viewport = new LayoutViewViewport(view, extents);
+            var page = new Rectangle(0, 0, 1000, 700);
+
+            window.BeforePrintRender(null, page, viewport, 10, 0, false, 0);
+            Point low = viewport.WorldToRect(extents.MinPt, page), high = viewport.WorldToRect(extents.MaxPt, page);
+            // The layout's extents fill 80% of the page each way.
+            Assert.InRange(high.X - low.X, 799, 801);
+            Assert.InRange(low.Y - high.Y, 559, 561);
+        }
+
+        [Fact]
         public void FloatingWindowsLayoutIsReadBackOntoTheWindows()
         {
             LoadedRings();

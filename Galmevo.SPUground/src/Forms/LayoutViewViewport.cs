@@ -62,14 +62,14 @@ namespace Galmevo.SPUground.Forms
         /// </summary>
         public void SetPrintScale(double printScale, Size paperSize)
         {
-            // Plan view keeps a unit scale, so world units map one to one onto device units before
-            // the 0.8 factor.
+            // Plan view lies along the axes as WorldToRect maps it, so the page width is matched to
+            // the X extent and the page height to the Y extent, as in the IS60 and IS240 views.
             switch (_ViewType)
             {
                 case EVOpenGLControl.ViewType.PLAN:
                 default:
-                    _xScale = 1.0;
-                    _yScale = 1.0;
+                    _xScale = paperSize.Width / _Extents.XExtent;
+                    _yScale = paperSize.Height / _Extents.YExtent;
                     break;
 
                 case EVOpenGLControl.ViewType.IS60:
