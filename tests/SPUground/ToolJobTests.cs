@@ -258,6 +258,27 @@ namespace Tests.SPUground
             Assert.Equal(14, section.EndPt.X, 0);
         }
 
+        /// <summary>With grid snapping on, an end clicked on a point stays on it; a free click takes the grid.</summary>
+        [Fact]
+        public void SectionToolEndsOnThePointClickedWhileSnappingToTheGrid()
+        {
+            var plan = new SPUGPlanClass(Blast.LayerManager.LayerByID(72), 0, "P1");
+            Blast.AddEntity(plan);
+            Blast.FocussedPlan = plan;
+            Blast.AddEntity(new PointClass(new T3DVector(13.3, 2.6, 0), Blast.LayerManager.DefaultLayer));
+            Blast.RefreshViews();
+            View.ShowGrid = true;
+            View.GridMode = EVGridMode.Planar;
+            View.SnapToGrid = true;
+            View.SimpleGridSpacing = 3;
+            Use(new SPUGSectionTool());
+            Click(new T3DVector(2.2, 2.2, 0));
+            Click(new T3DVector(13.3, 2.6, 0));
+            SectionClass section = plan.Sections.Single();
+            Assert.Equal(3, section.StartPt.X, 1);
+            Assert.Equal(13.3, section.EndPt.X, 1);
+        }
+
         [Fact]
         public void LeadinToolAddsALeadinToTheHoleClicked()
         {

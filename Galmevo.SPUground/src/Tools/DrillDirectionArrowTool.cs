@@ -100,9 +100,9 @@ namespace Galmevo.SPUground.Tools
                 _Manager.EditView.ScreenToWorld(x_pos, y_pos, coords);   // where the drill is
 
                 // Snapping is applied after the raw screen-to-world conversion, then grid
-                // snapping. If a snap target is found, it wins over the unsnapped position.
-                SnapToTarget(x_pos, y_pos, coords);
-                _Manager.EditView.SnapPointToGrid(coords);
+                // snapping only when no snap target is found. A snap target wins over both.
+                if (!SnapToTarget(x_pos, y_pos, coords))
+                    _Manager.EditView.SnapPointToGrid(coords);
 
                 // The second click completes the arrow. The start is then reset to the end point,
                 // so the next arrow can continue from here.

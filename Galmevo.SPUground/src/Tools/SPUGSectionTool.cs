@@ -101,9 +101,9 @@ namespace Galmevo.SPUground.Tools
           }
 
         _Manager.EditView.ScreenToWorld(eX, eY, coords);
-        // The point is snapped to a target before the grid, so grid snapping is applied last.
-        SnapToTarget(eX, eY, coords);
-        _Manager.EditView.SnapPointToGrid(coords);
+        // The point is snapped to a target, and to the grid only when no target was snapped to.
+        if (!SnapToTarget(eX, eY, coords))
+          _Manager.EditView.SnapPointToGrid(coords);
 
         if (_Active)
           {
