@@ -145,6 +145,41 @@ namespace Tests.SPUground
             Assert.Equal(5.5, hole.Loading.Decks[1].Length, 6);
         }
 
+        /// <summary>A charge length in a file of decimal commas, in feet, is read with the file's separators and converted, as the hole's other lengths are.</summary>
+        [Fact]
+        public void TextChargeLengthsReadWithTheFilesDecimalsAndUnits()
+        {
+            string file = Write("charged.txt", "Ring;Hole;X;Y;Z;TX;TY;TZ;Expl;Charge", "R1;1;0;10;0;0;10;30;Emul;5,5");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ";", ",", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ, F.Explosive, F.ChargeLength });
+            var lookup = new ExplosivesLookupMgr();
+            lookup.AddLookup("Emul", Blast.Resources.OfType<ExplResource>().First(x => x.Name == "Emulsion").GetRID());
+            global::QuateLio.UnitsMgr.SetUnits(false);
+            try { Assert.True(Importer(Blast, file, format, lookup).Import(Blast, false, out string status), status); }
+            finally { global::QuateLio.UnitsMgr.SetUnits(true); }
+            Assert.Equal(5.5 * 0.3048, Blast.FindHoleByID("R1/1").Loading.Decks[1].Length, 6);
+        }
+
+        /// <summary>Primer depths, delays and EBS hole times in a file of decimal commas are read with the file's separators.</summary>
+        [Fact]
+        public void TextPrimerDepthsAndDelaysReadWithTheFilesDecimals()
+        {
+            Blast.Resources.AddResource(new ISResource { Name = "Electronic detonator", Abbrev = "EDD", PackName = "Electronic detonator 10m",
+                Source = "TEST", TieType = ISShockTube.TieTypeExternal, UnitLength = 10, IsCosmosProduct = false });
+            string file = Write("primed.txt", "Ring;Hole;X;Y;Z;TX;TY;TZ;Primer;Delay;Time",
+                "R1;1;0;10;0;0;10;12;1,5;25,5;", "R1;2;0;10;0;0;10;12;1,5;;12,5");
+            var format = new SPTextImporterFormat(SPTextImporter.ImportType.blastholes, ";", ",", "", 1,
+                new[] { F.RingID, F.ID, F.X, F.Y, F.Z, F.ToeX, F.ToeY, F.ToeZ, F.Primer1Depth, F.Delay1, F.EbsHoleTime });
+            SPTextImporter importer = Importer(Blast, file, format);
+            WinFormsTestUtil.RunSta(() =>
+            {
+                DialogJobTests.Answer<frmPrimerDevicesDlg>(f => DialogJobTests.Press(f, true));
+                Assert.True(importer.Import(Blast, false, out string status), status);
+            });
+            InitiationPoint point = Blast.FindHoleByID("R1/1").Loading.InitPoints[0];
+            Assert.Equal((1.5, 25.5, 12.5), (point.Depth, point.ProgramTime, Blast.FindHoleByID("R1/2").ProgramTime));
+        }
+
         /// <summary>The import dialog's explosives lookup lists the Explosive column's names; the holes come in charged.</summary>
         [Fact]
         public void TextImportDialogLooksUpTheExplosiveColumn()

@@ -1043,10 +1043,13 @@ namespace Galmevo.SPUground.Imports
 					}
 					else if (_Parser.Format.HasField(SPTextImporterFieldType.Length) && _Parser.Format.HasField(SPTextImporterFieldType.Stemming))
 					{
-						// The charge length is hole length minus stemming, taken as the raw
-						// numbers in the file, with no unit conversion. It is null when either
-						// cell is blank or not a number.
+						// The charge length is hole length minus stemming, taken as the numbers
+						// in the file. It is null when either cell is blank or not a number.
 						chargeLength = GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Length)) - GetSafeDouble(_Parser.Cell(row, SPTextImporterFieldType.Stemming));
+					}
+					if (chargeLength.HasValue)
+					{
+						chargeLength = UnitsMgr.ConvertExternal(chargeLength.Value, UnitType.Length);
 					}
 					if (chargeLength.HasValue && resourceId != null)
 					{
@@ -1251,9 +1254,9 @@ namespace Galmevo.SPUground.Imports
 				string holeTimeCell = _Parser.Cell(row, SPTextImporterFieldType.EbsHoleTime);
 				if (!string.IsNullOrEmpty(holeTimeCell))
 				{
-					// The EBS hole time uses the current culture and throws on text that is not a
-					// number. Negative times are ignored.
-					double holeTime = Convert.ToDouble(holeTimeCell);
+					// The EBS hole time uses the file's decimal and grouping settings; text that is
+					// not a number reads as 0. Negative times are ignored.
+					double holeTime = LocalParse(holeTimeCell);
 					if (holeTime >= 0.0)
 					{
 						hole.ProgramTime = holeTime;
@@ -1291,7 +1294,7 @@ namespace Galmevo.SPUground.Imports
 					string primerDepthCell = _Parser.Cell(row, primDepthFieldType);
 					if (!string.IsNullOrEmpty(primerDepthCell))
 					{
-						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(primerDepthCell), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(LocalParse(primerDepthCell), UnitType.Length);
 					}
 				}
 				else if (_Parser.Format.HasField(detDepthFieldType))
@@ -1299,7 +1302,7 @@ namespace Galmevo.SPUground.Imports
 					string detDepthCell = _Parser.Cell(row, detDepthFieldType);
 					if (!string.IsNullOrEmpty(detDepthCell))
 					{
-						depth = UnitsMgr.ConvertExternal(Convert.ToDouble(detDepthCell), UnitType.Length);
+						depth = UnitsMgr.ConvertExternal(LocalParse(detDepthCell), UnitType.Length);
 					}
 				}
 				double? delay = null;
@@ -1308,7 +1311,7 @@ namespace Galmevo.SPUground.Imports
 					string value = _Parser.Cell(row, delayFieldType);
 					if (!string.IsNullOrEmpty(value))
 					{
-						delay = Convert.ToDouble(value);
+						delay = LocalParse(value);
 					}
 				}
 				// Detonator numbers are 1-based. An existing initiation point at index detNum-1 is
@@ -1386,9 +1389,16 @@ namespace Galmevo.SPUground.Imports
 			{
 				return null;
 			}
-			// The parse uses the current culture and ignores the file's decimal and grouping
-			// settings.
-			if (double.TryParse(s, out var result))
+			// The parse uses the file's decimal and grouping settings, as LocalParse does.
+			if (_GroupingChar != "")
+			{
+				s = s.Replace(_GroupingChar, "");
+			}
+			if (_DecimalPlace != ".")
+			{
+				s = s.Replace(_DecimalPlace, ".");
+			}
+			if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var result))
 			{
 				return result;
 			}
