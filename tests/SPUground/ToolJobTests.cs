@@ -447,6 +447,19 @@ namespace Tests.SPUground
             Assert.InRange(View.FarClip / EVOpenGLControl.Z_COMPRESSION, (near + far) / 2 + 0.5 - step, (near + far) / 2 + 0.5 + step);
         }
 
+        /// <summary>A plan ID too long for the label even at 4 points: its view entered again keeps the label at 4 points.</summary>
+        [Fact]
+        public void RingViewControlsShowAPlanIDTooLongForTheLabelAgain()
+        {
+            var plan = new SPUGPlanClass(Blast.LayerManager.LayerByID(72), 0, string.Concat(Enumerable.Repeat("Level 1040 north drive ", 16)));
+            Blast.AddEntity(plan);
+            var controls = Docked(new ucRingViewControls { Project = Blast, ToolManager = Tools, GlControl = View });
+            controls.SelectedRing = plan;
+            controls.SelectedRing = null;
+            controls.SelectedRing = plan;
+            Assert.Equal(4, Field<Control>(controls, "labelRingID").Font.Size);
+        }
+
         [Fact]
         public void HolesTiesPlansAndSurfacesDrawInTheView()
         {

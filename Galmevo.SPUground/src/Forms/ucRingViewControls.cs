@@ -91,7 +91,7 @@ namespace Galmevo.SPUground.Forms
         // The font shrinks 1 point at a time until the text fits the label, and stops at 4 points.
         while (sizeSetting.Width > labelRingID.Width || sizeSetting.Height > labelRingID.Height)
         {
-          labelRingID.Font = new System.Drawing.Font(labelRingID.Font.FontFamily, labelRingID.Font.Size - 1);
+          labelRingID.Font = new System.Drawing.Font(labelRingID.Font.FontFamily, Math.Max(4, labelRingID.Font.Size - 1));
           sizeSetting = TextRenderer.MeasureText(labelRingID.Text, labelRingID.Appearance.Font);
           if (labelRingID.Font.Size == 4) break;
         }
