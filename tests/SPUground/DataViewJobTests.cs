@@ -166,6 +166,38 @@ namespace Tests.SPUground
             Assert.Equal(new[] { "Pentex W 8 - 227" }, shown);
         }
 
+        /// <summary>
+        /// Print all, on uploads, prints the report of each logger uploaded: a logger whose upload has yet to come is
+        /// left out, not printed again with the report of the logger before it.
+        /// </summary>
+        [Fact]
+        public void FiringSummaryPrintsAllTheLoggersUploadedOnly()
+        {
+            SPUGHole[] holes = _Dlg.LoggedHoles(3);
+            SPUGIkonLeadin.AddToNode(Blast, holes[2]);
+            ((SPUGIkonLeadin)holes[2].Leadin).Logger = Blast.Loggers[1];
+            Blast.Invalidate(SPInvalidationSet.INVLD_ALL);
+            Blast.RefreshViews();
+            Blast.Loggers[0].UploadedData.Add(new SPIkonDetUpData { DetID = 0xA0, Delay = 100 });
+            Assert.Equal(new[] { Blast.Loggers[0], Blast.Loggers[1] }, Blast.GetEBSLeadins());
+            var asked = new List<Form>();
+            WinFormsTestUtil.RunSta(() =>
+            {
+                var summary = new ucEBSFiringSummary { DataOwner = Blast };
+                Field<RadioGroup>(summary, "rg_UpDown").SelectedIndex = 1;
+                void Cancel(Form print)
+                {
+                    asked.Add(print);
+                    WinFormsTestUtil.Answer<Form>(Cancel, f => f.Text == "Print" && !asked.Contains(f));
+                    print.DialogResult = DialogResult.Cancel;
+                }
+                WinFormsTestUtil.Answer<Form>(Cancel, f => f.Text == "Print" && !asked.Contains(f));
+                typeof(ucEBSFiringSummary).GetMethod("bt_PrintAll_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(summary, new object[] { null, EventArgs.Empty });
+                summary.Dispose();
+            });
+            Assert.Single(asked);
+        }
+
         [Fact]
         public void FilterHidesTheHoleTypesUnchecked()
         {

@@ -13,6 +13,7 @@ using Galmevo.SPUground.Entities;
 using Galmevo.SPUground.Exports;
 using Galmevo.SPUground.Exports.Excel;
 using Galmevo.SPUground.Exports.Text;
+using Galmevo.SPUground.Forms;
 using Galmevo.SPUground.WebGen;
 using NPOI.XSSF.UserModel;
 using QuateLio;
@@ -334,6 +335,35 @@ namespace Tests.SPUground
             WebGenFileInterface.WriteFile(file, read, false);
             read = WebGenFileInterface.ReadFile(file, out encrypted, out goodFingerprint);
             Assert.Equal((false, false, "Stope 8"), (encrypted, goodFingerprint, read.Pattern.Info.Title));
+        }
+
+        /// <summary>
+        /// An encoder file imported through the firing summary for a logger that is no encoder is refused with a message,
+        /// and leaves no undo transaction open to take in the next change.
+        /// </summary>
+        [Fact]
+        public void EncoderFileRefusedForALoggerThatIsNoEncoderLeavesNoUndoOpen()
+        {
+            SPUGHole[] holes = _Job.AddFan(0, 2);
+            _Job.MakeRing(holes);
+            SPUGLogger logger = Blast.Loggers[0];
+            Assert.True(SPUGIkonLeadin.AddToNode(Blast, holes[0]));
+            ((SPUGIkonLeadin)holes[0].Leadin).Logger = logger;
+            string file = Path.Combine(_Folder, "SP_stope_E01" + WebGenFileInterface.outerExtension);
+            WebGenFileInterface.WriteFile(file, new WirelessDto(Blast, logger.ID), true);
+            logger.LoggerType = CDDefinitions.EBSLoggerType.IKON_LOGGER_II;
+            bool refused = false;
+            WinFormsTestUtil.RunSta(() =>
+            {
+                var summary = new ucEBSFiringSummary { DataOwner = Blast };
+                AnswerFileDialog(file);
+                WinFormsTestUtil.Answer<Calnoza.WinForms.frmMsgBox>(box => { refused = true; box.Close(); });
+                typeof(ucEBSFiringSummary).GetMethod("ImportFromEncoder", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(summary, new object[] { logger.ID, "01", WebGenFileInterface.outerExtension, "webgen_info" });
+                summary.Dispose();
+            });
+            Assert.True(refused);
+            Assert.False(Blast.UndoManager.InTransaction());
         }
     }
 }

@@ -543,6 +543,8 @@ namespace Galmevo.SPUground.Forms
             if (cb_Loggers.SelectedIndex > -1)
             {
                 LoadLoggerDetailReport((cb_Loggers.SelectedItem as ListItemHelper<int>).Payload);
+                if (_ReportData.Count == 0)
+                    return;
                 SPReporting _SPReporting = new SPReporting();
                 LogFile.Add( LogLevel.INFORMATION, "Previewing report " + _ReportName );
                 _SPReporting.DoEBSLoggerReport( _Blast, _Header, _ReportData, _ReportName );
@@ -560,8 +562,9 @@ namespace Galmevo.SPUground.Forms
             string lastHole;
             string lastRow;
             SPUGLogger _logger = _Blast.GetEBSLeadin(_loggerId);
-            // An early return leaves _Header, _ReportData and _ReportName holding the previous
-            // logger's values, and the print and preview buttons use them as they are.
+            // An early return leaves _ReportData empty, and the print and preview buttons then
+            // skip this logger's report.
+            _ReportData = new List<RPTEBSLogger>();
             if (_logger == null || (_logger.UploadedData.Count < 1 && _logger.DetData.Count == 0))
             {
                 return;
@@ -835,9 +838,10 @@ namespace Galmevo.SPUground.Forms
             foreach (SPUGLogger ikon in _Leadins)
             {
                 // Each logger's report data is loaded into the shared fields and printed before
-                // the next one replaces it.
+                // the next one replaces it; a logger with none to report is skipped.
                 LoadLoggerDetailReport(ikon.ID);
-                _SPReporting.PrintEBSLoggerReport( _Blast, _Header, _ReportData, _ReportName );
+                if (_ReportData.Count > 0)
+                    _SPReporting.PrintEBSLoggerReport( _Blast, _Header, _ReportData, _ReportName );
             }
         }
 
@@ -1963,6 +1967,7 @@ namespace Galmevo.SPUground.Forms
                 if (logger == null)
                 {
                     MessageBoxEnh.Show(string.Format(Galmevo.SPUground.Properties.strResources.stLoggerNotAvail, _Blast.SPDefaultValues.EBSLoggerAbbrev(encoderId)));
+                    _Blast.UndoManager.AbortTransaction();
                     return;
                 }
                 // Every row imported from an encoder is tagged with format 5.
@@ -1972,6 +1977,7 @@ namespace Galmevo.SPUground.Forms
                     logger.LoggerType != EBSLoggerType.eWebGen200Encoder)
                 {
                     MessageBoxEnh.Show(string.Format(Galmevo.SPUground.Properties.strResources.stEncoderNotWebGenEncoder, pattern.Blaster.Encoder.SerialNo));
+                    _Blast.UndoManager.AbortTransaction();
                     return;
                 }
 
@@ -2114,6 +2120,7 @@ namespace Galmevo.SPUground.Forms
             catch (Exception exp)
             {
                 Console.WriteLine(exp);              
+                _Blast.UndoManager.AbortTransaction();
                 throw;
             }
         }
