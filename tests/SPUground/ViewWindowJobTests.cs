@@ -136,6 +136,27 @@ namespace Tests.SPUground
         }
 
         [Fact]
+        public void LayoutViewPrintedAsTheDialogOpensCarriesTheReportTitle()
+        {
+            LoadedRings();
+            frmLayoutViewWindow window = OpenLayout();
+            var pages = new System.Drawing.Printing.PreviewPrintController();
+            WinFormsTestUtil.Answer<frmScalePrintingNewDlg>(dialog =>
+            {
+                // Printer settings... > OK with nothing changed; the page is kept as an image.
+                Field<System.Drawing.Printing.PrintDocument>(dialog, "_PrintDocument").PrintController = pages;
+                WinFormsTestUtil.Answer<Form>(print => print.DialogResult = DialogResult.OK, print => print.Text == "Print");
+                Field<DevExpress.XtraEditors.SimpleButton>(dialog, "btnPrinterSettings").PerformClick();
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Click(window, "mnuMainPrint_ItemClick");
+
+            // The title is centred in the top margin, above the frame drawn an inch (100) down.
+            var page = (Bitmap)pages.GetPreviewPageInfo().Single().Image;
+            Assert.Contains(Enumerable.Range(page.Width / 3, page.Width / 3).SelectMany(x => Enumerable.Range(0, 80).Select(y => page.GetPixel(x, y))), c => c.R < 128);
+        }
+
+        [Fact]
         public void LayoutViewPrintFitsTheLayoutToThePaper()
         {
             LoadedRings();

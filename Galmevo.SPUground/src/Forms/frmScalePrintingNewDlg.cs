@@ -197,6 +197,7 @@ namespace Galmevo.SPUground.Forms
             // the DevExpress link is built from it.
             rgpLandscape.SelectedIndex = _PageSettings.Landscape ? 0 : 1;
             _PrintDocument.DefaultPageSettings.Landscape = _PageSettings.Landscape;
+            UpdatePrintArea();
 
             //Initialize printing system and component link
             _PrintingSystem = new PrintingSystem();
